@@ -1,0 +1,17 @@
+namespace BestHTTP.SignalR
+{
+    public enum RequestTypes
+    {
+        /// <summary>
+        /// Negotiate is 0, the value of an unset field.
+        /// </summary>
+        Negotiate,
+        Connect,
+        Start,
+        Poll,
+        Send,
+        Reconnect,
+        Abort,
+        Ping
+    }
+}

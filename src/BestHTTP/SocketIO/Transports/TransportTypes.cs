@@ -1,0 +1,11 @@
+namespace BestHTTP.SocketIO.Transports
+{
+    public enum TransportTypes
+    {
+        /// <summary>
+        /// Polling is 0, the value of an unset field.
+        /// </summary>
+        Polling,
+        WebSocket
+    }
+}

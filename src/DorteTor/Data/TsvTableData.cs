@@ -1,0 +1,6 @@
+namespace DorteTor.Data
+{
+	public partial class TsvTableData : UnityEngine.MonoBehaviour
+	{
+	}
+}

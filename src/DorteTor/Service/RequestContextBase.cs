@@ -1,0 +1,9 @@
+using System;
+
+namespace DorteTor.Service
+{
+    [Serializable]
+    public class RequestContextBase
+    {
+    }
+}
