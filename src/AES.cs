@@ -60,7 +60,8 @@ public class AES
                     using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
                     {
                         byte[] plain = new byte[cipher.Length];
-                        int read = cryptoStream.Read(plain, 0, plain.Length);
+                        int read = 0, n;
+                        while ((n = cryptoStream.Read(plain, read, plain.Length - read)) > 0) read += n;
                         result = Encoding.UTF8.GetString(plain, 0, read);
                     }
                 }
