@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using BaseFrame;
 using DorteTor;
 

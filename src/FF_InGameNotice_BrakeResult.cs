@@ -1,7 +1,7 @@
 using BaseFrame;
 using UnityEngine;
 using UnityEngine.UI;
-using DorteTor.GameIoc;
+using static DorteTor.GameIoc;
 
 /// <summary>
 /// Brake result banner plus a partner speech line. The banner hides itself after one second.

@@ -60,7 +60,7 @@ public class ItemData
         return equipItemAbility;
     }
 
-    public float GetItemMainSubAbility(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _itemType, int _itemIndex, int _reinforceCount)
+    public float GetItemMainSubAbility(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _itemType, int _itemIndex, int _reinforceCount = 0)
     {
         BF_Enum.eAbilityType abilityType = GetAbilityTypeForMainSubAbility(_abilityMainSubType, _itemType);
         float selectItemAbility = GameIoc.InventoryViewModel.GetItemAbility(_itemType, _itemIndex, _reinforceCount, abilityType);

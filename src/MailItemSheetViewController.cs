@@ -1,5 +1,6 @@
 using BaseFrame;
 using DorteTor;
+using Service = DorteTor.Service;
 using PathologicalGames;
 using System.Collections.Generic;
 using System.Linq;

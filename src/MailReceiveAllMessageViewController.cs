@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Text;
 using BaseFrame;
 using DorteTor;
+using Service = DorteTor.Service;
 using DorteTor.Data;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using DG.Tweening;
 using BaseFrame;
 using DorteTor;
 using DorteTor.Data;
-using DorteTor.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,5 +1,6 @@
 using BaseFrame;
 using DG.Tweening;
+using Service = DorteTor.Service;
 using DorteTor;
 using PathologicalGames;
 using System.Collections.Generic;

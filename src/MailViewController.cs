@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BaseFrame;
-using BaseFrame.Network;
 using UnityEngine;
 using UnityEngine.UI;
 

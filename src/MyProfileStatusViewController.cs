@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using BaseFrame;
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using DorteTor;
 
 public class MyProfileStatusViewController : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BaseFrame;
-using BaseFrame.Helper;
 using UnityEngine.UI;
 using DorteTor;
 

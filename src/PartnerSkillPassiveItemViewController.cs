@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using BaseFrame;
-using BaseFrame.Helper;
 using DorteTor;
 
 public class PartnerSkillPassiveItemViewController : MonoBehaviour

@@ -6,6 +6,7 @@ using UnityEngine.UI;
 using DorteTor.Data;
 using DorteTor.Service.Param;
 using DorteTor;
+using BaseFrame;
 
 /// <summary>
 /// Notice that lists received rewards, or shows an unlock message, and runs an optional callback

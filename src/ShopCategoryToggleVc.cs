@@ -32,9 +32,9 @@ public class ShopCategoryToggleVc : MonoBehaviour
 		_text.text = BF_Localization.Instance.GetText(string.Format("Shop_Category_{0}", cateIndex), BaseFrame.eTextCategory.Shop);
 	}
 
-	public void SetToggle(bool ative)
+	public void SetToggle(bool active)
 	{
-		_toggle.isOn = ative;
+		_toggle.isOn = active;
 	}
 
 	public void OnToggle(bool value)

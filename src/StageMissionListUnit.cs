@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using BaseFrame;
 using DorteTor;
 using DorteTor.Data;
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using System;
 using DG.Tweening;
 

@@ -9,9 +9,6 @@ using System.Collections.Generic;
 using DorteTor;
 using DorteTor.Data;
 using UnityEngine.Networking;
-using DorteTor.MassiveAssetStoreDownloader;
-using MonoBehaviourSingletonForCalteria;
-using D1_LIB;
 
 #if UNITY_EDITOR
 #elif UNITY_ANDROID

@@ -4,8 +4,6 @@ using DorteTor.Service;
 using BaseFrame;
 using UnityEngine.Events;
 using DG.Tweening;
-using DorteTor.Transition;
-using BaseFrame.ABManager;
 
 namespace BaseFrame
 {

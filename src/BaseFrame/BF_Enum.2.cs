@@ -15,6 +15,7 @@ namespace BaseFrame
             yd,
             m,
             Max,
+            Km = m,
         }
 
         //! System에서 실행시 사용하는 Enum
@@ -155,6 +156,7 @@ namespace BaseFrame
 		{
 			Null = -1,
 			Lobby,
+			BF_Intro,
 			Max
 		}
 
@@ -264,6 +266,21 @@ namespace BaseFrame
 			Partner_SkillUnlock = 40,
 			Partner_Hair = 41,
 
+			// 이전 장비 구분 이름 (같은 값)
+			Weapon = Rod,
+			Float = Reel,
+			Head = Reel,
+			Hook = Lure,
+			Body = Lure,
+			Tackle = Line,
+			TACKLE = Line,
+			Cap = CoinCapsule,
+			Helmet = CoinCapsule,
+			Cloth = ExpCapsule,
+			Gloves = BigFishCapsule,
+			Hand = DamageCapsule,
+			Boots = DamageCapsule,
+			Coupon = Material,
         }
 
         public enum eItemRarity
@@ -366,6 +383,7 @@ namespace BaseFrame
             /// enum; new abilities go above it.
             /// </summary>
             Max,
+            Weight = AddDamage,
         }
 
         public enum eFishAbilityType 
@@ -426,6 +444,11 @@ namespace BaseFrame
 			statuseffect_add_id,
 			activebuffskill_effect_inc,
 			Max,
+			StatusEffectUnLock = statuseffect_add_id,
+			AutoIncreaseSpeed = Max + 1,
+			DecreaseSpawnReduction,
+			IncreaseSpawnLucky,
+			IgnoreHidden,
 		}
 
 		public enum eActiveBuffAbilityType
@@ -438,6 +461,9 @@ namespace BaseFrame
 			statuseffect_add_id,
 			activebuffskill_effect_inc,
 			Max,
+			StatusEffectUnLock = statuseffect_add_id,
+			ignoreFreezeChance = Max + 1,
+			subtractSpawnReduction,
 		}
 
         public enum eUnlockFishEvent
@@ -454,6 +480,7 @@ namespace BaseFrame
 			Stage,
 			MasterCup,
 			Secret,
+			Single,
 		}
 
         public enum eAoS
@@ -497,6 +524,7 @@ namespace BaseFrame
         {
             Default = 0,
             Ticket,
+            Cost = Default,
         }
 
 		public enum eSound
@@ -693,6 +721,7 @@ namespace BaseFrame
             Japanese = 3,
             French = 4,
             German = 5,
+            ChineseTraditional = Chinese_Traditional,
             /// <summary>
             /// MAX is 6, the count of real languages; a new language needs MAX raised too.
             /// </summary>
@@ -799,6 +828,17 @@ namespace BaseFrame
 			BottomLeft,  
 			BottomCenter,  
 			BottomRight  
+		}
+
+		public enum eMissionType
+		{
+			Stage,
+			Daily,
+		}
+
+		public enum eDefinedvalue
+		{
+			DefinedValue_HookChargeTime = 3,
 		}
 
 		public enum eGlobal

@@ -34,6 +34,13 @@ namespace BaseFrame
 			Lobby_Btn_Partner,
 			MissionStageInfo,
 			MailSender,
+			BG = ItemRarity_Bg,
+			FRAME = ItemRarity_Frame,
+			GRADE = ItemRarity_Grade,
+			PARTNER = Lobby_Btn_Partner,
+			STORY_CHARACTER = MissionStageInfo,
+			MAIL = MailSender,
+			AtlasFishTankList = FishTankList,
 		}
 	}
 }

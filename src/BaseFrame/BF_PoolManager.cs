@@ -57,11 +57,11 @@ namespace BaseFrame
 		{
 			if (_isResetTransform)
 			{
-				return PoolManager.Pools[_category.ToString()].Spawn(_prefabName, Vector3.zero, Quaternion.identity);
+				return PathologicalGames.PoolManager.Pools[_category.ToString()].Spawn(_prefabName, Vector3.zero, Quaternion.identity);
 			}
 			else
 			{
-				return PoolManager.Pools[_category.ToString()].Spawn(_prefabName, true);
+				return PathologicalGames.PoolManager.Pools[_category.ToString()].Spawn(_prefabName, true);
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace BaseFrame
 		/// </summary>
 		public Transform SpawnEffect(string prefabName, float duration, Vector3 pos, Quaternion rot, Transform parent)
 		{
-			SpawnPool pool = PoolManager.Pools[ePoolMgrCategory.Effect.ToString()];
+			SpawnPool pool = PathologicalGames.PoolManager.Pools[ePoolMgrCategory.Effect.ToString()];
 			Transform t = pool.Spawn(prefabName);
 			t.transform.SetParentLocalReset(parent);
 			t.transform.localPosition = pos;
@@ -163,15 +163,15 @@ namespace BaseFrame
 		/// </summary>
 		public void DeSpawn(ePoolMgrCategory _category, Transform _inst, float _seconds = 0)
 		{
-			if (_inst != null && PoolManager.Pools[_category.ToString()].IsSpawned(_inst))
+			if (_inst != null && PathologicalGames.PoolManager.Pools[_category.ToString()].IsSpawned(_inst))
 			{
 				if (_seconds > 0)
 				{
-					PoolManager.Pools[_category.ToString()].Despawn(_inst, _seconds, PoolManager.Pools[_category.ToString()].transform);
+					PathologicalGames.PoolManager.Pools[_category.ToString()].Despawn(_inst, _seconds, PathologicalGames.PoolManager.Pools[_category.ToString()].transform);
 				}
 				else
 				{
-					PoolManager.Pools[_category.ToString()].Despawn(_inst, PoolManager.Pools[_category.ToString()].transform);
+					PathologicalGames.PoolManager.Pools[_category.ToString()].Despawn(_inst, PathologicalGames.PoolManager.Pools[_category.ToString()].transform);
 				}
 			}
 		}
@@ -193,14 +193,14 @@ namespace BaseFrame
 			foreach( tb_Pool tempPrefab in TempPrefabList )
 			{
 				SpawnPool TempPool;
-				if( !PoolManager.Pools.ContainsKey( tempPrefab.Category ) )
+				if( !PathologicalGames.PoolManager.Pools.ContainsKey( tempPrefab.Category ) )
 				{
-					TempPool = PoolManager.Pools.Create( tempPrefab.Category );
+					TempPool = PathologicalGames.PoolManager.Pools.Create( tempPrefab.Category );
 					TempPool.group.SetParent( transform );
 				}
 				else
 				{
-					TempPool = PoolManager.Pools[tempPrefab.Category];
+					TempPool = PathologicalGames.PoolManager.Pools[tempPrefab.Category];
 				}
 
 				// PrefabPool 생성
@@ -304,9 +304,9 @@ namespace BaseFrame
 
 			}
 			// PoolManager 생성
-			if (!PoolManager.Pools.ContainsKey(_category.ToString()))
+			if (!PathologicalGames.PoolManager.Pools.ContainsKey(_category.ToString()))
 			{
-				TempPool = PoolManager.Pools.Create(_category.ToString());
+				TempPool = PathologicalGames.PoolManager.Pools.Create(_category.ToString());
 				TempPool.group.SetParent(transform);
 			}
 
@@ -327,7 +327,7 @@ namespace BaseFrame
 					TempPrefabPool.limitAmount = limitAmount;
 					TempPrefabPool.limitFIFO = limitFIFO;
 
-					TempPool = PoolManager.Pools[_category.ToString()];
+					TempPool = PathologicalGames.PoolManager.Pools[_category.ToString()];
 					TempPool.CreatePrefabPool(TempPrefabPool);
 				}
 				else

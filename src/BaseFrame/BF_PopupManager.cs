@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using DorteTor.Service.Param;
-using DorteTor.Service.Enum;
 using System.Collections.Generic;
 
 namespace BaseFrame

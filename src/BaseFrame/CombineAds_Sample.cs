@@ -1,5 +1,4 @@
 using BaseFrame;
-using BaseFrame.REST;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

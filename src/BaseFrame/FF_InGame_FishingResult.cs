@@ -1119,7 +1119,7 @@ namespace BaseFrame
         public void OnBtnShare()
         {
             BF_Sound.Instance.PlayUiButtonSound();
-            BF_App.Instance.ActiveShare();
+            BF_App.Instance.ActiveShare(0);
         }
 
         private void DespawnAllMark()

@@ -4,7 +4,6 @@ using DorteTor.Data;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TMPro;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
@@ -3041,7 +3040,7 @@ namespace BaseFrame
                     damageValueSum += applyActiveTableDatum.DamageIncPer;
                 }
             }
-            var damageValue = activeTableDatum.Damage;
+            float damageValue = activeTableDatum.Damage;
             // Unlocked buff increases are percentages that add up before being applied once. A
             // base of 100 with buffs of 10 and 20 gives 100 + 100 × 30 / 100 = 130. The brake
             // result then scales this by the matching global multiplier.
@@ -3223,7 +3222,7 @@ namespace BaseFrame
                 }
             }
 
-            var damageValue = applyAutoTableDatum.Damage;
+            float damageValue = applyAutoTableDatum.Damage;
             // The auto skill damage uses the same additive percentage rule: a base of 80 with one
             // 25 buff gives 100.
             damageValue += (damageValue * damageValueSum) / 100;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Newtonsoft.Json.Linq;
-using zlib;
 
 #pragma warning disable 0219
 namespace BaseFrame

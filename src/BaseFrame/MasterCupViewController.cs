@@ -2,11 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using PlatformService;
 using DorteTor;
 using DorteTor.Service;
-using BaseFrame.BF_Extensions;
-using BaseFrame.BF_Defines;
 using DorteTor.Data;
 
 namespace BaseFrame

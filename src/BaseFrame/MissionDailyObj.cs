@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using DorteTor;
 using DorteTor.Data;
-using DorteTor.DynamicTextTable;
 using DorteTor.Service;
 using DorteTor.Service.Param;
 

@@ -4,9 +4,7 @@ using System.Linq;
 using UnityEngine;
 using DorteTor.Data;
 using DorteTor.Service.Param;
-using DorteTor.Service.Response;
-using DorteTor.GameIoc;
-using ReactionCore;
+using static DorteTor.GameIoc;
 
 
 namespace BaseFrame

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DorteTor;
 using DorteTor.Data;
-using DorteTor.DynamicTextTable;
 using DorteTor.Service;
 
 namespace BaseFrame

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using DorteTor.Data;
-using DorteTor.DynamicTextTable;
 using DorteTor.Service.Param;
 
 namespace BaseFrame

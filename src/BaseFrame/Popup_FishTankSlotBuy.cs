@@ -1,7 +1,6 @@
 using BaseFrame;
 using DorteTor;
 using DorteTor.Data;
-using DorteTor.UI;
 using System;
 using UniRx;
 using UnityEngine;
@@ -308,7 +307,7 @@ namespace DorteTor
             // The buff panel is always shown; only the text inside it is toggled by buff type.
             var isActiveFishTankBuffInfo = true;
             fishTankBuffInfo.SetActive(isActiveFishTankBuffInfo);
-            if (_fishtankRecord.FishtankBuffType != eFishTankBuffType.None)
+            if (_fishtankRecord.FishtankBuffType != FishTankBuffType.None)
             {
                 textFishTankBuff.enabled = true;
                 // The localization key is built from the numeric buff type, so every buff type
@@ -493,7 +492,7 @@ namespace DorteTor
             // values were set earlier.
             switch (_haveFishInfo.fishTankSlotType)
             {
-                case eFishTankSlotType.FISH:
+                case eFishTankSlotType.Fish:
                     {
                         var fishRecord = DorteTor.Data.TableData.Instance.GetFish(_haveFishInfo.fishIndex);
 

@@ -412,7 +412,7 @@ namespace BaseFrame
             }
 
             var itemInfoPopup = FlowNavigationHelper.PushPopup<Popup_CommonItemInfo>(ePopupUi.Popup_CommonItemInfo);
-            itemInfoPopup.OpenGainItem(nowMissionDataInfo.rewardIndex[_arrIndex], nowMissionDataInfo.rewardCount[_arrIndex]);
+            itemInfoPopup.OpenGainItem(nowMissionDataInfo.rewardIndex[_arrIndex], nowMissionDataInfo.rewardCount[_arrIndex], eCommonItemInfo_ButtonType.Normal);
         }
     }
 }

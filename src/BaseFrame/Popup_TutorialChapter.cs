@@ -2,7 +2,6 @@ using DG.Tweening;
 using DorteTor;
 using DorteTor.Data;
 using DorteTor.Service;
-using PlatformService;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

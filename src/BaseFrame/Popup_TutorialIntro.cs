@@ -1,4 +1,5 @@
 using DG.Tweening;
+using DorteTor;
 using DorteTor.Data;
 using DorteTor.Service;
 using System.Collections.Generic;

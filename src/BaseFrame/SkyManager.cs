@@ -203,7 +203,7 @@ namespace BaseFrame
 
 		void DespawnSky(GameObject _skyObj)
 		{
-			BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Sky, _skyObj.transform, skyDelay:0.0f);
+			BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Sky, _skyObj.transform, _seconds:0.0f);
 		}
 
 		GameObject SpawnCloud(int _m_nCloudNum)
@@ -213,7 +213,7 @@ namespace BaseFrame
 
 		void DespawnCloud(GameObject _cloudObj)
 		{
-			BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Sky, _cloudObj.transform, skyDelay:0.0f);
+			BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Sky, _cloudObj.transform, _seconds:0.0f);
 		}
 
 		void SetLight()

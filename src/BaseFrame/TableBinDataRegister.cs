@@ -1,6 +1,5 @@
 using System;
 using BaseFrame;
-using BaseFrame.Bin;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -137,7 +136,8 @@ namespace BaseFrame
 		Wait,
 		Progress,
 		Reward,
-		Complete
+		Complete,
+		Locked
 	}
 	public enum eMissionStoryActivePos
 	{

@@ -9,8 +9,6 @@ using DorteTor;
 using DorteTor.Service;
 
 using BaseFrame;
-using Stores;
-using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 
 

@@ -1,6 +1,6 @@
 using DorteTor.Data;
 using BaseFrame;
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using UnityEngine;
 
 namespace DorteTor

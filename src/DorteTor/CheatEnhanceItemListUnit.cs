@@ -1,6 +1,5 @@
 using UnityEngine;
 using UniRx;
-using UIDefine;
 using UnityEngine.UI;
 using DorteTor.Data;
 

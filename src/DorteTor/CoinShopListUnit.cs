@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using BaseFrame;
 
 using DorteTor.Data;
-using DorteTor.Service.Ioc;
 using DorteTor.Service.Param;
 
 
@@ -120,7 +119,7 @@ namespace DorteTor
             textName.text = $"{gradeShopRecord.ItemCount} {BF_Singleton<BF_Localization>.Instance.GetText("Common_ConsumeItemName_" + gradeShopRecord.ItemIndex, eTextCategory.Common)}";
 
             // 가격 정보.
-            _shopProductPrice.SetPrice(gradeShopRecord.CostIndex, gradeShopRecord.CostCount);
+            _shopProductPrice.SetPrice(gradeShopRecord.CostIndex, gradeShopRecord.CostCount, 0, 0);
 
             // 잠금, 품절 정보.
             SetGrade(gradeShopRecord, gradeItem);

@@ -145,7 +145,8 @@ namespace DorteTor
 	{
 		use,
 		sell,
-		gift
+		gift,
+		none
 	}
 	public enum ePageUi
 	{

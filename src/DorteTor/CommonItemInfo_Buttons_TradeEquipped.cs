@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using BaseFrame;
-using MEC;
 
 namespace DorteTor
 {
@@ -11,7 +10,7 @@ namespace DorteTor
         private Popup_HaveItemSelectList popupHaveItemSelectList = null;
         private Action m_didOk = null;
 
-        public override void Open(Popup_HaveItemSelectList _PopupHaveItemSelectList, ItemInfo _itemInfo, Action _didOk = null)
+        public void Open(Popup_HaveItemSelectList _PopupHaveItemSelectList, ItemInfo _itemInfo, Action _didOk = null)
         {
             SetActive(true);
 
@@ -49,7 +48,7 @@ namespace DorteTor
             // Inventory must be updated before the list refresh, or the refresh would still show
             // the item equipped.
             GameIoc.InventoryViewModel.SetUnEquipItem(itemInfo.itemType, itemInfo.itemUId);
-            popupHaveItemSelectList.SetRefresh();
+            popupHaveItemSelectList.SetData();
             m_didOk.CallSafe();
         }
     }

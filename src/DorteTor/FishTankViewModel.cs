@@ -6,7 +6,6 @@ using BaseFrame;
 using DorteTor.Data;
 using DorteTor.Service;
 using DorteTor.Service.Param;
-using DorteTor.Service.Response;
 
 namespace DorteTor
 {

@@ -39,7 +39,7 @@ namespace DorteTor
             foreach (var info in fishTankInfoList)
             {
                 var fishTankTable = Data.tb_FishTank.Manager.GetItemByIndex(info.index);
-                if (fishTankTable.FishtankBuffType == Data.eFishTankBuffType.None)
+                if (fishTankTable.FishtankBuffType == Data.FishTankBuffType.None)
                     continue;
 
                 var buffKey = "FishTank_Buff_" + ((int) fishTankTable.FishtankBuffType);

@@ -1,6 +1,4 @@
 using BaseFrame;
-using BaseFrame.ModelInterface;
-using BaseFrame.Network;
 using DG.Tweening;
 using DorteTor.Data;
 using DorteTor.Service;

@@ -2,7 +2,6 @@ using BaseFrame;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
-using UniRx.Triggers;
 
 namespace DorteTor
 {

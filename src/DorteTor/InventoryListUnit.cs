@@ -2,6 +2,7 @@ using System;
 using BaseFrame;
 using UnityEngine;
 using UnityEngine.UI;
+using DorteTor.Data;
 
 namespace DorteTor
 {

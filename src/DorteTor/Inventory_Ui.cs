@@ -7,7 +7,6 @@ using BaseFrame;
 using DorteTor;
 using DorteTor.Data;
 using DorteTor.Service;
-using DorteTor.Protocol;
 using UnityEngine.SceneManagement;
 
 namespace DorteTor

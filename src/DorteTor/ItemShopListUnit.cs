@@ -1,12 +1,10 @@
 using BaseFrame;
 using DorteTor.Data;
 using DorteTor.Service.Param;
-using Newtonsoft.Json.Linq;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
-using BaseFrame.Unity;
 
 namespace DorteTor
 {

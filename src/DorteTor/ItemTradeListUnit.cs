@@ -2,6 +2,7 @@ using BaseFrame;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
+using DorteTor.Data;
 
 namespace DorteTor {
     /// <summary>

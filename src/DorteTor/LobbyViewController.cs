@@ -859,7 +859,7 @@ namespace DorteTor
 					break;
 				case eLobbyMenuType.Inventory:
 					// 데이터 메니저 로컬 세팅.
-					BF_Singleton<BaseFrame.BF_DataManager>.Instance.selectInventoryListType = (eInventoryListType)0;
+					BF_Singleton<BaseFrame.BF_DataManager>.Instance.selectInventoryListType = 0;
 					var parameters = FlowNavigationHelper.SpawnParam();
 					parameters["did_ok"] = (Action)SetTopInfoMode;
 					FlowNavigationHelper.PushPage(ePageUi.Inventory_Ui, parameters);

@@ -1,5 +1,4 @@
 using BaseFrame;
-using BaseFrame.Network;
 using UnityEngine;
 using UnityEngine.UI;
 

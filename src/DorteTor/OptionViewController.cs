@@ -1,5 +1,5 @@
 using BaseFrame;
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -62,7 +62,7 @@ namespace DorteTor
             // the category.
             _giftOrUseBtn.onClick.RemoveAllListeners();
 
-            if (_type == PartnerInventoryCategory.cloth)
+            if (_type == PartnerInventoryCategory.Clothes)
             {
                 _giftOrUseBtn.onClick.AddListener(ButtonGift);
                 _giftOrUseText.text = BF_Localization.Instance.GetText("PartnerButton_Gift", eTextCategory.Partner);

@@ -2,7 +2,7 @@ using System.Linq;
 using System;
 using System.Collections.Generic;
 using BaseFrame;
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using DorteTor.Data;
 using DorteTor.Service;
 using DorteTor.Service.Param;
@@ -230,7 +230,7 @@ namespace DorteTor
         {
             ReadPartnerInfoAllService req = ReadPartnerInfoAllService.Spawn();
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 UpdatePartnerList(res.partner_status);
                 UpdateItems(res.partner_inven);
@@ -291,7 +291,7 @@ namespace DorteTor
             req.Context.change_name = nickname;
             req.Context.partner_idx = partnerIdx;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 // The event name is the parameter name followed by a space and the partner index,
                 // for example "Partner_NickName_Edit 3".
@@ -454,7 +454,7 @@ namespace DorteTor
             req.Context.item_idx = itemUId;
             req.Context.partner_idx = _selectedPartner.PartnerIndex;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 RemoveItem(itemUId);
                 ReplaceCostumes(new List<Costume>() { res.cur_costum });
@@ -476,7 +476,7 @@ namespace DorteTor
             req.Context.partner_item_idx = itemUId;
             req.Context.item_type = (int)itemData.ItemType;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 RemoveItem(itemUId);
                 GameIoc.PlayerViewModel.UpdatePlayer(res.player);
@@ -493,7 +493,7 @@ namespace DorteTor
             req.Context.item_idx = itemIndex;
             req.Context.partner_idx = partnerIndex;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 RemoveItem(itemUId);
                 // ReplacePartner runs before UpdateSkill, which only builds skill entries for
@@ -520,7 +520,7 @@ namespace DorteTor
                 count = x.GiftAmount.Value
             }).ToList();
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 ReplacePartner(res.partner_status, false);
                 UpdateItems(res.partner_inven);
@@ -788,7 +788,7 @@ namespace DorteTor
             req.Context.partner_idx = partnerIndex;
             req.Context.skill_idx = skillIndex;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 var updatedSkill = res.user_skill;
                 PartnerSkillDesc skill = _skillDescs[partnerIndex];
@@ -841,7 +841,7 @@ namespace DorteTor
             ReleaseActiveSkillService req = ReleaseActiveSkillService.Spawn();
             req.Context.skill_idx = skillIndex;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 UserPartnerSkill updatedSkill = res.user_skill;
                 PartnerSkillDesc skill = _skillDescs[partnerIndex];
@@ -884,7 +884,7 @@ namespace DorteTor
             req.Context.skill_id = skillId;
             req.Context.skill_buff_id = buffId;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 var updatedSkill = res.user_skill;
                 PartnerSkillDesc skill = _skillDescs[_selectedPartner.PartnerIndex];
@@ -908,7 +908,7 @@ namespace DorteTor
             req.Context.skill_idx = skillIndex;
             req.Context.partner_idx = _selectedPartner.PartnerIndex;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 var updatedSkill = res.user_skill;
                 PartnerSkillDesc skill = _skillDescs[partnerIndex];
@@ -948,7 +948,7 @@ namespace DorteTor
             ReleaseAutoSkillBuffService req = ReleaseAutoSkillBuffService.Spawn();
             req.Context.skill_id = skillId;
             req.Context.skill_buff_id = buffId;
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 var updatedSkill = res.user_skill;
                 PartnerSkillDesc skill = _skillDescs[_selectedPartner.PartnerIndex];
@@ -996,7 +996,7 @@ namespace DorteTor
             ChangePartnerService req = ChangePartnerService.Spawn();
             req.Context.partner_idx = partnerIndex;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 UpdatePartnerList(res.parner_info);
                 RefreshFishbowlPointNormalize();
@@ -1104,7 +1104,7 @@ namespace DorteTor
             req.Context.item_idx = itemIndex;
             req.Context.item_type = (int)itemType;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 UpdateCostume(res.cur_costum);
                 var eventName = tb_PartnerItem.Manager.GetItemByIndex(req.Context.item_idx).EventName;
@@ -1267,7 +1267,7 @@ namespace DorteTor
             req.Context.partner_idx = _selectedPartner.PartnerIndex;
             req.Context.fishbowl_id = fishBowlId;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 GameIoc.PlayerViewModel.UpdatePlayer(res.player);
                 GameIoc.InventoryViewModel.UpdateItems(res.drop_items, 1);
@@ -1332,7 +1332,7 @@ namespace DorteTor
             req.Context.partner_idx = _selectedPartner.PartnerIndex;
             req.Context.cheer_idx = cheerDesc.NextItem.Index;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 var removeMaterials = cheerDesc.Materials.Where(mate => mate != null)
                                                        .Select(x => new UniRx.Tuple<int, int>(x.ItemIndex, x.NeedAmount));
@@ -1376,7 +1376,7 @@ namespace DorteTor
             req.Context.partner_idx = _selectedPartner.PartnerIndex;
             req.Context.cheer_id = cheerId;
 
-            return req.Request(loading: true).OnSuccess(res =>
+            return req.Request(_showIndicator: true).OnSuccess(res =>
             {
                 var changedCheerId = res.user_cheer.cheer_id;
                 _cheers.ForEach(x => x.Selected = (x.CheerId == changedCheerId));

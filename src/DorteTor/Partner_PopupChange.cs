@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using BaseFrame.BF_Enum;
-using BaseFrame.BF_UI;
+using static BaseFrame.BF_Enum;
 using BaseFrame;
 using DorteTor.Service;
 using PathologicalGames;

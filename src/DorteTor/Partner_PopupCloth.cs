@@ -1,4 +1,4 @@
-using BaseFrame.BF_Enum;
+using static BaseFrame.BF_Enum;
 using BaseFrame;
 using DorteTor.Data;
 using DorteTor.Service;
@@ -672,7 +672,7 @@ namespace DorteTor
         {
             var currentPartnerIndex = GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex;
             var partsSoundNmae = string.Format(partsName, currentPartnerIndex);
-            var eSound = (eSound)System.Enum.Parse(typeof(eSound), partsSoundNmae);
+            var eSound = (BF_Enum.eSound)System.Enum.Parse(typeof(BF_Enum.eSound), partsSoundNmae);
             BF_Sound.Instance.PlayEffect(eSound);
         }
 

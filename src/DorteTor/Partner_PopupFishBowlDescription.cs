@@ -48,7 +48,7 @@ namespace DorteTor
             _baseBind.BlindImage.gameObject.SetActive(true);
             _baseBind.ReceiveReward.gameObject.SetActive(isReward);
             var fishBowlDesc = GameIoc.PartnerViewModel.GetFishBowlById(fishbowlId);
-            _baseBind.Title.text = BF_Singleton<BF_Localization>.Instance.GetFishbowlName(fishBowlDesc.Item.Index);
+            _baseBind.Title.text = BF_Singleton<BaseFrame.BF_Localization>.Instance.GetFishbowlName(fishBowlDesc.Item.Index);
             // Earlier reward clones are destroyed first, so reopening the panel for another bowl
             // never mixes two reward lists.
             RemoveList();

@@ -4,7 +4,6 @@ using UnityEngine;
 
 using BaseFrame;
 using DorteTor.Data;
-using DorteTor.Service.Ioc;
 
 namespace DorteTor
 {
@@ -57,7 +56,7 @@ namespace DorteTor
         public void OnBtnOk()
         {
             ShopViewModel shopViewModel = GameIoc.ViewModel.GetInstance<ShopViewModel>();
-            shopViewModel.PurchaseCurrencyShop(_productRecord, successAction: () =>
+            shopViewModel.PurchaseCurrencyShop(_productRecord, successCallback: () =>
             {
                 m_didOk.CallSafe();
                 FlowNavigationHelper.Pop(this);

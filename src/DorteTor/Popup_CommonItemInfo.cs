@@ -294,7 +294,7 @@ namespace DorteTor
             // here leaves the buttons as they were.
             if (eButtonType == eCommonItemInfo_ButtonType.Shop)
                 commonItemInfo_Buttons.OpenFromShop(tbShop, isPartnerItem, OnBtnOk);
-            else if (eButtonType == eCommonItemInfo_ButtonType.None)
+            else if (eButtonType == eCommonItemInfo_ButtonType.Normal)
                 commonItemInfo_Buttons.Open(eButtonType, tbItem, OnBtnOk);
             else if (eButtonType == eCommonItemInfo_ButtonType.InGame)
                 commonItemInfo_Buttons.OpenFromInGame(inGameUi, itemInfo, OnBtnOk);

@@ -96,7 +96,7 @@ namespace DorteTor
             return result;
         }
 
-        private void SetData()
+        public void SetData()
         {
             // The scroll position is reset to the top on every opening.
             content.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BaseFrame;
+using static BaseFrame.BF_Enum;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using BaseFrame;
 using UnityEngine;
-using Coffee.UIExtensions;
 using DG.Tweening;
 using DorteTor.Data;
 using DorteTor.Service;

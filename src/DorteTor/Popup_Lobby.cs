@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using BaseFrame;
-using Spine.Unity;
 
 namespace DorteTor
 {

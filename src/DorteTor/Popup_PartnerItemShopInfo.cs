@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using DorteTor.Data;
-using DorteTor.Service.Ioc;
 using BaseFrame;
 
 namespace DorteTor
@@ -42,7 +41,7 @@ namespace DorteTor
         {
             ShopViewModel shopViewModel = GameIoc.ViewModel.GetInstance<ShopViewModel>();
             shopViewModel.PurchasePartnerItemShop(_productRecord,
-            successAction: () =>
+            successCallback: () =>
             {
                 // The shop list is told to refresh before the success message opens and this popup
                 // closes.

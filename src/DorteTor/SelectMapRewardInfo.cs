@@ -104,7 +104,7 @@ namespace DorteTor
 				{
 					var param = FlowNavigationHelper.SpawnParam();
 					var popup = FlowNavigationHelper.PushPopup<Popup_MissionRewardReceiveNotify>(ePopupUi.Popup_MissionRewardReceiveNotify, param);
-					popup.SetData(res.player, res.reward_currencies, res.reward_items, res.reward_partner_invens, res.reward_gifts, res.reward_exp);
+					popup.SetData(res.player, res.reward_currencies, res.reward_items, res.reward_partner_invens, res.reward_gifts, res.reward_exp, null);
 
 					BF_Singleton<BF_DataManager>.Instance.playerData.SetStageRewardComplete(stageIndex);
 					this.RefreshRewardStatus();

@@ -210,7 +210,7 @@ namespace DorteTor
 			Labels["Text_MapName"].text = _tbStage.GetName();
 			Labels["Text_ConsumeHook"].text = $"{BF_Singleton<BF_Localization>.Instance.GetText("tb_Stage_Hook", eTextCategory.tb_Stage)} {_tbStage.CostHook}";
 			Labels["Text_MapInfo"].text = _tbStage.GetInfo();
-			Sprites["Map_Point"].transform.localPosition = new Vector3(_tbStage.MapPointPosition[0], _tbStage.MapPointPosition[1]);
+			Sprites["Map_Point"].transform.localPosition = new Vector3((float)_tbStage.MapPointPosition[0], (float)_tbStage.MapPointPosition[1]);
 
 			SetAchieveStar(AchieveStar);
 			SetHelpStar(helpStar);

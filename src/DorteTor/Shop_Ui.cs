@@ -7,7 +7,6 @@ using DG.Tweening;
 namespace DorteTor
 {
 	using Data;
-	using DorteTor.UI.CommonDialog;
 
 	public partial class Shop_Ui : BaseFrame.ViewController
 	{
@@ -91,7 +90,7 @@ namespace DorteTor
 
 			// The registration is undone in Hide; without that, a hidden shop would keep
 			// refreshing its list.
-			GameMessenger.Instance.Register<RefreshShopMessage>(this, (msg) =>
+			GameMessenger.Instance.Register<ShopViewController.RefreshShopMessage>(this, (msg) =>
 			{
 				RefreshShopList();
 			});

@@ -9,7 +9,6 @@ using DorteTor.Service;
 
 using UniRx;
 
-using Stores;
 using DorteTor.Data;
 
 using static BaseFrame.BF_Enum;

@@ -7,7 +7,7 @@ using DG.Tweening;
 using Newtonsoft.Json;
 
 using BaseFrame;
-using BaseFrame.PlatformService;
+using static BaseFrame.PlatformService;
 
 namespace DorteTor
 {
@@ -292,8 +292,8 @@ namespace DorteTor
 			StartCoroutine(XUpdate.Instance.Init (this , popupUpdateDataLoadingBar));
 			
 			// Local file access skips waiting for a download count and starts loading at once.
-			if( XUpdate.Instance.Settings.eFileAccess == XUpdate.Settings.FileAccess.LocalFirst ||
-			    XUpdate.Instance.Settings.eFileAccess == XUpdate.Settings.FileAccess.LocalOnly )
+			if( XUpdate.Instance.Settings.eFileAccess == XUpdate.FileAccess.LocalFirst ||
+			    XUpdate.Instance.Settings.eFileAccess == XUpdate.FileAccess.LocalOnly )
 			{
 				// 로컬 And 서버 로컬 사용할 때
 				StartLoading();

@@ -1,4 +1,3 @@
-using Stores;
 
 namespace DorteTor.Data
 {

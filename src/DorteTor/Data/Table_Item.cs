@@ -1,4 +1,3 @@
-using Stores;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -19,7 +18,13 @@ namespace DorteTor.Data
 		Gift = 38,
 		BuffUnlock = 39,
 		SkillUnlock = 40,
-        Hair = 41
+        Hair = 41,
+
+		// 상점 파트너 아이템 탭의 구간 (ShopViewModel): Boots~Hat, Suit~Consume 미만
+		Boots = AccHead,
+		Hat = AccArm,
+		Suit = PartnerUnlock,
+		Consume = Hair,
     }
 
 	public enum ShopType

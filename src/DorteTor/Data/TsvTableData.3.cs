@@ -7,7 +7,6 @@ using System.IO;
 namespace DorteTor.Data {
 	public partial class TsvTableData : MonoBehaviour {
 
-		protected Dictionary<int, tb_Contentsunlock> Contentsunlock = new Dictionary<int, tb_Contentsunlock>();
 		/// <summary>
 		/// Coroutine that loads one table. The caller must run it with StartCoroutine or yield on
 		/// it, or LoadData never finishes and rowDatas stays null.
@@ -84,7 +83,6 @@ namespace DorteTor.Data {
             return Contentsunlock.ContainsKey(index)? Contentsunlock[index] : null;
         }
 
-		protected Dictionary<int, tb_DailySupplies> DailySupplies = new Dictionary<int, tb_DailySupplies>();
 		protected virtual IEnumerator LoadDailySupplies(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "DailySupplies.txt");
@@ -135,7 +133,6 @@ namespace DorteTor.Data {
             return DailySupplies.ContainsKey(index)? DailySupplies[index] : null;
         }
 
-		protected Dictionary<int, tb_Definedvalue> Definedvalue = new Dictionary<int, tb_Definedvalue>();
 		protected virtual IEnumerator LoadDefinedvalue(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "Definedvalue.txt");
@@ -185,7 +182,6 @@ namespace DorteTor.Data {
             return Definedvalue.ContainsKey(index)? Definedvalue[index] : null;
         }
 
-		protected Dictionary<int, tb_EventDef> EventDef = new Dictionary<int, tb_EventDef>();
 		protected virtual IEnumerator LoadEventDef(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "EventDef.txt");
@@ -235,7 +231,6 @@ namespace DorteTor.Data {
             return EventDef.ContainsKey(index)? EventDef[index] : null;
         }
 
-		protected Dictionary<int, tb_EventAttendance> EventAttendance = new Dictionary<int, tb_EventAttendance>();
 		protected virtual IEnumerator LoadEventAttendance(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "EventAttendance.txt");
@@ -288,7 +283,6 @@ namespace DorteTor.Data {
             return EventAttendance.ContainsKey(index)? EventAttendance[index] : null;
         }
 
-		protected Dictionary<int, tb_ExternalUrl> ExternalUrl = new Dictionary<int, tb_ExternalUrl>();
 		protected virtual IEnumerator LoadExternalUrl(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "ExternalUrl.txt");
@@ -337,7 +331,6 @@ namespace DorteTor.Data {
             return ExternalUrl.ContainsKey(index)? ExternalUrl[index] : null;
         }
 
-		protected Dictionary<int, tb_FinalPinCombo> FinalPinCombo = new Dictionary<int, tb_FinalPinCombo>();
 		protected virtual IEnumerator LoadFinalPinCombo(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "FinalPinCombo.txt");
@@ -386,11 +379,6 @@ namespace DorteTor.Data {
             return FinalPinCombo.ContainsKey(index)? FinalPinCombo[index] : null;
         }
 
-		/// <summary>
-		/// The dictionary holds the extended tb_FinalPinInfoEx type, so callers get the Ex members
-		/// without casting.
-		/// </summary>
-		protected Dictionary<int, tb_FinalPinInfoEx> FinalPinInfo = new Dictionary<int, tb_FinalPinInfoEx>();
 		protected virtual IEnumerator LoadFinalPinInfo(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "FinalPinInfo.txt");
@@ -445,7 +433,6 @@ namespace DorteTor.Data {
             return FinalPinInfo.ContainsKey(index)? FinalPinInfo[index] : null;
         }
 
-		protected Dictionary<int, tb_FishEx> Fish = new Dictionary<int, tb_FishEx>();
 		protected virtual IEnumerator LoadFish(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "Fish.txt");
@@ -570,7 +557,6 @@ namespace DorteTor.Data {
             return Fish.ContainsKey(index)? Fish[index] : null;
         }
 
-		protected Dictionary<int, tb_FishAddLength> FishAddLength = new Dictionary<int, tb_FishAddLength>();
 		protected virtual IEnumerator LoadFishAddLength(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "FishAddLength.txt");
@@ -621,7 +607,6 @@ namespace DorteTor.Data {
             return FishAddLength.ContainsKey(index)? FishAddLength[index] : null;
         }
 
-		protected Dictionary<int, tb_FishEventConditionEx> FishEventCondition = new Dictionary<int, tb_FishEventConditionEx>();
 		protected virtual IEnumerator LoadFishEventCondition(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "FishEventCondition.txt");
@@ -675,7 +660,6 @@ namespace DorteTor.Data {
             return FishEventCondition.ContainsKey(index)? FishEventCondition[index] : null;
         }
 
-		protected Dictionary<int, tb_FishEventGroup> FishEventGroup = new Dictionary<int, tb_FishEventGroup>();
 		protected virtual IEnumerator LoadFishEventGroup(string basePath)
 		{
 			var filePath = Path.Combine(basePath, "FishEventGroup.txt");

@@ -12,54 +12,6 @@ namespace DorteTor.Data
 	/// </summary>
 	public partial class TsvTableData : MonoBehaviour
 	{
-		/// <summary>
-		/// FishEventGroupCondition Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_FishEventGroupCondition> FishEventGroupCondition = null;
-		/// <summary>
-		/// FishEventList Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_FishEventListEx> FishEventList = null;
-		/// <summary>
-		/// FishRarityRate Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_FishRarityRate> FishRarityRate = null;
-		/// <summary>
-		/// FishRarityRateSub Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_FishRarityRateSub> FishRarityRateSub = null;
-		/// <summary>
-		/// FishScale Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_FishScale> FishScale = null;
-		/// <summary>
-		/// FishTank Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_FishTank> FishTank = null;
-		/// <summary>
-		/// Global Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_Global> Global = null;
-		/// <summary>
-		/// GradeShop Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_GradeShop> GradeShop = null;
-		/// <summary>
-		/// Help Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_Help> Help = null;
-		/// <summary>
-		/// InventorySlot Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_InventorySlot> InventorySlot = null;
-		/// <summary>
-		/// Item Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_ItemEx> Item = null;
-		/// <summary>
-		/// Itemattribute Raw 데이타
-		/// </summary>
-		protected Dictionary<int, tb_Itemattribute> Itemattribute = null;
 
 		#region Function To Read TSV
 

@@ -7,21 +7,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData : MonoBehaviour
     {
-        /// <summary>
-        /// None of these dictionaries is created here. Each must be assigned before its Load
-        /// coroutine runs, because the loaders write into them with the indexer.
-        /// </summary>
-        protected Dictionary<int, tb_MissionDaily> MissionDaily;
-        protected Dictionary<int, tb_MissionAchieve> MissionAchieve;
-        protected Dictionary<int, tb_MissionSudden> MissionSudden;
-        protected Dictionary<int, tb_MissionSuddenFirstRate> MissionSuddenFirstRate;
-        protected Dictionary<int, tb_MissionSuddenSecond> MissionSuddenSecond;
-        protected Dictionary<int, tb_MissionPlatformAchieve> MissionPlatformAchieve;
-        protected Dictionary<int, tb_MissionItem> MissionItem;
-        protected Dictionary<int, tb_MissionStageStory> MissionStageStory;
-        protected Dictionary<int, tb_MissionSuddenStory> MissionSuddenStory;
-        protected Dictionary<int, tb_Partner> Partner;
-        protected Dictionary<int, tb_PartnerCheerEx> PartnerCheer;
 
         protected virtual System.Collections.IEnumerator LoadMissionDaily(string basePath)
         {

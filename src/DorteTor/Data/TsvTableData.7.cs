@@ -10,7 +10,6 @@ namespace DorteTor.Data
 {
 	public partial class TsvTableData : MonoBehaviour
 	{
-		protected Dictionary<int, tb_RankReward> RankReward;
 
 		protected virtual IEnumerator LoadRankReward(string basePath)
 		{
@@ -90,11 +89,6 @@ namespace DorteTor.Data
 			return RankReward.ContainsKey(index) ? RankReward[index] : null;
 		}
 
-		/// <summary>
-		/// Must be created before LoadRetry runs, because rows are written into it with the
-		/// indexer.
-		/// </summary>
-		protected Dictionary<int, tb_Retry> Retry;
 
 		protected virtual IEnumerator LoadRetry(string basePath)
 		{
@@ -145,7 +139,6 @@ namespace DorteTor.Data
 			return Retry.ContainsKey(index) ? Retry[index] : null;
 		}
 
-		protected Dictionary<int, tb_Shop> Shop;
 
 		protected virtual IEnumerator LoadShop(string basePath)
 		{
@@ -218,7 +211,6 @@ namespace DorteTor.Data
 			return Shop.ContainsKey(index) ? Shop[index] : null;
 		}
 
-		protected Dictionary<int, tb_ShopCategory> ShopCategory;
 
 		protected virtual IEnumerator LoadShopCategory(string basePath)
 		{
@@ -270,7 +262,6 @@ namespace DorteTor.Data
 			return ShopCategory.ContainsKey(index) ? ShopCategory[index] : null;
 		}
 
-		protected Dictionary<int, tb_TapCategory> TapCategory;
 
 		protected virtual IEnumerator LoadTapCategory(string basePath)
 		{
@@ -325,7 +316,6 @@ namespace DorteTor.Data
 			return TapCategory.ContainsKey(index) ? TapCategory[index] : null;
 		}
 
-		protected Dictionary<int, tb_SeparationCategory> SeparationCategory;
 
 		protected virtual IEnumerator LoadSeparationCategory(string basePath)
 		{
@@ -376,7 +366,6 @@ namespace DorteTor.Data
 			return SeparationCategory.ContainsKey(index) ? SeparationCategory[index] : null;
 		}
 
-		protected Dictionary<int, tb_ProductList> ProductList;
 
 		protected virtual IEnumerator LoadProductList(string basePath)
 		{
@@ -447,7 +436,6 @@ namespace DorteTor.Data
 			return ProductList.ContainsKey(index) ? ProductList[index] : null;
 		}
 
-		protected Dictionary<int, tb_StackBoostInfoEx> StackBoostInfo;
 
 		protected virtual IEnumerator LoadStackBoostInfo(string basePath)
 		{
@@ -500,7 +488,6 @@ namespace DorteTor.Data
 			return StackBoostInfo.ContainsKey(index) ? StackBoostInfo[index] : null;
 		}
 
-		protected Dictionary<int, tb_Stage> Stage;
 
 		protected virtual IEnumerator LoadStage(string basePath)
 		{
@@ -565,7 +552,6 @@ namespace DorteTor.Data
 			return Stage.ContainsKey(index) ? Stage[index] : null;
 		}
 
-		protected Dictionary<int, tb_StagePenality> StagePenality;
 
 		protected virtual IEnumerator LoadStagePenality(string basePath)
 		{
@@ -620,7 +606,6 @@ namespace DorteTor.Data
 			return StagePenality.ContainsKey(index) ? StagePenality[index] : null;
 		}
 
-		protected Dictionary<int, tb_StatusEffectDefEx> StatusEffectDef;
 
 		protected virtual IEnumerator LoadStatusEffectDef(string basePath)
 		{
@@ -706,7 +691,6 @@ namespace DorteTor.Data
 			return StatusEffectDef.ContainsKey(index) ? StatusEffectDef[index] : null;
 		}
 
-		protected Dictionary<int, tb_SupplyBox> SupplyBox;
 
 		protected virtual IEnumerator LoadSupplyBox(string basePath)
 		{

@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index; a later row with a repeated Index wins.
-        /// </summary>
-        protected Dictionary<int, tb_PartnerFishBowl> PartnerFishBowl;
 
         /// <summary>
         /// Coroutine: loads PartnerFishBowl.txt, keeping rows of exactly 9 cells.

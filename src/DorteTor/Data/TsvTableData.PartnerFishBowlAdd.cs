@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index, one entry per Index.
-        /// </summary>
-        protected Dictionary<int, tb_PartnerFishBowlAdd> PartnerFishBowlAdd;
 
         /// <summary>
         /// Coroutine: loads PartnerFishBowlAdd.txt, keeping rows of exactly 4 cells.

@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index; a later duplicate replaces an earlier one.
-        /// </summary>
-        protected Dictionary<int, tb_PartnerFishing> PartnerFishing;
 
         /// <summary>
         /// Coroutine: loads PartnerFishing.txt, accepting only rows with exactly 5 cells.

@@ -8,11 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by their Index column; a later row with the same Index replaces the earlier
-        /// one here.
-        /// </summary>
-        protected Dictionary<int, tb_PartnerSkillPassiveEx> PartnerSkillPassive;
 
         /// <summary>
         /// Coroutine: reads PartnerSkillPassive.txt, skips the header row, and registers every row

@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by their Index column; a duplicate Index replaces the earlier entry.
-        /// </summary>
-        protected Dictionary<int, tb_PartnerStatusEx> PartnerStatus;
 
         /// <summary>
         /// Coroutine: reads PartnerStatus.txt and registers rows with exactly 45 cells.

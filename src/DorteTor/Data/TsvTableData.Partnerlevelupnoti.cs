@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index; a repeated Index replaces the earlier row.
-        /// </summary>
-        protected Dictionary<int, tb_Partnerlevelupnoti> Partnerlevelupnoti;
 
         /// <summary>
         /// Coroutine: loads Partnerlevelupnoti.txt, keeping rows of exactly 6 cells.

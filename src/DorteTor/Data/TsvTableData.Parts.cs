@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index; a duplicate Index keeps the last row.
-        /// </summary>
-        protected Dictionary<int, tb_Parts> Parts;
 
         /// <summary>
         /// Coroutine: loads Parts.txt, keeping rows of exactly 3 cells.

@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index; a later duplicate replaces an earlier one.
-        /// </summary>
-        protected Dictionary<int, tb_Pool> Pool;
 
         /// <summary>
         /// Coroutine: loads Pool.txt, keeping rows of exactly 9 cells.

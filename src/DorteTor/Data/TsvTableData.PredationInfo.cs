@@ -8,10 +8,6 @@ namespace DorteTor.Data
 {
     public partial class TsvTableData
     {
-        /// <summary>
-        /// Rows keyed by Index; a later row with the same Index replaces the earlier one.
-        /// </summary>
-        protected Dictionary<int, tb_PredationInfo> PredationInfo;
 
         /// <summary>
         /// Coroutine: loads PredationInfo.txt, keeping rows of exactly 12 cells.

@@ -11,11 +11,6 @@ namespace DorteTor.Data
 {
 	public partial class TsvTableData : MonoBehaviour
 	{
-		protected Dictionary<int, tb_PartnerItemEx> PartnerItem;
-		protected Dictionary<int, tb_PartnerSkillActiveEx> PartnerSkillActive;
-		protected Dictionary<int, tb_PartnerSkillActiveBuffEx> PartnerSkillActiveBuff;
-		protected Dictionary<int, tb_PartnerSkillAutoEx> PartnerSkillAuto;
-		protected Dictionary<int, tb_PartnerSkillAutoBuffEx> PartnerSkillAutoBuff;
 
 		protected virtual IEnumerator LoadPartnerItem(string basePath)
 		{

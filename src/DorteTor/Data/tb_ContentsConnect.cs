@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using MEC;
 using Newtonsoft.Json;
 using UnityEngine;
 using DG.Tweening;
-using Stores;
 using DorteTor.Data;
 
 namespace DorteTor.Data

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine;
 using DorteTor.Define;
-using UI.Common;
 
 namespace DorteTor.Data
 {

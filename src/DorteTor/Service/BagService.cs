@@ -42,7 +42,7 @@ namespace DorteTor.Service
 	        public Player player;
 	        public List<Tool> tools;
 	        public List<Item> items;
-	        public List<Material> materials;
+	        public List<Param.Material> materials;
         }
 
     }

@@ -50,7 +50,7 @@ namespace DorteTor.Service
 		{
 			// Passing false skips the wait indicator; the response arrives through the returned
 			// wait object, not here.
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<GameRunService, GameRunService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static GameRunService Spawn()

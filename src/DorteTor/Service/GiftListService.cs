@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/gift"; } }
 		public WaitForResponse<GiftListService, GiftListService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<GiftListService, GiftListService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static GiftListService Spawn()

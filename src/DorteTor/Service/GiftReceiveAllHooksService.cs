@@ -42,7 +42,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/gift/recvAllHooks"; } }
 		public WaitForResponse<GiftReceiveAllHooksService, GiftReceiveAllHooksService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<GiftReceiveAllHooksService, GiftReceiveAllHooksService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static GiftReceiveAllHooksService Spawn()

@@ -39,7 +39,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/gift/recvAllItems"; } }
 		public WaitForResponse<GiftReceiveAllItemsService, GiftReceiveAllItemsService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<GiftReceiveAllItemsService, GiftReceiveAllItemsService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static GiftReceiveAllItemsService Spawn()

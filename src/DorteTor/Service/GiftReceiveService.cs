@@ -39,7 +39,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/gift/recvGift"; } }
 		public WaitForResponse<GiftReceiveService, GiftReceiveService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<GiftReceiveService, GiftReceiveService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static GiftReceiveService Spawn()

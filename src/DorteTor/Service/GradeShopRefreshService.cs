@@ -39,7 +39,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/shop/refreshGradeShop"; } }
 		public WaitForResponse<GradeShopRefreshService, GradeShopRefreshService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<GradeShopRefreshService, GradeShopRefreshService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static GradeShopRefreshService Spawn()

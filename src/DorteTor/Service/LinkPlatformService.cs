@@ -37,7 +37,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/user/pf/con"; } }
 		public WaitForResponse<LinkPlatformService, LinkPlatformService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<LinkPlatformService, LinkPlatformService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static LinkPlatformService Spawn()

@@ -47,7 +47,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/lobby"; } }
 		public WaitForResponse<LobbyService, LobbyService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<LobbyService, LobbyService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static LobbyService Spawn()

@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/fishTank/lock"; } }
 		public WaitForResponse<LockFishTankService, LockFishTankService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<LockFishTankService, LockFishTankService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static LockFishTankService Spawn()

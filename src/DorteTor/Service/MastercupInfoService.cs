@@ -36,7 +36,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mastercup"; } }
 		public WaitForResponse<MastercupInfoService, MastercupInfoService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MastercupInfoService, MastercupInfoService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MastercupInfoService Spawn()

@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mastercup/join"; } }
 		public WaitForResponse<MastercupJoinService, MastercupJoinService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MastercupJoinService, MastercupJoinService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MastercupJoinService Spawn()

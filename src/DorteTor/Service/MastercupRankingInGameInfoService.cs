@@ -35,7 +35,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mastercup/ranking/ig"; } }
 		public WaitForResponse<MastercupRankingInGameInfoService, MastercupRankingInGameInfoService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MastercupRankingInGameInfoService, MastercupRankingInGameInfoService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MastercupRankingInGameInfoService Spawn()

@@ -48,7 +48,7 @@ namespace DorteTor.Service
 
 		public WaitForResponse<MastercupRankingInfoService, MastercupRankingInfoService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MastercupRankingInfoService, MastercupRankingInfoService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MastercupRankingInfoService Spawn()

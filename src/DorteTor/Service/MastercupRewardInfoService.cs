@@ -33,7 +33,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mastercup/reward/info"; } }
 		public WaitForResponse<MastercupRewardInfoService, MastercupRewardInfoService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MastercupRewardInfoService, MastercupRewardInfoService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MastercupRewardInfoService Spawn()

@@ -31,7 +31,7 @@ namespace DorteTor.Service
 		/// </summary>
 		public WaitForResponse<MastercupRewardService, MastercupRewardService.ResponseContext> Request()
 		{
-			return NetworkService.Request(this, Context, true);
+			return NetworkService.Request<MastercupRewardService, MastercupRewardService.ResponseContext>(this, Context, true);
 		}
 
 		public static MastercupRewardService Spawn()

@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mission/accept"; } }
 		public WaitForResponse<MissionAcceptService, MissionAcceptService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MissionAcceptService, MissionAcceptService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MissionAcceptService Spawn()

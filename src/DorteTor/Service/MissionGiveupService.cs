@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mission/giveup"; } }
 		public WaitForResponse<MissionGiveupService, MissionGiveupService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MissionGiveupService, MissionGiveupService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MissionGiveupService Spawn()

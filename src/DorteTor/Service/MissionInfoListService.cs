@@ -33,7 +33,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mission"; } }
 		public WaitForResponse<MissionInfoListService, MissionInfoListService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MissionInfoListService, MissionInfoListService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MissionInfoListService Spawn()

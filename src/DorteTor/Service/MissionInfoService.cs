@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mission/info"; } }
 		public WaitForResponse<MissionInfoService, MissionInfoService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MissionInfoService, MissionInfoService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MissionInfoService Spawn()

@@ -45,7 +45,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/mission/reward"; } }
 		public WaitForResponse<MissionRewardService, MissionRewardService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MissionRewardService, MissionRewardService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MissionRewardService Spawn()

@@ -38,7 +38,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/fishTank/moveFish"; } }
 		public WaitForResponse<MoveFishService, MoveFishService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<MoveFishService, MoveFishService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static MoveFishService Spawn()

@@ -39,7 +39,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/user/at/reg"; } }
 		public WaitForResponse<NewAccountService, NewAccountService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<NewAccountService, NewAccountService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static NewAccountService Spawn()

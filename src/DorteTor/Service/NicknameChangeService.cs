@@ -32,7 +32,7 @@ namespace DorteTor.Service
 		public string Url { get { return "/user/nick/chng"; } }
 		public WaitForResponse<NicknameChangeService, NicknameChangeService.ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<NicknameChangeService, NicknameChangeService.ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static NicknameChangeService Spawn()

@@ -1,6 +1,7 @@
 using DorteTor.Service.Param;
 using System;
 using UnityEngine;
+using BaseFrame;
 
 namespace DorteTor.Service
 {

@@ -18,7 +18,7 @@ namespace DorteTor.Service
         {
             // Unlike the other services here, this one always passes true, so the loading
             // indicator cannot be turned off for this call.
-            return NetworkService.Request(this, Context, true);
+            return NetworkService.Request<ReadBoxService, ResponseContext>(this, Context, true);
 		}
 
         public static ReadBoxService Spawn()

@@ -19,7 +19,7 @@ namespace DorteTor.Service
         /// </summary>
         public WaitForResponse<ReadGradeItemService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ReadGradeItemService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ReadGradeItemService Spawn()

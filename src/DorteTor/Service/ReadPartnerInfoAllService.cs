@@ -17,7 +17,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ReadPartnerInfoAllService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ReadPartnerInfoAllService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ReadPartnerInfoAllService Spawn()

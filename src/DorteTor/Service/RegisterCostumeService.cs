@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<RegisterCostumeService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<RegisterCostumeService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static RegisterCostumeService Spawn()

@@ -14,7 +14,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ReinforceService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ReinforceService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ReinforceService Spawn()

@@ -15,7 +15,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ReleaseActiveSkillBuffService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ReleaseActiveSkillBuffService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ReleaseActiveSkillBuffService Spawn()

@@ -17,7 +17,7 @@ namespace DorteTor.Service
 
 		public WaitForResponse<ReleaseActiveSkillService, ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<ReleaseActiveSkillService, ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static ReleaseActiveSkillService Spawn()

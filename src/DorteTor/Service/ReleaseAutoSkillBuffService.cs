@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ReleaseAutoSkillBuffService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ReleaseAutoSkillBuffService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ReleaseAutoSkillBuffService Spawn()

@@ -17,7 +17,7 @@ namespace DorteTor.Service
 
 		public WaitForResponse<ReleaseAutoSkillService, ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<ReleaseAutoSkillService, ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static ReleaseAutoSkillService Spawn()

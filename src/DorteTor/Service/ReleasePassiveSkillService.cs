@@ -18,7 +18,7 @@ namespace DorteTor.Service
 
 		public WaitForResponse<ReleasePassiveSkillService, ResponseContext> Request(bool _showIndicator = true)
 		{
-			return NetworkService.Request(this, Context, _showIndicator);
+			return NetworkService.Request<ReleasePassiveSkillService, ResponseContext>(this, Context, _showIndicator);
 		}
 
 		public static ReleasePassiveSkillService Spawn()

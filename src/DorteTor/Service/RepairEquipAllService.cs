@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<RepairEquipAllService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<RepairEquipAllService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static RepairEquipAllService Spawn()

@@ -15,7 +15,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<RepairService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<RepairService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static RepairService Spawn()

@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<RetryFishingEndService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<RetryFishingEndService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static RetryFishingEndService Spawn()

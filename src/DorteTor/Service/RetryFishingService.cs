@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<RetryFishingService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<RetryFishingService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static RetryFishingService Spawn()

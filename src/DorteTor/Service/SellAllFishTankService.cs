@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<SellAllFishTankService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<SellAllFishTankService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static SellAllFishTankService Spawn()

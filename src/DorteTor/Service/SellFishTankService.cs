@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<SellFishTankService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<SellFishTankService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static SellFishTankService Spawn()

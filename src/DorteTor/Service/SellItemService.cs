@@ -15,7 +15,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<SellItemService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<SellItemService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static SellItemService Spawn()

@@ -17,7 +17,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<SellMaxFishTankService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<SellMaxFishTankService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static SellMaxFishTankService Spawn()

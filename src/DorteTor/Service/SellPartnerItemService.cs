@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<SellPartnerItemService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<SellPartnerItemService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static SellPartnerItemService Spawn()

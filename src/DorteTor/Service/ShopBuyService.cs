@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ShopBuyService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ShopBuyService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ShopBuyService Spawn()

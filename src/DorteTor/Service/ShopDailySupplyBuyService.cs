@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ShopDailySupplyBuyService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ShopDailySupplyBuyService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ShopDailySupplyBuyService Spawn()

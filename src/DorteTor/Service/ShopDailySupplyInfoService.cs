@@ -18,7 +18,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ShopDailySupplyInfoService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ShopDailySupplyInfoService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ShopDailySupplyInfoService Spawn()

@@ -17,7 +17,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<ShopInfomaitionService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<ShopInfomaitionService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static ShopInfomaitionService Spawn()

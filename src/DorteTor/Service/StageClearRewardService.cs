@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<StageClearRewardService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<StageClearRewardService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static StageClearRewardService Spawn()

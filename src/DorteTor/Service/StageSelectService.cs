@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<StageSelectService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<StageSelectService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static StageSelectService Spawn()

@@ -15,7 +15,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<SwitchingAquariumService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<SwitchingAquariumService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static SwitchingAquariumService Spawn()

@@ -16,7 +16,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<TierUpService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<TierUpService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static TierUpService Spawn()

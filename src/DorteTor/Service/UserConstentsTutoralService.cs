@@ -15,7 +15,7 @@ namespace DorteTor.Service
 
         public WaitForResponse<UserConstentsTutoralService, ResponseContext> Request(bool _showIndicator = true)
         {
-            return NetworkService.Request(this, Context, _showIndicator);
+            return NetworkService.Request<UserConstentsTutoralService, ResponseContext>(this, Context, _showIndicator);
         }
 
         public static UserConstentsTutoralService Spawn()

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace BaseFrame
+{
+	/// <summary>
+	/// 낚싯줄. 장착한 줄의 색(시작, 끝)과 줄이 이어진 대상, 줄이 물에 떨어졌는지를 가진다.
+	/// </summary>
+	public class FF_RodLine : MonoBehaviour
+	{
+		[HideInInspector] public string startHexColor = string.Empty;
+		[HideInInspector] public string endHexColor = string.Empty;
+		[HideInInspector] public bool isFallDownWater;
+		[HideInInspector] public Transform target;
+	}
+}

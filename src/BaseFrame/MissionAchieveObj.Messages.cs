@@ -1,0 +1,9 @@
+namespace BaseFrame
+{
+    public partial class MissionAchieveObj
+    {
+        public struct RefreshAllMessage
+        {
+        }
+    }
+}

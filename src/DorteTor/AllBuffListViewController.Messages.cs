@@ -1,0 +1,9 @@
+namespace DorteTor
+{
+  public partial class AllBuffListViewController
+  {
+    public struct ChangePartnerBuff
+    {
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace DorteTor.Data
+{
+    /// <summary>
+    /// The row type that tb_FishEventCondition's Manager and the loader store; it adds nothing to the base row.
+    /// </summary>
+    public class tb_FishEventConditionEx : tb_FishEventCondition
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace DorteTor
+{
+	public partial class FishTank_FishListViewController
+	{
+		public struct CloseMessage
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace DorteTor
+{
+    public partial class Partner3DObjectViewController
+    {
+        public struct ChangePartnerMessage
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace DorteTor
+{
+  public partial class PartnerFishingViewController
+  {
+    public struct RefreshMessage
+    {
+    }
+
+    public struct CastingMessage
+    {
+    }
+  }
+}

@@ -1,0 +1,9 @@
+namespace DorteTor
+{
+    public partial class Popup_FishTankChange
+    {
+        public struct ChangedMessage
+        {
+        }
+    }
+}

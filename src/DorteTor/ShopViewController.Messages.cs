@@ -1,0 +1,9 @@
+namespace DorteTor
+{
+	public partial class ShopViewController
+	{
+		public struct RefreshShopMessage
+		{
+		}
+	}
+}

@@ -1,0 +1,200 @@
+// Stands in for the game server and the data (CDN) server: the routes of DorteTor/Service over plain JSON, on 127.0.0.1.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Answers every POST route with code 1000 (the game's success code, WaitForResponse.IsSuccess)
+	/// and the top-level fields of PlayerState.json, overridden by its "routes" section for that
+	/// route; the string values "$NICKNAME" and "$NOW" become the account's nickname and the server
+	/// time. Accounts (id -> nickname) are kept in the data folder. GET /cdn/new_table/NAME serves
+	/// the table files, GET /cdn/new_table/list.txt lists them, "name TAB bytes" a line.
+	/// </summary>
+	public sealed class Server : IDisposable
+	{
+		const int Fine = 1000;
+		const int NoAccount = 1101;
+		const int Unauthorized = 401;
+		const string Token = "fft";
+		const string Cdn = "/cdn/new_table/";
+
+		readonly HttpListener _listener = new HttpListener();
+		readonly string _tablesFolder;
+		readonly string _accountsFile;
+		readonly JsonObject _state;
+		readonly Dictionary<string, string> _accounts;
+		readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
+
+		public int Port { get; }
+		public string Url { get { return "http://127.0.0.1:" + Port; } }
+
+		/// <param name="port">0 picks a free port.</param>
+		/// <param name="dataFolder">where the accounts file is kept.</param>
+		/// <param name="tablesFolder">src/Resources/new_table.</param>
+		public Server(int port, string dataFolder, string tablesFolder)
+		{
+			if (port == 0)
+			{
+				var probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+			}
+			Port = port;
+			_tablesFolder = tablesFolder;
+			Directory.CreateDirectory(dataFolder);
+			_accountsFile = Path.Combine(dataFolder, "server_accounts.json");
+			_accounts = File.Exists(_accountsFile)
+				? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(_accountsFile))
+				: new Dictionary<string, string>();
+			using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("PlayerState.json"))
+				_state = (JsonObject)JsonNode.Parse(s);
+
+			_listener.Prefixes.Add(Url + "/");
+			_listener.Start();
+			Task.Run(Listen);
+		}
+
+		async Task Listen()
+		{
+			while (_listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try { ctx = await _listener.GetContextAsync(); }
+				catch (Exception) { return; }
+				try { Handle(ctx); }
+				catch (Exception e) { Console.Error.WriteLine("GameServer: " + e.Message); ctx.Response.StatusCode = 500; }
+				ctx.Response.Close();
+			}
+		}
+
+		void Handle(HttpListenerContext ctx)
+		{
+			string path = ctx.Request.Url.AbsolutePath;
+			byte[] body;
+			if (ctx.Request.HttpMethod == "GET" && path.StartsWith(Cdn))
+			{
+				string file = Path.Combine(_tablesFolder, Path.GetFileName(path.Substring(Cdn.Length)));
+				if (path == Cdn + "list.txt")
+					body = Encoding.UTF8.GetBytes(string.Join("\n", Tables().Select(f => Path.GetFileName(f) + "\t" + new FileInfo(f).Length)));
+				else if (File.Exists(file))
+					body = File.ReadAllBytes(file);
+				else
+				{
+					ctx.Response.StatusCode = 404;
+					return;
+				}
+				ctx.Response.ContentType = "text/plain; charset=utf-8";
+			}
+			else if (ctx.Request.HttpMethod == "POST")
+			{
+				string text = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
+				var request = string.IsNullOrWhiteSpace(text) ? new JsonObject() : (JsonObject)JsonNode.Parse(text);
+				string token = null;
+				body = Encoding.UTF8.GetBytes(Answer(path, request, ctx.Request.Headers[Token], ref token));
+				if (token != null)
+					ctx.Response.AddHeader(Token, token);
+				ctx.Response.ContentType = "application/json";
+			}
+			else
+			{
+				ctx.Response.StatusCode = 404;
+				return;
+			}
+			ctx.Response.ContentLength64 = body.Length;
+			ctx.Response.OutputStream.Write(body, 0, body.Length);
+		}
+
+		string Answer(string route, JsonObject request, string token, ref string newToken)
+		{
+			string id;
+			switch (route)
+			{
+				case "/ci":
+					var ci = Reply(route);
+					ci["gs_host"] = "http://127.0.0.1";
+					ci["gs_port"] = Port;
+					ci["gd_cdn_url"] = Url + "/cdn";
+					// The data version, on which the game fetches the tables again: the newest table file's time.
+					ci["gd_ver_code"] = (int)(Tables().Max(File.GetLastWriteTimeUtc).Ticks / TimeSpan.TicksPerSecond % int.MaxValue);
+					return Fill(ci, null);
+				case "/gameRun":
+					id = (string)request["id"];
+					if (id == null || !_accounts.ContainsKey(id))
+						return Code(NoAccount);
+					break;
+				case "/cheat/gameRun":
+					id = _accounts.FirstOrDefault(a => a.Value == (string)request["nickname"]).Key;
+					if (id == null)
+						return Code(NoAccount);
+					break;
+				case "/user/at/reg":
+					id = (string)request["id"];
+					_accounts[id] = (string)request["nickname"];
+					Save();
+					break;
+				default:
+					if (token == null || !_tokens.TryGetValue(token, out id))
+						return Code(Unauthorized);
+					if (route == "/user/nick/chng")
+					{
+						_accounts[id] = (string)request["nickname"];
+						Save();
+					}
+					return Fill(Reply(route), _accounts[id]);
+			}
+			newToken = Guid.NewGuid().ToString("N");
+			_tokens[newToken] = id;
+			return Fill(Reply(route), _accounts[id]);
+		}
+
+		IEnumerable<string> Tables()
+		{
+			return Directory.GetFiles(_tablesFolder, "*.txt").Where(f => Path.GetFileName(f) != "list.txt").OrderBy(f => f, StringComparer.Ordinal);
+		}
+
+		JsonObject Reply(string route)
+		{
+			var reply = new JsonObject { ["code"] = Fine };
+			foreach (var field in _state)
+				if (field.Key != "routes")
+					reply[field.Key] = field.Value?.DeepClone();
+			if (_state["routes"]?[route] is JsonObject own)
+				foreach (var field in own)
+					reply[field.Key] = field.Value?.DeepClone();
+			return reply;
+		}
+
+		static string Fill(JsonObject reply, string nickname)
+		{
+			return reply.ToJsonString()
+				.Replace("\"$NOW\"", JsonSerializer.Serialize(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")))
+				.Replace("\"$NICKNAME\"", JsonSerializer.Serialize(nickname ?? string.Empty));
+		}
+
+		static string Code(int code)
+		{
+			return new JsonObject { ["code"] = code }.ToJsonString();
+		}
+
+		void Save()
+		{
+			File.WriteAllText(_accountsFile, JsonSerializer.Serialize(_accounts));
+		}
+
+		public void Dispose()
+		{
+			_listener.Close();
+		}
+	}
+}
