@@ -37,7 +37,11 @@ namespace Player
 				{
 					EngineHost.Frame();
 					if (lines.TryTake(out string command))
-						Console.WriteLine(EngineHost.Command(command));
+					{
+						string screen = EngineHost.Command(command);
+						if (screen.Length > 0)
+							Console.WriteLine(screen);
+					}
 				}
 			}
 		}

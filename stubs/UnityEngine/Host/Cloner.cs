@@ -86,7 +86,7 @@ namespace UnityEngine
 		// the engine's own components keep their state in [SerializeField] fields or auto-properties.
 		internal static bool IsSerialized(FieldInfo f)
 		{
-			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || (f.Attributes & FieldAttributes.NotSerialized) != 0) return false;
+			if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			bool engineProperty = f.DeclaringType.Assembly == typeof(Object).Assembly && f.Name.EndsWith("k__BackingField");
 			if (!f.IsPublic && !engineProperty && !f.IsDefined(typeof(SerializeField), true)) return false;
 			var t = f.FieldType;
