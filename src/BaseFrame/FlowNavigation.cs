@@ -49,7 +49,7 @@ namespace BaseFrame
 		{
 			SceneController sceneController = FindObjectOfType<SceneController>();
 			if (sceneController != null)
-				sceneController.Initialize(null);
+				sceneController.Initialize(new Parameters());
 		}
 
 		protected override void Awake()
@@ -121,7 +121,7 @@ namespace BaseFrame
 
 			SceneController newScene = FindObjectOfType<SceneController>();
 			if (newScene != null)
-				newScene.Initialize(configuration.Parameters);
+				newScene.Initialize(GetParameters(configuration));
 		}
 
 		/// <summary>
@@ -130,7 +130,7 @@ namespace BaseFrame
 		public T PushUi<T>(FlowNavigationConfiguration configuration) where T : Component
 		{
 			Entry entry = Spawn(configuration);
-			Show(entry, configuration.Parameters);
+			Show(entry, GetParameters(configuration));
 			return entry.View.GetComponent<T>();
 		}
 
@@ -146,7 +146,7 @@ namespace BaseFrame
 		{
 			Entry entry = Spawn(configuration);
 			yield return entry.View.StartCoroutine(entry.View.PrepareShow());
-			Show(entry, configuration.Parameters);
+			Show(entry, GetParameters(configuration));
 		}
 
 		/// <summary>
@@ -197,6 +197,15 @@ namespace BaseFrame
 				View = view,
 				HideCallback = configuration.HideCallback,
 			};
+		}
+
+		/// <summary>
+		/// Screens and scenes read their parameters without checking for null, so none given
+		/// means an empty set.
+		/// </summary>
+		static Parameters GetParameters(FlowNavigationConfiguration configuration)
+		{
+			return configuration.Parameters ?? new Parameters();
 		}
 
 		void Show(Entry entry, Parameters parameters)

@@ -4,7 +4,7 @@ namespace DorteTor
 	public enum ProtocolResult
 	{
 		ClientNetworkRequestFail = -1,	// 클라이언트 내부 통신 실패
-		Fine = 0,
+		Fine = 1000,						// ProtocolResultCode.ErrNone: WaitForResponse.IsSuccess counts only 1000
 		ForceLogoutRequired = 401,
 		AppUpdateRequie = 1091,
 		AdbanLogin = 1104,
@@ -13,7 +13,7 @@ namespace DorteTor
 
 	public enum eProtocol
 	{
-		SUCCESS = 0,
+		SUCCESS = 1000,
 		NOT_FOUND_USER_MAP_INFO = 401,
 		NOT_RUNNING_MTS = 1402,	// ErrNotInProgressMastercup
 	}
