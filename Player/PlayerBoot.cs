@@ -11,7 +11,7 @@ namespace Player
 	{
 		/// <summary>
 		/// Starts the server stand-in on 127.0.0.1 (port 0 = a free one), gives the engine the data
-		/// folder and src/Resources, points the scene data's $SERVER_URL at the server and loads
+		/// folder and src/Resources, points the scene data's $SERVER_URL and the web hosts at the server and loads
 		/// Entry. The caller runs the frames and disposes the server.
 		/// </summary>
 		public static Server Start(string dataFolder, int port)
@@ -20,6 +20,8 @@ namespace Player
 			var server = new Server(port, dataFolder, Path.Combine(resources, "new_table"));
 			EngineHost.Init(dataFolder, resources);
 			EngineHost.Variables["SERVER_URL"] = server.Url;
+			// The "more games" list's host (MoreManager) is the server stand-in too.
+			EngineHost.Hosts["https://cdn.example"] = server.Url;
 			SceneManager.LoadScene("Entry");
 			return server;
 		}

@@ -82,6 +82,7 @@ public class FlowNavigationTests
 		Assert.True(EngineHost.RunUntil(() => TableData.Instance.IsComplete(), 60f), "tables did not load");
 		BF_PoolManager.Instance.Init(BF_UiManager.Instance, 0f, 1f);
 		Assert.True(EngineHost.RunUntil(() => BF_PoolManager.Instance.bLoaded, 60f), "pools did not load");
+		GameSession.HookNavigation();
 
 		// A page is shown with its parameters.
 		Parameters pageParameters = FlowNavigationHelper.SpawnParam();

@@ -1024,7 +1024,7 @@ namespace BaseFrame
                     break;
 
                 case eInGameStatus.Fishing_Hifive:
-                    BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Object, sunGlasses);
+                    BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.PlayerAccessories, sunGlasses);
                     SetInvoke(eCoroutineType.InvokeFishingHiFive_1, 0.8f);
                     break;
                 case eInGameStatus.Fishing_Hifive_1:

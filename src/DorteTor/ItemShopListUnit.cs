@@ -370,7 +370,10 @@ namespace DorteTor
                 if (false == FlowNavigationHelper.HasPopup(ePopupUi.Popup_CommonItemInfo))
                 {
                     Popup_CommonItemInfo popup = FlowNavigationHelper.PushPopup<Popup_CommonItemInfo>(ePopupUi.Popup_CommonItemInfo);
-                    popup.Open(_productRecord, _itemRecord, eCommonItemInfo_ButtonType.Shop, null);
+                    if (null != _itemRecord)
+                        popup.Open(_productRecord, _itemRecord, eCommonItemInfo_ButtonType.Shop, null);
+                    else
+                        popup.Open(_productRecord, _partnerRecord, eCommonItemInfo_ButtonType.Shop, null);
                 }
             }
             else if (null != _userGradeItem)

@@ -32,6 +32,7 @@ namespace BestHTTP
         readonly HTTPMethods _method;
         readonly List<KeyValuePair<string, string>> _headers = new List<KeyValuePair<string, string>>();
         Task<HTTPResponse> _task;
+        int _sentFrame;
 
         public byte[] RawData;
         public HTTPRequestStates State { get; private set; }
@@ -56,6 +57,7 @@ namespace BestHTTP
             Response = null;
             Exception = null;
             _task = SendAsync();
+            _sentFrame = UnityEngine.Time.frameCount;
             return this;
         }
 
@@ -80,11 +82,12 @@ namespace BestHTTP
             }
         }
 
-        /// <summary>True while the request is pending; on completion sets State, Response and Exception.</summary>
+        /// <summary>True while the request is pending; on completion sets State, Response and Exception.
+        /// As BestHTTP's HTTPManager.OnUpdate, a finished request is seen no earlier than the frame after Send.</summary>
         public bool MoveNext()
         {
             if (_task == null || State != HTTPRequestStates.Processing) return false;
-            if (!_task.IsCompleted) return true;
+            if (!_task.IsCompleted || UnityEngine.Time.frameCount == _sentFrame) return true;
             if (_task.Status == TaskStatus.RanToCompletion)
             {
                 Response = _task.Result;

@@ -1,5 +1,6 @@
 // Stands in for the game server and the data (CDN) server: the routes of DorteTor/Service over plain JSON, on 127.0.0.1.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -18,7 +19,8 @@ namespace GameServer
 	/// and the top-level fields of PlayerState.json, overridden by its "routes" section for that
 	/// route; the string values "$NICKNAME" and "$NOW" become the account's nickname and the server
 	/// time. Accounts (id -> nickname) are kept in the data folder. GET /cdn/new_table/NAME serves
-	/// the table files, GET /cdn/new_table/list.txt lists them, "name TAB bytes" a line.
+	/// the table files, GET /cdn/new_table/list.txt lists them, "name TAB bytes" a line;
+	/// GET /new_morelist/.../morelist.json the "more games" list and any other path under it an image.
 	/// </summary>
 	public sealed class Server : IDisposable
 	{
@@ -27,6 +29,9 @@ namespace GameServer
 		const int Unauthorized = 401;
 		const string Token = "fft";
 		const string Cdn = "/cdn/new_table/";
+		const string MoreGames = "/new_morelist/";
+		// One transparent pixel: every image of the "more games" page.
+		static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg==");
 
 		readonly HttpListener _listener = new HttpListener();
 		readonly string _tablesFolder;
@@ -35,6 +40,8 @@ namespace GameServer
 		readonly Dictionary<string, string> _accounts;
 		readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
 
+		/// <summary>The routes posted to, in order.</summary>
+		public ConcurrentQueue<string> Routes { get; } = new ConcurrentQueue<string>();
 		public int Port { get; }
 		public string Url { get { return "http://127.0.0.1:" + Port; } }
 
@@ -96,8 +103,11 @@ namespace GameServer
 				}
 				ctx.Response.ContentType = "text/plain; charset=utf-8";
 			}
+			else if (ctx.Request.HttpMethod == "GET" && path.StartsWith(MoreGames))
+				body = path.EndsWith(".json") ? Encoding.UTF8.GetBytes(MoreGamesList()) : Png;
 			else if (ctx.Request.HttpMethod == "POST")
 			{
+				Routes.Enqueue(path);
 				string text = new StreamReader(ctx.Request.InputStream, Encoding.UTF8).ReadToEnd();
 				var request = string.IsNullOrWhiteSpace(text) ? new JsonObject() : (JsonObject)JsonNode.Parse(text);
 				string token = null;
@@ -156,6 +166,20 @@ namespace GameServer
 			newToken = Guid.NewGuid().ToString("N");
 			_tokens[newToken] = id;
 			return Fill(Reply(route), _accounts[id]);
+		}
+
+		// The "more games" list (MoreManager): its six page images and twelve games, every image here.
+		string MoreGamesList()
+		{
+			string images = Url + MoreGames + "arcade/";
+			var list = new JsonObject { ["DENY_APPID"] = "", ["RATE"] = 10 };
+			foreach (string key in new[] { "BG_IMG_URL_COL", "GOTIT_IMG_URL", "ICONBACK_IMG_URL", "MORE_IMG_URL", "START_IMG_URL", "X_IMG_URL" })
+				list[key] = images + key.ToLowerInvariant();
+			var games = new JsonArray();
+			for (int i = 1; i <= 12; i++)
+				games.Add(new JsonObject { ["AOS_PACKAGE"] = "example.game" + i, ["AOS_ALLOW_CONTRY_CODE"] = "", ["AOS_DENY_CONTRY_CODE"] = "", ["IMG_URL"] = images + "game" + i });
+			list["PACKAGE"] = games;
+			return list.ToJsonString();
 		}
 
 		IEnumerable<string> Tables()

@@ -62,7 +62,18 @@ namespace UnityEngine.UI
         public void RefillCells(int offset = 0)
         {
             ReturnCells();
-            for (var i = 0; i < totalCount; i++)
+            AddCells();
+        }
+
+        // As the real view fills its viewport each frame: cells up to totalCount not built yet are added at the end.
+        protected virtual void LateUpdate()
+        {
+            AddCells();
+        }
+
+        void AddCells()
+        {
+            for (var i = _cells.Count; i < totalCount; i++)
             {
                 var name = prefabNameFunc != null ? prefabNameFunc(i) : prefabPoolName;
                 var cell = BF_PoolManager.Instance.SpawnUi(BF_PoolManager.ePoolMgrCategory.Ui, name);

@@ -1,6 +1,8 @@
-// Stands in for UnityEngine.Events: UnityEvent with runtime listeners, and the UnityAction delegates.
+// Stands in for UnityEngine.Events: UnityEvent with runtime and persistent (inspector-wired) listeners, and the UnityAction delegates.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.Events
 {
@@ -11,10 +13,41 @@ namespace UnityEngine.Events
 	public abstract class UnityEventBase
 	{
 		[NonSerialized] internal readonly List<Delegate> m_Calls = new List<Delegate>();
+		[SerializeField] internal PersistentCall[] m_PersistentCalls = new PersistentCall[0];
 		public void RemoveAllListeners() { m_Calls.Clear(); }
+		public int GetPersistentEventCount() { return m_PersistentCalls.Length; }
 		internal void AddCall(Delegate d) { if (d != null) m_Calls.Add(d); }
 		internal void RemoveCall(Delegate d) { m_Calls.Remove(d); }
-		internal void InvokeAll(Action<Delegate> call) { foreach (var d in m_Calls.ToArray()) call(d); }
+		// Persistent calls run first, then the runtime listeners, as in Unity.
+		internal void InvokeAll(Action<Delegate> call, params object[] args)
+		{
+			foreach (var p in m_PersistentCalls) p?.Invoke(args);
+			foreach (var d in m_Calls.ToArray()) call(d);
+		}
+	}
+
+	// A listener wired in the inspector: a method of the target (of a component, when the target is a GameObject),
+	// given the event's arguments when it takes them (dynamic), else none (void).
+	[Serializable]
+	internal class PersistentCall
+	{
+		[SerializeField] internal Object m_Target;
+		[SerializeField] internal string m_MethodName;
+
+		internal void Invoke(object[] args)
+		{
+			if (!Object.Alive(m_Target)) return;
+			var targets = m_Target is GameObject go ? go.GetComponents<Component>().Cast<object>() : new object[] { m_Target };
+			foreach (var t in targets)
+			{
+				var m = t.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+					.FirstOrDefault(x => x.Name == m_MethodName && (x.GetParameters().Length == args.Length || x.GetParameters().Length == 0));
+				if (m == null) continue;
+				try { m.Invoke(t, m.GetParameters().Length == 0 ? null : args); }
+				catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+				return;
+			}
+		}
 	}
 
 	[Serializable]
@@ -30,6 +63,6 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction<T0> call) { AddCall(call); }
 		public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
-		public void Invoke(T0 arg0) { InvokeAll(d => ((UnityAction<T0>)d)(arg0)); }
+		public void Invoke(T0 arg0) { InvokeAll(d => ((UnityAction<T0>)d)(arg0), arg0); }
 	}
 }

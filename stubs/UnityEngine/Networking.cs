@@ -20,6 +20,8 @@ namespace UnityEngine.Networking
 		internal static Transfer Start(string url)
 		{
 			var t = new Transfer();
+			foreach (var host in EngineHost.Hosts)
+				if (url.StartsWith(host.Key, StringComparison.OrdinalIgnoreCase)) url = host.Value + url.Substring(host.Key.Length);
 			t.Task = Task.Run(() => t.Run(url));
 			return t;
 		}

@@ -16,6 +16,7 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			var t = systemTypeInstance ?? typeof(Object);
+			path = path.Replace('\\', '/');
 			if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)) return As(Prefab(path, t), t);
 			if (t == typeof(Object))
 			{

@@ -123,7 +123,12 @@ namespace UnityEngine
 			var t = v.GetType();
 			if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType) return v;
 			if (depth > 7) return Skip;
-			if (v is UnityEventBase) return Activator.CreateInstance(t, true);
+			if (v is UnityEventBase ev)
+			{
+				var e = (UnityEventBase)Activator.CreateInstance(t, true);
+				e.m_PersistentCalls = CloneValue(ev.m_PersistentCalls, map, depth + 1) as PersistentCall[] ?? new PersistentCall[0];
+				return e;
+			}
 			if (v is Array a)
 			{
 				if (a.Rank != 1) return Skip;

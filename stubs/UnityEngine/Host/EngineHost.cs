@@ -15,6 +15,8 @@ namespace UnityEngine
 		static readonly ConcurrentQueue<Action> s_Posted = new ConcurrentQueue<Action>();
 
 		public static IDictionary<string, string> Variables { get; } = new Dictionary<string, string>();
+		// The device's name lookup: a web address starting with a key is fetched from its value instead.
+		public static IDictionary<string, string> Hosts { get; } = new Dictionary<string, string>();
 		public static bool QuitRequested { get; internal set; }
 		internal static string ResourcesRoot { get; private set; }
 

@@ -1,0 +1,50 @@
+using System.Linq;
+using BaseFrame;
+using DorteTor;
+using Xunit;
+
+// Entry -> Gdpr -> Title -> Lobby as a player starts the game: a new account, then the next start.
+[Collection("EngineHost")]
+public class BootTests
+{
+	[Fact]
+	public void NewPlayerNamesTheAccountAndReachesTheLobby()
+	{
+		GameSession.BootToLobby("Skipper");
+
+		Assert.Equal(new[] { "/ci", "/gameRun", "/user/at/reg", "/lobby", "/partner/partnerinfoAll" },
+			GameSession.Server.Routes.Take(5));
+		Assert.Equal("Skipper", BF_DataManager.Instance.playerData.nickName);
+		// A new player starts in the tutorial: its intro greets the player by name over the lobby.
+		string screen = GameSession.Command("show");
+		Assert.Contains("Lobby_Ui", screen);
+		Assert.Contains("Popup_TutorialIntro", screen);
+		Assert.Contains("Skipper", screen);
+	}
+
+	[Fact]
+	public void TheNicknameCheckRefusesSpecialCharacters()
+	{
+		string popup = GameSession.NewAccount();
+		GameSession.EnterNickname(popup, "Bad!");
+
+		Assert.Contains("The nickname contains characters that are not allowed.", GameSession.Command("show"));
+		Assert.NotNull(GameSession.Find<Popup_InputNickName>());
+		Assert.DoesNotContain("/user/at/reg", GameSession.Server.Routes);
+	}
+
+	[Fact]
+	public void TheNextStartLogsStraightIn()
+	{
+		GameSession.BootToLobby("Skipper");
+
+		// The lobby set "MoreGame": the next start shows the more-games page before it logs in.
+		GameSession.Start(GameSession.DataFolder, () => GameSession.Find<MoreButton>() != null);
+		GameSession.Command("tap " + GameSession.PathOf(GameSession.Find<MoreButton>()));
+		GameSession.WaitForLobby();
+
+		Assert.Contains("/gameRun", GameSession.Server.Routes);
+		Assert.DoesNotContain("/user/at/reg", GameSession.Server.Routes);
+		Assert.Equal("Skipper", BF_DataManager.Instance.playerData.nickName);
+	}
+}

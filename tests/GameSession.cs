@@ -1,0 +1,112 @@
+extern alias PlayerApp;
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Runtime.CompilerServices;
+using BaseFrame;
+using DorteTor;
+using DorteTor.Data;
+using UnityEngine;
+using Xunit;
+
+// The game as the Player runs it, for the job tests: the server stand-in, a fresh data folder,
+// the Entry scene and the player loop; the device's typed lines go through Command.
+public static class GameSession
+{
+	public static GameServer.Server Server { get; private set; }
+	public static string DataFolder { get; private set; }
+
+	/// <summary>Starts the game on Entry (a new data folder unless one is given); runs it until the Title offers the login.</summary>
+	public static void Start(string dataFolder = null, Func<bool> until = null)
+	{
+		Server?.Dispose();
+		// One process runs every test: what a new start would have fresh is made fresh here.
+		typeof(SceneController).GetField("_isLoadedBootstrap", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		foreach (var type in typeof(BaseTable).Assembly.GetTypes())
+			if (typeof(BaseTable).IsAssignableFrom(type))
+				(type.GetField("Manager", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as IDictionary)?.Clear();
+		PathologicalGames.PoolManager.Pools.Clear();
+		BF_App.isMoregame = false;
+		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "gamesession_" + Guid.NewGuid().ToString("N"));
+		Directory.SetCurrentDirectory(RepoRoot());
+		Server = PlayerApp::Player.PlayerBoot.Start(DataFolder, 0);
+		Assert.True(RunUntil(() => Find<FlowNavigation>() != null, 10f), "no navigation");
+		HookNavigation();
+		until = until ?? (() => Find<CertificationViewController>()?.transform.Find("GuestButton").gameObject.activeInHierarchy == true);
+		Assert.True(RunUntil(until, 60f), "the start stopped\n" + Command("show"));
+	}
+
+	/// <summary>FlowNavigationHelper hooks the navigation (made if none) in its static constructor, once per
+	/// process; a test with a navigation of its own runs this again.</summary>
+	public static void HookNavigation()
+	{
+		var hook = new DynamicMethod("hook", null, Type.EmptyTypes, typeof(FlowNavigationHelper).Module, true);
+		hook.GetILGenerator().Emit(OpCodes.Call, typeof(FlowNavigationHelper).TypeInitializer);
+		hook.GetILGenerator().Emit(OpCodes.Ret);
+		hook.Invoke(null, null);
+	}
+
+	/// <summary>A new player: Guest, OK on the guest notice, the nickname typed, OK; then the lobby.</summary>
+	public static void BootToLobby(string nickname = "tester")
+	{
+		EnterNickname(NewAccount(), nickname);
+		WaitForLobby();
+	}
+
+	/// <summary>A new start up to the nickname popup (Guest, OK on the guest notice, no account); its path.</summary>
+	public static string NewAccount()
+	{
+		Start();
+		Do("tap GuestButton");
+		Assert.True(RunUntil(() => Find<BasePopup>() != null, 10f), "no guest notice\n" + Command("show"));
+		Do("tap " + PathOf(Find<BasePopup>()) + "/BtnOk");
+		Assert.True(RunUntil(() => Find<Popup_InputNickName>() != null, 10f), "no nickname popup\n" + Command("show"));
+		return PathOf(Find<Popup_InputNickName>());
+	}
+
+	public static void EnterNickname(string popup, string nickname)
+	{
+		Do("type " + popup + "/Input " + nickname);
+		Do("tap " + popup + "/BtnOk");
+		RunUntil(() => false, 1f);
+	}
+
+	public static void WaitForLobby()
+	{
+		Assert.True(RunUntil(() => Find<LobbyViewController>() != null && Find<LobbyViewController>().IsVisible, 30f), "no lobby\n" + Command("show"));
+		RunUntil(() => false, 1f);
+	}
+
+	public static string Command(string line) { return EngineHost.Command(line); }
+
+	public static bool RunUntil(Func<bool> condition, float seconds) { return EngineHost.RunUntil(condition, seconds); }
+
+	/// <summary>The active object of that type, or null.</summary>
+	public static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+	/// <summary>The object's path for a typed line, in quotes if it has spaces.</summary>
+	public static string PathOf(Component c)
+	{
+		string path = c.name;
+		for (var t = c.transform.parent; t != null; t = t.parent)
+			path = t.name + "/" + path;
+		return path.Contains(' ') ? "\"" + path + "\"" : path;
+	}
+
+	static void Do(string line)
+	{
+		string result = Command(line);
+		Assert.False(result.StartsWith("nothing") || result.StartsWith("no ") || result.StartsWith("not ") || result.Contains("threw"), line + ": " + result);
+	}
+
+	static string RepoRoot([CallerFilePath] string here = "")
+	{
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory, here })
+			for (var dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+				if (Directory.Exists(Path.Combine(dir.FullName, "src", "Resources")))
+					return dir.FullName;
+		throw new DirectoryNotFoundException("src/Resources");
+	}
+}

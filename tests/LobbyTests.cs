@@ -1,0 +1,170 @@
+using System.IO;
+using BaseFrame;
+using DorteTor;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// F17-F24 and the lobby hub (help, back key): reached from the lobby of a new player.
+[Collection("EngineHost")]
+public class LobbyTests
+{
+	static string Lobby;
+
+	static void Boot()
+	{
+		GameSession.BootToLobby("Skipper");
+		Lobby = GameSession.PathOf(GameSession.Find<LobbyViewController>());
+	}
+
+	// The new player's story: the intro's lines, then the first chapter's line.
+	static void FinishIntro()
+	{
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && GameSession.Find<Popup_TutorialChapter>() != null, 20f), Show());
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialChapter>()), 20f), Show());
+	}
+
+	static bool Next(Component popup)
+	{
+		popup?.SendMessage("OnBtnNext");
+		return popup == null;
+	}
+
+	static T Wait<T>() where T : Component
+	{
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
+		GameSession.RunUntil(() => false, 0.5f);
+		return GameSession.Find<T>();
+	}
+
+	static string Tap(string path)
+	{
+		string result = GameSession.Command("tap " + path);
+		Assert.True(result.StartsWith("tapped") || result.StartsWith("toggled"), result);
+		GameSession.RunUntil(() => false, 0.5f);
+		return Show();
+	}
+
+	static string Show() { return GameSession.Command("show"); }
+
+	static string Path(Component c) { return GameSession.PathOf(c); }
+
+	[Fact]
+	public void FishBookShowsTheCatchAndSendsACollectionReward()
+	{
+		Boot();
+		Tap(Lobby + "/_fishBookButton");
+		string book = Path(Wait<CollectionViewController>());
+		Assert.Contains("Item (Fish_1)", Show());
+		Assert.Contains("TutorialStory_Contents_4_1", Show());
+		Wait<Popup_ContentsTutorial>().OnBtnNext();
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_ContentsTutorial>() == null, 5f), Show());
+		Tap(book + "/TabReward");
+		Assert.Contains("[toggle off]", Show());
+		Assert.Contains("_rewardedButton", Tap(book + "/Reward/content/Cell0/_receiveButton"));
+		Assert.True(GameIoc.ViewModel.GetInstance<CollectionViewModel>().IsReceiveCompleteAchievementReward(3));
+		GameSession.Find<BasePopup>().BtnOk();
+		Tap(book + "/Reward/content/Cell0/_fishContent/Item (Fish_1)");
+		Wait<FishInfomationViewController>();
+		Assert.Contains("_worldRankerNickNameText \"Ace\"", Show());
+	}
+
+	[Fact]
+	public void RankingShowsTheSeasonItsRewardsAndPaysTheReward()
+	{
+		Boot();
+		Assert.Contains("RankingText \"2nd\"", Show());
+		Tap(Lobby + "/RankUiShowBtn");
+		string ranking = Path(Wait<RankingViewController>());
+		Assert.Contains("NickNameText \"Ace\"", Show());
+		Tap(ranking + "/RewardInfoBtn");
+		Assert.Contains("Count \"x500\"", Path(Wait<Ranking_PopupRewardInfo>()) + Show());
+		GameSession.Find<Ranking_PopupRewardInfo>().ButtonClose();
+		Tap(ranking + "/RewardedBtn");
+		Assert.Contains("Ranking_PopupMsg_Reward", Path(Wait<BasePopup>()) + Show());
+	}
+
+	[Fact]
+	public void MasterCupIsJoinedIntoTheCupGame()
+	{
+		Boot();
+		Tap(Lobby + "/_masterButton");
+		string cup = Path(Wait<MasterCupViewController>());
+		Assert.Contains("MentionInfo \"MasterCup_NonAttend\"", Show());
+		Tap(cup + "/RewardBtn");
+		Assert.Contains("Count \"x3000\"", Path(Wait<MasterCup_PopupRankRewardInfo>()) + Show());
+		GameSession.Find<MasterCup_PopupRankRewardInfo>().ButtonClose();
+		Tap(cup + "/EnterBtn");
+		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), Show());
+		Assert.Equal(BF_Enum.eInGameType.MasterCup, BF_DataManager.Instance.inGameType);
+	}
+
+	[Fact]
+	public void ProfileShowsTheGradeAndChangesTheNickname()
+	{
+		Boot();
+		FinishIntro();
+		Tap("_vipButton");
+		string profile = Path(Wait<MyProfileViewController>());
+		Assert.Contains("textGradeName \"UserGrade_Name_2\"", Show());
+		Assert.Contains("textUserGradePoint \"0/2000\"", Show());
+		Tap(profile + "/buttonNickNameChange");
+		string input = Path(Wait<Popup_InputNickName>());
+		GameSession.Command("type " + input + "/Input Mariner");
+		Tap(input + "/BtnChange");
+		Assert.Contains("textPlayerNickName \"Mariner\"", Show());
+		Assert.Equal("Mariner", BF_DataManager.Instance.playerData.nickName);
+	}
+
+	[Fact]
+	public void OptionsKeepMusicUnitAndLanguage()
+	{
+		Boot();
+		Tap(Lobby + "/_optionButton");
+		string option = Path(Wait<OptionViewController>());
+		Assert.DoesNotContain("Button_Gdpr", Show());
+		Tap(option + "/SetMusic/Off");
+		Assert.Contains("Cm [toggle off]", Tap(option + "/Ft"));
+		Assert.False(BF_Sound.Instance.LoadBGMOnOff());
+		Assert.Equal(BF_Enum.eUnitType.ft, BF_DataManager.Instance.distanceUnitType);
+		Tap(option + "/Button_Language");
+		Wait<Popup_LanguageViewController>().transform.Find("objectListGrid").GetChild(3).GetComponent<Button>().onClick.Invoke();
+		Assert.Equal((int)BF_Enum.eLanguage.Japanese, BF_App.Instance.LoadLanguage());
+		Tap(option + "/Button_Cs");
+		Assert.Contains("Option_Popup_Title", Path(Wait<CsViewController>()) + Show());
+	}
+
+	[Fact]
+	public void NewPlayerStoryStepsUpToTheFirstChapter()
+	{
+		Boot();
+		Assert.Contains("Welcome aboard", Show());
+		FinishIntro();
+		Assert.Equal(1, TutorialManager.Instance.lastChapterIndex);
+		Assert.DoesNotContain("Popup_Tutorial", Show());
+	}
+
+	[Fact]
+	public void HelpOpensAndTheBackKeyAsksToQuit()
+	{
+		Boot();
+		FinishIntro();
+		Tap(Lobby + "/_helpButton");
+		Tap(Path(Wait<PopupViewController>()) + "/BtnClose");
+		GameSession.Command("key Escape");
+		Assert.Contains("textInfo \"Quit the game?\"", Path(Wait<Popup_Lobby>()) + Show());
+		GameSession.Find<Popup_Lobby>().OnBtnOk();
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	[Fact]
+	public void PartnerRoomShareSavesTheScreenshot()
+	{
+		Boot();
+		Tap(Lobby + "/_partnerButton");
+		string room = Path(Wait<PartnerViewController>());
+		Tap(room + "/_partnerShareBtn");
+		Assert.True(File.Exists(System.IO.Path.Combine(Application.temporaryCachePath, "ffSharedImg.png")));
+	}
+}
