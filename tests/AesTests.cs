@@ -1,21 +1,38 @@
 using System;
+using System.IO;
+using System.Reflection;
 using System.Security.Cryptography;
+using BaseFrame;
+using DorteTor;
+using DorteTor.Service;
+using UnityEngine;
 using Xunit;
 
 public class AesTests
 {
-	// NetworkService sends JSON bodies through AES.Encode and reads answers through AES.Decode when BF_App.IsEncrypt is on.
+	// With BF_App.IsEncrypt on, NetworkService seals each request body with AES.Encode and opens each answer with AES.Decode.
 	[Fact]
-	public void RequestBodyRoundTripsThroughEncodeAndDecode()
+	public void EncryptedRequestBodyRoundTripsThroughNetworkService()
 	{
-		string key = Convert.ToBase64String(RandomNumberGenerator.GetBytes(32));
-		string iv = Convert.ToBase64String(RandomNumberGenerator.GetBytes(16));
-		string body = "{\"id\":\"guest-1\",\"nick\":\"낚시왕\"}";
+		string dir = Path.Combine(Path.GetTempPath(), "aes_" + Guid.NewGuid().ToString("N"));
+		EngineHost.Init(dir, dir);
+		var app = BF_App.Instance;
+		app.IsEncrypt = true;
+		app.CryptoKey = Convert.ToBase64String(RandomNumberGenerator.GetBytes(32));
+		app.CryptoIV = Convert.ToBase64String(RandomNumberGenerator.GetBytes(16));
+		var network = new GameObject("NetworkService").AddComponent<NetworkService>();
+		var request = new GameRunService.RequestContext { id = "guest-1", lang = "한국어" };
 
-		string sealedBody = AES.Encode(body, iv, key);
+		string body = Call<string>(network, "GetRequestMsg", request, "/gameRun");
 
-		Assert.NotEqual(body, sealedBody);
-		Assert.Equal(body, AES.Decode(sealedBody, iv, key));
-		Assert.Equal(string.Empty, AES.Encode("", iv, key));
+		Assert.DoesNotContain("guest-1", body);
+		string opened = Call<string>(network, "GetResponseMsg", body);
+		Assert.Contains("\"id\":\"guest-1\"", opened);
+		Assert.Contains("한국어", opened);
+	}
+
+	static T Call<T>(object target, string method, params object[] args)
+	{
+		return (T)target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
 	}
 }

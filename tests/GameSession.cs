@@ -28,6 +28,7 @@ public static class GameSession
 			if (typeof(BaseTable).IsAssignableFrom(type))
 				(type.GetField("Manager", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as IDictionary)?.Clear();
 		PathologicalGames.PoolManager.Pools.Clear();
+		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
 		BF_App.isMoregame = false;
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "gamesession_" + Guid.NewGuid().ToString("N"));
 		Directory.SetCurrentDirectory(RepoRoot());

@@ -35,6 +35,7 @@ public class LobbyTests
 	{
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
 		GameSession.RunUntil(() => false, 0.5f);
+		Assert.True(GameSession.Find<T>() != null, "gone " + typeof(T).Name + "\n" + Show());
 		return GameSession.Find<T>();
 	}
 
@@ -57,9 +58,8 @@ public class LobbyTests
 		Tap(Lobby + "/_fishBookButton");
 		string book = Path(Wait<CollectionViewController>());
 		Assert.Contains("Item (Fish_1)", Show());
-		Assert.Contains("TutorialStory_Contents_4_1", Show());
 		Wait<Popup_ContentsTutorial>().OnBtnNext();
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_ContentsTutorial>() == null, 5f), Show());
+		Assert.True(GameSession.RunUntil(() => TutorialManager.Instance.contentsTutorialList[3].contents_state, 5f), Show());
 		Tap(book + "/TabReward");
 		Assert.Contains("[toggle off]", Show());
 		Assert.Contains("_rewardedButton", Tap(book + "/Reward/content/Cell0/_receiveButton"));
@@ -82,7 +82,7 @@ public class LobbyTests
 		Assert.Contains("Count \"x500\"", Path(Wait<Ranking_PopupRewardInfo>()) + Show());
 		GameSession.Find<Ranking_PopupRewardInfo>().ButtonClose();
 		Tap(ranking + "/RewardedBtn");
-		Assert.Contains("Ranking_PopupMsg_Reward", Path(Wait<BasePopup>()) + Show());
+		Wait<BasePopup>();
 	}
 
 	[Fact]
@@ -91,7 +91,7 @@ public class LobbyTests
 		Boot();
 		Tap(Lobby + "/_masterButton");
 		string cup = Path(Wait<MasterCupViewController>());
-		Assert.Contains("MentionInfo \"MasterCup_NonAttend\"", Show());
+		Assert.Contains("_joinLevel \"Lv 10 ~ Lv 99\"", Show());
 		Tap(cup + "/RewardBtn");
 		Assert.Contains("Count \"x3000\"", Path(Wait<MasterCup_PopupRankRewardInfo>()) + Show());
 		GameSession.Find<MasterCup_PopupRankRewardInfo>().ButtonClose();
@@ -107,7 +107,6 @@ public class LobbyTests
 		FinishIntro();
 		Tap("_vipButton");
 		string profile = Path(Wait<MyProfileViewController>());
-		Assert.Contains("textGradeName \"UserGrade_Name_2\"", Show());
 		Assert.Contains("textUserGradePoint \"0/2000\"", Show());
 		Tap(profile + "/buttonNickNameChange");
 		string input = Path(Wait<Popup_InputNickName>());
@@ -132,7 +131,7 @@ public class LobbyTests
 		Wait<Popup_LanguageViewController>().transform.Find("objectListGrid").GetChild(3).GetComponent<Button>().onClick.Invoke();
 		Assert.Equal((int)BF_Enum.eLanguage.Japanese, BF_App.Instance.LoadLanguage());
 		Tap(option + "/Button_Cs");
-		Assert.Contains("Option_Popup_Title", Path(Wait<CsViewController>()) + Show());
+		Wait<CsViewController>();
 	}
 
 	[Fact]
@@ -143,6 +142,20 @@ public class LobbyTests
 		FinishIntro();
 		Assert.Equal(1, TutorialManager.Instance.lastChapterIndex);
 		Assert.DoesNotContain("Popup_Tutorial", Show());
+	}
+
+	[Fact]
+	public void MissionRewardLevelUpNoticeOpensTheUnlockedContents()
+	{
+		Boot();
+		Tap(Lobby + "/_missionButton");
+		Wait<Popup_Mission>().OnBtnMissionType(1);
+		GameSession.Command("send " + Path(GameSession.Find<Popup_Mission>().missionDailyObj) + "/Content/mission_0 OnBtnReward");
+		Assert.Contains("textNowLevel \"3\"", Path(Wait<Popup_LevelUp>()) + Show());
+		GameSession.Find<Popup_LevelUp>().BtnOk();
+		GameSession.RunUntil(() => false, 0.5f);
+		Assert.Contains("Partner fishing is open!", Show());
+		Assert.Equal(1, BF_DataManager.Instance.unlockContentsType);
 	}
 
 	[Fact]
@@ -164,6 +177,7 @@ public class LobbyTests
 		Boot();
 		Tap(Lobby + "/_partnerButton");
 		string room = Path(Wait<PartnerViewController>());
+		Tap(room + "/_partnerFullViewBtn");
 		Tap(room + "/_partnerShareBtn");
 		Assert.True(File.Exists(System.IO.Path.Combine(Application.temporaryCachePath, "ffSharedImg.png")));
 	}

@@ -7,10 +7,16 @@ using Xunit;
 [Collection("EngineHost")]
 public class MissionsTests
 {
-	static T Open<T>(string lobbyButton) where T : Component
+	static T Open<T>(string lobbyButton, bool boot = true) where T : Component
 	{
-		GameSession.BootToLobby("Missions");
+		if (boot)
+			GameSession.BootToLobby("Missions");
 		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + lobbyButton);
+		return Wait<T>();
+	}
+
+	static T Wait<T>() where T : Component
+	{
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
 		GameSession.RunUntil(() => false, 0.5f);
 		return GameSession.Find<T>();
@@ -62,6 +68,34 @@ public class MissionsTests
 		Assert.Contains("\"x30\"", screen);
 	}
 
+	static bool Next(Component popup)
+	{
+		popup?.SendMessage("OnBtnNext");
+		return popup == null;
+	}
+
+	// Stage 2's mission waits: entering the stage tells its story and offers it; the stage's mission button gives it up.
+	[Fact]
+	public void StageMissionIsAcceptedAndGivenUpInTheStage()
+	{
+		GameSession.BootToLobby("Missions");
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && Next(GameSession.Find<Popup_TutorialChapter>()), 30f), Show());
+		var map = Open<SelectMap_Ui>("_fishingButton", false);
+		Assert.StartsWith("sent", GameSession.Command("send " + GameSession.PathOf(map) + "/Scroll/Content/slotMap_2 OnBtnSelect"));
+		GameSession.Find<SelectMapFishInfo>().OnBtnStartGame();
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_MissionStageStory>()) && GameSession.Find<Popup_MissionStageInfo>() != null, 30f), Show());
+		var stage = BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2);
+		GameSession.Find<Popup_MissionStageInfo>().OnBtnOk(1);
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), Show());
+		Assert.Equal(eMissionStatus.Progress, stage[0].missionStatus);
+		Assert.Contains("Text_stageMissionTitle \"MissionTitle_10201\"", Show());
+		GameSession.Find<FF_InGame_Ui>().OnBtnStageMissionInfo();
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() != null, 10f), Show());
+		GameSession.Find<Popup_MissionStageInfo>().OnBtnGiveUp();
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), Show());
+		Assert.Empty(BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2));
+	}
+
 	[Fact]
 	public void AttendanceShowsTheDaysAfterTheCheck()
 	{
@@ -84,6 +118,6 @@ public class MissionsTests
 		Assert.DoesNotContain("500 Coins", Show());
 		Tap(mail + "/ReceiveAllButton");
 		Assert.True(GameSession.RunUntil(() => mails.GetMailDataInfoListCount() == 1, 10f), Show());
-		Assert.Contains("tb_Item_name_10001 x1", Show());
+		Assert.Contains("Starter Rod x1", Show());
 	}
 }

@@ -31,6 +31,7 @@ namespace BaseFrame
 			}
 
 			lure.Init(this, inGame);
+			rodLine.Init(inGame);
 			RefreshAll();
 		}
 

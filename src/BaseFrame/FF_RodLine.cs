@@ -11,5 +11,31 @@ namespace BaseFrame
 		[HideInInspector] public string endHexColor = string.Empty;
 		[HideInInspector] public bool isFallDownWater;
 		[HideInInspector] public Transform target;
+
+		private FF_InGame_Ui inGame;
+		private bool wasFallDownWater;
+
+		public void Init(FF_InGame_Ui _inGame)
+		{
+			inGame = _inGame;
+		}
+
+		// 줄이 물에 떨어지면 잠시 뒤 입질 대기로 넘어간다.
+		void Update()
+		{
+			if (isFallDownWater && !wasFallDownWater)
+			{
+				Invoke("SetBiteReady", 0.5f);
+			}
+			wasFallDownWater = isFallDownWater;
+		}
+
+		void SetBiteReady()
+		{
+			if (inGame != null && inGame.GetStatus() == eInGameStatus.Casting)
+			{
+				inGame.SetInvoke(eCoroutineType.InvokeSetBiteReady);
+			}
+		}
 	}
 }

@@ -115,6 +115,8 @@ namespace UnityEngine
 		static KeyCode s_Down;
 		static int s_DownFrame = -1;
 		internal static void Press(KeyCode key) { s_Down = key; s_DownFrame = Time.frameCount + 1; }
+		// A new start counts frames from 0 again: a key pressed before it is not down in the new run.
+		internal static void Reset() { s_Down = KeyCode.None; s_DownFrame = -1; }
 
 		public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
 		public static bool GetKeyDown(KeyCode key) { return key == s_Down && s_DownFrame == Time.frameCount; }

@@ -15,7 +15,6 @@ namespace UnityEngine.Events
 		[NonSerialized] internal readonly List<Delegate> m_Calls = new List<Delegate>();
 		[SerializeField] internal PersistentCall[] m_PersistentCalls = new PersistentCall[0];
 		public void RemoveAllListeners() { m_Calls.Clear(); }
-		public int GetPersistentEventCount() { return m_PersistentCalls.Length; }
 		internal void AddCall(Delegate d) { if (d != null) m_Calls.Add(d); }
 		internal void RemoveCall(Delegate d) { m_Calls.Remove(d); }
 		// Persistent calls run first, then the runtime listeners, as in Unity.

@@ -153,7 +153,8 @@ namespace UnityEngine
 					}
 					if (m == null) continue;
 					found = true;
-					try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }); }
+					// A coroutine method is started, as Unity's messages do.
+					try { if (m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { value }) is System.Collections.IEnumerator routine) ((MonoBehaviour)c).StartCoroutine(routine); }
 					catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 					break;
 				}

@@ -40,6 +40,14 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length { get; set; } = 1f;
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+	}
+
+	public sealed class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; }
+		public float floatParameter { get; set; }
 	}
 
 	public class RuntimeAnimatorController : Object
@@ -55,7 +63,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return m_NormalizedTime; } }
 	}
 
-	// Holds parameters and the last state played; states finish at once (normalizedTime 1).
+	// Holds parameters and the last state played; states finish at once (normalizedTime 1), their clips' events fire in time.
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
@@ -63,7 +71,38 @@ namespace UnityEngine
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public void Play(string stateName) { Play(stateName, -1, 0f); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
-		public void Play(string stateName, int layer, float normalizedTime) { m_State = stateName; }
+		int m_Plays;
+		bool m_On;
+		public void Play(string stateName, int layer, float normalizedTime)
+		{
+			m_State = stateName;
+			int play = ++m_Plays;
+			// The state's clip (named like the state) calls its events' functions on this object's scripts as it plays.
+			var owner = GetComponent<MonoBehaviour>();
+			foreach (var clip in runtimeAnimatorController?.animationClips ?? new AnimationClip[0])
+				if (clip != null && clip.name == stateName && clip.events.Length > 0 && owner != null && owner.isActiveAndEnabled)
+					owner.StartCoroutine(PlayEvents(clip, Mathf.Max(0f, normalizedTime) * clip.length, play));
+		}
+		System.Collections.IEnumerator PlayEvents(AnimationClip clip, float t, int play)
+		{
+			foreach (var e in clip.events)
+			{
+				if (e.time < t) continue;
+				yield return new WaitForSeconds(e.time - t);
+				t = e.time;
+				if (m_Plays != play || !isActiveAndEnabled) yield break;
+				gameObject.SendMessage(e.functionName, e.floatParameter, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		// Enabled with its object, the animator enters its default state: the controller's first clip.
+		internal void Refresh()
+		{
+			bool on = enabled && gameObject.activeInHierarchy;
+			var clips = runtimeAnimatorController?.animationClips;
+			if (on && !m_On && clips != null && clips.Length > 0 && clips[0] != null) Play(clips[0].name);
+			else if (!on) m_Plays++;
+			m_On = on;
+		}
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
 		public void SetInteger(string name, int value) { m_Params[name] = value; }
 		public void SetTrigger(string name) { m_Params[name] = true; }

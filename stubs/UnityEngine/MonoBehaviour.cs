@@ -143,7 +143,7 @@ namespace UnityEngine
 		internal static void RefreshTree(GameObject go)
 		{
 			if (go.m_Destroyed) return;
-			foreach (var c in go.m_Components.ToArray()) if (c is MonoBehaviour mb) Refresh(mb);
+			foreach (var c in go.m_Components.ToArray()) if (c is MonoBehaviour mb) Refresh(mb); else if (c is Animator an) an.Refresh();
 			foreach (var t in go.transform.m_Children.ToArray()) RefreshTree(t.gameObject);
 		}
 

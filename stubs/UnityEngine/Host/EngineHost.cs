@@ -30,7 +30,7 @@ namespace UnityEngine
 			}
 			s_Objects.Clear(); s_Behaviours.Clear(); s_Operations.Clear(); s_Destroy.Clear();
 			while (s_Posted.TryDequeue(out _)) { }
-			Coroutines.Reset(); Invokes.Reset(); Time.Reset(); Scenes.Reset(); Resources.Reset(); SceneData.Reset();
+			Coroutines.Reset(); Invokes.Reset(); Time.Reset(); Input.Reset(); Scenes.Reset(); Resources.Reset(); SceneData.Reset();
 			QuitRequested = false;
 			ResourcesRoot = resourcesRoot;
 			// Unity's game assembly is loaded up front so the data file's type names resolve.

@@ -1,0 +1,182 @@
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using BaseFrame;
+using DorteTor;
+using Xunit;
+
+// F11 fish tank, from the lobby's button: tank 1 holds fish 101 (growing) and 102 (full grown), tank 2 is owned, tank 3 is for sale.
+[Collection("EngineHost")]
+public class FishTankTests
+{
+	static string Ui;
+
+	static FishTankViewModel Model { get { return GameIoc.ViewModel.GetInstance<FishTankViewModel>(); } }
+
+	static string Open()
+	{
+		// The screens of earlier starts never drop their broker subscriptions.
+		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
+		GameSession.BootToLobby("Angler");
+		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishTankButton");
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), Show());
+		Ui = GameSession.PathOf(GameSession.Find<FishTank_Ui>());
+		return Show();
+	}
+
+	static string Tap(string path)
+	{
+		string result = GameSession.Command("tap " + path);
+		Assert.True(result.StartsWith("tapped") && !result.Contains("threw"), result);
+		GameSession.RunUntil(() => false, 1f);
+		return Show();
+	}
+
+	static string At<T>() where T : UnityEngine.Component
+	{
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 5f), Show());
+		return GameSession.PathOf(GameSession.Find<T>());
+	}
+
+	static void Send<T>(string method) where T : UnityEngine.Component
+	{
+		Assert.StartsWith("sent", GameSession.Command("send " + At<T>() + " " + method));
+	}
+
+	static string Show() { return GameSession.Command("show"); }
+
+	// The server answers in real time, the frames run faster.
+	static string Until(System.Func<bool> done)
+	{
+		Assert.True(GameSession.RunUntil(done, 60f), Show());
+		GameSession.RunUntil(() => false, 1f);
+		return Show();
+	}
+
+	static int FishIn(int tank) { return Model.GetFishCountForFishTank(tank); }
+
+	[Fact]
+	public void TankListShowsTanksAndFishAndEntersAnotherTank()
+	{
+		string screen = Open();
+		Assert.Contains("textFishCount \"2/10\"", screen);
+		Assert.Contains("textBuyCost \"100\"", screen);
+		Assert.Contains("textName \"tb_Fish_name_1\"", screen);
+		Assert.Contains("textName \"tb_Fish_name_2\"", screen);
+		screen = Tap(Ui + "/FishTankList/Content/slotFishTank1/_enterButton");
+		Assert.Contains("_fishTankNameLabel \"Coral Tank\"", screen);
+		Assert.DoesNotContain("tb_Fish_name_1", screen);
+		Assert.Contains("There are no fish to sell.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
+	}
+
+	[Fact]
+	public void SelectingAFishShowsItsDetail()
+	{
+		Open();
+		string screen = Tap(Ui + "/FishList/Content/slot1/_selectButton");
+		Assert.Contains("_fishNameLabel \"tb_Fish_name_2\"", screen);
+		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
+	}
+
+	[Fact]
+	public void LockingAFishBlocksSellingIt()
+	{
+		Open();
+		Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Tap(Ui + "/FishDetail/_lockButton");
+		string screen = Until(() => Model.GetHaveFishInfo(101).isLock);
+		Assert.Contains("_sellButton [button, not interactable]", screen);
+		Assert.Contains("Sell the 1 fish of this tank.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
+		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		Until(() => FishIn(1) == 1);
+		Assert.NotNull(Model.GetHaveFishInfo(101));
+	}
+
+	[Fact]
+	public void SellingOneFishTakesItOut()
+	{
+		Open();
+		Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Assert.Contains("_nameLabel \"tb_Fish_name_1\"", Tap(Ui + "/FishDetail/_sellButton"));
+		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		string screen = Until(() => Model.GetHaveFishInfo(101) == null);
+		Assert.Contains("The fish were sold.", screen);
+	}
+
+	[Fact]
+	public void MovingAFishPutsItInTheOtherTank()
+	{
+		Open();
+		Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Tap(Ui + "/FishDetail/_changeFishTankButton");
+		Tap(At<Popup_FishTankChange>() + "/List/FishTankChangeListUnit002/BtnChange");
+		string screen = Until(() => FishIn(2) == 1);
+		Assert.Contains("The fish moved to the other tank.", screen);
+	}
+
+	[Fact]
+	public void SellingFullGrownFishLeavesTheGrowingOne()
+	{
+		Open();
+		Assert.Contains("Sell the 1 full-grown fish.", Tap(Ui + "/FishTankList/_sellMaxGrowthFishButton"));
+		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		Until(() => FishIn(1) == 1);
+		Assert.Equal(101, Model.GetFishListForFishTank(1).Single().id);
+	}
+
+	[Fact]
+	public void SellingAllFishEmptiesTheTank()
+	{
+		Open();
+		Assert.Contains("Sell the 2 fish of this tank.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
+		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		Until(() => FishIn(1) == 0);
+	}
+
+	[Fact]
+	public void BuyingATankOpensIt()
+	{
+		Open();
+		Assert.Contains("Text_FishTankName \"Reef Tank\"", Tap(Ui + "/FishTankList/Content/slotFishTank2/_buyButton"));
+		Send<Popup_FishTankBuy>("OnBtnOk");
+		string screen = Until(() => Model.GetFishTankInfo(3).isOpen);
+		Assert.Contains("You bought a new tank.", screen);
+	}
+
+	[Fact]
+	public void BuyingASlotGrowsTheTank()
+	{
+		Open();
+		Assert.Contains("Text_Cost \"10\"", Tap(Ui + "/FishTankList/Content/slotFishTank0/_addSlotButton"));
+		Send<Popup_FishTankSlotBuy>("OnBtnOk");
+		string screen = Until(() => Model.GetFishTankInfo(1).slotExtendCount == 1);
+		Assert.Contains("textFishCount \"2/12\"", screen);
+		Assert.Contains("A slot was added.", screen);
+	}
+
+	[Fact]
+	public void SwitchingTheFeaturedTank()
+	{
+		Open();
+		Tap(Ui + "/FishTankList/Content/slotFishTank1/_representButton");
+		Until(() => Model.GetRepresentFishTankInfo().index == 2);
+	}
+
+	[Fact]
+	public void BuffsViewListsTheTankBuffs()
+	{
+		Open();
+		string screen = Tap(Ui + "/_buffDescOpenButton");
+		Assert.Contains("Fish grow 10% faster", screen);
+		Assert.Contains("Fish sell for 20% more", screen);
+	}
+
+	[Fact]
+	public void BackKeyReturnsToTheLobby()
+	{
+		Open();
+		Send<Popup_ContentsTutorial>("OnBtnClose");
+		GameSession.Command("key Escape");
+		GameSession.WaitForLobby();
+	}
+}
