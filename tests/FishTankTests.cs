@@ -15,8 +15,6 @@ public class FishTankTests
 
 	static string Open()
 	{
-		// The screens of earlier starts never drop their broker subscriptions.
-		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
 		GameSession.BootToLobby("Angler");
 		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishTankButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), Show());

@@ -48,7 +48,7 @@ public class FlowNavigationTests
 	[Fact]
 	public void PushPagePushPopupAndBackKeyGoThroughTheHistory()
 	{
-		string root = CopyResources();
+		string root = GameSession.CopyResources();
 		try
 		{
 			File.WriteAllText(Path.Combine(root, "SceneData.json"), @"{
@@ -124,18 +124,5 @@ public class FlowNavigationTests
 		Assert.True(again.IsVisible);
 		FlowNavigationHelper.BackKey();
 		Assert.Equal(new ViewController[] { again }, hidden.ToArray());
-	}
-
-	static string CopyResources([CallerFilePath] string testFile = "")
-	{
-		string source = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(testFile)), "src", "Resources");
-		string target = Path.Combine(Path.GetTempPath(), "flownavigation_" + Guid.NewGuid().ToString("N"));
-		foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(target, Path.GetRelativePath(source, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to);
-		}
-		return target;
 	}
 }

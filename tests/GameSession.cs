@@ -28,6 +28,7 @@ public static class GameSession
 			if (typeof(BaseTable).IsAssignableFrom(type))
 				(type.GetField("Manager", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as IDictionary)?.Clear();
 		PathologicalGames.PoolManager.Pools.Clear();
+		// The screens of earlier starts never drop their broker subscriptions.
 		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
 		BF_App.isMoregame = false;
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "gamesession_" + Guid.NewGuid().ToString("N"));
@@ -109,5 +110,19 @@ public static class GameSession
 				if (Directory.Exists(Path.Combine(dir.FullName, "src", "Resources")))
 					return dir.FullName;
 		throw new DirectoryNotFoundException("src/Resources");
+	}
+
+	/// <summary>A copy of src/Resources that a test may change.</summary>
+	public static string CopyResources()
+	{
+		string source = Path.Combine(RepoRoot(), "src", "Resources");
+		string target = Path.Combine(Path.GetTempPath(), "resources_" + Guid.NewGuid().ToString("N"));
+		foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+		{
+			string to = Path.Combine(target, Path.GetRelativePath(source, file));
+			Directory.CreateDirectory(Path.GetDirectoryName(to));
+			File.Copy(file, to);
+		}
+		return target;
 	}
 }

@@ -12,10 +12,8 @@ public class PartnerTests
 {
 	static string Room;
 
-	// A new start has no subscriber left from an earlier one: the screens of earlier tests are gone.
 	static void Boot()
 	{
-		((System.Collections.IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
 		GameSession.BootToLobby("Partner");
 	}
 

@@ -17,7 +17,7 @@ public class TableDataTests
 	[Fact]
 	public void LoadAsyncReadsEveryTableAndTheGettersReturnItsRows()
 	{
-		string root = CopyResources();
+		string root = GameSession.CopyResources();
 		try
 		{
 			LoadAndRead(root);
@@ -90,21 +90,5 @@ public class TableDataTests
 			var manager = type.GetField("Manager", BindingFlags.Public | BindingFlags.Static);
 			(manager?.GetValue(null) as IDictionary)?.Clear();
 		}
-	}
-
-	static string CopyResources()
-	{
-		var dir = new DirectoryInfo(AppContext.BaseDirectory);
-		while (!Directory.Exists(Path.Combine(dir.FullName, "src", "Resources", "new_table")))
-			dir = dir.Parent;
-		string source = Path.Combine(dir.FullName, "src", "Resources");
-		string target = Path.Combine(Path.GetTempPath(), "tabledata_" + Guid.NewGuid().ToString("N"));
-		foreach (var file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-		{
-			string to = Path.Combine(target, Path.GetRelativePath(source, file));
-			Directory.CreateDirectory(Path.GetDirectoryName(to));
-			File.Copy(file, to);
-		}
-		return target;
 	}
 }
