@@ -91,6 +91,20 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void CurrencyButtonOpensTheCurrencyShopOnItsTab()
+	{
+		Lobby();
+		// The status bar shows once the new player's story is through.
+		for (int i = 0; i < 10 && GameSession.Command("tap _coinButtn").StartsWith("not active"); i++)
+		{
+			GameSession.Command("key Escape");
+			GameSession.RunUntil(() => false, 1f);
+		}
+		Wait<ShopViewController>();
+		Assert.Contains("[toggle on]\n            _text \"Tab_Category_3\"", Answered("/shop/v2/info"));
+	}
+
+	[Fact]
 	public void DailyPackageShowsTheOwnedOneAndRefusesAnUnpaidOne()
 	{
 		// The lobby's Daily package button (hidden during the new player's tutorial).

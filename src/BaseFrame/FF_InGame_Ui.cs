@@ -2116,9 +2116,9 @@ namespace BaseFrame
             BF_Singleton<BF_DataManager>.Instance.missionData.ClearAllMissionDataInfo();
             foreach (var missionInfo in res.missions)
             {
-                // Stage missions are stored only while in progress or awaiting reward, keyed by
-                // their sudden stage. Every other mission type is stored with stage 0.
-                if (missionInfo.type == (int)BF_Enum.eMissionType.Stage)
+                // Sudden missions are stored only while in progress or awaiting reward, keyed by
+                // their stage. Every other mission type is stored with stage 0.
+                if (missionInfo.type == (int)eMissionType.Sudden)
                 {
                     if (missionInfo.state == (int)eMissionStatus.Progress ||
                         missionInfo.state == (int)eMissionStatus.Reward)

@@ -33,7 +33,8 @@ namespace BaseFrame
 		}
 
 		/// <summary>
-		/// A missing key, or a value that is not a T (such as null), gives defaultValue.
+		/// A missing key, or a value that is not a T (such as null), gives defaultValue; an enum value
+		/// reads as its underlying integer type, as an unboxing cast does.
 		/// </summary>
 		public T GetValueOrDefault<T>(string key, T defaultValue = default(T), bool remove = false)
 		{
@@ -42,7 +43,7 @@ namespace BaseFrame
 				return defaultValue;
 			if (remove)
 				_values.Remove(key);
-			return value is T ? (T)value : defaultValue;
+			return value is T || (value is System.Enum && System.Enum.GetUnderlyingType(value.GetType()) == typeof(T)) ? (T)value : defaultValue;
 		}
 
 		internal void Clear()

@@ -155,7 +155,7 @@ namespace BaseFrame
 					return;
 				}
 
-				if(BF_Enum.eInGameType.None != BF_DataManager.Instance.inGameType)
+				if(BF_Enum.eInGameType.Tutorial != BF_DataManager.Instance.inGameType)
 				{
 					return;
 				}

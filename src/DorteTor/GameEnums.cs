@@ -62,12 +62,12 @@ namespace DorteTor
 		UP,
 	}
 
-	// TutorialChapter 테이블 NextStepConditionType 열 (eTutorialNextConditionType 다음 번호)
+	// TutorialChapter 테이블 NextStepConditionType 열: 9, 10 (eTutorialNextConditionType.InGame_Up_DamagePin, InGame_Tension_Combo) show the in-game counter
 	public enum eTutorialNextStepConditionType
 	{
 		None = 0,
-		Shoot_Count = 101,
-		Shoot_To_Sea_Life = 102,
+		Shoot_Count = 9,
+		Shoot_To_Sea_Life = 10,
 	}
 
 	// Collection 테이블 CollectionType 열
