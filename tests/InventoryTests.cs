@@ -4,7 +4,7 @@ using DorteTor;
 using Xunit;
 
 // F5 inventory (lobby 'Tackle') and F6 item trade: the new player's bag holds the starter gear (equipped),
-// a spare Carbon Rod 10002 (100/120) and 5 reinforce stones 60001.
+// a spare Carbon Rod 10002 (100/120), 5 reinforce stones 60001 and 3 partner rods 78001.
 [Collection("EngineHost")]
 public class InventoryTests
 {
@@ -72,7 +72,7 @@ public class InventoryTests
 	public void TackleListsTheBagAndEquipsAndUnequipsTheRod()
 	{
 		string buttons = OpenRod();
-		Assert.Contains("Text_TotalItemCount \"6/50\"", Show());
+		Assert.Contains("Text_TotalItemCount \"7/50\"", Show());
 		Assert.Contains("textAbility \"20 (+10)\"", Show());
 		Send(buttons, "OnBtnEquip");
 		Assert.Contains("btnUnEquip [button]", Answered("/item/change"));
@@ -113,7 +113,7 @@ public class InventoryTests
 		Send(Wait<BaseFrame.Popup_ItemSell>(), "OnBtnOk");
 		string screen = Answered("/item/sell");
 		Assert.Contains("\"Sold.\"", screen);
-		Assert.Contains("Text_TotalItemCount \"5/50\"", screen);
+		Assert.Contains("Text_TotalItemCount \"6/50\"", screen);
 		Assert.Contains("_coinLabel \"10030\"", screen);
 	}
 
@@ -124,7 +124,7 @@ public class InventoryTests
 		Assert.Contains("Text_Info \"Add 10 bag slots?\"", Show());
 		Send(Wait<Popup_InventorySlotBuy>(), "OnBtnOk");
 		string screen = Answered("/bag/extend");
-		Assert.Contains("Text_TotalItemCount \"6/60\"", screen);
+		Assert.Contains("Text_TotalItemCount \"7/60\"", screen);
 		Assert.Contains("\"A slot was added.\"", screen);
 	}
 
