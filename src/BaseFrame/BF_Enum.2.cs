@@ -830,10 +830,11 @@ namespace BaseFrame
 			BottomRight  
 		}
 
+		// The server's mission types: daily 1, stage (sudden) missions 3, as MissionData.UpdateMissions reads them.
 		public enum eMissionType
 		{
-			Stage,
-			Daily,
+			Daily = 1,
+			Stage = 3,
 		}
 
 		public enum eDefinedvalue

@@ -2116,9 +2116,9 @@ namespace BaseFrame
             BF_Singleton<BF_DataManager>.Instance.missionData.ClearAllMissionDataInfo();
             foreach (var missionInfo in res.missions)
             {
-                // Sudden missions are stored only while in progress or awaiting reward, keyed by
-                // their stage. Every other mission type is stored with stage 0.
-                if (missionInfo.type == (int)eMissionType.Sudden)
+                // Stage missions are stored only while in progress or awaiting reward, keyed by
+                // their sudden stage. Every other mission type is stored with stage 0.
+                if (missionInfo.type == (int)BF_Enum.eMissionType.Stage)
                 {
                     if (missionInfo.state == (int)eMissionStatus.Progress ||
                         missionInfo.state == (int)eMissionStatus.Reward)
