@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
@@ -13,49 +12,36 @@ public class FishFailTests
 {
 	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
 
-	static string Show() { return GameSession.Command("show"); }
-
-	static void Sees(string text) { Assert.True(GameSession.RunUntil(() => Show().Contains(text), 10f), text + "\n" + Show()); }
-
-	static void Tap(Component c, string button) { Assert.StartsWith("tapped", GameSession.Command("tap " + GameSession.PathOf(c) + "/" + button)); }
-
-	static void WaitFor(eInGameStatus status, float seconds = 30f)
-	{
-		Assert.True(GameSession.RunUntil(() => Game != null && Game.IsGameStatus(status), seconds), "not " + status + "\n" + Show());
-	}
-
 	// Stage 1 at the cast-ready spot. The partner has not learned its auto skill: that skill (and its
 	// bleeding) would kill the 100 HP fish on its way out, and a dead fish waits to be reeled in.
 	static void ToCastReady()
 	{
-		string nickname = GameSession.NewAccount();
-		var state = (JsonObject)typeof(GameServer.Server).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameSession.Server);
-		state["tutorial"]["current_step"] = 2;
-		var skills = (JsonArray)state["routes"]["/partner/partnerinfoAll"]["user_skill"];
-		skills.Remove(skills.First(s => (int)s["skill_type"] == 2));
-		GameSession.EnterNickname(nickname, "Angler");
-		GameSession.WaitForLobby();
+		GameSession.BootPastTheStory(state =>
+		{
+			var skills = (JsonArray)state["routes"]["/partner/partnerinfoAll"]["user_skill"];
+			skills.Remove(skills.First(s => (int)s["skill_type"] == 2));
+		});
 		Assert.StartsWith("tapped", GameSession.Command("tap " + GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishingButton"));
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<SelectMap_Ui>() != null, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<SelectMap_Ui>() != null, 10f), GameSession.Show());
 		GameSession.RunUntil(() => false, 0.5f);
 		var map = GameSession.Find<SelectMap_Ui>();
-		Tap(map, "Scroll/Content/slotMap_1/BtnSelect");
-		Tap(map, "FishInfo/Button_Start");
-		WaitFor(eInGameStatus.Cast_ready);
+		GameSession.Tap(map, "Scroll/Content/slotMap_1/BtnSelect");
+		GameSession.Tap(map, "FishInfo/Button_Start");
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
 	}
 
 	// Cast, stop the pin, and after the bite never touch the reel: the fish runs out the 150 m line.
 	static void CastAndLoseTheFish()
 	{
-		Tap(Game, "Button_Start");
-		WaitFor(eInGameStatus.Cast_pinMove, 2f);
+		GameSession.Tap(Game, "Button_Start");
+		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
 		Game.OnReelPress();
-		WaitFor(eInGameStatus.Fighting);
-		WaitFor(eInGameStatus.Fail, 400f);
-		Assert.True(GameSession.RunUntil(() => Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + Show());
+		GameSession.WaitFor(eInGameStatus.Fighting);
+		GameSession.WaitFor(eInGameStatus.Fail, 400f);
+		Assert.True(GameSession.RunUntil(() => Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 		Assert.Contains("/fishing/fail", GameSession.Server.Routes);
-		Sees("fish_name_fail \"tb_Fish_name_1\"");
-		Sees("Text_retry_cost_count \"10\"");
+		GameSession.Sees("fish_name_fail \"tb_Fish_name_1\"");
+		GameSession.Sees("Text_retry_cost_count \"10\"");
 	}
 
 	[Fact]
@@ -64,7 +50,7 @@ public class FishFailTests
 		ToCastReady();
 		CastAndLoseTheFish();
 		Game.popupResult.SendMessage("OnBtnRestart");
-		WaitFor(eInGameStatus.Cast_ready);
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.False(Game.popupResult.gameObject.activeSelf);
 	}
 
@@ -74,14 +60,14 @@ public class FishFailTests
 		ToCastReady();
 		CastAndLoseTheFish();
 		Game.popupResult.SendMessage("OnBtnRetry");
-		Tap(GameSession.Find<BasePopup>(), "BtnOk");
-		WaitFor(eInGameStatus.Cast_ready);
+		GameSession.Tap(GameSession.Find<BasePopup>(), "BtnOk");
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retry", GameSession.Server.Routes);
-		Sees("_pearlLabel \"90\"");
-		Sees("comment \"InGame_PartnerNotice_Retry_Check_70001\"");
+		GameSession.Sees("_pearlLabel \"90\"");
+		GameSession.Sees("comment \"InGame_PartnerNotice_Retry_Check_70001\"");
 		CastAndLoseTheFish();
 		Game.popupResult.SendMessage("OnBtnGiveUp");
-		WaitFor(eInGameStatus.Cast_ready);
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retryEnd", GameSession.Server.Routes);
 	}
 }

@@ -17,9 +17,9 @@ public class FishTankTests
 	{
 		GameSession.BootToLobby("Angler");
 		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishTankButton");
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), GameSession.Show());
 		Ui = GameSession.PathOf(GameSession.Find<FishTank_Ui>());
-		return Show();
+		return GameSession.Show();
 	}
 
 	static string Tap(string path)
@@ -27,12 +27,12 @@ public class FishTankTests
 		string result = GameSession.Command("tap " + path);
 		Assert.True(result.StartsWith("tapped") && !result.Contains("threw"), result);
 		GameSession.RunUntil(() => false, 1f);
-		return Show();
+		return GameSession.Show();
 	}
 
 	static string At<T>() where T : UnityEngine.Component
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 5f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 5f), GameSession.Show());
 		return GameSession.PathOf(GameSession.Find<T>());
 	}
 
@@ -41,14 +41,12 @@ public class FishTankTests
 		Assert.StartsWith("sent", GameSession.Command("send " + At<T>() + " " + method));
 	}
 
-	static string Show() { return GameSession.Command("show"); }
-
 	// The server answers in real time, the frames run faster.
 	static string Until(System.Func<bool> done)
 	{
-		Assert.True(GameSession.RunUntil(done, 60f), Show());
+		Assert.True(GameSession.RunUntil(done, 60f), GameSession.Show());
 		GameSession.RunUntil(() => false, 1f);
-		return Show();
+		return GameSession.Show();
 	}
 
 	static int FishIn(int tank) { return Model.GetFishCountForFishTank(tank); }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using DorteTor.Data;
@@ -81,7 +82,61 @@ public static class GameSession
 		RunUntil(() => false, 1f);
 	}
 
+	/// <summary>A player past the story (the server's record has the first chapters done): a new account
+	/// at tutorial step 2, named Angler, in the lobby. <paramref name="prepare"/> may change the server's record first.</summary>
+	public static void BootPastTheStory(Action<JsonObject> prepare = null)
+	{
+		string nickname = NewAccount();
+		var state = ServerState;
+		state["tutorial"]["current_step"] = 2;
+		prepare?.Invoke(state);
+		EnterNickname(nickname, "Angler");
+		WaitForLobby();
+	}
+
+	/// <summary>As BootPastTheStory, then the lobby's fishing button: the map screen with the second stage picked.</summary>
+	public static SelectMap_Ui OpenMap()
+	{
+		BootPastTheStory();
+		Assert.StartsWith("tapped", Command("tap " + PathOf(Find<LobbyViewController>()) + "/_fishingButton"));
+		var map = Wait<SelectMap_Ui>();
+		Tap(map, "Scroll/Content/slotMap_1/BtnSelect");
+		return map;
+	}
+
+	/// <summary>The server stand-in's record (its private _state), which a test may change.</summary>
+	public static JsonObject ServerState
+	{
+		get { return (JsonObject)typeof(GameServer.Server).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Server); }
+	}
+
 	public static string Command(string line) { return EngineHost.Command(line); }
+
+	public static string Show() { return Command("show"); }
+
+	public static void Tap(string path) { Assert.StartsWith("tapped", Command("tap " + path)); }
+
+	public static void Tap(Component c, string button) { Assert.StartsWith("tapped", Command("tap " + PathOf(c) + "/" + button)); }
+
+	/// <summary>The screen shows that text within 10 s.</summary>
+	public static void Sees(string text) { Assert.True(RunUntil(() => Show().Contains(text), 10f), text + "\n" + Show()); }
+
+	/// <summary>The screen shows that text now (no frames run).</summary>
+	public static void SeesNow(string text) { string screen = Show(); Assert.True(screen.Contains(text), text + "\n" + screen); }
+
+	/// <summary>The active object of that type within 10 s, after half a second more to settle.</summary>
+	public static T Wait<T>() where T : Component
+	{
+		Assert.True(RunUntil(() => Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
+		RunUntil(() => false, 0.5f);
+		return Find<T>();
+	}
+
+	/// <summary>The fishing screen in that status within the time.</summary>
+	public static void WaitFor(eInGameStatus status, float seconds = 30f)
+	{
+		Assert.True(RunUntil(() => Find<FF_InGame_Ui>() != null && Find<FF_InGame_Ui>().IsGameStatus(status), seconds), "not " + status + "\n" + Show());
+	}
 
 	public static bool RunUntil(Func<bool> condition, float seconds) { return EngineHost.RunUntil(condition, seconds); }
 

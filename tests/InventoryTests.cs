@@ -29,7 +29,7 @@ public class InventoryTests
 
 	static string Wait<T>() where T : UnityEngine.Component
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + GameSession.Show());
 		return GameSession.PathOf(GameSession.Find<T>());
 	}
 
@@ -48,9 +48,9 @@ public class InventoryTests
 
 	static string Answered(string route)
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Server.Routes.Contains(route), 10f), "no " + route + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Server.Routes.Contains(route), 10f), "no " + route + "\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 1f);
-		return Show();
+		return GameSession.Show();
 	}
 
 	// The new player's tutorial popups cover the screens; the player closes them.
@@ -64,20 +64,18 @@ public class InventoryTests
 		}, 0.5f);
 	}
 
-	static string Show() { return GameSession.Command("show"); }
-
 	static int EquippedRod() { return GameIoc.InventoryViewModel.GetEquipItemByType(1)?.itemIndex ?? 0; }
 
 	[Fact]
 	public void TackleListsTheBagAndEquipsAndUnequipsTheRod()
 	{
 		string buttons = OpenRod();
-		Assert.Contains("Text_TotalItemCount \"7/50\"", Show());
-		Assert.Contains("textAbility \"20 (+10)\"", Show());
+		Assert.Contains("Text_TotalItemCount \"7/50\"", GameSession.Show());
+		Assert.Contains("textAbility \"20 (+10)\"", GameSession.Show());
 		Send(buttons, "OnBtnEquip");
 		Assert.Contains("btnUnEquip [button]", Answered("/item/change"));
 		Assert.Equal(10002, EquippedRod());
-		Assert.Contains("Text_Durability_1 \"<color=#FFFFFF>100</color>/120\"", Show());
+		Assert.Contains("Text_Durability_1 \"<color=#FFFFFF>100</color>/120\"", GameSession.Show());
 		Send(buttons, "OnBtnUnEquip");
 		Answered("/item/clear");
 		Assert.Equal(0, EquippedRod());
@@ -87,7 +85,7 @@ public class InventoryTests
 	public void RepairRestoresTheRodsDurability()
 	{
 		Send(OpenRod(), "OnBtnRepair");
-		Assert.Contains("Text_Price \"20\"", Show());
+		Assert.Contains("Text_Price \"20\"", GameSession.Show());
 		Send(Wait<Popup_ItemRepair>(), "OnBtnOk");
 		string screen = Answered("/item/repair");
 		Assert.Contains("textDurability \"120/120\"", screen);
@@ -109,7 +107,7 @@ public class InventoryTests
 	public void SellTakesTheRodOutOfTheBag()
 	{
 		Send(OpenRod(), "OnBtnSell");
-		Assert.Contains("Text_Price \"30\"", Show());
+		Assert.Contains("Text_Price \"30\"", GameSession.Show());
 		Send(Wait<BaseFrame.Popup_ItemSell>(), "OnBtnOk");
 		string screen = Answered("/item/sell");
 		Assert.Contains("\"Sold.\"", screen);
@@ -121,7 +119,7 @@ public class InventoryTests
 	public void AddSlotBuysTenMoreBagSlots()
 	{
 		Tap(Open() + "/Button_AddSlot");
-		Assert.Contains("Text_Info \"Add 10 bag slots?\"", Show());
+		Assert.Contains("Text_Info \"Add 10 bag slots?\"", GameSession.Show());
 		Send(Wait<Popup_InventorySlotBuy>(), "OnBtnOk");
 		string screen = Answered("/bag/extend");
 		Assert.Contains("Text_TotalItemCount \"7/60\"", screen);
@@ -133,7 +131,7 @@ public class InventoryTests
 	{
 		Open("_itemTradeButton");
 		string trade = Wait<Popup_ItemTrade>();
-		Assert.Contains("txtCount \"<color=#F0C129>5</color>/5\"", Show());
+		Assert.Contains("txtCount \"<color=#F0C129>5</color>/5\"", GameSession.Show());
 		Send(trade, "OnBtnTrade");
 		string screen = Answered("/item/exchange");
 		Assert.Contains("textItemName \"Carbon Rod\"", screen);
@@ -158,7 +156,7 @@ public class InventoryTests
 		CloseTutorials();
 		Send(shop, "OnBtnInventory");
 		string quick = Wait<Popup_QuickEquipment>();
-		Assert.Contains("\"Carbon Rod\"", Show());
+		Assert.Contains("\"Carbon Rod\"", GameSession.Show());
 		Send(quick, "OnBtnQuickEquipment");
 		Assert.Contains("textAbilityAfter \"20\"", Answered("/item/change"));
 		Assert.Equal(10002, EquippedRod());

@@ -21,8 +21,8 @@ public class LobbyTests
 	// The new player's story: the intro's lines, then the first chapter's line.
 	static void FinishIntro()
 	{
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && GameSession.Find<Popup_TutorialChapter>() != null, 20f), Show());
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialChapter>()), 20f), Show());
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && GameSession.Find<Popup_TutorialChapter>() != null, 20f), GameSession.Show());
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialChapter>()), 20f), GameSession.Show());
 	}
 
 	static bool Next(Component popup)
@@ -33,9 +33,9 @@ public class LobbyTests
 
 	static T Wait<T>() where T : Component
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 0.5f);
-		Assert.True(GameSession.Find<T>() != null, "gone " + typeof(T).Name + "\n" + Show());
+		Assert.True(GameSession.Find<T>() != null, "gone " + typeof(T).Name + "\n" + GameSession.Show());
 		return GameSession.Find<T>();
 	}
 
@@ -44,10 +44,8 @@ public class LobbyTests
 		string result = GameSession.Command("tap " + path);
 		Assert.True(result.StartsWith("tapped") || result.StartsWith("toggled"), result);
 		GameSession.RunUntil(() => false, 0.5f);
-		return Show();
+		return GameSession.Show();
 	}
-
-	static string Show() { return GameSession.Command("show"); }
 
 	static string Path(Component c) { return GameSession.PathOf(c); }
 
@@ -57,29 +55,29 @@ public class LobbyTests
 		Boot();
 		Tap(Lobby + "/_fishBookButton");
 		string book = Path(Wait<CollectionViewController>());
-		Assert.Contains("Item (Fish_1)", Show());
+		Assert.Contains("Item (Fish_1)", GameSession.Show());
 		Wait<Popup_ContentsTutorial>().OnBtnNext();
-		Assert.True(GameSession.RunUntil(() => TutorialManager.Instance.contentsTutorialList[3].contents_state, 5f), Show());
+		Assert.True(GameSession.RunUntil(() => TutorialManager.Instance.contentsTutorialList[3].contents_state, 5f), GameSession.Show());
 		Tap(book + "/TabReward");
-		Assert.Contains("[toggle off]", Show());
+		Assert.Contains("[toggle off]", GameSession.Show());
 		Assert.Contains("_rewardedButton", Tap(book + "/Reward/content/Cell0/_receiveButton"));
 		Assert.True(GameIoc.ViewModel.GetInstance<CollectionViewModel>().IsReceiveCompleteAchievementReward(3));
 		GameSession.Find<BasePopup>().BtnOk();
 		Tap(book + "/Reward/content/Cell0/_fishContent/Item (Fish_1)");
 		Wait<FishInfomationViewController>();
-		Assert.Contains("_worldRankerNickNameText \"Ace\"", Show());
+		Assert.Contains("_worldRankerNickNameText \"Ace\"", GameSession.Show());
 	}
 
 	[Fact]
 	public void RankingShowsTheSeasonItsRewardsAndPaysTheReward()
 	{
 		Boot();
-		Assert.Contains("RankingText \"2nd\"", Show());
+		Assert.Contains("RankingText \"2nd\"", GameSession.Show());
 		Tap(Lobby + "/RankUiShowBtn");
 		string ranking = Path(Wait<RankingViewController>());
-		Assert.Contains("NickNameText \"Ace\"", Show());
+		Assert.Contains("NickNameText \"Ace\"", GameSession.Show());
 		Tap(ranking + "/RewardInfoBtn");
-		Assert.Contains("Count \"x500\"", Path(Wait<Ranking_PopupRewardInfo>()) + Show());
+		Assert.Contains("Count \"x500\"", Path(Wait<Ranking_PopupRewardInfo>()) + GameSession.Show());
 		GameSession.Find<Ranking_PopupRewardInfo>().ButtonClose();
 		Tap(ranking + "/RewardedBtn");
 		Wait<BasePopup>();
@@ -91,12 +89,12 @@ public class LobbyTests
 		Boot();
 		Tap(Lobby + "/_masterButton");
 		string cup = Path(Wait<MasterCupViewController>());
-		Assert.Contains("_joinLevel \"Lv 10 ~ Lv 99\"", Show());
+		Assert.Contains("_joinLevel \"Lv 10 ~ Lv 99\"", GameSession.Show());
 		Tap(cup + "/RewardBtn");
-		Assert.Contains("Count \"x3000\"", Path(Wait<MasterCup_PopupRankRewardInfo>()) + Show());
+		Assert.Contains("Count \"x3000\"", Path(Wait<MasterCup_PopupRankRewardInfo>()) + GameSession.Show());
 		GameSession.Find<MasterCup_PopupRankRewardInfo>().ButtonClose();
 		Tap(cup + "/EnterBtn");
-		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), Show());
+		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), GameSession.Show());
 		Assert.Equal(BF_Enum.eInGameType.MasterCup, BF_DataManager.Instance.inGameType);
 	}
 
@@ -107,12 +105,12 @@ public class LobbyTests
 		FinishIntro();
 		Tap("_vipButton");
 		string profile = Path(Wait<MyProfileViewController>());
-		Assert.Contains("textUserGradePoint \"0/2000\"", Show());
+		Assert.Contains("textUserGradePoint \"0/2000\"", GameSession.Show());
 		Tap(profile + "/buttonNickNameChange");
 		string input = Path(Wait<Popup_InputNickName>());
 		GameSession.Command("type " + input + "/Input Mariner");
 		Tap(input + "/BtnChange");
-		Assert.Contains("textPlayerNickName \"Mariner\"", Show());
+		Assert.Contains("textPlayerNickName \"Mariner\"", GameSession.Show());
 		Assert.Equal("Mariner", BF_DataManager.Instance.playerData.nickName);
 	}
 
@@ -122,7 +120,7 @@ public class LobbyTests
 		Boot();
 		Tap(Lobby + "/_optionButton");
 		string option = Path(Wait<OptionViewController>());
-		Assert.DoesNotContain("Button_Gdpr", Show());
+		Assert.DoesNotContain("Button_Gdpr", GameSession.Show());
 		Tap(option + "/SetMusic/Off");
 		Assert.Contains("Cm [toggle off]", Tap(option + "/Ft"));
 		Assert.False(BF_Sound.Instance.LoadBGMOnOff());
@@ -138,10 +136,10 @@ public class LobbyTests
 	public void NewPlayerStoryStepsUpToTheFirstChapter()
 	{
 		Boot();
-		Assert.Contains("Welcome aboard", Show());
+		Assert.Contains("Welcome aboard", GameSession.Show());
 		FinishIntro();
 		Assert.Equal(1, TutorialManager.Instance.lastChapterIndex);
-		Assert.DoesNotContain("Popup_Tutorial", Show());
+		Assert.DoesNotContain("Popup_Tutorial", GameSession.Show());
 	}
 
 	[Fact]
@@ -151,10 +149,10 @@ public class LobbyTests
 		Tap(Lobby + "/_missionButton");
 		Wait<Popup_Mission>().OnBtnMissionType(1);
 		GameSession.Command("send " + Path(GameSession.Find<Popup_Mission>().missionDailyObj) + "/Content/mission_0 OnBtnReward");
-		Assert.Contains("textNowLevel \"3\"", Path(Wait<Popup_LevelUp>()) + Show());
+		Assert.Contains("textNowLevel \"3\"", Path(Wait<Popup_LevelUp>()) + GameSession.Show());
 		GameSession.Find<Popup_LevelUp>().BtnOk();
 		GameSession.RunUntil(() => false, 0.5f);
-		Assert.Contains("Partner fishing is open!", Show());
+		Assert.Contains("Partner fishing is open!", GameSession.Show());
 		Assert.Equal(1, BF_DataManager.Instance.unlockContentsType);
 	}
 
@@ -166,7 +164,7 @@ public class LobbyTests
 		Tap(Lobby + "/_helpButton");
 		Tap(Path(Wait<PopupViewController>()) + "/BtnClose");
 		GameSession.Command("key Escape");
-		Assert.Contains("textInfo \"Quit the game?\"", Path(Wait<Popup_Lobby>()) + Show());
+		Assert.Contains("textInfo \"Quit the game?\"", Path(Wait<Popup_Lobby>()) + GameSession.Show());
 		GameSession.Find<Popup_Lobby>().OnBtnOk();
 		Assert.True(EngineHost.QuitRequested);
 	}

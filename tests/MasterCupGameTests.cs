@@ -1,5 +1,3 @@
-using System.Reflection;
-using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using DorteTor.Service;
@@ -14,51 +12,41 @@ public class MasterCupGameTests
 {
 	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
 
-	static string Show() { return GameSession.Command("show"); }
-
-	static void Tap(string path) { Assert.StartsWith("tapped", GameSession.Command("tap " + path)); }
-
 	static T Wait<T>(System.Func<T, bool> until = null) where T : Component
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null && (until == null || until(GameSession.Find<T>())), 30f), "no " + typeof(T).Name + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null && (until == null || until(GameSession.Find<T>())), 30f), "no " + typeof(T).Name + "\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 0.5f);
 		return GameSession.Find<T>();
 	}
 
-	static void Sees(string text) { string screen = Show(); Assert.True(screen.Contains(text), text + "\n" + screen); }
-
 	[Fact]
 	public void CupGameShowsTheCupRankingSendsTheCupOnTheBiteAndLandsWithTheCupResult()
 	{
-		string nickname = GameSession.NewAccount();
-		var state = (JsonObject)typeof(GameServer.Server).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameSession.Server);
-		state["tutorial"]["current_step"] = 2;
-		GameSession.EnterNickname(nickname, "Angler");
-		GameSession.WaitForLobby();
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_masterButton");
+		GameSession.BootPastTheStory();
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_masterButton");
 		string cup = GameSession.PathOf(Wait<MasterCupViewController>());
-		Tap(cup + "/RankingViewBtn");
+		GameSession.Tap(cup + "/RankingViewBtn");
 		Wait<Popup_MasterCupResult>().OnBtnOk();
-		Tap(cup + "/EnterBtn");
-		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), Show());
+		GameSession.Tap(cup + "/EnterBtn");
+		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), GameSession.Show());
 		Wait<FF_InGame_Ui>(game => game.IsGameStatus(eInGameStatus.Cast_ready));
-		Sees("textNickName \"Ace\"");
+		GameSession.SeesNow("textNickName \"Ace\"");
 		Assert.Contains("/mastercup/ranking/ig", GameSession.Server.Routes);
-		Tap(GameSession.PathOf(Game) + "/Button_Start");
+		GameSession.Tap(GameSession.PathOf(Game) + "/Button_Start");
 		Game.OnReelPress();
 		Wait<FF_InGame_Ui>(game => game.IsGameStatus(eInGameStatus.Fighting));
 		// The bite request went with the cup's schedule index (the pooled request keeps its context).
 		var bite = BitingFishService.Spawn();
 		Assert.Equal(1, bite.Context.mts_idx);
 		ProtocolServicePool.Despawn(bite);
-		Sees("textUffTime \"0:5");
+		GameSession.SeesNow("textUffTime \"0:5");
 		Assert.True(GameSession.RunUntil(() =>
 		{
 			if (Game.IsGameStatus(eInGameStatus.Fighting)) { Game.OnReelPress(); GameSession.RunUntil(() => false, 1f); Game.OnReelRelease(); }
 			return Game.popupResult.gameObject.activeInHierarchy;
-		}, 240f), "no landing\n" + Show());
+		}, 240f), "no landing\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 2f);
-		Sees("Text_ResultValue1 \"2\"");
-		Sees("Text_ResultName2 \"MasterCup_Result_Dmg\"");
+		GameSession.SeesNow("Text_ResultValue1 \"2\"");
+		GameSession.SeesNow("Text_ResultName2 \"MasterCup_Result_Dmg\"");
 	}
 }

@@ -11,20 +11,9 @@ public class MissionsTests
 	{
 		if (boot)
 			GameSession.BootToLobby("Missions");
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + lobbyButton);
-		return Wait<T>();
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + lobbyButton);
+		return GameSession.Wait<T>();
 	}
-
-	static T Wait<T>() where T : Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
-		GameSession.RunUntil(() => false, 0.5f);
-		return GameSession.Find<T>();
-	}
-
-	static void Tap(string path) { Assert.StartsWith("tapped", GameSession.Command("tap " + path)); }
-
-	static string Show() { return GameSession.Command("show"); }
 
 	static MissionDataInfo Daily(int index)
 	{
@@ -35,11 +24,11 @@ public class MissionsTests
 	public void MissionPopupListsStageDailyAndAchievementMissions()
 	{
 		var popup = Open<Popup_Mission>("_missionButton");
-		Assert.Contains("MissionTitle_10101", Show());
+		Assert.Contains("MissionTitle_10101", GameSession.Show());
 		popup.OnBtnMissionType(1);
-		Assert.Contains("MissionTitle_30002", Show());
+		Assert.Contains("MissionTitle_30002", GameSession.Show());
 		popup.OnBtnMissionType(2);
-		Assert.Contains("MissionTitle_20001", Show());
+		Assert.Contains("MissionTitle_20001", GameSession.Show());
 	}
 
 	[Fact]
@@ -47,11 +36,11 @@ public class MissionsTests
 	{
 		var popup = Open<Popup_Mission>("_missionButton");
 		popup.OnBtnMissionType(1);
-		Assert.Contains("Text_Progress \"1 / 2\"", Show());
+		Assert.Contains("Text_Progress \"1 / 2\"", GameSession.Show());
 		GameSession.Command("send " + GameSession.PathOf(popup.missionDailyObj) + "/Content/mission_0 OnBtnReward");
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionRewardReceiveNotify>() != null, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionRewardReceiveNotify>() != null, 10f), GameSession.Show());
 		Assert.Equal(eMissionStatus.Complete, Daily(30001).missionStatus);
-		string screen = Show();
+		string screen = GameSession.Show();
 		Assert.Contains("Text_Progress \"2 / 2\"", screen);
 		Assert.Contains("50 Coins", screen);
 	}
@@ -62,8 +51,8 @@ public class MissionsTests
 		var popup = Open<Popup_Mission>("_missionButton");
 		popup.OnBtnMissionType(1);
 		popup.missionDailyObj.OnBtnAllCompleteReward();
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_DailyCompleteReward>() != null, 5f), Show());
-		string screen = Show();
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_DailyCompleteReward>() != null, 5f), GameSession.Show());
+		string screen = GameSession.Show();
 		Assert.Contains("\"x1000\"", screen);
 		Assert.Contains("\"x30\"", screen);
 	}
@@ -79,20 +68,20 @@ public class MissionsTests
 	public void StageMissionIsAcceptedAndGivenUpInTheStage()
 	{
 		GameSession.BootToLobby("Missions");
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && Next(GameSession.Find<Popup_TutorialChapter>()), 30f), Show());
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && Next(GameSession.Find<Popup_TutorialChapter>()), 30f), GameSession.Show());
 		var map = Open<SelectMap_Ui>("_fishingButton", false);
 		Assert.StartsWith("sent", GameSession.Command("send " + GameSession.PathOf(map) + "/Scroll/Content/slotMap_2 OnBtnSelect"));
 		GameSession.Find<SelectMapFishInfo>().OnBtnStartGame();
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_MissionStageStory>()) && GameSession.Find<Popup_MissionStageInfo>() != null, 30f), Show());
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_MissionStageStory>()) && GameSession.Find<Popup_MissionStageInfo>() != null, 30f), GameSession.Show());
 		var stage = BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2);
 		GameSession.Find<Popup_MissionStageInfo>().OnBtnOk(1);
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Equal(eMissionStatus.Progress, stage[0].missionStatus);
-		Assert.Contains("Text_stageMissionTitle \"MissionTitle_10201\"", Show());
+		Assert.Contains("Text_stageMissionTitle \"MissionTitle_10201\"", GameSession.Show());
 		GameSession.Find<FF_InGame_Ui>().OnBtnStageMissionInfo();
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() != null, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() != null, 10f), GameSession.Show());
 		GameSession.Find<Popup_MissionStageInfo>().OnBtnGiveUp();
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Empty(BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2));
 	}
 
@@ -101,7 +90,7 @@ public class MissionsTests
 	{
 		Open<AttendanceViewController>("_attendanceButton");
 		Assert.NotNull(GameIoc.AttendanceViewModel.CurrentTime);
-		string screen = Show();
+		string screen = GameSession.Show();
 		Assert.Contains("_title \"Attendance\"", screen);
 		Assert.Contains("AttendanceItem007", screen);
 	}
@@ -112,12 +101,12 @@ public class MissionsTests
 		string mail = GameSession.PathOf(Open<MailViewController>("_mailButton"));
 		var mails = BF_DataManager.Instance.mailData;
 		Assert.Equal(3, mails.GetMailDataInfoListCount());
-		Assert.Contains("500 Coins", Show());
-		Tap(mail + "/ItemSheet/Contents/Item (0)/_receiveButton");
-		Assert.True(GameSession.RunUntil(() => mails.GetMailDataInfoListCount() == 2, 10f), Show());
-		Assert.DoesNotContain("500 Coins", Show());
-		Tap(mail + "/ReceiveAllButton");
-		Assert.True(GameSession.RunUntil(() => mails.GetMailDataInfoListCount() == 1, 10f), Show());
-		Assert.Contains("Starter Rod x1", Show());
+		Assert.Contains("500 Coins", GameSession.Show());
+		GameSession.Tap(mail + "/ItemSheet/Contents/Item (0)/_receiveButton");
+		Assert.True(GameSession.RunUntil(() => mails.GetMailDataInfoListCount() == 2, 10f), GameSession.Show());
+		Assert.DoesNotContain("500 Coins", GameSession.Show());
+		GameSession.Tap(mail + "/ReceiveAllButton");
+		Assert.True(GameSession.RunUntil(() => mails.GetMailDataInfoListCount() == 1, 10f), GameSession.Show());
+		Assert.Contains("Starter Rod x1", GameSession.Show());
 	}
 }

@@ -13,43 +13,32 @@ public class PartnerMoreTests
 	static void OpenRoom()
 	{
 		GameSession.BootToLobby("Partner");
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), Show());
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
 		Room = GameSession.PathOf(GameSession.Find<PartnerViewController>());
 	}
-
-	static T Wait<T>() where T : Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
-		GameSession.RunUntil(() => false, 0.5f);
-		return GameSession.Find<T>();
-	}
-
-	static void Tap(string path) { Assert.StartsWith("tapped", GameSession.Command("tap " + path)); }
 
 	static void Press(Component on, string button)
 	{
 		var b = on.transform.Find(button).GetComponent<Button>();
-		Assert.True(b.interactable, button + " disabled\n" + Show());
+		Assert.True(b.interactable, button + " disabled\n" + GameSession.Show());
 		b.onClick.Invoke();
 	}
 
-	static string Show() { return GameSession.Command("show"); }
-
 	static T Option<T>(string button) where T : Component
 	{
-		Tap(Room + "/_partner3dObjVc/_partnerClickBtn");
-		Tap(Room + "/_partner3dObjVc/_partnerOptionObj/" + button);
-		return Wait<T>();
+		GameSession.Tap(Room + "/_partner3dObjVc/_partnerClickBtn");
+		GameSession.Tap(Room + "/_partner3dObjVc/_partnerOptionObj/" + button);
+		return GameSession.Wait<T>();
 	}
 
 	[Fact]
 	public void CheerLevelUpRaisesTheSelectedCheer()
 	{
 		OpenRoom();
-		Tap(GameSession.PathOf(Option<PartnerCheerViewController>("_partnerCheerBtn")) + "/_InfoBtn");
-		Press(Wait<PartnerCheerInfoViewController>(), "_levelpUpBtn");
-		Assert.True(GameSession.RunUntil(() => Show().Contains("_cheerLevelText \"Lv 2\""), 10f), Show());
+		GameSession.Tap(GameSession.PathOf(Option<PartnerCheerViewController>("_partnerCheerBtn")) + "/_InfoBtn");
+		Press(GameSession.Wait<PartnerCheerInfoViewController>(), "_levelpUpBtn");
+		Assert.True(GameSession.RunUntil(() => GameSession.Show().Contains("_cheerLevelText \"Lv 2\""), 10f), GameSession.Show());
 		Assert.Equal(2, GameIoc.PartnerViewModel.GetPartnerCheerData().Single(x => x.CheerId == 85001).CheerLv);
 	}
 
@@ -59,14 +48,14 @@ public class PartnerMoreTests
 	public void SkillUpgradeRaisesTheSkillThenUnlocksItsBuff(string button)
 	{
 		OpenRoom();
-		Tap(GameSession.PathOf(Option<PartnerSkillViewController>("_partnerSkillBtn")) + "/" + button);
-		var detail = Wait<PartnerSkillDetailViewController>();
+		GameSession.Tap(GameSession.PathOf(Option<PartnerSkillViewController>("_partnerSkillBtn")) + "/" + button);
+		var detail = GameSession.Wait<PartnerSkillDetailViewController>();
 		Press(detail, "SkillEnhance");
-		Assert.True(GameSession.RunUntil(() => Show().Contains("CurrentLevel \"Lv 2\""), 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Show().Contains("CurrentLevel \"Lv 2\""), 10f), GameSession.Show());
 		Press(detail.GetComponentInChildren<PartnerSkillInfoItemViewController>(), "buttonSkillInfo");
 		Press(detail, "BuffUnlock");
 		var skill = GameIoc.PartnerViewModel.GetPartnerSkill();
-		Assert.True(GameSession.RunUntil(() => (button == "_activeBtn" ? skill.Active : skill.Auto).Buffs[0].Unlocked, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => (button == "_activeBtn" ? skill.Active : skill.Auto).Buffs[0].Unlocked, 10f), GameSession.Show());
 	}
 
 	[Theory]
@@ -76,13 +65,13 @@ public class PartnerMoreTests
 	public void InventoryItemIsGivenSoldOrUsed(string tab, string button, string text)
 	{
 		OpenRoom();
-		Tap(Room + "/_partnerMainmenuVc/_inventoryBtn");
-		var inventory = Wait<Partner_PopupInventory>();
+		GameSession.Tap(Room + "/_partnerMainmenuVc/_inventoryBtn");
+		var inventory = GameSession.Wait<Partner_PopupInventory>();
 		if (tab != "") GameSession.Command("tap " + GameSession.PathOf(inventory) + "/" + tab);
 		Press(inventory.GetComponentInChildren<PartnerInvenClothOrEtcViewController>(), button);
-		Press(Wait<PartnerRoomPopupViewController>(), "_okBtn");
-		var result = Wait<PartnerResultPopupViewController>();
-		Assert.Contains("_InfoText \"" + text, Show());
+		Press(GameSession.Wait<PartnerRoomPopupViewController>(), "_okBtn");
+		var result = GameSession.Wait<PartnerResultPopupViewController>();
+		Assert.Contains("_InfoText \"" + text, GameSession.Show());
 		Press(result, "_okBtn");
 		var partner = GameIoc.PartnerViewModel;
 		if (text == "Sold.") Assert.Equal(10010, GameIoc.PlayerViewModel.GetCoin());

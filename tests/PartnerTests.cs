@@ -20,28 +20,17 @@ public class PartnerTests
 	static void OpenRoom()
 	{
 		Boot();
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), Show());
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
 		Room = GameSession.PathOf(GameSession.Find<PartnerViewController>());
 	}
 
-	static T Wait<T>() where T : Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
-		GameSession.RunUntil(() => false, 0.5f);
-		return GameSession.Find<T>();
-	}
-
-	static void Tap(string path) { Assert.StartsWith("tapped", GameSession.Command("tap " + path)); }
-
 	static void Press(Component item, string button) { item.transform.Find(button).GetComponent<Button>().onClick.Invoke(); }
-
-	static string Show() { return GameSession.Command("show"); }
 
 	static void Option(string button)
 	{
-		Tap(Room + "/_partner3dObjVc/_partnerClickBtn");
-		Tap(Room + "/_partner3dObjVc/_partnerOptionObj/" + button);
+		GameSession.Tap(Room + "/_partner3dObjVc/_partnerClickBtn");
+		GameSession.Tap(Room + "/_partner3dObjVc/_partnerOptionObj/" + button);
 	}
 
 	static PartnerFishingFishingListItem FishingItem(PartnerFishingFightingState state)
@@ -53,8 +42,8 @@ public class PartnerTests
 	static PartnerFishingFishingListItem OpenFishing()
 	{
 		Boot();
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerFishingButton");
-		Wait<PartnerFishingViewController>();
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerFishingButton");
+		GameSession.Wait<PartnerFishingViewController>();
 		return FishingItem(PartnerFishingFightingState.Null);
 	}
 
@@ -62,7 +51,7 @@ public class PartnerTests
 	public void PartnerRoomShowsTheSelectedPartner()
 	{
 		OpenRoom();
-		string screen = Show();
+		string screen = GameSession.Show();
 		Assert.Contains("_partnerNameText \"PartnerName_70001\"", screen);
 		Assert.Contains("_partnerLevelText \"Lv 1\"", screen);
 	}
@@ -71,14 +60,14 @@ public class PartnerTests
 	public void ChangingPartnerSelectsTheNextOne()
 	{
 		OpenRoom();
-		Tap(Room + "/_partnerMainmenuVc/_changePartnerBtn");
-		string popup = GameSession.PathOf(Wait<Partner_PopupChange>());
-		Tap(popup + "/_nextBtn");
-		Tap(popup + "/_selectBtn");
-		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex == 70002, 10f), Show());
-		Tap(popup + "/_closeBtn");
+		GameSession.Tap(Room + "/_partnerMainmenuVc/_changePartnerBtn");
+		string popup = GameSession.PathOf(GameSession.Wait<Partner_PopupChange>());
+		GameSession.Tap(popup + "/_nextBtn");
+		GameSession.Tap(popup + "/_selectBtn");
+		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex == 70002, 10f), GameSession.Show());
+		GameSession.Tap(popup + "/_closeBtn");
 		GameSession.RunUntil(() => false, 0.5f);
-		Assert.Contains("_partnerNameText \"PartnerName_70002\"", Show());
+		Assert.Contains("_partnerNameText \"PartnerName_70002\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -86,12 +75,12 @@ public class PartnerTests
 	{
 		OpenRoom();
 		Option("_partnerGiftBtn");
-		var gift = Wait<PartnerGiftViewController>();
+		var gift = GameSession.Wait<PartnerGiftViewController>();
 		Press(gift, "_addBtn");
-		Tap(GameSession.PathOf(GameSession.Find<Partner_PopupGift>()) + "/_giveGiftBtn");
-		Wait<Popup_PartnerLevelUp>();
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<Partner_PopupGift>()) + "/_giveGiftBtn");
+		GameSession.Wait<Popup_PartnerLevelUp>();
 		Assert.Equal(2, GameIoc.PartnerViewModel.GetSelectedPartner().Level);
-		Assert.Contains("textNowLevel \"2\"", Show());
+		Assert.Contains("textNowLevel \"2\"", GameSession.Show());
 	}
 
 	[Theory]
@@ -102,13 +91,13 @@ public class PartnerTests
 	{
 		var item = OpenFishing();
 		Press(item, "Casting/CastButton");
-		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), GameSession.Show());
 		Press(item, "Result/ResultButton");
-		var result = Wait<PartnerFishingResultViewController>();
-		Assert.Contains("FishName \"tb_Fish_name_1\"", Show());
+		var result = GameSession.Wait<PartnerFishingResultViewController>();
+		Assert.Contains("FishName \"tb_Fish_name_1\"", GameSession.Show());
 		Press(result, button);
-		Wait<Popup_LandingFishHandleResult>();
-		Assert.Contains(text, Show());
+		GameSession.Wait<Popup_LandingFishHandleResult>();
+		Assert.Contains(text, GameSession.Show());
 		if (button == "Put") Assert.NotNull(GameIoc.ViewModel.GetInstance<FishTankViewModel>().GetHaveFishInfo(1));
 		if (button == "Sell") Assert.Equal(10010, GameIoc.PlayerViewModel.GetCoin());
 		if (button == "Gift") Assert.Equal(130, GameIoc.PartnerViewModel.GetFishBowlByPartnerIndex(70001).Point);
@@ -122,7 +111,7 @@ public class PartnerTests
 		Press(stage2, "Select");
 		var item = FishingItem(PartnerFishingFightingState.Fighting);
 		Press(item, "Fighting/ImmediateComplete");
-		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), GameSession.Show());
 		Assert.True(item.transform.Find("Result").gameObject.activeInHierarchy);
 	}
 
@@ -130,9 +119,9 @@ public class PartnerTests
 	public void StatusListsThePartnerAbilities()
 	{
 		OpenRoom();
-		Tap(Room + "/_partnerMainmenuVc/_statusBtn");
-		Wait<Partner_PopupStatus>();
-		Assert.Contains("_statusName \"AbilityName_1\"", Show());
+		GameSession.Tap(Room + "/_partnerMainmenuVc/_statusBtn");
+		GameSession.Wait<Partner_PopupStatus>();
+		Assert.Contains("_statusName \"AbilityName_1\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -140,30 +129,30 @@ public class PartnerTests
 	{
 		OpenRoom();
 		Option("_partnerClothBtn");
-		var cloth = Wait<Partner_PopupCloth>().GetComponentsInChildren<PartnerClothItemListUnit>()[1];
+		var cloth = GameSession.Wait<Partner_PopupCloth>().GetComponentsInChildren<PartnerClothItemListUnit>()[1];
 		Press(cloth, "_selectBtn");
 		Press(cloth, "_changeCostumeBtn");
-		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetEquipCostumeIndex(PartnerItemType.Clothes) == 71002, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetEquipCostumeIndex(PartnerItemType.Clothes) == 71002, 10f), GameSession.Show());
 	}
 
 	[Fact]
 	public void InventoryListsTheGifts()
 	{
 		OpenRoom();
-		Tap(Room + "/_partnerMainmenuVc/_inventoryBtn");
-		GameSession.Command("tap " + GameSession.PathOf(Wait<Partner_PopupInventory>()) + "/_giftBtn");
-		Assert.Contains("_itemNameText \"tb_PartnerItem_name_79001\"", Show());
+		GameSession.Tap(Room + "/_partnerMainmenuVc/_inventoryBtn");
+		GameSession.Command("tap " + GameSession.PathOf(GameSession.Wait<Partner_PopupInventory>()) + "/_giftBtn");
+		Assert.Contains("_itemNameText \"tb_PartnerItem_name_79001\"", GameSession.Show());
 	}
 
 	[Fact]
 	public void RenameShowsTheNewName()
 	{
 		OpenRoom();
-		Tap(Room + "/_partnerInfoVc/_partnerRenameBtn");
-		string popup = GameSession.PathOf(Wait<BaseFrame.Popup_InputPartnerName>());
+		GameSession.Tap(Room + "/_partnerInfoVc/_partnerRenameBtn");
+		string popup = GameSession.PathOf(GameSession.Wait<BaseFrame.Popup_InputPartnerName>());
 		GameSession.Command("type " + popup + "/input Buddy");
 		GameSession.Command("send " + popup + " OnBtnOk");
-		Assert.True(GameSession.RunUntil(() => Show().Contains("_partnerNameText \"Buddy\""), 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Show().Contains("_partnerNameText \"Buddy\""), 10f), GameSession.Show());
 	}
 
 	[Fact]
@@ -171,12 +160,12 @@ public class PartnerTests
 	{
 		OpenRoom();
 		Option("_partnerSkillBtn");
-		var skills = Wait<PartnerSkillViewController>();
-		Tap(GameSession.PathOf(skills) + "/_activeBtn");
-		Wait<PartnerSkillDetailViewController>();
-		Assert.Contains("Name \"PartnerSkillName_80001\"", Show());
+		var skills = GameSession.Wait<PartnerSkillViewController>();
+		GameSession.Tap(GameSession.PathOf(skills) + "/_activeBtn");
+		GameSession.Wait<PartnerSkillDetailViewController>();
+		Assert.Contains("Name \"PartnerSkillName_80001\"", GameSession.Show());
 		Press(skills.GetComponentInChildren<PartnerSkillPassiveItemViewController>(), "_skillInfoBtn");
-		Wait<PartnerPassiveInfoViewController>();
+		GameSession.Wait<PartnerPassiveInfoViewController>();
 	}
 
 	[Fact]
@@ -184,24 +173,24 @@ public class PartnerTests
 	{
 		OpenRoom();
 		Option("_partnerCheerBtn");
-		var cheer = Wait<PartnerCheerViewController>().GetComponentsInChildren<PartnerCheerItemViewController>()[1];
+		var cheer = GameSession.Wait<PartnerCheerViewController>().GetComponentsInChildren<PartnerCheerItemViewController>()[1];
 		Press(cheer, "_activationBtn");
-		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetPartnerCheerData().Single(x => x.Selected).CheerId == 85004, 10f), Show());
-		Tap(GameSession.PathOf(GameSession.Find<PartnerCheerViewController>()) + "/_InfoBtn");
-		Wait<PartnerCheerInfoViewController>();
-		Assert.Contains("_cheerNameText \"PartnerCheerName_85004\"", Show());
+		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetPartnerCheerData().Single(x => x.Selected).CheerId == 85004, 10f), GameSession.Show());
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<PartnerCheerViewController>()) + "/_InfoBtn");
+		GameSession.Wait<PartnerCheerInfoViewController>();
+		Assert.Contains("_cheerNameText \"PartnerCheerName_85004\"", GameSession.Show());
 	}
 
 	[Fact]
 	public void FishBowlGivesItsRewardAndChangesTheBowl()
 	{
 		OpenRoom();
-		Tap(Room + "/Open");
-		var bowls = Wait<Partner_PopupFishBowl>().GetComponentsInChildren<PartnerFishBowlListUnit>();
+		GameSession.Tap(Room + "/Open");
+		var bowls = GameSession.Wait<Partner_PopupFishBowl>().GetComponentsInChildren<PartnerFishBowlListUnit>();
 		Press(bowls[0], "RewardGetButton");
-		Wait<PartnerRewardViewContoller>();
-		Assert.Contains("tb_PartnerItem_name_79001 x1", Show());
+		GameSession.Wait<PartnerRewardViewContoller>();
+		Assert.Contains("tb_PartnerItem_name_79001 x1", GameSession.Show());
 		Press(bowls[1], "SelectButton");
-		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetFishBowlByPartnerIndex().FishBowlId == 2, 10f), Show());
+		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetFishBowlByPartnerIndex().FishBowlId == 2, 10f), GameSession.Show());
 	}
 }

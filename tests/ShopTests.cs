@@ -28,7 +28,7 @@ public class ShopTests
 
 	static string Wait<T>() where T : UnityEngine.Component
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + GameSession.Show());
 		return GameSession.PathOf(GameSession.Find<T>());
 	}
 
@@ -48,14 +48,12 @@ public class ShopTests
 
 	static string Answered(string route, int times = 1)
 	{
-		Assert.True(GameSession.RunUntil(() => Hits(route) >= times, 10f), "no " + route + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => Hits(route) >= times, 10f), "no " + route + "\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 1f);
-		return Show();
+		return GameSession.Show();
 	}
 
 	static int Hits(string route) { return GameSession.Server.Routes.Count(r => r == route); }
-
-	static string Show() { return GameSession.Command("show"); }
 
 	[Fact]
 	public void ShopSellsAnItemAndRefusesAnUnpaidCashProduct()
@@ -84,7 +82,7 @@ public class ShopTests
 		Assert.Contains("\"The gear is in your partner's bag.\"", Answered("/shop/v2/buy"));
 		Do("tap " + list + "/ItemShopListUnit003/_infoButton");
 		string info = Wait<Popup_SupplyBoxInfo>();
-		Assert.Contains("_countLabel \"(1 ~ 3)\"", Show());
+		Assert.Contains("_countLabel \"(1 ~ 3)\"", GameSession.Show());
 		Do("tap " + info + "/_purchaseButton");
 		Assert.Contains("\"The box is with your supply boxes.\"", Answered("/shop/v2/buy", 2));
 		Assert.Equal(1, GameIoc.SupplyBoxViewModel.GetSupplyBoxCount());
@@ -110,8 +108,8 @@ public class ShopTests
 		// The lobby's Daily package button (hidden during the new player's tutorial).
 		Do("send " + Lobby() + " OnBtnMenuType 111");
 		string daily = Wait<ShopDailyViewController>();
-		Assert.Contains("purchaseText1 \"29 days left\"", Show());
-		Assert.Contains("purchaseBtn1 [button, not interactable]", Show());
+		Assert.Contains("purchaseText1 \"29 days left\"", GameSession.Show());
+		Assert.Contains("purchaseBtn1 [button, not interactable]", GameSession.Show());
 		Do("tap " + daily + "/purchaseBtn2");
 		Assert.Contains("purchaseBtn2 [button]", Answered("/shop/v2/buy"));
 		Assert.Equal(100, GameIoc.PlayerViewModel.GetConsumeItemCount(BF_Enum.eConsumeItem.Pearl));
@@ -144,7 +142,7 @@ public class ShopTests
 		Do("tap " + boxes + "/_openBtn");
 		Answered("/shop/buyRealease");
 		Do("tap " + boxes + "/Reward/AllView");
-		string screen = Show();
+		string screen = GameSession.Show();
 		Assert.Contains("_img [image Item_60001]", screen);
 		Assert.Contains("_cnt \"2\"", screen);
 		Assert.Single(GameIoc.InventoryViewModel.GetHaveItemList(50001));

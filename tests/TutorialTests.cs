@@ -1,5 +1,3 @@
-using System.Reflection;
-using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using UnityEngine;
@@ -10,8 +8,6 @@ using Xunit;
 [Collection("EngineHost")]
 public class TutorialTests
 {
-	static string Show() { return GameSession.Command("show"); }
-
 	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
 
 	static string Lobby { get { return GameSession.PathOf(GameSession.Find<LobbyViewController>()); } }
@@ -20,7 +16,7 @@ public class TutorialTests
 	static void Boot(int step)
 	{
 		string nickname = GameSession.NewAccount();
-		var state = (JsonObject)typeof(GameServer.Server).GetField("_state", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameSession.Server);
+		var state = GameSession.ServerState;
 		state["tutorial"]["current_step"] = step;
 		state["routes"]["/tutorialstepup"]["tutorial"]["current_step"] = step + 1;
 		state["routes"]["/contentstutoriastate"]["contentstutorial"]["contents_type"] = 8;
@@ -30,7 +26,7 @@ public class TutorialTests
 
 	static T Wait<T>() where T : Component
 	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 30f), "no " + typeof(T).Name + "\n" + Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 30f), "no " + typeof(T).Name + "\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 2f);
 		return GameSession.Find<T>();
 	}
@@ -39,8 +35,8 @@ public class TutorialTests
 	static string Read<T>() where T : Component
 	{
 		Wait<T>();
-		string screen = Show();
-		Assert.True(GameSession.RunUntil(() => { GameSession.Find<T>()?.SendMessage("OnBtnNext"); GameSession.RunUntil(() => false, 0.5f); return GameSession.Find<T>() == null; }, 30f), Show());
+		string screen = GameSession.Show();
+		Assert.True(GameSession.RunUntil(() => { GameSession.Find<T>()?.SendMessage("OnBtnNext"); GameSession.RunUntil(() => false, 0.5f); return GameSession.Find<T>() == null; }, 30f), GameSession.Show());
 		return screen;
 	}
 
@@ -52,11 +48,11 @@ public class TutorialTests
 		Assert.StartsWith("tapped", GameSession.Command("tap " + Lobby + "/_fishingButton"));
 		Assert.Contains("Pick the first chapter", Read<Popup_TutorialChapter>());
 		var map = GameSession.Find<SelectMap_Ui>();
-		Assert.Contains("textTitle \"First Cast\"", Show());
+		Assert.Contains("textTitle \"First Cast\"", GameSession.Show());
 		GameSession.Command("send " + GameSession.PathOf(map) + "/TutorialInfo/btnListUnit0 OnBtnSelect");
 		Assert.Contains("place_text \"Training Bay\"", Read<Popup_TutorialChapter>());
 		GameSession.Command("tap " + GameSession.PathOf(Game) + "/Button_Start");
-		Assert.True(GameSession.RunUntil(() => Game.IsGameStatus(eInGameStatus.Cast_pinMove), 5f), Show());
+		Assert.True(GameSession.RunUntil(() => Game.IsGameStatus(eInGameStatus.Cast_pinMove), 5f), GameSession.Show());
 		Game.OnReelPress();
 		Game.OnReelRelease();
 		Assert.Contains("Wait for a bite", Read<Popup_TutorialChapter>());
@@ -64,7 +60,7 @@ public class TutorialTests
 		Assert.DoesNotContain("/fishing/bite", GameSession.Server.Routes);
 		Assert.Contains("/tutorialstepup", GameSession.Server.Routes);
 		var reward = Wait<Popup_TutorialReward>();
-		Assert.Contains("Chapter 1</color> cleared!", Show());
+		Assert.Contains("Chapter 1</color> cleared!", GameSession.Show());
 		reward.OnBtnOk();
 		Assert.Contains("Welcome back, <color", Read<Popup_TutorialChapter>());
 		Assert.Equal(2, TutorialManager.Instance.lastChapterIndex);
@@ -81,10 +77,10 @@ public class TutorialTests
 		Wait<Popup_LevelUp>().BtnOk();
 		Wait<Popup_MissionRewardReceiveNotify>().OnBtnOk();
 		Wait<Popup_ContentsOpenGuide>();
-		Assert.Contains("Partner fishing opened at level 3. Go to the lobby?", Show());
+		Assert.Contains("Partner fishing opened at level 3. Go to the lobby?", GameSession.Show());
 		GameSession.Command("tap " + GameSession.PathOf(GameSession.Find<Popup_ContentsOpenGuide>()) + "/btnOk");
 		var tour = Wait<Popup_LobbyContentsOpen>();
-		Assert.Contains("Partner fishing is open. Let us take a look!", Show());
+		Assert.Contains("Partner fishing is open. Let us take a look!", GameSession.Show());
 		tour.OnBtnNext();
 		tour.OnBtnNext();
 		Assert.Contains("Your partner can fish", Read<Popup_ContentsTutorial>());

@@ -126,7 +126,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static Vector3 mousePosition { get { return Vector3.zero; } }
 		public static bool multiTouchEnabled { get; set; } = true;
-		public static int touchCount { get { return 0; } }
 		public static float GetAxis(string axisName) { return 0f; }
 		public static string[] GetJoystickNames() { return new string[0]; }
 	}

@@ -149,7 +149,7 @@ namespace UnityEngine
 		}
 	}
 
-	// Invoke / InvokeRepeating timers, on scaled time.
+	// Invoke timers, on scaled time.
 	internal static class Invokes
 	{
 		sealed class Entry { public MonoBehaviour Owner; public string Method; public float Due, Repeat; public bool Dead; }

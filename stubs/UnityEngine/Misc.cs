@@ -105,7 +105,6 @@ namespace UnityEngine
 		}
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
 		public void SetInteger(string name, int value) { m_Params[name] = value; }
-		public void SetTrigger(string name) { m_Params[name] = true; }
 		public void Rebind() { m_Params.Clear(); m_State = null; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Name = m_State, m_NormalizedTime = 1f }; }
 	}

@@ -17,7 +17,6 @@ namespace UnityEngine
 		internal virtual void SetName(string value) { m_Name = value; }
 		internal void NewIdentity() { m_InstanceID = Interlocked.Increment(ref s_NextId); }
 
-		public int GetInstanceID() { return m_InstanceID; }
 		public override int GetHashCode() { return m_InstanceID; }
 		public override bool Equals(object other)
 		{

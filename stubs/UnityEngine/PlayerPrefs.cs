@@ -54,7 +54,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 		public static float GetFloat(string key) { return Get(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { lock (s_Values) return s_Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { lock (s_Values) s_Values.Remove(key); }
 		public static void DeleteAll() { lock (s_Values) s_Values.Clear(); }
 	}

@@ -42,7 +42,6 @@ namespace UnityEngine
 			op.Complete();
 			return op;
 		}
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		static Object As(GameObject go, Type t)
 		{

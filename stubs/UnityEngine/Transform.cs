@@ -111,7 +111,6 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
 		// Finds a descendant by a "a/b/c" path of names (".." = parent).
@@ -142,8 +141,6 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-
 		[SerializeField] Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
 		[SerializeField] Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
 		[SerializeField] Vector2 m_SizeDelta = new Vector2(100f, 100f);
@@ -164,17 +161,5 @@ namespace UnityEngine
 		public Vector3 anchoredPosition3D { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 		public Rect rect { get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); } }
 
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			if (axis == Axis.Horizontal) m_SizeDelta.x = size; else m_SizeDelta.y = size;
-		}
-		public void GetWorldCorners(Vector3[] fourCornersArray)
-		{
-			var r = rect;
-			fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-			fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-			fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-			fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-		}
 	}
 }

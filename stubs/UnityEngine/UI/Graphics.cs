@@ -22,7 +22,6 @@ namespace UnityEngine
 	public sealed class Canvas : Behaviour
 	{
 		public Camera worldCamera { get; set; }
-		public static void ForceUpdateCanvases() { }
 	}
 
 	public sealed class CanvasGroup : Behaviour
@@ -81,16 +80,13 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-		public enum FillMethod { Horizontal = 0, Vertical = 1, Radial90 = 2, Radial180 = 3, Radial360 = 4 }
 
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] Type m_Type;
-		[SerializeField] FillMethod m_FillMethod = FillMethod.Radial360;
 		[SerializeField] float m_FillAmount = 1f;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public Type type { get { return m_Type; } set { m_Type = value; } }
-		public FillMethod fillMethod { get { return m_FillMethod; } set { m_FillMethod = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
 		public override Texture mainTexture { get { return m_Sprite != null ? m_Sprite.texture : null; } }
 	}

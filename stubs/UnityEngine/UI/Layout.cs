@@ -12,30 +12,17 @@ namespace UnityEngine.UI
 
 	public abstract class LayoutGroup : UIBehaviour { }
 
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-	{
-		[SerializeField] protected float m_Spacing;
-		public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
-	}
-
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+	public class VerticalLayoutGroup : LayoutGroup { }
 
 	public class GridLayoutGroup : LayoutGroup
 	{
 		public enum Constraint { Flexible = 0, FixedColumnCount = 1, FixedRowCount = 2 }
 
 		[SerializeField] protected Vector2 m_CellSize = new Vector2(100f, 100f);
-		[SerializeField] protected Vector2 m_Spacing;
 		[SerializeField] protected Constraint m_Constraint;
-		[SerializeField] protected int m_ConstraintCount = 2;
 		public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
-		public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
 		public Constraint constraint { get { return m_Constraint; } set { m_Constraint = value; } }
-		public int constraintCount { get { return m_ConstraintCount; } set { m_ConstraintCount = Mathf.Max(1, value); } }
 	}
-
-	public class ContentSizeFitter : UIBehaviour { }
 
 	public class LayoutRebuilder
 	{

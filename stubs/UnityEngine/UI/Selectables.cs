@@ -116,11 +116,7 @@ namespace UnityEngine.UI
 		[SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 		[SerializeField] protected string m_Text = "";
 
-		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
 		public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; } }
-		public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; } }
-		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); } }
-		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
 		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 		public string text { get { return m_Text; } set { SetText(value, true); } }
 
@@ -149,7 +145,6 @@ namespace UnityEngine.UI
 
 		public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value, false); } }
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, false); } }
-		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, false); } }
 		public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
 		public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
@@ -169,6 +164,5 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] RectTransform m_Content;
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-		public Vector2 normalizedPosition { get; set; } = new Vector2(0f, 1f);
 	}
 }
