@@ -25,17 +25,42 @@ namespace UnityEngine.Events
 		}
 	}
 
+	public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+
+	// The fixed argument an inspector-wired listener is given (m_Mode Int, Float, String, Bool or Object).
+	[Serializable]
+	internal class ArgumentCache
+	{
+		[SerializeField] internal Object m_ObjectArgument;
+		[SerializeField] internal int m_IntArgument;
+		[SerializeField] internal float m_FloatArgument;
+		[SerializeField] internal string m_StringArgument;
+		[SerializeField] internal bool m_BoolArgument;
+	}
+
 	// A listener wired in the inspector: a method of the target (of a component, when the target is a GameObject),
-	// given the event's arguments when it takes them (dynamic), else none (void).
+	// given the event's arguments when it takes them (dynamic), the fixed argument of its mode, else none (void).
 	[Serializable]
 	internal class PersistentCall
 	{
 		[SerializeField] internal Object m_Target;
 		[SerializeField] internal string m_MethodName;
+		[SerializeField] internal PersistentListenerMode m_Mode;
+		[SerializeField] internal ArgumentCache m_Arguments = new ArgumentCache();
 
 		internal void Invoke(object[] args)
 		{
 			if (!Object.Alive(m_Target)) return;
+			var a = m_Arguments ?? new ArgumentCache();
+			switch (m_Mode)
+			{
+				case PersistentListenerMode.Void: args = new object[0]; break;
+				case PersistentListenerMode.Object: args = new object[] { a.m_ObjectArgument }; break;
+				case PersistentListenerMode.Int: args = new object[] { a.m_IntArgument }; break;
+				case PersistentListenerMode.Float: args = new object[] { a.m_FloatArgument }; break;
+				case PersistentListenerMode.String: args = new object[] { a.m_StringArgument }; break;
+				case PersistentListenerMode.Bool: args = new object[] { a.m_BoolArgument }; break;
+			}
 			var targets = m_Target is GameObject go ? go.GetComponents<Component>().Cast<object>() : new object[] { m_Target };
 			foreach (var t in targets)
 			{

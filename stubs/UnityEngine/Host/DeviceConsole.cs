@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	internal static class DeviceConsole
 	{
-		const string Usage = "commands: show | tap PATH | type PATH TEXT | send PATH METHOD [ARG] | wait SECONDS | key KEYCODE | pause | resume | quit";
+		const string Usage = "commands: show | tap PATH | press PATH | release PATH | type PATH TEXT | send PATH METHOD [ARG] | wait SECONDS | key KEYCODE | pause | resume | quit";
 
 		internal static string Run(string line)
 		{
@@ -22,6 +22,8 @@ namespace UnityEngine
 				{
 					case "show": return Show();
 					case "tap": return words.Count < 2 ? Usage : Tap(string.Join(" ", words.Skip(1)));
+					case "press": return words.Count < 2 ? Usage : Pointer(string.Join(" ", words.Skip(1)), EventSystems.EventTriggerType.PointerDown);
+					case "release": return words.Count < 2 ? Usage : Pointer(string.Join(" ", words.Skip(1)), EventSystems.EventTriggerType.PointerUp);
 					case "type": return words.Count < 2 ? Usage : Type(words[1], string.Join(" ", words.Skip(2)));
 					case "send": return words.Count < 3 ? Usage : Send(words[1], words[2], words.Count > 3 ? string.Join(" ", words.Skip(3)) : null);
 					case "wait":
@@ -132,12 +134,8 @@ namespace UnityEngine
 		{
 			var go = Find(path, out var error);
 			if (go == null) return error;
-			if (!go.activeInHierarchy) return "not active: " + PathOf(go);
-			for (var t = go.transform; t != null; t = t.parent)
-			{
-				var g = t.GetComponent<CanvasGroup>();
-				if (g != null && g.enabled && !g.blocksRaycasts) return "not reachable (a CanvasGroup blocks touches): " + PathOf(go);
-			}
+			var blocked = Unreachable(go);
+			if (blocked != null) return blocked;
 			for (var t = go.transform; t != null; t = t.parent)
 			{
 				var sel = t.GetComponents<Selectable>().FirstOrDefault(s => s.enabled && (s is Button || s is Toggle));
@@ -148,6 +146,33 @@ namespace UnityEngine
 				return Guard(tg.Flip, "toggled " + PathOf(sel.gameObject)) + (tg.isOn ? " on" : " off");
 			}
 			return "no button or toggle at " + PathOf(go);
+		}
+
+		// Why a touch can't reach GO (inactive, or under a CanvasGroup that blocks touches), else null.
+		static string Unreachable(GameObject go)
+		{
+			if (!go.activeInHierarchy) return "not active: " + PathOf(go);
+			for (var t = go.transform; t != null; t = t.parent)
+			{
+				var g = t.GetComponent<CanvasGroup>();
+				if (g != null && g.enabled && !g.blocksRaycasts) return "not reachable (a CanvasGroup blocks touches): " + PathOf(go);
+			}
+			return null;
+		}
+
+		// Like a finger put down on (or lifted from) PATH: the nearest EventTrigger at PATH or above it hears it.
+		static string Pointer(string path, EventSystems.EventTriggerType id)
+		{
+			var go = Find(path, out var error);
+			if (go == null) return error;
+			var blocked = Unreachable(go);
+			if (blocked != null) return blocked;
+			for (var t = go.transform; t != null; t = t.parent)
+			{
+				var trigger = t.GetComponents<EventSystems.EventTrigger>().FirstOrDefault(e => e.enabled && e.triggers.Exists(x => x != null && x.eventID == id));
+				if (trigger != null) return Guard(() => trigger.Raise(id), (id == EventSystems.EventTriggerType.PointerDown ? "pressed " : "released ") + PathOf(trigger.gameObject));
+			}
+			return "nothing listens for " + id + " at " + PathOf(go);
 		}
 
 		static string Type(string path, string text)

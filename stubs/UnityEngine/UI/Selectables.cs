@@ -166,3 +166,27 @@ namespace UnityEngine.UI
 		public RectTransform content { get { return m_Content; } set { m_Content = value; } }
 	}
 }
+
+namespace UnityEngine.EventSystems
+{
+	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+
+	public class BaseEventData { }
+
+	// Inspector-wired listeners for pointer events on an object; the console's press and release raise them.
+	public class EventTrigger : MonoBehaviour
+	{
+		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
+		[Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+
+		public List<Entry> triggers = new List<Entry>();
+
+		internal bool Raise(EventTriggerType id)
+		{
+			bool any = false;
+			foreach (var e in triggers.ToArray())
+				if (e != null && e.eventID == id) { e.callback.Invoke(new BaseEventData()); any = true; }
+			return any;
+		}
+	}
+}
