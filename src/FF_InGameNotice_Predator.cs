@@ -130,7 +130,7 @@ public class FF_InGameNotice_Predator : MonoBehaviour
 		// Flash and camera first, then predator data is applied before the fight status resumes,
 		// and the notice hides last.
 		inGame.ShowWhiteFadeEffect();
-		BF_Camera.Instance.CameraControllerMotos((int)eCameraType.Fenvitec_FireTailFlash, false, 0.5f);
+		BF_Camera.Instance.CameraControllerFenvitec(eCameraType.Fenvitec_FireTailFlash, false, 0.5f);
 		
 		inGame.ApplyPredatorFishData();
 		inGame.SetFightingStatus();

@@ -315,6 +315,21 @@ namespace BaseFrame
             }
         }
 
+        //카메라 타입 전환: 타입 이름과 같은 이름의 모터로 전환한다 (없으면 그대로)
+        public void CameraControllerFenvitec(eCameraType _type, bool _smouth = true, float _transSpeed = 1.5f)
+        {
+            if (!isCameraController())
+            {
+                return;
+            }
+
+            int index = cameraController.Motors.IndexOf(cameraController.GetMotor<CameraMotor>(_type.ToString()));
+            if (0 <= index)
+            {
+                CameraControllerMotos(index, _smouth, _transSpeed);
+            }
+        }
+
         //앵커 설정
         public void SetCameraControllerAnchor(int _index, Transform _anchor)
         {

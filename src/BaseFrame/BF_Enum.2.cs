@@ -266,21 +266,6 @@ namespace BaseFrame
 			Partner_SkillUnlock = 40,
 			Partner_Hair = 41,
 
-			// 이전 장비 구분 이름 (같은 값)
-			Weapon = Rod,
-			Float = Reel,
-			Head = Reel,
-			Hook = Lure,
-			Body = Lure,
-			Tackle = Line,
-			TACKLE = Line,
-			Cap = CoinCapsule,
-			Helmet = CoinCapsule,
-			Cloth = ExpCapsule,
-			Gloves = BigFishCapsule,
-			Hand = DamageCapsule,
-			Boots = DamageCapsule,
-			Coupon = Material,
         }
 
         public enum eItemRarity

@@ -22,7 +22,6 @@ namespace BaseFrame
 		[HideInInspector] public float addTensionUpValue;	// 누르는 동안 초당 오르는 텐션
 
 		private const int HIGH_COMBO_COUNT = 5;
-		private const int FINAL_PIN_GROUP = 1;
 
 		private FF_InGame_Ui inGame = null;
 		private bool isActive;
@@ -197,9 +196,10 @@ namespace BaseFrame
 		/// </summary>
 		public void CheckFinalPin()
 		{
-			if (TableData.Instance.GetTbFinalPinInfo(FINAL_PIN_GROUP).Count == 0) return;
+			int finalPinGroup = inGame.tbStage.FinalFinGroupMatch;
+			if (TableData.Instance.GetTbFinalPinInfo(finalPinGroup).Count == 0) return;
 
-			var finalPin = TableData.Instance.GetTbFinalPinInfo(FINAL_PIN_GROUP, GetTensionBarFillAmount());
+			var finalPin = TableData.Instance.GetTbFinalPinInfo(finalPinGroup, GetTensionBarFillAmount());
 			if (finalPin.Result == (int)BF_Enum.eFinalPinResult.Miss || finalPin.Result == (int)BF_Enum.eFinalPinResult.None)
 			{
 				SetComboCount(0);

@@ -653,11 +653,11 @@ namespace BaseFrame
                 else if (equipItem.durability <= 3) value = durabilityColor[1].ToRGBHex();
                 else value = durabilityColor[0].ToRGBHex();
 
-                // Rod, reel, hook and lure show durability as current/max. Every other type shows
+                // Rod, reel, line and lure show durability as current/max. Every other type shows
                 // a count as "x" followed by the number. Types with maxDurability 0 show no text
                 // at all.
                 if (equipItem.itemType == (int)BF_Enum.eItemType.Rod || equipItem.itemType == (int)BF_Enum.eItemType.Reel ||
-                    equipItem.itemType == (int)BF_Enum.eItemType.Hook || equipItem.itemType == (int)BF_Enum.eItemType.Lure)
+                    equipItem.itemType == (int)BF_Enum.eItemType.Line || equipItem.itemType == (int)BF_Enum.eItemType.Lure)
                 {                    
                     if (equipItem.itemType == (int)BF_Enum.eItemType.Rod || equipItem.itemType == (int)BF_Enum.eItemType.Reel)
                     {
@@ -699,8 +699,8 @@ namespace BaseFrame
             BF_Singleton<BF_Sound>.Instance.PlayUiButtonSound();
 
             var priceTotal = 0;
-            // The loop covers every item type from 1 up to, but not including, Coupon.
-            for (int i = 1; i < (int)BF_Enum.eItemType.Coupon; ++i)
+            // The loop covers every item type from 1 up to, but not including, Material.
+            for (int i = 1; i < (int)BF_Enum.eItemType.Material; ++i)
             {
                 ItemInfo equipItem = equipItemList.Find(x => x.itemType == i);
                 if (equipItem != null && equipItem.durability < equipItem.maxDurability)
@@ -732,7 +732,7 @@ namespace BaseFrame
 
         private void DidCallBack_RepairAll()
         {
-            for(int i = 1; i < (int)BF_Enum.eItemType.Coupon; ++i)
+            for(int i = 1; i < (int)BF_Enum.eItemType.Material; ++i)
             {
                 ItemInfo equipItem = equipItemList.Find(x => x.itemType == i);
                 

@@ -90,9 +90,9 @@ namespace DorteTor
             // 퀵 장착
             if (closedName.Equals(ePageUi.Shop_Ui.ToString()))
             {
-                RefreshInventoryList();
-
                 CheckQuickEquipment();
+
+                RefreshInventoryList();
             }
             
             // 윈도우 ui라면
@@ -158,6 +158,9 @@ namespace DorteTor
             rodContainer.SetActive(true);
             rodContainer.transform.SetParentLocalReset(rodParent);
 
+            // 퀵 장착은 셀이 new 마크를 지우기 전에 확인한다.
+            CheckQuickEquipment();
+
             SetData();
 
             SetAllEquipItemInfo();
@@ -166,8 +169,6 @@ namespace DorteTor
 
             contentsUnLockInfo.SetData();
             
-            CheckQuickEquipment();
-
             // 튜토리얼 
             BF_Singleton_MonoBehaviour<TutorialManager>.Instance.CheckContentsTutorial(1);
         }
@@ -248,10 +249,10 @@ namespace DorteTor
                     txtColor = durabilityColor[0].ToRGBHex();
                 }
 
-                // Rod, Float, Line and Hook show reinforce level and "current/max" durability,
+                // Rod, Reel, Line and Lure show reinforce level and "current/max" durability,
                 // e.g. 3/10; other gear shows a count like x3.
-                if (_data.itemType == (int)BF_Enum.eItemType.Rod || _data.itemType == (int)BF_Enum.eItemType.Float ||
-                    _data.itemType == (int)BF_Enum.eItemType.Line || _data.itemType == (int)BF_Enum.eItemType.Hook)
+                if (_data.itemType == (int)BF_Enum.eItemType.Rod || _data.itemType == (int)BF_Enum.eItemType.Reel ||
+                    _data.itemType == (int)BF_Enum.eItemType.Line || _data.itemType == (int)BF_Enum.eItemType.Lure)
                 {
                     string txtReinforce = string.Empty;
                     if (0 < _data.reinforceCount)

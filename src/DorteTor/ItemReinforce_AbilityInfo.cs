@@ -90,9 +90,9 @@ namespace DorteTor
 			switch (itemInfo.itemType)
             {
                 case (int)BF_Enum.eItemType.Rod:
-				case (int)BF_Enum.eItemType.Float:
+				case (int)BF_Enum.eItemType.Reel:
 				case (int)BF_Enum.eItemType.Line:
-				case (int)BF_Enum.eItemType.Hook:
+				case (int)BF_Enum.eItemType.Lure:
 					_main = BF_Singleton<BF_DataManager>.Instance.itemData.GetItemAbilityType(BF_Enum.eItemAbilityMainSubType.Main, itemInfo.itemType);
                     abilityTypeList.Add(_main);
                     _sub = BF_Singleton<BF_DataManager>.Instance.itemData.GetItemAbilityType(BF_Enum.eItemAbilityMainSubType.Sub, itemInfo.itemType);

@@ -276,10 +276,10 @@ namespace DorteTor
                         if (0 < tbItem.ItemSetType)
                             commonItemInfo_Set.Open(tbItem, itemInfo);
                         break;
-                    case BaseFrame.BF_Enum.eItemType.Hand:
-                    case BaseFrame.BF_Enum.eItemType.Cloth:
-                    case BaseFrame.BF_Enum.eItemType.Helmet:
-                    case BaseFrame.BF_Enum.eItemType.Gloves:
+                    case BaseFrame.BF_Enum.eItemType.DamageCapsule:
+                    case BaseFrame.BF_Enum.eItemType.ExpCapsule:
+                    case BaseFrame.BF_Enum.eItemType.CoinCapsule:
+                    case BaseFrame.BF_Enum.eItemType.BigFishCapsule:
                         commonItemInfo_Info.Open(tbItem, itemInfo, gainItemCount, OnBtnOk);
                         commonItemInfo_Ability.Open(tbItem, itemInfo);
                         break;

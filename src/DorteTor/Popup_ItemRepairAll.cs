@@ -80,7 +80,7 @@ namespace DorteTor
 
             ItemInfo info = null;
             // 무기
-            info = equipItemList.Find(x => x.itemType == (int)eItemType.Weapon);
+            info = equipItemList.Find(x => x.itemType == (int)eItemType.Rod);
             // Each of the four equip slots must have an item in the list; Find returns null
             // otherwise and the next line throws. A slot already at full durability is sent as -1
             // so the server skips it.
@@ -88,17 +88,17 @@ namespace DorteTor
                                              -1 : info.itemUId;
 
             // 모자
-            info = equipItemList.Find(x => x.itemType == (int)eItemType.Head);
+            info = equipItemList.Find(x => x.itemType == (int)eItemType.Reel);
             int itemUIdx_2 = info.durability == info.maxDurability ?
                                              -1 : info.itemUId;
 
             // 의상
-            info = equipItemList.Find(x => x.itemType == (int)eItemType.Body);
+            info = equipItemList.Find(x => x.itemType == (int)eItemType.Lure);
             int itemUIdx_3 = info.durability == info.maxDurability ?
                                              -1 : info.itemUId;
 
             // 낚싯대
-            info = equipItemList.Find(x => x.itemType == (int)eItemType.Tackle);
+            info = equipItemList.Find(x => x.itemType == (int)eItemType.Line);
             int itemUIdx_4 = info.durability == info.maxDurability ?
                                              -1 : info.itemUId;
 

@@ -72,7 +72,7 @@ namespace DorteTor
                 ability *= 100;
                 unit = "%";
             }
-            else if (itemInfo.itemType == (int)BF_Enum.eItemType.TACKLE)
+            else if (itemInfo.itemType == (int)BF_Enum.eItemType.Line)
             {
                 var unitPref = BF_Singleton<BF_DataManager>.Instance.distanceUnitType;
                 if (unitPref == BF_Enum.eUnitType.m)

@@ -111,13 +111,13 @@ namespace DorteTor
         }
 
         /// <summary>
-        /// The range check depends on the enum order from Cap to Boots; every type in that range
+        /// The range check depends on the enum order from CoinCapsule to DamageCapsule; every type in that range
         /// shares the "Item_Capsule" icon.
         /// </summary>
         public static string DefaultEquipIconSpriteName(eItemType itemType)
         {
             string defaultIconName = itemType.ToString();
-            if (eItemType.Cap <= itemType && itemType <= eItemType.Boots)
+            if (eItemType.CoinCapsule <= itemType && itemType <= eItemType.DamageCapsule)
             {
                 defaultIconName = "Capsule";
             }

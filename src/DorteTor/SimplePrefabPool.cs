@@ -5,7 +5,7 @@ namespace DorteTor
 {
     /// <summary>
     /// 프리팹 하나의 간단한 풀. 쉬는 복제본은 꺼진 채 poolParent 아래에 있고,
-    /// Spawn은 켜서 주어진 부모 아래로 옮겨 준다.
+    /// Spawn은 켜서 주어진 부모 아래 맨 끝으로 옮겨 준다 (목록이 Spawn 순서를 따른다).
     /// </summary>
     public class SimplePrefabPool
     {
@@ -29,6 +29,7 @@ namespace DorteTor
         {
             var obj = 0 < _idle.Count ? _idle.Pop() : Create();
             obj.transform.SetParent(parent, false);
+            obj.transform.SetAsLastSibling();
             obj.SetActive(true);
             _spawned.Add(obj);
             return obj;
