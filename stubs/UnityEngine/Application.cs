@@ -116,7 +116,7 @@ namespace UnityEngine
 		static int s_DownFrame = -1;
 		internal static void Press(KeyCode key) { s_Down = key; s_DownFrame = Time.frameCount + 1; }
 		// A new start counts frames from 0 again: a key pressed before it is not down in the new run.
-		internal static void Reset() { s_Down = KeyCode.None; s_DownFrame = -1; }
+		internal static void Reset() { s_Down = KeyCode.None; s_DownFrame = -1; s_Mouse = Vector3.zero; }
 
 		public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
 		public static bool GetKeyDown(KeyCode key) { return key == s_Down && s_DownFrame == Time.frameCount; }
@@ -124,7 +124,9 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		// Where the device console's swipe has moved the finger (the screen's corner otherwise).
+		internal static Vector3 s_Mouse;
+		public static Vector3 mousePosition { get { return s_Mouse; } }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static float GetAxis(string axisName) { return 0f; }
 		public static string[] GetJoystickNames() { return new string[0]; }

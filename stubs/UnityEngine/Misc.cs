@@ -53,6 +53,16 @@ namespace UnityEngine
 	public class RuntimeAnimatorController : Object
 	{
 		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+		[SerializeField] internal AnimatorState[] states = new AnimatorState[0];
+	}
+
+	// A controller state, entered from any state when its integer parameter is set to its value.
+	[Serializable]
+	internal sealed class AnimatorState
+	{
+		public string name;
+		public string parameter;
+		public int value;
 	}
 
 	public struct AnimatorStateInfo
@@ -63,7 +73,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return m_NormalizedTime; } }
 	}
 
-	// Holds parameters and the last state played; states finish at once (normalizedTime 1), their clips' events fire in time.
+	// Holds parameters and the last state played or entered by an integer parameter; states finish at once (normalizedTime 1), their clips' events fire in time.
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
@@ -104,7 +114,12 @@ namespace UnityEngine
 			m_On = on;
 		}
 		public void SetBool(string name, bool value) { m_Params[name] = value; }
-		public void SetInteger(string name, int value) { m_Params[name] = value; }
+		public void SetInteger(string name, int value)
+		{
+			m_Params[name] = value;
+			foreach (var s in runtimeAnimatorController?.states ?? new AnimatorState[0])
+				if (s != null && s.parameter == name && s.value == value && s.name != m_State) { Play(s.name); break; }
+		}
 		public void Rebind() { m_Params.Clear(); m_State = null; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Name = m_State, m_NormalizedTime = 1f }; }
 	}
@@ -216,10 +231,17 @@ namespace UnityEngine
 		public static int GetStaticIntField(IntPtr clazz, IntPtr fieldID) { return 0; }
 	}
 
+	// Of the Java side only the locale plug-in answers: the device country is the region of the machine's locale setting (LANG), none for the C locale.
 	public class AndroidJavaObject
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
+		readonly string m_Class;
+		public AndroidJavaObject(string className, params object[] args) { m_Class = className ?? ""; }
+		public T CallStatic<T>(string methodName, params object[] args)
+		{
+			if (typeof(T) != typeof(string) || !m_Class.EndsWith(".UnityLocale") || (methodName != "getSimCountryIso" && methodName != "getCountry")) return default(T);
+			var c = System.Globalization.CultureInfo.CurrentUICulture;
+			return (T)(object)(c.IsNeutralCulture || c.Name.Length == 0 ? "" : new System.Globalization.RegionInfo(c.Name).TwoLetterISORegionName);
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

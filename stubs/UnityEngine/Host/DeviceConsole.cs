@@ -10,7 +10,7 @@ namespace UnityEngine
 {
 	internal static class DeviceConsole
 	{
-		const string Usage = "commands: show | tap PATH | press PATH | release PATH | type PATH TEXT | send PATH METHOD [ARG] | wait SECONDS | key KEYCODE | pause | resume | quit";
+		const string Usage = "commands: show | tap PATH | press PATH | release PATH | swipe PATH DX [DY] | type PATH TEXT | send PATH METHOD [ARG] | wait SECONDS | key KEYCODE | pause | resume | quit";
 
 		internal static string Run(string line)
 		{
@@ -24,6 +24,11 @@ namespace UnityEngine
 					case "tap": return words.Count < 2 ? Usage : Tap(string.Join(" ", words.Skip(1)));
 					case "press": return words.Count < 2 ? Usage : Pointer(string.Join(" ", words.Skip(1)), EventSystems.EventTriggerType.PointerDown);
 					case "release": return words.Count < 2 ? Usage : Pointer(string.Join(" ", words.Skip(1)), EventSystems.EventTriggerType.PointerUp);
+					case "swipe":
+						if (words.Count < 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var dx)) return Usage;
+						float dy = 0f;
+						if (words.Count > 3 && !float.TryParse(words[3], NumberStyles.Float, CultureInfo.InvariantCulture, out dy)) return Usage;
+						return Swipe(words[1], new Vector2(dx, dy));
 					case "type": return words.Count < 2 ? Usage : Type(words[1], string.Join(" ", words.Skip(2)));
 					case "send": return words.Count < 3 ? Usage : Send(words[1], words[2], words.Count > 3 ? string.Join(" ", words.Skip(3)) : null);
 					case "wait":
@@ -66,25 +71,38 @@ namespace UnityEngine
 
 		static string PathOf(GameObject go) { return Transform.PathOf(go.transform); }
 
-		// A path from a root ("Root/Child/Button"), else the end of a path or a name, unique (active ones preferred).
+		// A path from a root ("Root/Child/Button"), else the end of a path or a name, unique; active ones preferred.
+		// "Name#N" in a path is the Nth active one of the same-named siblings.
 		static GameObject Find(string path, out string error)
 		{
 			error = null;
-			path = path.Trim('/');
-			int slash = path.IndexOf('/');
-			string first = slash < 0 ? path : path.Substring(0, slash);
-			foreach (var r in Roots())
-			{
-				if (r.name != first) continue;
-				var t = slash < 0 ? r.transform : r.transform.Find(path.Substring(slash + 1));
-				if (t != null) return t.gameObject;
-			}
-			var hits = EngineHost.AllObjects().Where(g => g.IsLive && (g.name == path || PathOf(g).EndsWith("/" + path, StringComparison.Ordinal))).ToList();
+			var parts = path.Trim('/').Split('/');
+			var hits = Named(Roots(), parts[0]).SelectMany(r => Below(r, parts, 1)).ToList();
+			if (hits.Count > 0) return hits.FirstOrDefault(g => g.activeInHierarchy) ?? hits[0];
+			hits = EngineHost.AllObjects().Where(g => g.IsLive && g.transform.m_Parent != null).Select(g => g.transform.m_Parent).Distinct()
+				.SelectMany(p => Named(p.m_Children.Select(t => t.gameObject), parts[0])).SelectMany(g => Below(g, parts, 1)).ToList();
 			if (hits.Count > 1) hits = hits.Where(g => g.activeInHierarchy).DefaultIfEmpty(hits[0]).ToList();
 			if (hits.Count == 1) return hits[0];
 			error = hits.Count == 0 ? "nothing at " + path
-				: "ambiguous " + path + ": " + string.Join(", ", hits.Take(5).Select(PathOf)) + (hits.Count > 5 ? ", ..." : "");
+				: "ambiguous " + path + " (Name#N picks the Nth active one of a name): " + string.Join(", ", hits.Take(5).Select(PathOf)) + (hits.Count > 5 ? ", ..." : "");
 			return null;
+		}
+
+		// The objects at PARTS[i..] below GO (every branch where names repeat).
+		static IEnumerable<GameObject> Below(GameObject go, string[] parts, int i)
+		{
+			if (i == parts.Length) return new[] { go };
+			return Named(go.transform.m_Children.Select(t => t.gameObject), parts[i]).SelectMany(c => Below(c, parts, i + 1));
+		}
+
+		// The objects of SET called NAME, or the Nth active one for "NAME#N".
+		static IEnumerable<GameObject> Named(IEnumerable<GameObject> set, string name)
+		{
+			set = set.Where(g => g.IsLive).ToList();
+			var exact = set.Where(g => g.name == name).ToList();
+			int hash = name.LastIndexOf('#');
+			if (exact.Count > 0 || hash < 1 || !int.TryParse(name.Substring(hash + 1), NumberStyles.None, CultureInfo.InvariantCulture, out var n) || n < 1) return exact;
+			return set.Where(g => g.name == name.Substring(0, hash) && g.activeSelf).Skip(n - 1).Take(1);
 		}
 
 		static string Show()
@@ -124,6 +142,8 @@ namespace UnityEngine
 					case Image img when img.sprite != null && img.sprite.name.Length > 0: parts.Add("[image " + img.sprite.name + "]"); break;
 					case RawImage raw when raw.texture != null && raw.texture.name.Length > 0: parts.Add("[image " + raw.texture.name + "]"); break;
 					case CanvasGroup g when g.alpha == 0f: parts.Add("(alpha 0)"); break;
+					case Collider _: parts.Add("[3-D object]"); break;
+					case EventSystems.EventTrigger e when e.enabled: parts.Add("[press area]"); break;
 				}
 			}
 			return string.Join(" ", parts);
@@ -145,7 +165,38 @@ namespace UnityEngine
 				var tg = (Toggle)sel;
 				return Guard(tg.Flip, "toggled " + PathOf(sel.gameObject)) + (tg.isOn ? " on" : " off");
 			}
-			return "no button or toggle at " + PathOf(go);
+			// A 3-D object: the nearest collider at PATH or above gets the engine's mouse messages.
+			for (var t = go.transform; t != null; t = t.parent)
+			{
+				if (t.GetComponent<Collider>() == null) continue;
+				var hit = t.gameObject;
+				return Guard(() => { hit.Deliver("OnMouseDown", null); hit.Deliver("OnMouseUp", null); hit.Deliver("OnMouseUpAsButton", null); }, "touched " + PathOf(hit));
+			}
+			return "no button, toggle or collider at " + PathOf(go);
+		}
+
+		// Like a finger put down on the 3-D object at PATH and moved by D (screen pixels) before it lifts.
+		static string Swipe(string path, Vector2 d)
+		{
+			var go = Find(path, out var error);
+			if (go == null) return error;
+			var blocked = Unreachable(go);
+			if (blocked != null) return blocked;
+			var t = go.transform;
+			while (t != null && t.GetComponent<Collider>() == null) t = t.parent;
+			if (t == null) return "no collider at " + PathOf(go);
+			var hit = t.gameObject;
+			return Guard(() =>
+			{
+				try
+				{
+					hit.Deliver("OnMouseDown", null);
+					Input.s_Mouse = new Vector3(d.x, d.y, 0f);
+					hit.Deliver("OnMouseDrag", null);
+					hit.Deliver("OnMouseUp", null);
+				}
+				finally { Input.s_Mouse = Vector3.zero; }
+			}, "swiped " + PathOf(hit));
 		}
 
 		// Why a touch can't reach GO (inactive, or under a CanvasGroup that blocks touches), else null.

@@ -33,6 +33,9 @@ namespace UnityEngine
 			Coroutines.Reset(); Invokes.Reset(); Time.Reset(); Input.Reset(); Scenes.Reset(); Resources.Reset(); SceneData.Reset();
 			QuitRequested = false;
 			ResourcesRoot = resourcesRoot;
+			// As under Unity's Mono on the phone, numbers and dates use the invariant culture; the machine's locale
+			// setting (LANG) stays the device's language and region (Application.systemLanguage, the locale plug-in).
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 			// Unity's game assembly is loaded up front so the data file's type names resolve.
 			foreach (var dll in System.IO.Directory.GetFiles(AppContext.BaseDirectory, "Assembly-CSharp*.dll"))
 				try { System.Reflection.Assembly.LoadFrom(dll); } catch (Exception e) { Debug.LogException(e); }
