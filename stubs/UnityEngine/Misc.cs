@@ -1,6 +1,7 @@
 // Stands in for the rest of the engine the game touches: assets, animation, particles, physics, audio, Android bridge, and imported-only namespaces.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 
 namespace UnityEngine
@@ -56,13 +57,15 @@ namespace UnityEngine
 		[SerializeField] internal AnimatorState[] states = new AnimatorState[0];
 	}
 
-	// A controller state, entered from any state when its integer parameter is set to its value.
+	// A controller state, entered from any state when its integer parameter is set to its value,
+	// and left for its exit state (next) once it has played, a frame later.
 	[Serializable]
 	internal sealed class AnimatorState
 	{
 		public string name;
 		public string parameter;
 		public int value;
+		public string next;
 	}
 
 	public struct AnimatorStateInfo
@@ -86,6 +89,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime)
 		{
 			m_State = stateName;
+			m_PlayedFrame = Time.frameCount;
 			int play = ++m_Plays;
 			// The state's clip (named like the state) calls its events' functions on this object's scripts as it plays.
 			var owner = GetComponent<MonoBehaviour>();
@@ -121,7 +125,13 @@ namespace UnityEngine
 				if (s != null && s.parameter == name && s.value == value && s.name != m_State) { Play(s.name); break; }
 		}
 		public void Rebind() { m_Params.Clear(); m_State = null; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { m_Name = m_State, m_NormalizedTime = 1f }; }
+		int m_PlayedFrame;
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			var exit = (runtimeAnimatorController?.states ?? new AnimatorState[0]).FirstOrDefault(s => s != null && s.name == m_State && s.next != null);
+			if (exit != null && Time.frameCount > m_PlayedFrame) m_State = exit.next;
+			return new AnimatorStateInfo { m_Name = m_State, m_NormalizedTime = 1f };
+		}
 	}
 
 	public abstract class StateMachineBehaviour : ScriptableObject
