@@ -40,7 +40,7 @@ public class BootTests
 
 		// The lobby set "MoreGame": the next start shows the more-games page before it logs in.
 		GameSession.Start(GameSession.DataFolder, () => GameSession.Find<MoreButton>() != null);
-		GameSession.Command("tap " + GameSession.PathOf(GameSession.Find<MoreButton>()));
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<MoreButton>()));
 		GameSession.WaitForLobby();
 
 		Assert.Contains("/gameRun", GameSession.Server.Routes);

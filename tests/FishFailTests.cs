@@ -10,22 +10,15 @@ using Xunit;
 [Collection("EngineHost")]
 public class FishFailTests
 {
-	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
-
 	// Stage 1 at the cast-ready spot. The partner has not learned its auto skill: that skill (and its
 	// bleeding) would kill the 100 HP fish on its way out, and a dead fish waits to be reeled in.
 	static void ToCastReady()
 	{
-		GameSession.BootPastTheStory(state =>
+		var map = GameSession.OpenMap(state =>
 		{
 			var skills = (JsonArray)state["routes"]["/partner/partnerinfoAll"]["user_skill"];
 			skills.Remove(skills.First(s => (int)s["skill_type"] == 2));
 		});
-		Assert.StartsWith("tapped", GameSession.Command("tap " + GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishingButton"));
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<SelectMap_Ui>() != null, 10f), GameSession.Show());
-		GameSession.RunUntil(() => false, 0.5f);
-		var map = GameSession.Find<SelectMap_Ui>();
-		GameSession.Tap(map, "Scroll/Content/slotMap_1/BtnSelect");
 		GameSession.Tap(map, "FishInfo/Button_Start");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 	}
@@ -33,12 +26,12 @@ public class FishFailTests
 	// Cast, stop the pin, and after the bite never touch the reel: the fish runs out the 150 m line.
 	static void CastAndLoseTheFish()
 	{
-		GameSession.Tap(Game, "Button_Start");
+		GameSession.Tap(GameSession.Game, "Button_Start");
 		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
-		Game.OnReelPress();
+		GameSession.Game.OnReelPress();
 		GameSession.WaitFor(eInGameStatus.Fighting);
 		GameSession.WaitFor(eInGameStatus.Fail, 400f);
-		Assert.True(GameSession.RunUntil(() => Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 		Assert.Contains("/fishing/fail", GameSession.Server.Routes);
 		GameSession.Sees("fish_name_fail \"tb_Fish_name_1\"");
 		GameSession.Sees("Text_retry_cost_count \"10\"");
@@ -49,9 +42,9 @@ public class FishFailTests
 	{
 		ToCastReady();
 		CastAndLoseTheFish();
-		Game.popupResult.SendMessage("OnBtnRestart");
+		GameSession.Game.popupResult.SendMessage("OnBtnRestart");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
-		Assert.False(Game.popupResult.gameObject.activeSelf);
+		Assert.False(GameSession.Game.popupResult.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -59,14 +52,14 @@ public class FishFailTests
 	{
 		ToCastReady();
 		CastAndLoseTheFish();
-		Game.popupResult.SendMessage("OnBtnRetry");
+		GameSession.Game.popupResult.SendMessage("OnBtnRetry");
 		GameSession.Tap(GameSession.Find<BasePopup>(), "BtnOk");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retry", GameSession.Server.Routes);
 		GameSession.Sees("_pearlLabel \"90\"");
 		GameSession.Sees("comment \"InGame_PartnerNotice_Retry_Check_70001\"");
 		CastAndLoseTheFish();
-		Game.popupResult.SendMessage("OnBtnGiveUp");
+		GameSession.Game.popupResult.SendMessage("OnBtnGiveUp");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retryEnd", GameSession.Server.Routes);
 	}

@@ -16,29 +16,10 @@ public class FishTankTests
 	static string Open()
 	{
 		GameSession.BootToLobby("Angler");
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishTankButton");
+		GameSession.Tap(GameSession.Lobby + "/_fishTankButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), GameSession.Show());
 		Ui = GameSession.PathOf(GameSession.Find<FishTank_Ui>());
 		return GameSession.Show();
-	}
-
-	static string Tap(string path)
-	{
-		string result = GameSession.Command("tap " + path);
-		Assert.True(result.StartsWith("tapped") && !result.Contains("threw"), result);
-		GameSession.RunUntil(() => false, 1f);
-		return GameSession.Show();
-	}
-
-	static string At<T>() where T : UnityEngine.Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 5f), GameSession.Show());
-		return GameSession.PathOf(GameSession.Find<T>());
-	}
-
-	static void Send<T>(string method) where T : UnityEngine.Component
-	{
-		Assert.StartsWith("sent", GameSession.Command("send " + At<T>() + " " + method));
 	}
 
 	// The server answers in real time, the frames run faster.
@@ -59,17 +40,17 @@ public class FishTankTests
 		Assert.Contains("textBuyCost \"100\"", screen);
 		Assert.Contains("textName \"tb_Fish_name_1\"", screen);
 		Assert.Contains("textName \"tb_Fish_name_2\"", screen);
-		screen = Tap(Ui + "/FishTankList/Content/slotFishTank1/_enterButton");
+		screen = GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank1/_enterButton");
 		Assert.Contains("_fishTankNameLabel \"Coral Tank\"", screen);
 		Assert.DoesNotContain("tb_Fish_name_1", screen);
-		Assert.Contains("There are no fish to sell.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
+		Assert.Contains("There are no fish to sell.", GameSession.Tap(Ui + "/FishTankList/_sellAllFishButton"));
 	}
 
 	[Fact]
 	public void SelectingAFishShowsItsDetail()
 	{
 		Open();
-		string screen = Tap(Ui + "/FishList/Content/slot1/_selectButton");
+		string screen = GameSession.Tap(Ui + "/FishList/Content/slot1/_selectButton");
 		Assert.Contains("_fishNameLabel \"tb_Fish_name_2\"", screen);
 		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
 	}
@@ -78,12 +59,12 @@ public class FishTankTests
 	public void LockingAFishBlocksSellingIt()
 	{
 		Open();
-		Tap(Ui + "/FishList/Content/slot0/_selectButton");
-		Tap(Ui + "/FishDetail/_lockButton");
+		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		GameSession.Tap(Ui + "/FishDetail/_lockButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101).isLock);
 		Assert.Contains("_sellButton [button, not interactable]", screen);
-		Assert.Contains("Sell the 1 fish of this tank.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
-		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		Assert.Contains("Sell the 1 fish of this tank.", GameSession.Tap(Ui + "/FishTankList/_sellAllFishButton"));
+		GameSession.Tap(GameSession.Wait<Popup_FishTankSellFish>(), "_okButton");
 		Until(() => FishIn(1) == 1);
 		Assert.NotNull(Model.GetHaveFishInfo(101));
 	}
@@ -92,9 +73,9 @@ public class FishTankTests
 	public void SellingOneFishTakesItOut()
 	{
 		Open();
-		Tap(Ui + "/FishList/Content/slot0/_selectButton");
-		Assert.Contains("_nameLabel \"tb_Fish_name_1\"", Tap(Ui + "/FishDetail/_sellButton"));
-		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Assert.Contains("_nameLabel \"tb_Fish_name_1\"", GameSession.Tap(Ui + "/FishDetail/_sellButton"));
+		GameSession.Tap(GameSession.Wait<Popup_FishTankSellFish>(), "_okButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101) == null);
 		Assert.Contains("The fish were sold.", screen);
 	}
@@ -103,9 +84,9 @@ public class FishTankTests
 	public void MovingAFishPutsItInTheOtherTank()
 	{
 		Open();
-		Tap(Ui + "/FishList/Content/slot0/_selectButton");
-		Tap(Ui + "/FishDetail/_changeFishTankButton");
-		Tap(At<Popup_FishTankChange>() + "/List/FishTankChangeListUnit002/BtnChange");
+		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		GameSession.Tap(Ui + "/FishDetail/_changeFishTankButton");
+		GameSession.Tap(GameSession.Wait<Popup_FishTankChange>(), "List/FishTankChangeListUnit002/BtnChange");
 		string screen = Until(() => FishIn(2) == 1);
 		Assert.Contains("The fish moved to the other tank.", screen);
 	}
@@ -114,8 +95,8 @@ public class FishTankTests
 	public void SellingFullGrownFishLeavesTheGrowingOne()
 	{
 		Open();
-		Assert.Contains("Sell the 1 full-grown fish.", Tap(Ui + "/FishTankList/_sellMaxGrowthFishButton"));
-		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		Assert.Contains("Sell the 1 full-grown fish.", GameSession.Tap(Ui + "/FishTankList/_sellMaxGrowthFishButton"));
+		GameSession.Tap(GameSession.Wait<Popup_FishTankSellFish>(), "_okButton");
 		Until(() => FishIn(1) == 1);
 		Assert.Equal(101, Model.GetFishListForFishTank(1).Single().id);
 	}
@@ -124,8 +105,8 @@ public class FishTankTests
 	public void SellingAllFishEmptiesTheTank()
 	{
 		Open();
-		Assert.Contains("Sell the 2 fish of this tank.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
-		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
+		Assert.Contains("Sell the 2 fish of this tank.", GameSession.Tap(Ui + "/FishTankList/_sellAllFishButton"));
+		GameSession.Tap(GameSession.Wait<Popup_FishTankSellFish>(), "_okButton");
 		Until(() => FishIn(1) == 0);
 	}
 
@@ -133,8 +114,8 @@ public class FishTankTests
 	public void BuyingATankOpensIt()
 	{
 		Open();
-		Assert.Contains("Text_FishTankName \"Reef Tank\"", Tap(Ui + "/FishTankList/Content/slotFishTank2/_buyButton"));
-		Send<Popup_FishTankBuy>("OnBtnOk");
+		Assert.Contains("Text_FishTankName \"Reef Tank\"", GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank2/_buyButton"));
+		GameSession.Send(GameSession.Wait<Popup_FishTankBuy>(), "OnBtnOk");
 		string screen = Until(() => Model.GetFishTankInfo(3).isOpen);
 		Assert.Contains("You bought a new tank.", screen);
 	}
@@ -143,8 +124,8 @@ public class FishTankTests
 	public void BuyingASlotGrowsTheTank()
 	{
 		Open();
-		Assert.Contains("Text_Cost \"10\"", Tap(Ui + "/FishTankList/Content/slotFishTank0/_addSlotButton"));
-		Send<Popup_FishTankSlotBuy>("OnBtnOk");
+		Assert.Contains("Text_Cost \"10\"", GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank0/_addSlotButton"));
+		GameSession.Send(GameSession.Wait<Popup_FishTankSlotBuy>(), "OnBtnOk");
 		string screen = Until(() => Model.GetFishTankInfo(1).slotExtendCount == 1);
 		Assert.Contains("textFishCount \"2/12\"", screen);
 		Assert.Contains("A slot was added.", screen);
@@ -154,7 +135,7 @@ public class FishTankTests
 	public void SwitchingTheFeaturedTank()
 	{
 		Open();
-		Tap(Ui + "/FishTankList/Content/slotFishTank1/_representButton");
+		GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank1/_representButton");
 		Until(() => Model.GetRepresentFishTankInfo().index == 2);
 	}
 
@@ -162,7 +143,7 @@ public class FishTankTests
 	public void BuffsViewListsTheTankBuffs()
 	{
 		Open();
-		string screen = Tap(Ui + "/_buffDescOpenButton");
+		string screen = GameSession.Tap(Ui + "/_buffDescOpenButton");
 		Assert.Contains("Fish grow 10% faster", screen);
 		Assert.Contains("Fish sell for 20% more", screen);
 	}
@@ -171,7 +152,7 @@ public class FishTankTests
 	public void BackKeyReturnsToTheLobby()
 	{
 		Open();
-		Send<Popup_ContentsTutorial>("OnBtnClose");
+		GameSession.Send(GameSession.Wait<Popup_ContentsTutorial>(), "OnBtnClose");
 		GameSession.Command("key Escape");
 		GameSession.WaitForLobby();
 	}

@@ -8,8 +8,6 @@ using Xunit;
 [Collection("EngineHost")]
 public class FishingTests
 {
-	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
-
 	// The stage started from the map, at the cast-ready spot after the intro on the boat.
 	static void StartStage(SelectMap_Ui map)
 	{
@@ -20,16 +18,16 @@ public class FishingTests
 	// Cast, stop the pin, wait for the bite, then pump the reel until the fish is landed.
 	static void CastAndLand()
 	{
-		GameSession.Tap(Game, "Button_Start");
+		GameSession.Tap(GameSession.Game, "Button_Start");
 		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
-		Game.OnReelPress();
+		GameSession.Game.OnReelPress();
 		GameSession.WaitFor(eInGameStatus.Fighting);
 		Assert.True(GameSession.RunUntil(() =>
 		{
-			if (Game.IsGameStatus(eInGameStatus.Fighting)) { Game.OnReelPress(); GameSession.RunUntil(() => false, 1f); Game.OnReelRelease(); }
-			return Game.IsGameStatus(eInGameStatus.Landing);
+			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.Game.OnReelPress(); GameSession.RunUntil(() => false, 1f); GameSession.Game.OnReelRelease(); }
+			return GameSession.Game.IsGameStatus(eInGameStatus.Landing);
 		}, 60f), "no landing\n" + GameSession.Show());
-		Assert.True(GameSession.RunUntil(() => Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 	}
 
 	[Fact]
@@ -48,9 +46,9 @@ public class FishingTests
 	public void CastBiteFightAndLandWithTheMenuAndPause()
 	{
 		StartStage(GameSession.OpenMap());
-		Game.OnBtnMenu();
+		GameSession.Game.OnBtnMenu();
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Close");
-		GameSession.Tap(Game, "Button_Pause");
+		GameSession.Tap(GameSession.Game, "Button_Pause");
 		GameSession.Tap(GameSession.Wait<InGame_PopupPause>(), "Button_Continue");
 		CastAndLand();
 		Assert.Contains("/fishing/bite", GameSession.Server.Routes);
@@ -72,7 +70,7 @@ public class FishingTests
 			var reward = GameSession.Wait<Popup_LandingReward>();
 			GameSession.SeesNow("textItemName \"Coins\"");
 			reward.OnBtnOk();
-			Game.popupResult.SendMessage(route == "/fishing/sell" ? "OnBtnSellFish" : route == "/fishing/put" ? "OnBtnContainFishTank" : "OnBtnPartnerGift");
+			GameSession.Game.popupResult.SendMessage(route == "/fishing/sell" ? "OnBtnSellFish" : route == "/fishing/put" ? "OnBtnContainFishTank" : "OnBtnPartnerGift");
 			GameSession.Wait<Popup_LandingFishHandleResult>().SendMessage("BtnOk");
 			Assert.Contains(route, GameSession.Server.Routes);
 			GameSession.WaitFor(eInGameStatus.Cast_ready);

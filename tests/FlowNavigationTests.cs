@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Runtime.CompilerServices;
 using BaseFrame;
 using DorteTor;
@@ -71,9 +69,7 @@ public class FlowNavigationTests
 		EngineHost.Init(Path.Combine(root, "persistent"), root);
 		// Earlier tests may have left table rows and singletons behind; the loaders refuse a
 		// second copy of a row.
-		foreach (var type in typeof(BaseTable).Assembly.GetTypes())
-			if (typeof(BaseTable).IsAssignableFrom(type))
-				(type.GetField("Manager", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as IDictionary)?.Clear();
+		GameSession.ClearTables();
 		UnityEngine.Object.DestroyImmediate(TableData.Instance.gameObject);
 		UnityEngine.Object.DestroyImmediate(BF_PoolManager.Instance.gameObject);
 		XUpdate.Instance.Settings.eFileAccess = XUpdate.FileAccess.Resources;

@@ -2,6 +2,7 @@ extern alias PlayerApp;
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
@@ -25,12 +26,11 @@ public static class GameSession
 		Server?.Dispose();
 		// One process runs every test: what a new start would have fresh is made fresh here.
 		typeof(SceneController).GetField("_isLoadedBootstrap", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		foreach (var type in typeof(BaseTable).Assembly.GetTypes())
-			if (typeof(BaseTable).IsAssignableFrom(type))
-				(type.GetField("Manager", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as IDictionary)?.Clear();
+		ClearTables();
 		PathologicalGames.PoolManager.Pools.Clear();
-		// The screens of earlier starts never drop their broker subscriptions.
+		// The screens of earlier starts never drop their broker subscriptions, nor their messenger registrations.
 		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
+		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
 		BF_App.isMoregame = false;
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "gamesession_" + Guid.NewGuid().ToString("N"));
 		Directory.SetCurrentDirectory(RepoRoot());
@@ -39,6 +39,14 @@ public static class GameSession
 		HookNavigation();
 		until = until ?? (() => Find<CertificationViewController>()?.transform.Find("GuestButton").gameObject.activeInHierarchy == true);
 		Assert.True(RunUntil(until, 60f), "the start stopped\n" + Command("show"));
+	}
+
+	/// <summary>Empties the tables' static row registries, as a new process has them; the loaders refuse a second copy of a row.</summary>
+	public static void ClearTables()
+	{
+		foreach (var type in typeof(BaseTable).Assembly.GetTypes())
+			if (typeof(BaseTable).IsAssignableFrom(type))
+				(type.GetField("Manager", BindingFlags.Public | BindingFlags.Static)?.GetValue(null) as IDictionary)?.Clear();
 	}
 
 	/// <summary>FlowNavigationHelper hooks the navigation (made if none) in its static constructor, once per
@@ -94,14 +102,45 @@ public static class GameSession
 		WaitForLobby();
 	}
 
-	/// <summary>As BootPastTheStory, then the lobby's fishing button: the map screen with the second stage picked.</summary>
-	public static SelectMap_Ui OpenMap()
+	/// <summary>The new player's story: the intro's lines, then the first chapter's line.</summary>
+	public static void FinishIntro()
 	{
-		BootPastTheStory();
-		Assert.StartsWith("tapped", Command("tap " + PathOf(Find<LobbyViewController>()) + "/_fishingButton"));
+		Assert.True(RunUntil(() => Next(Find<Popup_TutorialIntro>()) && Find<Popup_TutorialChapter>() != null, 20f), Show());
+		Assert.True(RunUntil(() => Next(Find<Popup_TutorialChapter>()), 20f), Show());
+	}
+
+	/// <summary>The story popup's next line (none once it has closed); whether it has closed.</summary>
+	public static bool Next(Component popup)
+	{
+		popup?.SendMessage("OnBtnNext");
+		return popup == null;
+	}
+
+	/// <summary>As BootPastTheStory, then the lobby's fishing button: the map screen with the stage of slotMap_1 picked.</summary>
+	public static SelectMap_Ui OpenMap(Action<JsonObject> prepare = null)
+	{
+		BootPastTheStory(prepare);
+		Tap(Lobby + "/_fishingButton");
 		var map = Wait<SelectMap_Ui>();
 		Tap(map, "Scroll/Content/slotMap_1/BtnSelect");
 		return map;
+	}
+
+	/// <summary>A new player in the partner room, from the lobby's partner button; the room's path.</summary>
+	public static string OpenPartnerRoom()
+	{
+		BootToLobby("Partner");
+		Tap(Lobby + "/_partnerButton");
+		Assert.True(RunUntil(() => Find<PartnerViewController>()?.IsVisible == true, 10f), Show());
+		return PathOf(Find<PartnerViewController>());
+	}
+
+	/// <summary>In the partner room, a tap on the partner and then on that entry of its menu; the screen it opens.</summary>
+	public static T PartnerOption<T>(string room, string button) where T : Component
+	{
+		Tap(room + "/_partner3dObjVc/_partnerClickBtn");
+		Tap(room + "/_partner3dObjVc/_partnerOptionObj/" + button);
+		return Wait<T>();
 	}
 
 	/// <summary>The server stand-in's record (its private _state), which a test may change.</summary>
@@ -114,9 +153,47 @@ public static class GameSession
 
 	public static string Show() { return Command("show"); }
 
-	public static void Tap(string path) { Assert.StartsWith("tapped", Command("tap " + path)); }
+	/// <summary>The lobby screen's path.</summary>
+	public static string Lobby { get { return PathOf(Find<LobbyViewController>()); } }
 
-	public static void Tap(Component c, string button) { Assert.StartsWith("tapped", Command("tap " + PathOf(c) + "/" + button)); }
+	/// <summary>The fishing screen, or null.</summary>
+	public static FF_InGame_Ui Game { get { return Find<FF_InGame_Ui>(); } }
+
+	/// <summary>Taps the button or toggle at that path (no listener may throw); the screen half a second later.</summary>
+	public static string Tap(string path)
+	{
+		string result = Command("tap " + path);
+		Assert.True((result.StartsWith("tapped") || result.StartsWith("toggled")) && !result.Contains("threw"), path + ": " + result);
+		RunUntil(() => false, 0.5f);
+		return Show();
+	}
+
+	public static string Tap(Component c, string button) { return Tap(PathOf(c) + "/" + button); }
+
+	/// <summary>Presses the button under that object, for list cells whose paths are alike.</summary>
+	public static void Press(Component on, string button)
+	{
+		var b = on.transform.Find(button).GetComponent<UnityEngine.UI.Button>();
+		Assert.True(b.interactable, button + " disabled\n" + Show());
+		b.onClick.Invoke();
+	}
+
+	/// <summary>Sends the method to the object at that path, as its unwired button would; half a second later.</summary>
+	public static void Send(string path, string method)
+	{
+		Assert.StartsWith("sent", Command("send " + path + " " + method));
+		RunUntil(() => false, 0.5f);
+	}
+
+	public static void Send(Component on, string method) { Send(PathOf(on), method); }
+
+	/// <summary>The server has answered that route so many times within 10 s; the screen a second later.</summary>
+	public static string Answered(string route, int times = 1)
+	{
+		Assert.True(RunUntil(() => Server.Routes.Count(r => r == route) >= times, 10f), "no " + route + "\n" + Show());
+		RunUntil(() => false, 1f);
+		return Show();
+	}
 
 	/// <summary>The screen shows that text within 10 s.</summary>
 	public static void Sees(string text) { Assert.True(RunUntil(() => Show().Contains(text), 10f), text + "\n" + Show()); }
@@ -124,11 +201,12 @@ public static class GameSession
 	/// <summary>The screen shows that text now (no frames run).</summary>
 	public static void SeesNow(string text) { string screen = Show(); Assert.True(screen.Contains(text), text + "\n" + screen); }
 
-	/// <summary>The active object of that type within 10 s, after half a second more to settle.</summary>
-	public static T Wait<T>() where T : Component
+	/// <summary>The active object of that type within the time, still there half a second later.</summary>
+	public static T Wait<T>(float seconds = 10f) where T : Component
 	{
-		Assert.True(RunUntil(() => Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + Show());
+		Assert.True(RunUntil(() => Find<T>() != null, seconds), "no " + typeof(T).Name + "\n" + Show());
 		RunUntil(() => false, 0.5f);
+		Assert.True(Find<T>() != null, "gone " + typeof(T).Name + "\n" + Show());
 		return Find<T>();
 	}
 

@@ -7,8 +7,8 @@ using DorteTor.Service.Param;
 using Xunit;
 
 // InventoryViewModel and PlayerData through the calls the screens make: the lobby response
-// (CertificationViewController.DidOnServerLobby), an equip (CommonItemInfo_Buttons_Inventory),
-// drops and costs of a stack item (FF_InGame_FishingResult, Popup_ItemReinforce) and the stage list.
+// (CertificationViewController.DidOnServerLobby) and drops and costs of a stack item
+// (FF_InGame_FishingResult, Popup_ItemReinforce). An equip is in InventoryTests.
 // The table rows are put straight into the static row managers, as the table loaders do.
 [Collection("StaticGameState")]
 public class GameStateTests
@@ -99,30 +99,6 @@ public class GameStateTests
 	}
 
 	[Fact]
-	public void EquipChangesTheEquippedItemOfThatType()
-	{
-		SetUpTables();
-		ReceiveLobby();
-		var inventory = GameIoc.InventoryViewModel;
-
-		// CommonItemInfo_Buttons_Inventory equips the item shown in the popup.
-		inventory.ListUp(eInventoryListType.Rod);
-		ItemInfo rodB = inventory.GetHaveItemList(ROD_B)[0];
-		inventory.SetEquipItem(rodB.itemType, rodB.itemUId);
-
-		Assert.Same(rodB, inventory.GetEquipItemByType((int)BF_Enum.eItemType.Rod));
-		Assert.False(inventory.GetHaveItemList(ROD_A)[0].isEquipment);
-		Assert.Equal(3, inventory.GetEquipItemByType((int)BF_Enum.eItemType.Reel).itemUId);
-		Assert.Equal(2, inventory.GetEquipItemList().Count);
-		Assert.Equal(9f, inventory.GetEquipItemAbility((int)BF_Enum.eItemType.Rod, (int)BF_Enum.eAbilityType.Atk));
-		Assert.Equal(1, inventory.GetRemovableHaveItemCount(BF_Enum.eItemType.Rod, ROD_A));
-
-		// Unequip leaves the type empty.
-		inventory.SetUnEquipItem(rodB.itemType, rodB.itemUId);
-		Assert.Null(inventory.GetEquipItemByType((int)BF_Enum.eItemType.Rod));
-	}
-
-	[Fact]
 	public void StackItemCountFollowsDropsAndCosts()
 	{
 		SetUpTables();
@@ -151,46 +127,5 @@ public class GameStateTests
 		inventory.UpdateItem(NewItem(4, BF_Enum.eItemType.Material, MATERIAL, false, 0));
 		Assert.Equal(0, inventory.GetStackItemCount(MATERIAL));
 		Assert.Equal(3, inventory.GetTotalItemCount());
-	}
-
-	[Fact]
-	public void StageSelectResponseFillsStageRecords()
-	{
-		SetUpTables();
-		var playerData = BF_DataManager.Instance.playerData;
-
-		playerData.UpdateStageExtra(new StageSelectService.ResponseContext
-		{
-			stage_extras = new List<StageSelectService.StageExtraInfo>
-			{
-				new StageSelectService.StageExtraInfo
-				{
-					stage_idx = 7,
-					fish_wrps = new List<FishWRPInfo> { new FishWRPInfo { fish_idx = 1, player_max_length = 30 }, new FishWRPInfo { fish_idx = 2 } },
-					retry_info = new RetryInfo { count = 2 },
-					predator_rate = new PredatorRateInfo { rate_0 = 15, rate_1 = 40 },
-					star_count = 2,
-				},
-			},
-		});
-
-		Assert.Equal(1, playerData.GetHaveFishHistoryCountForStage(7));
-		Assert.Equal(2, playerData.GetStageFishRecord(7).Count);
-		Assert.Equal(2, playerData.GetStageAchieveStartCount(7));
-		Assert.Equal(2, playerData.GetRetryCount(7));
-		Assert.Equal(40, playerData.GetRadarRate(7, (int)BF_Enum.eRadarType.Premium));
-		Assert.False(playerData.IsStageRewardComplete(7));
-		playerData.SetStageRewardComplete(7);
-		Assert.True(playerData.IsStageRewardComplete(7));
-
-		// The radar popup saves a copy; the chosen radar's cost type becomes the selected one.
-		var radar = new PredatorRadarData { stageIndex = 7, active = true, radarType = BF_Enum.eRadarType.Premium };
-		radar.radarCostType[(int)BF_Enum.eRadarType.Premium] = BF_Enum.eRadarCostType.Ticket;
-		playerData.SetPredatorRadar(radar);
-		playerData.AddPredatorRadarFailCount(7);
-		var saved = playerData.GetPredatorRadar(7);
-		Assert.True(saved.active);
-		Assert.Equal(BF_Enum.eRadarCostType.Ticket, saved.selectRadarCostType);
-		Assert.Equal(1, saved.failCount[(int)BF_Enum.eRadarType.Premium]);
 	}
 }

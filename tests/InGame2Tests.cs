@@ -9,19 +9,17 @@ using Xunit;
 [Collection("EngineHost")]
 public class InGame2Tests
 {
-	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
-
 	static void ToCastReady()
 	{
 		GameSession.Tap(GameSession.OpenMap(), "FishInfo/Button_Start");
-		Assert.True(GameSession.RunUntil(() => Game != null && Game.IsGameStatus(eInGameStatus.Cast_ready), 30f), GameSession.Show());
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
 	}
 
 	[Fact]
 	public void RadarChosenInThePopupIsShownOn()
 	{
 		ToCastReady();
-		Game.OnBtnRadarSetting();
+		GameSession.Game.OnBtnRadarSetting();
 		var radar = GameSession.Wait<InGame_PopupRadar>();
 		GameSession.Sees("txtDefaultCost \"x10\"");
 		GameSession.Tap(radar, "Content/slot1/Button_Use");
@@ -33,10 +31,10 @@ public class InGame2Tests
 	public void EquippedRodInfoAndRepairAllNotice()
 	{
 		ToCastReady();
-		Game.OnBtnEquipItem(1);
+		GameSession.Game.OnBtnEquipItem(1);
 		GameSession.Wait<Popup_CommonItemInfo>();
 		GameSession.Sees("Text_ItemName \"Starter Rod\"");
-		Game.OnBtnRepairAll();
+		GameSession.Game.OnBtnRepairAll();
 		GameSession.Sees("TextInfo \"InGame_Popup_RepairAll_Impossible\"");
 	}
 
@@ -44,11 +42,11 @@ public class InGame2Tests
 	public void MissionButtonsListTheMissionsAndTheStageMission()
 	{
 		ToCastReady();
-		Game.OnBtnMission();
+		GameSession.Game.OnBtnMission();
 		GameSession.Wait<Popup_Mission>();
 		GameSession.Sees("txtName \"Catch 2 fish\"");
 		Assert.Contains("/mission", GameSession.Server.Routes);
-		Game.OnBtnStageMissionInfo();
+		GameSession.Game.OnBtnStageMissionInfo();
 		GameSession.Wait<Popup_MissionStageInfo>();
 		GameSession.Sees("Text_Progress \"(1 / 3)\"");
 	}
@@ -57,32 +55,32 @@ public class InGame2Tests
 	public void InventoryHookShopPartnerAndFishTankAndBack()
 	{
 		ToCastReady();
-		Game.OpenPopupInventory();
+		GameSession.Game.OpenPopupInventory();
 		GameSession.Wait<Inventory_Ui>();
-		Game.OpenPopupHookShop();
+		GameSession.Game.OpenPopupHookShop();
 		GameSession.Wait<ShopViewController>();
-		Game.GoPartner();
+		GameSession.Game.GoPartner();
 		GameSession.Wait<PartnerViewController>();
-		Game.OnBtnFishTank();
+		GameSession.Game.OnBtnFishTank();
 		var tank = GameSession.Wait<FishTank_Ui>();
 		GameSession.Sees("textFishTankName \"Starter Tank\"");
-		GameSession.Command("send " + GameSession.PathOf(tank) + " OnBtnClose");
-		Assert.True(GameSession.RunUntil(() => Game != null && Game.IsGameStatus(eInGameStatus.Cast_ready), 30f), GameSession.Show());
+		GameSession.Send(tank, "OnBtnClose");
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
 	}
 
 	[Fact]
 	public void PauseSettingsGiveUpAndMenuBackToTheLobby()
 	{
 		ToCastReady();
-		GameSession.Tap(Game, "Button_Pause");
+		GameSession.Tap(GameSession.Game, "Button_Pause");
 		var pause = GameSession.Wait<InGame_PopupPause>();
 		GameSession.Tap(pause, "Button_Option");
 		GameSession.Wait<Popup_InGameSettingUi>().OnBtnClose();
 		GameSession.Tap(pause, "Button_Giveup");
 		GameSession.Tap(GameSession.Wait<BasePopup>(), "BtnOk");
 		Assert.True(GameSession.RunUntil(() => GameSession.Server.Routes.Contains("/fishing/retryEnd"), 10f), GameSession.Show());
-		Assert.True(GameSession.RunUntil(() => Game != null && Game.IsGameStatus(eInGameStatus.Cast_ready), 30f), GameSession.Show());
-		Game.OnBtnMenu();
+		GameSession.WaitFor(eInGameStatus.Cast_ready);
+		GameSession.Game.OnBtnMenu();
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Lobby");
 		GameSession.WaitForLobby();
 	}

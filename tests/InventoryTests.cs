@@ -11,46 +11,18 @@ public class InventoryTests
 	// A new player taps the lobby's button; the inventory by default.
 	static string Open(string button = "_tackleButton")
 	{
-		// A new process would start with no screen registered for the game's messages.
-		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
 		GameSession.BootToLobby("Keeper");
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + button);
-		return button == "_tackleButton" ? Wait<Inventory_Ui>() : null;
+		GameSession.Tap(GameSession.Lobby + "/" + button);
+		return button == "_tackleButton" ? GameSession.PathOf(GameSession.Wait<Inventory_Ui>()) : null;
 	}
 
 	// The Carbon Rod's info popup, from its cell; returns the path of its Inventory buttons.
 	static string OpenRod()
 	{
 		Open();
-		Tap("InventoryListUnit_1");
-		Wait<Popup_CommonItemInfo>();
+		GameSession.Tap("InventoryListUnit_1");
+		GameSession.Wait<Popup_CommonItemInfo>();
 		return GameSession.PathOf(GameSession.Find<CommonItemInfo_Buttons_Inventory>());
-	}
-
-	static string Wait<T>() where T : UnityEngine.Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + GameSession.Show());
-		return GameSession.PathOf(GameSession.Find<T>());
-	}
-
-	static void Tap(string path)
-	{
-		string result = GameSession.Command("tap " + path);
-		Assert.True(result.StartsWith("tapped") && !result.Contains("threw"), result);
-		GameSession.RunUntil(() => false, 0.5f);
-	}
-
-	static void Send(string path, string method)
-	{
-		Assert.StartsWith("sent", GameSession.Command("send " + path + " " + method));
-		GameSession.RunUntil(() => false, 0.5f);
-	}
-
-	static string Answered(string route)
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Server.Routes.Contains(route), 10f), "no " + route + "\n" + GameSession.Show());
-		GameSession.RunUntil(() => false, 1f);
-		return GameSession.Show();
 	}
 
 	// The new player's tutorial popups cover the screens; the player closes them.
@@ -72,22 +44,25 @@ public class InventoryTests
 		string buttons = OpenRod();
 		Assert.Contains("Text_TotalItemCount \"7/50\"", GameSession.Show());
 		Assert.Contains("textAbility \"20 (+10)\"", GameSession.Show());
-		Send(buttons, "OnBtnEquip");
-		Assert.Contains("btnUnEquip [button]", Answered("/item/change"));
+		GameSession.Send(buttons, "OnBtnEquip");
+		Assert.Contains("btnUnEquip [button]", GameSession.Answered("/item/change"));
+		// The starter rod comes off; the reel of another type stays on.
 		Assert.Equal(10002, EquippedRod());
+		Assert.False(GameIoc.InventoryViewModel.GetHaveItemList(10001).Single().isEquipment);
+		Assert.Equal(20001, GameIoc.InventoryViewModel.GetEquipItemByType(2).itemIndex);
 		Assert.Contains("Text_Durability_1 \"<color=#FFFFFF>100</color>/120\"", GameSession.Show());
-		Send(buttons, "OnBtnUnEquip");
-		Answered("/item/clear");
+		GameSession.Send(buttons, "OnBtnUnEquip");
+		GameSession.Answered("/item/clear");
 		Assert.Equal(0, EquippedRod());
 	}
 
 	[Fact]
 	public void RepairRestoresTheRodsDurability()
 	{
-		Send(OpenRod(), "OnBtnRepair");
+		GameSession.Send(OpenRod(), "OnBtnRepair");
 		Assert.Contains("Text_Price \"20\"", GameSession.Show());
-		Send(Wait<Popup_ItemRepair>(), "OnBtnOk");
-		string screen = Answered("/item/repair");
+		GameSession.Send(GameSession.Wait<Popup_ItemRepair>(), "OnBtnOk");
+		string screen = GameSession.Answered("/item/repair");
 		Assert.Contains("textDurability \"120/120\"", screen);
 		Assert.Contains("\"Repaired.\"", screen);
 	}
@@ -95,9 +70,9 @@ public class InventoryTests
 	[Fact]
 	public void ReinforceSpendsAStoneAndRaisesTheRod()
 	{
-		Send(OpenRod(), "OnBtnReinforce");
-		Send(Wait<Popup_ItemReinforce>(), "OnBtnOk");
-		string screen = Answered("/item/reinforce");
+		GameSession.Send(OpenRod(), "OnBtnReinforce");
+		GameSession.Send(GameSession.Wait<Popup_ItemReinforce>(), "OnBtnOk");
+		string screen = GameSession.Answered("/item/reinforce");
 		Assert.Contains("Text_NewItemReinforce \"+1\"", screen);
 		Assert.Contains("\"Reinforced!\"", screen);
 		Assert.Equal(4, GameIoc.InventoryViewModel.GetStackItemCount(60001));
@@ -106,10 +81,10 @@ public class InventoryTests
 	[Fact]
 	public void SellTakesTheRodOutOfTheBag()
 	{
-		Send(OpenRod(), "OnBtnSell");
+		GameSession.Send(OpenRod(), "OnBtnSell");
 		Assert.Contains("Text_Price \"30\"", GameSession.Show());
-		Send(Wait<BaseFrame.Popup_ItemSell>(), "OnBtnOk");
-		string screen = Answered("/item/sell");
+		GameSession.Send(GameSession.Wait<BaseFrame.Popup_ItemSell>(), "OnBtnOk");
+		string screen = GameSession.Answered("/item/sell");
 		Assert.Contains("\"Sold.\"", screen);
 		Assert.Contains("Text_TotalItemCount \"6/50\"", screen);
 		Assert.Contains("_coinLabel \"10030\"", screen);
@@ -118,10 +93,10 @@ public class InventoryTests
 	[Fact]
 	public void AddSlotBuysTenMoreBagSlots()
 	{
-		Tap(Open() + "/Button_AddSlot");
+		GameSession.Tap(Open() + "/Button_AddSlot");
 		Assert.Contains("Text_Info \"Add 10 bag slots?\"", GameSession.Show());
-		Send(Wait<Popup_InventorySlotBuy>(), "OnBtnOk");
-		string screen = Answered("/bag/extend");
+		GameSession.Send(GameSession.Wait<Popup_InventorySlotBuy>(), "OnBtnOk");
+		string screen = GameSession.Answered("/bag/extend");
 		Assert.Contains("Text_TotalItemCount \"7/60\"", screen);
 		Assert.Contains("\"A slot was added.\"", screen);
 	}
@@ -130,10 +105,10 @@ public class InventoryTests
 	public void TradeFromTheLobbyExchangesStonesForARod()
 	{
 		Open("_itemTradeButton");
-		string trade = Wait<Popup_ItemTrade>();
+		var trade = GameSession.Wait<Popup_ItemTrade>();
 		Assert.Contains("txtCount \"<color=#F0C129>5</color>/5\"", GameSession.Show());
-		Send(trade, "OnBtnTrade");
-		string screen = Answered("/item/exchange");
+		GameSession.Send(trade, "OnBtnTrade");
+		string screen = GameSession.Answered("/item/exchange");
 		Assert.Contains("textItemName \"Carbon Rod\"", screen);
 		Assert.Contains("txtItemHaveCount \"2\"", screen);
 		Assert.Equal(0, GameIoc.InventoryViewModel.GetStackItemCount(60001));
@@ -145,20 +120,20 @@ public class InventoryTests
 		string inventory = Open();
 		CloseTutorials();
 		// On the reel tab the traded rod keeps its new mark.
-		Send(inventory, "OnBtnSetListType 1");
-		Send(inventory, "OnBtnTradeItem");
+		GameSession.Send(inventory, "OnBtnSetListType 1");
+		GameSession.Send(inventory, "OnBtnTradeItem");
 		CloseTutorials();
-		Send(Wait<Popup_ItemTrade>(), "OnBtnTrade");
-		Send(Wait<Popup_ItemTradeResult>(), "OnBtnOk");
-		Send(Wait<Popup_ItemTrade>(), "OnBtnClose");
-		Send(inventory, "OnBtnShop");
-		string shop = Wait<ShopViewController>();
+		GameSession.Send(GameSession.Wait<Popup_ItemTrade>(), "OnBtnTrade");
+		GameSession.Send(GameSession.Wait<Popup_ItemTradeResult>(), "OnBtnOk");
+		GameSession.Send(GameSession.Wait<Popup_ItemTrade>(), "OnBtnClose");
+		GameSession.Send(inventory, "OnBtnShop");
+		var shop = GameSession.Wait<ShopViewController>();
 		CloseTutorials();
-		Send(shop, "OnBtnInventory");
-		string quick = Wait<Popup_QuickEquipment>();
+		GameSession.Send(shop, "OnBtnInventory");
+		var quick = GameSession.Wait<Popup_QuickEquipment>();
 		Assert.Contains("\"Carbon Rod\"", GameSession.Show());
-		Send(quick, "OnBtnQuickEquipment");
-		Assert.Contains("textAbilityAfter \"20\"", Answered("/item/change"));
+		GameSession.Send(quick, "OnBtnQuickEquipment");
+		Assert.Contains("textAbilityAfter \"20\"", GameSession.Answered("/item/change"));
 		Assert.Equal(10002, EquippedRod());
 	}
 }

@@ -2,11 +2,11 @@ using System.IO;
 using BaseFrame;
 using DorteTor;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
 // F17-F24 and the lobby hub (help, back key): reached from the lobby of a new player.
+// The mission reward's level-up is in TutorialTests, the master cup's entry in MasterCupGameTests.
 [Collection("EngineHost")]
 public class LobbyTests
 {
@@ -15,56 +15,25 @@ public class LobbyTests
 	static void Boot()
 	{
 		GameSession.BootToLobby("Skipper");
-		Lobby = GameSession.PathOf(GameSession.Find<LobbyViewController>());
+		Lobby = GameSession.Lobby;
 	}
-
-	// The new player's story: the intro's lines, then the first chapter's line.
-	static void FinishIntro()
-	{
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && GameSession.Find<Popup_TutorialChapter>() != null, 20f), GameSession.Show());
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialChapter>()), 20f), GameSession.Show());
-	}
-
-	static bool Next(Component popup)
-	{
-		popup?.SendMessage("OnBtnNext");
-		return popup == null;
-	}
-
-	static T Wait<T>() where T : Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + GameSession.Show());
-		GameSession.RunUntil(() => false, 0.5f);
-		Assert.True(GameSession.Find<T>() != null, "gone " + typeof(T).Name + "\n" + GameSession.Show());
-		return GameSession.Find<T>();
-	}
-
-	static string Tap(string path)
-	{
-		string result = GameSession.Command("tap " + path);
-		Assert.True(result.StartsWith("tapped") || result.StartsWith("toggled"), result);
-		GameSession.RunUntil(() => false, 0.5f);
-		return GameSession.Show();
-	}
-
-	static string Path(Component c) { return GameSession.PathOf(c); }
 
 	[Fact]
 	public void FishBookShowsTheCatchAndSendsACollectionReward()
 	{
 		Boot();
-		Tap(Lobby + "/_fishBookButton");
-		string book = Path(Wait<CollectionViewController>());
+		GameSession.Tap(Lobby + "/_fishBookButton");
+		string book = GameSession.PathOf(GameSession.Wait<CollectionViewController>());
 		Assert.Contains("Item (Fish_1)", GameSession.Show());
-		Wait<Popup_ContentsTutorial>().OnBtnNext();
+		GameSession.Wait<Popup_ContentsTutorial>().OnBtnNext();
 		Assert.True(GameSession.RunUntil(() => TutorialManager.Instance.contentsTutorialList[3].contents_state, 5f), GameSession.Show());
-		Tap(book + "/TabReward");
+		GameSession.Tap(book + "/TabReward");
 		Assert.Contains("[toggle off]", GameSession.Show());
-		Assert.Contains("_rewardedButton", Tap(book + "/Reward/content/Cell0/_receiveButton"));
+		Assert.Contains("_rewardedButton", GameSession.Tap(book + "/Reward/content/Cell0/_receiveButton"));
 		Assert.True(GameIoc.ViewModel.GetInstance<CollectionViewModel>().IsReceiveCompleteAchievementReward(3));
 		GameSession.Find<BasePopup>().BtnOk();
-		Tap(book + "/Reward/content/Cell0/_fishContent/Item (Fish_1)");
-		Wait<FishInfomationViewController>();
+		GameSession.Tap(book + "/Reward/content/Cell0/_fishContent/Item (Fish_1)");
+		GameSession.Wait<FishInfomationViewController>();
 		Assert.Contains("_worldRankerNickNameText \"Ace\"", GameSession.Show());
 	}
 
@@ -73,44 +42,30 @@ public class LobbyTests
 	{
 		Boot();
 		Assert.Contains("RankingText \"2nd\"", GameSession.Show());
-		Tap(Lobby + "/RankUiShowBtn");
-		string ranking = Path(Wait<RankingViewController>());
+		GameSession.Tap(Lobby + "/RankUiShowBtn");
+		string ranking = GameSession.PathOf(GameSession.Wait<RankingViewController>());
 		Assert.Contains("NickNameText \"Ace\"", GameSession.Show());
-		Tap(ranking + "/RewardInfoBtn");
-		Assert.Contains("Count \"x500\"", Path(Wait<Ranking_PopupRewardInfo>()) + GameSession.Show());
+		GameSession.Tap(ranking + "/RewardInfoBtn");
+		Assert.Contains("Count \"x500\"", GameSession.PathOf(GameSession.Wait<Ranking_PopupRewardInfo>()) + GameSession.Show());
 		GameSession.Find<Ranking_PopupRewardInfo>().ButtonClose();
-		Tap(ranking + "/RewardedBtn");
-		Wait<BasePopup>();
-	}
-
-	[Fact]
-	public void MasterCupIsJoinedIntoTheCupGame()
-	{
-		Boot();
-		Tap(Lobby + "/_masterButton");
-		string cup = Path(Wait<MasterCupViewController>());
-		Assert.Contains("_joinLevel \"Lv 10 ~ Lv 99\"", GameSession.Show());
-		Tap(cup + "/RewardBtn");
-		Assert.Contains("Count \"x3000\"", Path(Wait<MasterCup_PopupRankRewardInfo>()) + GameSession.Show());
-		GameSession.Find<MasterCup_PopupRankRewardInfo>().ButtonClose();
-		Tap(cup + "/EnterBtn");
-		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), GameSession.Show());
-		Assert.Equal(BF_Enum.eInGameType.MasterCup, BF_DataManager.Instance.inGameType);
+		// The season has ended unrewarded: the claim goes to the server and its success is told.
+		GameSession.Tap(ranking + "/RewardedBtn");
+		GameSession.Answered("/ranking/season/reward");
+		GameSession.SeesNow("TextInfoCenter \"Ranking_PopupMsg_Reward\"");
 	}
 
 	[Fact]
 	public void ProfileShowsTheGradeAndChangesTheNickname()
 	{
 		Boot();
-		FinishIntro();
-		Tap("_vipButton");
-		string profile = Path(Wait<MyProfileViewController>());
+		GameSession.FinishIntro();
+		GameSession.Tap("_vipButton");
+		string profile = GameSession.PathOf(GameSession.Wait<MyProfileViewController>());
 		Assert.Contains("textUserGradePoint \"0/2000\"", GameSession.Show());
-		Tap(profile + "/buttonNickNameChange");
-		string input = Path(Wait<Popup_InputNickName>());
+		GameSession.Tap(profile + "/buttonNickNameChange");
+		string input = GameSession.PathOf(GameSession.Wait<Popup_InputNickName>());
 		GameSession.Command("type " + input + "/Input Mariner");
-		Tap(input + "/BtnChange");
-		Assert.Contains("textPlayerNickName \"Mariner\"", GameSession.Show());
+		Assert.Contains("textPlayerNickName \"Mariner\"", GameSession.Tap(input + "/BtnChange"));
 		Assert.Equal("Mariner", BF_DataManager.Instance.playerData.nickName);
 	}
 
@@ -118,18 +73,18 @@ public class LobbyTests
 	public void OptionsKeepMusicUnitAndLanguage()
 	{
 		Boot();
-		Tap(Lobby + "/_optionButton");
-		string option = Path(Wait<OptionViewController>());
+		GameSession.Tap(Lobby + "/_optionButton");
+		string option = GameSession.PathOf(GameSession.Wait<OptionViewController>());
 		Assert.DoesNotContain("Button_Gdpr", GameSession.Show());
-		Tap(option + "/SetMusic/Off");
-		Assert.Contains("Cm [toggle off]", Tap(option + "/Ft"));
+		GameSession.Tap(option + "/SetMusic/Off");
+		Assert.Contains("Cm [toggle off]", GameSession.Tap(option + "/Ft"));
 		Assert.False(BF_Sound.Instance.LoadBGMOnOff());
 		Assert.Equal(BF_Enum.eUnitType.ft, BF_DataManager.Instance.distanceUnitType);
-		Tap(option + "/Button_Language");
-		Wait<Popup_LanguageViewController>().transform.Find("objectListGrid").GetChild(3).GetComponent<Button>().onClick.Invoke();
+		GameSession.Tap(option + "/Button_Language");
+		GameSession.Wait<Popup_LanguageViewController>().transform.Find("objectListGrid").GetChild(3).GetComponent<Button>().onClick.Invoke();
 		Assert.Equal((int)BF_Enum.eLanguage.Japanese, BF_App.Instance.LoadLanguage());
-		Tap(option + "/Button_Cs");
-		Wait<CsViewController>();
+		GameSession.Tap(option + "/Button_Cs");
+		GameSession.Wait<CsViewController>();
 	}
 
 	[Fact]
@@ -137,34 +92,23 @@ public class LobbyTests
 	{
 		Boot();
 		Assert.Contains("Welcome aboard", GameSession.Show());
-		FinishIntro();
+		GameSession.FinishIntro();
 		Assert.Equal(1, TutorialManager.Instance.lastChapterIndex);
 		Assert.DoesNotContain("Popup_Tutorial", GameSession.Show());
-	}
-
-	[Fact]
-	public void MissionRewardLevelUpNoticeOpensTheUnlockedContents()
-	{
-		Boot();
-		Tap(Lobby + "/_missionButton");
-		Wait<Popup_Mission>().OnBtnMissionType(1);
-		GameSession.Command("send " + Path(GameSession.Find<Popup_Mission>().missionDailyObj) + "/Content/mission_0 OnBtnReward");
-		Assert.Contains("textNowLevel \"3\"", Path(Wait<Popup_LevelUp>()) + GameSession.Show());
-		GameSession.Find<Popup_LevelUp>().BtnOk();
-		GameSession.RunUntil(() => false, 0.5f);
-		Assert.Contains("Partner fishing is open!", GameSession.Show());
-		Assert.Equal(1, BF_DataManager.Instance.unlockContentsType);
 	}
 
 	[Fact]
 	public void HelpOpensAndTheBackKeyAsksToQuit()
 	{
 		Boot();
-		FinishIntro();
-		Tap(Lobby + "/_helpButton");
-		Tap(Path(Wait<PopupViewController>()) + "/BtnClose");
+		GameSession.FinishIntro();
+		GameSession.Tap(Lobby + "/_helpButton");
+		var help = FlowNavigationHelper.GetPopupViewController<PopupViewController>(ePopupUi.Popup_Help);
+		Assert.True(help != null && help.IsVisible, GameSession.Show());
+		GameSession.Tap(help, "BtnClose");
+		Assert.False(FlowNavigationHelper.HasPopup(ePopupUi.Popup_Help));
 		GameSession.Command("key Escape");
-		Assert.Contains("textInfo \"Quit the game?\"", Path(Wait<Popup_Lobby>()) + GameSession.Show());
+		Assert.Contains("textInfo \"Quit the game?\"", GameSession.PathOf(GameSession.Wait<Popup_Lobby>()) + GameSession.Show());
 		GameSession.Find<Popup_Lobby>().OnBtnOk();
 		Assert.True(EngineHost.QuitRequested);
 	}
@@ -173,10 +117,10 @@ public class LobbyTests
 	public void PartnerRoomShareSavesTheScreenshot()
 	{
 		Boot();
-		Tap(Lobby + "/_partnerButton");
-		string room = Path(Wait<PartnerViewController>());
-		Tap(room + "/_partnerFullViewBtn");
-		Tap(room + "/_partnerShareBtn");
-		Assert.True(File.Exists(System.IO.Path.Combine(Application.temporaryCachePath, "ffSharedImg.png")));
+		GameSession.Tap(Lobby + "/_partnerButton");
+		string room = GameSession.PathOf(GameSession.Wait<PartnerViewController>());
+		GameSession.Tap(room + "/_partnerFullViewBtn");
+		GameSession.Tap(room + "/_partnerShareBtn");
+		Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "ffSharedImg.png")));
 	}
 }

@@ -1,9 +1,12 @@
+using System.Linq;
 using BaseFrame;
 using DorteTor;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // F14 missions, F15 attendance, F16 mail: reached from the lobby's buttons on a new player.
+// A daily reward's payout and its level-up are in TutorialTests.
 [Collection("EngineHost")]
 public class MissionsTests
 {
@@ -11,13 +14,8 @@ public class MissionsTests
 	{
 		if (boot)
 			GameSession.BootToLobby("Missions");
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + lobbyButton);
+		GameSession.Tap(GameSession.Lobby + "/" + lobbyButton);
 		return GameSession.Wait<T>();
-	}
-
-	static MissionDataInfo Daily(int index)
-	{
-		return BF_DataManager.Instance.missionData.GetMissionDataInfolist(eMissionType.Daily).Find(x => x.missionIndex == index);
 	}
 
 	[Fact]
@@ -32,20 +30,6 @@ public class MissionsTests
 	}
 
 	[Fact]
-	public void ReceivingADailyRewardCompletesIt()
-	{
-		var popup = Open<Popup_Mission>("_missionButton");
-		popup.OnBtnMissionType(1);
-		Assert.Contains("Text_Progress \"1 / 2\"", GameSession.Show());
-		GameSession.Command("send " + GameSession.PathOf(popup.missionDailyObj) + "/Content/mission_0 OnBtnReward");
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionRewardReceiveNotify>() != null, 10f), GameSession.Show());
-		Assert.Equal(eMissionStatus.Complete, Daily(30001).missionStatus);
-		string screen = GameSession.Show();
-		Assert.Contains("Text_Progress \"2 / 2\"", screen);
-		Assert.Contains("50 Coins", screen);
-	}
-
-	[Fact]
 	public void DailyCompleteRewardShowsItsRewardsUntilAllAreDone()
 	{
 		var popup = Open<Popup_Mission>("_missionButton");
@@ -57,42 +41,39 @@ public class MissionsTests
 		Assert.Contains("\"x30\"", screen);
 	}
 
-	static bool Next(Component popup)
-	{
-		popup?.SendMessage("OnBtnNext");
-		return popup == null;
-	}
-
 	// Stage 2's mission waits: entering the stage tells its story and offers it; the stage's mission button gives it up.
 	[Fact]
 	public void StageMissionIsAcceptedAndGivenUpInTheStage()
 	{
 		GameSession.BootToLobby("Missions");
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_TutorialIntro>()) && Next(GameSession.Find<Popup_TutorialChapter>()), 30f), GameSession.Show());
+		GameSession.FinishIntro();
 		var map = Open<SelectMap_Ui>("_fishingButton", false);
-		Assert.StartsWith("sent", GameSession.Command("send " + GameSession.PathOf(map) + "/Scroll/Content/slotMap_2 OnBtnSelect"));
-		GameSession.Find<SelectMapFishInfo>().OnBtnStartGame();
-		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_MissionStageStory>()) && GameSession.Find<Popup_MissionStageInfo>() != null, 30f), GameSession.Show());
+		GameSession.Tap(map, "Scroll/Content/slotMap_2/BtnSelect");
+		GameSession.Tap(map, "FishInfo/Button_Start");
+		Assert.True(GameSession.RunUntil(() => GameSession.Next(GameSession.Find<Popup_MissionStageStory>()) && GameSession.Find<Popup_MissionStageInfo>() != null, 30f), GameSession.Show());
 		var stage = BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2);
 		GameSession.Find<Popup_MissionStageInfo>().OnBtnOk(1);
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Equal(eMissionStatus.Progress, stage[0].missionStatus);
 		Assert.Contains("Text_stageMissionTitle \"MissionTitle_10201\"", GameSession.Show());
-		GameSession.Find<FF_InGame_Ui>().OnBtnStageMissionInfo();
+		GameSession.Game.OnBtnStageMissionInfo();
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() != null, 10f), GameSession.Show());
 		GameSession.Find<Popup_MissionStageInfo>().OnBtnGiveUp();
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Empty(BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2));
 	}
 
+	// The server's count is one day: the check marks day 1 received and plays its animation once; day 7 is the special reward.
 	[Fact]
-	public void AttendanceShowsTheDaysAfterTheCheck()
+	public void AttendanceMarksTheCheckedDaysAndShowsEachDaysReward()
 	{
-		Open<AttendanceViewController>("_attendanceButton");
-		Assert.NotNull(GameIoc.AttendanceViewModel.CurrentTime);
-		string screen = GameSession.Show();
-		Assert.Contains("_title \"Attendance\"", screen);
-		Assert.Contains("AttendanceItem007", screen);
+		var days = Open<AttendanceViewController>("_attendanceButton").transform.Find("Content").GetComponentsInChildren<AttendanceBaseItemViewController>();
+		Assert.Equal(new[] { true, false, false, false, false, false, false }, days.Select(d => d.transform.Find("_rewardedCheckObj").gameObject.activeSelf));
+		Assert.True(days[0].Animator.enabled);
+		Assert.False(days[1].Animator.enabled);
+		Assert.Equal(new[] { false, false, false, false, false, false, true }, days.Select(d => d.transform.Find("_specialObj").gameObject.activeSelf));
+		Assert.Equal(new[] { "100", "200", "300", "400", "500", "600", "10" }, days.Select(d => d.transform.Find("_textCount").GetComponent<Text>().text));
+		GameSession.SeesNow("_Img [image Item_6301]");
 	}
 
 	[Fact]

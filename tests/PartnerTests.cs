@@ -10,29 +10,6 @@ using Xunit;
 [Collection("EngineHost")]
 public class PartnerTests
 {
-	static string Room;
-
-	static void Boot()
-	{
-		GameSession.BootToLobby("Partner");
-	}
-
-	static void OpenRoom()
-	{
-		Boot();
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
-		Room = GameSession.PathOf(GameSession.Find<PartnerViewController>());
-	}
-
-	static void Press(Component item, string button) { item.transform.Find(button).GetComponent<Button>().onClick.Invoke(); }
-
-	static void Option(string button)
-	{
-		GameSession.Tap(Room + "/_partner3dObjVc/_partnerClickBtn");
-		GameSession.Tap(Room + "/_partner3dObjVc/_partnerOptionObj/" + button);
-	}
-
 	static PartnerFishingFishingListItem FishingItem(PartnerFishingFightingState state)
 	{
 		var grid = GameSession.Find<PartnerFishingViewController>().transform.Find("FishingGrid");
@@ -41,8 +18,8 @@ public class PartnerTests
 
 	static PartnerFishingFishingListItem OpenFishing()
 	{
-		Boot();
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerFishingButton");
+		GameSession.BootToLobby("Partner");
+		GameSession.Tap(GameSession.Lobby + "/_partnerFishingButton");
 		GameSession.Wait<PartnerFishingViewController>();
 		return FishingItem(PartnerFishingFightingState.Null);
 	}
@@ -50,7 +27,7 @@ public class PartnerTests
 	[Fact]
 	public void PartnerRoomShowsTheSelectedPartner()
 	{
-		OpenRoom();
+		GameSession.OpenPartnerRoom();
 		string screen = GameSession.Show();
 		Assert.Contains("_partnerNameText \"PartnerName_70001\"", screen);
 		Assert.Contains("_partnerLevelText \"Lv 1\"", screen);
@@ -59,8 +36,8 @@ public class PartnerTests
 	[Fact]
 	public void ChangingPartnerSelectsTheNextOne()
 	{
-		OpenRoom();
-		GameSession.Tap(Room + "/_partnerMainmenuVc/_changePartnerBtn");
+		string room = GameSession.OpenPartnerRoom();
+		GameSession.Tap(room + "/_partnerMainmenuVc/_changePartnerBtn");
 		string popup = GameSession.PathOf(GameSession.Wait<Partner_PopupChange>());
 		GameSession.Tap(popup + "/_nextBtn");
 		GameSession.Tap(popup + "/_selectBtn");
@@ -73,11 +50,10 @@ public class PartnerTests
 	[Fact]
 	public void GiftRaisesThePartnerLevel()
 	{
-		OpenRoom();
-		Option("_partnerGiftBtn");
-		var gift = GameSession.Wait<PartnerGiftViewController>();
-		Press(gift, "_addBtn");
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<Partner_PopupGift>()) + "/_giveGiftBtn");
+		string room = GameSession.OpenPartnerRoom();
+		var gift = GameSession.PartnerOption<PartnerGiftViewController>(room, "_partnerGiftBtn");
+		GameSession.Press(gift, "_addBtn");
+		GameSession.Tap(GameSession.Find<Partner_PopupGift>(), "_giveGiftBtn");
 		GameSession.Wait<Popup_PartnerLevelUp>();
 		Assert.Equal(2, GameIoc.PartnerViewModel.GetSelectedPartner().Level);
 		Assert.Contains("textNowLevel \"2\"", GameSession.Show());
@@ -90,12 +66,12 @@ public class PartnerTests
 	public void PartnerFishingCastShowsTheResultThenKeepsSellsOrGivesTheFish(string button, string text)
 	{
 		var item = OpenFishing();
-		Press(item, "Casting/CastButton");
+		GameSession.Press(item, "Casting/CastButton");
 		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), GameSession.Show());
-		Press(item, "Result/ResultButton");
+		GameSession.Press(item, "Result/ResultButton");
 		var result = GameSession.Wait<PartnerFishingResultViewController>();
 		Assert.Contains("FishName \"tb_Fish_name_1\"", GameSession.Show());
-		Press(result, button);
+		GameSession.Press(result, button);
 		GameSession.Wait<Popup_LandingFishHandleResult>();
 		Assert.Contains(text, GameSession.Show());
 		if (button == "Put") Assert.NotNull(GameIoc.ViewModel.GetInstance<FishTankViewModel>().GetHaveFishInfo(1));
@@ -108,9 +84,9 @@ public class PartnerTests
 	{
 		OpenFishing();
 		var stage2 = GameSession.Find<PartnerFishingViewController>().GetComponentsInChildren<PartnerFishingStageListItem>().Single(x => x.StageRecord.Index == 2);
-		Press(stage2, "Select");
+		GameSession.Press(stage2, "Select");
 		var item = FishingItem(PartnerFishingFightingState.Fighting);
-		Press(item, "Fighting/ImmediateComplete");
+		GameSession.Press(item, "Fighting/ImmediateComplete");
 		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), GameSession.Show());
 		Assert.True(item.transform.Find("Result").gameObject.activeInHierarchy);
 	}
@@ -118,8 +94,8 @@ public class PartnerTests
 	[Fact]
 	public void StatusListsThePartnerAbilities()
 	{
-		OpenRoom();
-		GameSession.Tap(Room + "/_partnerMainmenuVc/_statusBtn");
+		string room = GameSession.OpenPartnerRoom();
+		GameSession.Tap(room + "/_partnerMainmenuVc/_statusBtn");
 		GameSession.Wait<Partner_PopupStatus>();
 		Assert.Contains("_statusName \"AbilityName_1\"", GameSession.Show());
 	}
@@ -127,56 +103,57 @@ public class PartnerTests
 	[Fact]
 	public void CostumeChangeWearsTheChosenCloth()
 	{
-		OpenRoom();
-		Option("_partnerClothBtn");
-		var cloth = GameSession.Wait<Partner_PopupCloth>().GetComponentsInChildren<PartnerClothItemListUnit>()[1];
-		Press(cloth, "_selectBtn");
-		Press(cloth, "_changeCostumeBtn");
+		string room = GameSession.OpenPartnerRoom();
+		var cloth = GameSession.PartnerOption<Partner_PopupCloth>(room, "_partnerClothBtn").GetComponentsInChildren<PartnerClothItemListUnit>()[1];
+		GameSession.Press(cloth, "_selectBtn");
+		GameSession.Press(cloth, "_changeCostumeBtn");
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetEquipCostumeIndex(PartnerItemType.Clothes) == 71002, 10f), GameSession.Show());
 	}
 
 	[Fact]
 	public void InventoryListsTheGifts()
 	{
-		OpenRoom();
-		GameSession.Tap(Room + "/_partnerMainmenuVc/_inventoryBtn");
-		GameSession.Command("tap " + GameSession.PathOf(GameSession.Wait<Partner_PopupInventory>()) + "/_giftBtn");
-		Assert.Contains("_itemNameText \"tb_PartnerItem_name_79001\"", GameSession.Show());
+		string room = GameSession.OpenPartnerRoom();
+		GameSession.Tap(room + "/_partnerMainmenuVc/_inventoryBtn");
+		Assert.Contains("_itemNameText \"tb_PartnerItem_name_79001\"", GameSession.Tap(GameSession.Wait<Partner_PopupInventory>(), "_giftBtn"));
 	}
 
 	[Fact]
 	public void RenameShowsTheNewName()
 	{
-		OpenRoom();
-		GameSession.Tap(Room + "/_partnerInfoVc/_partnerRenameBtn");
+		string room = GameSession.OpenPartnerRoom();
+		GameSession.Tap(room + "/_partnerInfoVc/_partnerRenameBtn");
 		string popup = GameSession.PathOf(GameSession.Wait<BaseFrame.Popup_InputPartnerName>());
 		GameSession.Command("type " + popup + "/input Buddy");
-		GameSession.Command("send " + popup + " OnBtnOk");
+		GameSession.Send(popup, "OnBtnOk");
 		Assert.True(GameSession.RunUntil(() => GameSession.Show().Contains("_partnerNameText \"Buddy\""), 10f), GameSession.Show());
 	}
 
 	[Fact]
 	public void SkillsOpenTheirDetailAndPassiveInfo()
 	{
-		OpenRoom();
-		Option("_partnerSkillBtn");
-		var skills = GameSession.Wait<PartnerSkillViewController>();
-		GameSession.Tap(GameSession.PathOf(skills) + "/_activeBtn");
+		string room = GameSession.OpenPartnerRoom();
+		var skills = GameSession.PartnerOption<PartnerSkillViewController>(room, "_partnerSkillBtn");
+		GameSession.Tap(skills, "_activeBtn");
 		GameSession.Wait<PartnerSkillDetailViewController>();
 		Assert.Contains("Name \"PartnerSkillName_80001\"", GameSession.Show());
-		Press(skills.GetComponentInChildren<PartnerSkillPassiveItemViewController>(), "_skillInfoBtn");
+		GameSession.Press(skills.GetComponentInChildren<PartnerSkillPassiveItemViewController>(), "_skillInfoBtn");
 		GameSession.Wait<PartnerPassiveInfoViewController>();
+		// The first passive, not learned yet: its name and text, the locked level, no level-up.
+		GameSession.SeesNow("_nameText \"PartnerSkillName_81001\"");
+		GameSession.SeesNow("_explainText \"PartnerSkilldesc_81001\"");
+		GameSession.SeesNow("_levelText \"Partner_Skill_Lv_Locked\"");
+		GameSession.SeesNow("_levelUpBtn [button, not interactable]");
 	}
 
 	[Fact]
 	public void CheerUseSelectsTheOtherCheer()
 	{
-		OpenRoom();
-		Option("_partnerCheerBtn");
-		var cheer = GameSession.Wait<PartnerCheerViewController>().GetComponentsInChildren<PartnerCheerItemViewController>()[1];
-		Press(cheer, "_activationBtn");
+		string room = GameSession.OpenPartnerRoom();
+		var cheer = GameSession.PartnerOption<PartnerCheerViewController>(room, "_partnerCheerBtn").GetComponentsInChildren<PartnerCheerItemViewController>()[1];
+		GameSession.Press(cheer, "_activationBtn");
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetPartnerCheerData().Single(x => x.Selected).CheerId == 85004, 10f), GameSession.Show());
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<PartnerCheerViewController>()) + "/_InfoBtn");
+		GameSession.Tap(GameSession.Find<PartnerCheerViewController>(), "_InfoBtn");
 		GameSession.Wait<PartnerCheerInfoViewController>();
 		Assert.Contains("_cheerNameText \"PartnerCheerName_85004\"", GameSession.Show());
 	}
@@ -184,13 +161,13 @@ public class PartnerTests
 	[Fact]
 	public void FishBowlGivesItsRewardAndChangesTheBowl()
 	{
-		OpenRoom();
-		GameSession.Tap(Room + "/Open");
+		string room = GameSession.OpenPartnerRoom();
+		GameSession.Tap(room + "/Open");
 		var bowls = GameSession.Wait<Partner_PopupFishBowl>().GetComponentsInChildren<PartnerFishBowlListUnit>();
-		Press(bowls[0], "RewardGetButton");
+		GameSession.Press(bowls[0], "RewardGetButton");
 		GameSession.Wait<PartnerRewardViewContoller>();
 		Assert.Contains("tb_PartnerItem_name_79001 x1", GameSession.Show());
-		Press(bowls[1], "SelectButton");
+		GameSession.Press(bowls[1], "SelectButton");
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetFishBowlByPartnerIndex().FishBowlId == 2, 10f), GameSession.Show());
 	}
 }

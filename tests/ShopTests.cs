@@ -1,4 +1,3 @@
-using System.Linq;
 using BaseFrame;
 using DorteTor;
 using UnityEngine.UI;
@@ -11,49 +10,25 @@ public class ShopTests
 {
 	static string Lobby()
 	{
-		// A new process would start with no screen registered for the game's messages.
-		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
 		GameSession.BootToLobby("Buyer");
-		return GameSession.PathOf(GameSession.Find<LobbyViewController>());
+		return GameSession.Lobby;
 	}
 
 	// The lobby's Shop button; the item list of the first category.
 	static string OpenShop()
 	{
-		Do("tap " + Lobby() + "/_shopButton");
-		string shop = Wait<ShopViewController>();
-		Answered("/shop/v2/info");
+		GameSession.Tap(Lobby() + "/_shopButton");
+		string shop = GameSession.PathOf(GameSession.Wait<ShopViewController>());
+		GameSession.Answered("/shop/v2/info");
 		return shop + "/ItemScroll/Content";
-	}
-
-	static string Wait<T>() where T : UnityEngine.Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 10f), "no " + typeof(T).Name + "\n" + GameSession.Show());
-		return GameSession.PathOf(GameSession.Find<T>());
-	}
-
-	static void Do(string line)
-	{
-		string result = GameSession.Command(line);
-		Assert.True((result.StartsWith("tapped") || result.StartsWith("sent")) && !result.Contains("threw"), result);
-		GameSession.RunUntil(() => false, 0.5f);
 	}
 
 	// A shop row's info popup, then its Buy button.
 	static void Buy(string row)
 	{
-		Do("tap " + row + "/_infoButton");
-		Do("send " + Wait<CommonItemInfo_Buttons_Shop>() + " OnBtnBuy");
+		GameSession.Tap(row + "/_infoButton");
+		GameSession.Send(GameSession.Wait<CommonItemInfo_Buttons_Shop>(), "OnBtnBuy");
 	}
-
-	static string Answered(string route, int times = 1)
-	{
-		Assert.True(GameSession.RunUntil(() => Hits(route) >= times, 10f), "no " + route + "\n" + GameSession.Show());
-		GameSession.RunUntil(() => false, 1f);
-		return GameSession.Show();
-	}
-
-	static int Hits(string route) { return GameSession.Server.Routes.Count(r => r == route); }
 
 	[Fact]
 	public void ShopSellsAnItemAndRefusesAnUnpaidCashProduct()
@@ -61,7 +36,7 @@ public class ShopTests
 		string list = OpenShop();
 		int rods = GameIoc.InventoryViewModel.GetHaveItemList(10002).Count;
 		Buy(list + "/ItemShopListUnit001");
-		string screen = Answered("/shop/v2/buy");
+		string screen = GameSession.Answered("/shop/v2/buy");
 		Assert.Contains("_coinLabel \"9500\"", screen);
 		Assert.Contains("\"The item is in your bag.\"", screen);
 		Assert.Equal(rods + 1, GameIoc.InventoryViewModel.GetHaveItemList(10002).Count);
@@ -69,9 +44,9 @@ public class ShopTests
 		// Pearls (the second category) cost cash: the guest notice, OK, the buy, then the store.
 		GameSession.Find<ShopViewController>().transform.Find("ShopCate/Content").GetChild(1).GetComponent<Toggle>().isOn = true;
 		Buy(list + "/ItemShopListUnit001");
-		Do("tap " + Wait<BasePopup>() + "/BtnOk");
-		Assert.Contains("_pearlLabel \"100\"", Answered("/shop/v2/buy", 2));
-		Assert.Equal(0, Hits("/payment/validate"));
+		GameSession.Tap(GameSession.Wait<BasePopup>(), "BtnOk");
+		Assert.Contains("_pearlLabel \"100\"", GameSession.Answered("/shop/v2/buy", 2));
+		Assert.DoesNotContain("/payment/validate", GameSession.Server.Routes);
 	}
 
 	[Fact]
@@ -79,12 +54,12 @@ public class ShopTests
 	{
 		string list = OpenShop();
 		Buy(list + "/ItemShopListUnit004");
-		Assert.Contains("\"The gear is in your partner's bag.\"", Answered("/shop/v2/buy"));
-		Do("tap " + list + "/ItemShopListUnit003/_infoButton");
-		string info = Wait<Popup_SupplyBoxInfo>();
+		Assert.Contains("\"The gear is in your partner's bag.\"", GameSession.Answered("/shop/v2/buy"));
+		GameSession.Tap(list + "/ItemShopListUnit003/_infoButton");
+		string info = GameSession.PathOf(GameSession.Wait<Popup_SupplyBoxInfo>());
 		Assert.Contains("_countLabel \"(1 ~ 3)\"", GameSession.Show());
-		Do("tap " + info + "/_purchaseButton");
-		Assert.Contains("\"The box is with your supply boxes.\"", Answered("/shop/v2/buy", 2));
+		GameSession.Tap(info + "/_purchaseButton");
+		Assert.Contains("\"The box is with your supply boxes.\"", GameSession.Answered("/shop/v2/buy", 2));
 		Assert.Equal(1, GameIoc.SupplyBoxViewModel.GetSupplyBoxCount());
 	}
 
@@ -98,36 +73,36 @@ public class ShopTests
 			GameSession.Command("key Escape");
 			GameSession.RunUntil(() => false, 1f);
 		}
-		Wait<ShopViewController>();
-		Assert.Contains("[toggle on]\n            _text \"Tab_Category_3\"", Answered("/shop/v2/info"));
+		GameSession.Wait<ShopViewController>();
+		Assert.Contains("[toggle on]\n            _text \"Tab_Category_3\"", GameSession.Answered("/shop/v2/info"));
 	}
 
 	[Fact]
 	public void DailyPackageShowsTheOwnedOneAndRefusesAnUnpaidOne()
 	{
 		// The lobby's Daily package button (hidden during the new player's tutorial).
-		Do("send " + Lobby() + " OnBtnMenuType 111");
-		string daily = Wait<ShopDailyViewController>();
+		GameSession.Send(Lobby(), "OnBtnMenuType 111");
+		string daily = GameSession.PathOf(GameSession.Wait<ShopDailyViewController>());
 		Assert.Contains("purchaseText1 \"29 days left\"", GameSession.Show());
 		Assert.Contains("purchaseBtn1 [button, not interactable]", GameSession.Show());
-		Do("tap " + daily + "/purchaseBtn2");
-		Assert.Contains("purchaseBtn2 [button]", Answered("/shop/v2/buy"));
+		GameSession.Tap(daily + "/purchaseBtn2");
+		Assert.Contains("purchaseBtn2 [button]", GameSession.Answered("/shop/v2/buy"));
 		Assert.Equal(100, GameIoc.PlayerViewModel.GetConsumeItemCount(BF_Enum.eConsumeItem.Pearl));
-		Assert.Equal(0, Hits("/payment/validate"));
+		Assert.DoesNotContain("/payment/validate", GameSession.Server.Routes);
 	}
 
 	[Fact]
 	public void GradeShopSellsARodAndRefreshesItsList()
 	{
-		Do("tap " + Lobby() + "/_gradeShopButton");
-		string shop = Wait<GradeShopViewController>();
-		Assert.Contains("_refreshCountLabel \"(3/3)\"", Answered("/shop/readGradeItem"));
+		GameSession.Tap(Lobby() + "/_gradeShopButton");
+		string shop = GameSession.PathOf(GameSession.Wait<GradeShopViewController>());
+		Assert.Contains("_refreshCountLabel \"(3/3)\"", GameSession.Answered("/shop/readGradeItem"));
 		Buy(shop + "/Scroll/Content/ItemShopListUnit001");
-		Assert.Contains("\"Purchase complete.\"", Answered("/shop/buyGradeItem"));
+		Assert.Contains("\"Purchase complete.\"", GameSession.Answered("/shop/buyGradeItem"));
 		Assert.True(GameIoc.ViewModel.GetInstance<GradeShopViewModel>().GradeItems[0].is_soldout);
-		Do("tap " + shop + "/_refreshButton");
-		Do("tap " + Wait<Popup_ConfirmConsumption>() + "/Ok");
-		string screen = Answered("/shop/refreshGradeShop");
+		GameSession.Tap(shop + "/_refreshButton");
+		GameSession.Tap(GameSession.Wait<Popup_ConfirmConsumption>(), "Ok");
+		string screen = GameSession.Answered("/shop/refreshGradeShop");
 		Assert.Contains("_refreshCountLabel \"(2/3)\"", screen);
 		Assert.DoesNotContain("CoinShopListUnit", screen);
 	}
@@ -136,12 +111,12 @@ public class ShopTests
 	public void SupplyBoxOpensAndRevealsItsRewards()
 	{
 		// The lobby's Supply box button (hidden during the new player's tutorial).
-		Do("send " + Lobby() + " OnBtnMenuType 110");
-		string boxes = Wait<SupplyBoxViewController>();
-		Assert.Contains("_cntText \"2\"", Answered("/shop/buyRead"));
-		Do("tap " + boxes + "/_openBtn");
-		Answered("/shop/buyRealease");
-		Do("tap " + boxes + "/Reward/AllView");
+		GameSession.Send(Lobby(), "OnBtnMenuType 110");
+		string boxes = GameSession.PathOf(GameSession.Wait<SupplyBoxViewController>());
+		Assert.Contains("_cntText \"2\"", GameSession.Answered("/shop/buyRead"));
+		GameSession.Tap(boxes + "/_openBtn");
+		GameSession.Answered("/shop/buyRealease");
+		GameSession.Tap(boxes + "/Reward/AllView");
 		string screen = GameSession.Show();
 		Assert.Contains("_img [image Item_60001]", screen);
 		Assert.Contains("_cnt \"2\"", screen);

@@ -1,8 +1,6 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using BaseFrame;
 using DorteTor.Data;
 using UnityEngine;
@@ -37,7 +35,7 @@ public class TableDataTests
 			+ "991\tSet_991\t990\t2\t2\t1\t300\t3\t25\t0\t0\t0\t0\t0");
 
 		EngineHost.Init(Path.Combine(root, "persistent"), root);
-		ClearTableManagers();
+		GameSession.ClearTables();
 		XUpdate.Instance.Settings.eFileAccess = XUpdate.FileAccess.Resources;
 
 		var tableData = new GameObject("TableData").AddComponent<TableData>();
@@ -80,15 +78,5 @@ public class TableDataTests
 	static int CountRows(string root, string table)
 	{
 		return File.ReadAllLines(Path.Combine(root, "new_table", table + ".txt")).Skip(1).Count(l => l.Length > 0);
-	}
-
-	// The row registries are static, as in the game, and Add refuses a second copy of a row.
-	static void ClearTableManagers()
-	{
-		foreach (var type in typeof(BaseTable).Assembly.GetTypes().Where(t => typeof(BaseTable).IsAssignableFrom(t)))
-		{
-			var manager = type.GetField("Manager", BindingFlags.Public | BindingFlags.Static);
-			(manager?.GetValue(null) as IDictionary)?.Clear();
-		}
 	}
 }

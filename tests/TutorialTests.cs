@@ -3,15 +3,11 @@ using DorteTor;
 using UnityEngine;
 using Xunit;
 
-// F22/F23: the story's first chapter on the tutorial stage, and a level-up's unlock tour with its
-// contents tutorial.
+// F22/F23: the story's first chapter on the tutorial stage, and a mission reward's level-up with its
+// unlock tour and contents tutorial.
 [Collection("EngineHost")]
 public class TutorialTests
 {
-	static FF_InGame_Ui Game { get { return GameSession.Find<FF_InGame_Ui>(); } }
-
-	static string Lobby { get { return GameSession.PathOf(GameSession.Find<LobbyViewController>()); } }
-
 	// A new player whose server record has the story at that step; the step-up answers the next.
 	static void Boot(int step)
 	{
@@ -24,19 +20,13 @@ public class TutorialTests
 		GameSession.WaitForLobby();
 	}
 
-	static T Wait<T>() where T : Component
-	{
-		Assert.True(GameSession.RunUntil(() => GameSession.Find<T>() != null, 30f), "no " + typeof(T).Name + "\n" + GameSession.Show());
-		GameSession.RunUntil(() => false, 2f);
-		return GameSession.Find<T>();
-	}
-
 	// The popup's lines, read and tapped through until it closes; the screen as it was shown.
 	static string Read<T>() where T : Component
 	{
-		Wait<T>();
+		GameSession.Wait<T>(30f);
+		GameSession.RunUntil(() => false, 1.5f);	// the line types out
 		string screen = GameSession.Show();
-		Assert.True(GameSession.RunUntil(() => { GameSession.Find<T>()?.SendMessage("OnBtnNext"); GameSession.RunUntil(() => false, 0.5f); return GameSession.Find<T>() == null; }, 30f), GameSession.Show());
+		Assert.True(GameSession.RunUntil(() => { GameSession.Next(GameSession.Find<T>()); GameSession.RunUntil(() => false, 0.5f); return GameSession.Find<T>() == null; }, 30f), GameSession.Show());
 		return screen;
 	}
 
@@ -45,21 +35,21 @@ public class TutorialTests
 	{
 		Boot(1);
 		Assert.Contains("Tap Fishing", Read<Popup_TutorialChapter>());
-		Assert.StartsWith("tapped", GameSession.Command("tap " + Lobby + "/_fishingButton"));
+		GameSession.Tap(GameSession.Lobby + "/_fishingButton");
 		Assert.Contains("Pick the first chapter", Read<Popup_TutorialChapter>());
 		var map = GameSession.Find<SelectMap_Ui>();
 		Assert.Contains("textTitle \"First Cast\"", GameSession.Show());
-		GameSession.Command("send " + GameSession.PathOf(map) + "/TutorialInfo/btnListUnit0 OnBtnSelect");
+		GameSession.Send(GameSession.PathOf(map) + "/TutorialInfo/btnListUnit0", "OnBtnSelect");
 		Assert.Contains("place_text \"Training Bay\"", Read<Popup_TutorialChapter>());
-		GameSession.Command("tap " + GameSession.PathOf(Game) + "/Button_Start");
-		Assert.True(GameSession.RunUntil(() => Game.IsGameStatus(eInGameStatus.Cast_pinMove), 5f), GameSession.Show());
-		Game.OnReelPress();
-		Game.OnReelRelease();
+		GameSession.Tap(GameSession.Game, "Button_Start");
+		Assert.True(GameSession.RunUntil(() => GameSession.Game.IsGameStatus(eInGameStatus.Cast_pinMove), 5f), GameSession.Show());
+		GameSession.Game.OnReelPress();
+		GameSession.Game.OnReelRelease();
 		Assert.Contains("Wait for a bite", Read<Popup_TutorialChapter>());
 		Assert.Contains("first bite", Read<Popup_TutorialChapter>());
 		Assert.DoesNotContain("/fishing/bite", GameSession.Server.Routes);
 		Assert.Contains("/tutorialstepup", GameSession.Server.Routes);
-		var reward = Wait<Popup_TutorialReward>();
+		var reward = GameSession.Wait<Popup_TutorialReward>(30f);
 		Assert.Contains("Chapter 1</color> cleared!", GameSession.Show());
 		reward.OnBtnOk();
 		Assert.Contains("Welcome back, <color", Read<Popup_TutorialChapter>());
@@ -67,19 +57,31 @@ public class TutorialTests
 		Assert.True(GameSession.Find<LobbyViewController>().IsVisible);
 	}
 
+	// A daily mission's reward: the mission completes, the reward's experience takes the player to level 3,
+	// and level 3 opens partner fishing, whose tour leads from the lobby into it.
 	[Fact]
-	public void LevelUpUnlockToursTheLobbyIntoPartnerFishingAndItsContentsTutorial()
+	public void MissionRewardLevelsUpAndTheUnlockToursTheLobbyIntoPartnerFishing()
 	{
 		Boot(2);
-		GameSession.Command("tap " + Lobby + "/_missionButton");
-		Wait<Popup_Mission>().OnBtnMissionType(1);
-		GameSession.Command("send " + GameSession.PathOf(GameSession.Find<Popup_Mission>().missionDailyObj) + "/Content/mission_0 OnBtnReward");
-		Wait<Popup_LevelUp>().BtnOk();
-		Wait<Popup_MissionRewardReceiveNotify>().OnBtnOk();
-		Wait<Popup_ContentsOpenGuide>();
+		GameSession.Tap(GameSession.Lobby + "/_missionButton");
+		var missions = GameSession.Wait<Popup_Mission>(30f);
+		missions.OnBtnMissionType(1);
+		GameSession.SeesNow("Text_Progress \"1 / 2\"");
+		GameSession.Send(GameSession.PathOf(missions.missionDailyObj) + "/Content/mission_0", "OnBtnReward");
+		var levelUp = GameSession.Wait<Popup_LevelUp>(30f);
+		GameSession.SeesNow("textNowLevel \"3\"");
+		GameSession.SeesNow("Text_Progress \"2 / 2\"");
+		GameSession.SeesNow("50 Coins");
+		Assert.Equal(eMissionStatus.Complete, BF_DataManager.Instance.missionData.GetMissionDataInfolist(eMissionType.Daily).Find(x => x.missionIndex == 30001).missionStatus);
+		levelUp.BtnOk();
+		var unlock = GameSession.Wait<Popup_MissionRewardReceiveNotify>(30f);
+		GameSession.SeesNow("Partner fishing is open!");
+		Assert.Equal(1, BF_DataManager.Instance.unlockContentsType);
+		unlock.OnBtnOk();
+		GameSession.Wait<Popup_ContentsOpenGuide>(30f);
 		Assert.Contains("Partner fishing opened at level 3. Go to the lobby?", GameSession.Show());
-		GameSession.Command("tap " + GameSession.PathOf(GameSession.Find<Popup_ContentsOpenGuide>()) + "/btnOk");
-		var tour = Wait<Popup_LobbyContentsOpen>();
+		GameSession.Tap(GameSession.Find<Popup_ContentsOpenGuide>(), "btnOk");
+		var tour = GameSession.Wait<Popup_LobbyContentsOpen>(30f);
 		Assert.Contains("Partner fishing is open. Let us take a look!", GameSession.Show());
 		tour.OnBtnNext();
 		tour.OnBtnNext();
