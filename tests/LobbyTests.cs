@@ -1,6 +1,8 @@
 using System.IO;
+using System.Linq;
 using BaseFrame;
 using DorteTor;
+using DorteTor.Data;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -103,8 +105,13 @@ public class LobbyTests
 		Boot();
 		GameSession.FinishIntro();
 		GameSession.Tap(Lobby + "/_helpButton");
-		var help = FlowNavigationHelper.GetPopupViewController<PopupViewController>(ePopupUi.Popup_Help);
+		var help = FlowNavigationHelper.GetPopupViewController<Popup_Help>(ePopupUi.Popup_Help);
 		Assert.True(help != null && help.IsVisible, GameSession.Show());
+		var helpRows = TableData.Instance.GetHelpList();
+		Assert.Equal(helpRows.Count, help.transform.Find("List").Cast<Transform>().Count(t => t.gameObject.activeSelf));
+		Assert.Equal(BF_Localization.Instance.GetText(helpRows[0].Name, eTextCategory.Help), help.transform.Find("TextTitle").GetComponent<Text>().text);
+		GameSession.Tap(help, "List/slot1");
+		Assert.Equal(BF_Localization.Instance.GetText(helpRows[1].Name + "_1", eTextCategory.Help), help.transform.Find("TextDetail").GetComponent<Text>().text);
 		GameSession.Tap(help, "BtnClose");
 		Assert.False(FlowNavigationHelper.HasPopup(ePopupUi.Popup_Help));
 		GameSession.Command("key Escape");
