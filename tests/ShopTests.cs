@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using UnityEngine.UI;
@@ -9,11 +11,14 @@ using Xunit;
 [Collection("EngineHost")]
 public class ShopTests
 {
-	static string Lobby()
+	static string Lobby(Action<JsonObject> prepare = null)
 	{
 		// A new process would start with no screen registered for the game's messages.
 		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
-		GameSession.BootToLobby("Buyer");
+		string nickname = GameSession.NewAccount();
+		prepare?.Invoke(GameSession.ServerState);
+		GameSession.EnterNickname(nickname, "Buyer");
+		GameSession.WaitForLobby();
 		return GameSession.PathOf(GameSession.Find<LobbyViewController>());
 	}
 
@@ -106,7 +111,9 @@ public class ShopTests
 	public void DailyPackageShowsTheOwnedOneAndRefusesAnUnpaidOne()
 	{
 		// The lobby's Daily package button (hidden during the new player's tutorial).
-		Do("send " + Lobby() + " OnBtnMenuType 111");
+		// This player owns daily package 1 (product 15168), paid for.
+		Do("send " + Lobby(state => state["active_ds_prdcts"] = JsonNode.Parse(
+			"[ { \"daily_supply_idx\": 1, \"supply_begin_date\": \"$NOW\", \"supply_end_date\": \"$NOW\", \"remain_day\": 29 } ]")) + " OnBtnMenuType 111");
 		string daily = Wait<ShopDailyViewController>();
 		Assert.Contains("purchaseText1 \"29 days left\"", GameSession.Show());
 		Assert.Contains("purchaseBtn1 [button, not interactable]", GameSession.Show());

@@ -17,10 +17,13 @@ namespace GameServer
 	/// <summary>
 	/// Answers every POST route with code 1000 (the game's success code, WaitForResponse.IsSuccess)
 	/// and the top-level fields of PlayerState.json, overridden by its "routes" section for that
-	/// route; the string values "$NICKNAME" and "$NOW" become the account's nickname and the server
-	/// time. Accounts (id -> nickname) are kept in the data folder. GET /cdn/new_table/NAME serves
-	/// the table files, GET /cdn/new_table/list.txt lists them, "name TAB bytes" a line;
-	/// GET /new_morelist/.../morelist.json the "more games" list and any other path under it an image.
+	/// route; the string values "$NICKNAME", "$NOW" and "$MIDNIGHT" become the account's nickname, the
+	/// server time and the next midnight. Accounts (id -> nickname) and their tutorial steps (id ->
+	/// current_step, the step after the last step_idx sent to /tutorialstepup) are kept in the data
+	/// folder; /shop/v2/buy sends to the store (payment_flag 1) only a product whose ProductList row
+	/// has an InappId. GET /cdn/new_table/NAME serves the table files, GET /cdn/new_table/list.txt
+	/// lists them, "name TAB bytes" a line; GET /new_morelist/.../morelist.json the "more games" list
+	/// and any other path under it an image.
 	/// </summary>
 	public sealed class Server : IDisposable
 	{
@@ -36,8 +39,10 @@ namespace GameServer
 		readonly HttpListener _listener = new HttpListener();
 		readonly string _tablesFolder;
 		readonly string _accountsFile;
+		readonly string _tutorialFile;
 		readonly JsonObject _state;
 		readonly Dictionary<string, string> _accounts;
+		readonly Dictionary<string, int> _tutorial;
 		readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
 
 		/// <summary>The routes posted to, in order.</summary>
@@ -64,6 +69,10 @@ namespace GameServer
 			_accounts = File.Exists(_accountsFile)
 				? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(_accountsFile))
 				: new Dictionary<string, string>();
+			_tutorialFile = Path.Combine(dataFolder, "server_tutorial.json");
+			_tutorial = File.Exists(_tutorialFile)
+				? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(_tutorialFile))
+				: new Dictionary<string, int>();
 			using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("PlayerState.json"))
 				_state = (JsonObject)JsonNode.Parse(s);
 
@@ -161,11 +170,34 @@ namespace GameServer
 						_accounts[id] = (string)request["nickname"];
 						Save();
 					}
-					return Fill(Reply(route), _accounts[id]);
+					if (route == "/tutorialstepup")
+					{
+						_tutorial[id] = (int)request["step_idx"] + 1;
+						File.WriteAllText(_tutorialFile, JsonSerializer.Serialize(_tutorial));
+					}
+					var reply = Reply(route, id);
+					if (route == "/shop/v2/buy")
+						reply["payment_flag"] = IsStoreProduct((int)request["shop_product_idx"]) ? 1 : 0;
+					return Fill(reply, _accounts[id]);
 			}
 			newToken = Guid.NewGuid().ToString("N");
 			_tokens[newToken] = id;
-			return Fill(Reply(route), _accounts[id]);
+			return Fill(Reply(route, id), _accounts[id]);
+		}
+
+		// Whether the product's ProductList row names an in-app (store) product.
+		bool IsStoreProduct(int product)
+		{
+			string[] header = null;
+			foreach (string line in File.ReadLines(Path.Combine(_tablesFolder, "ProductList.txt")))
+			{
+				string[] cells = line.Split('\t');
+				if (header == null)
+					header = cells;
+				else if (cells[0] == product.ToString())
+					return cells[Array.IndexOf(header, "InappId")] != "0";
+			}
+			return false;
 		}
 
 		// The "more games" list (MoreManager): its six page images and twelve games, every image here.
@@ -187,7 +219,7 @@ namespace GameServer
 			return Directory.GetFiles(_tablesFolder, "*.txt").Where(f => Path.GetFileName(f) != "list.txt").OrderBy(f => f, StringComparer.Ordinal);
 		}
 
-		JsonObject Reply(string route)
+		JsonObject Reply(string route, string id = null)
 		{
 			var reply = new JsonObject { ["code"] = Fine };
 			foreach (var field in _state)
@@ -196,6 +228,8 @@ namespace GameServer
 			if (_state["routes"]?[route] is JsonObject own)
 				foreach (var field in own)
 					reply[field.Key] = field.Value?.DeepClone();
+			if (id != null && _tutorial.TryGetValue(id, out int step) && reply["tutorial"] is JsonObject tutorial)
+				tutorial["current_step"] = step;
 			return reply;
 		}
 
@@ -203,6 +237,7 @@ namespace GameServer
 		{
 			return reply.ToJsonString()
 				.Replace("\"$NOW\"", JsonSerializer.Serialize(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss")))
+				.Replace("\"$MIDNIGHT\"", JsonSerializer.Serialize(DateTime.Today.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss")))
 				.Replace("\"$NICKNAME\"", JsonSerializer.Serialize(nickname ?? string.Empty));
 		}
 
