@@ -60,9 +60,11 @@ public static class GameSession
 	}
 
 	/// <summary>A new player: Guest, OK on the guest notice, the nickname typed, OK; then the lobby.</summary>
-	public static void BootToLobby(string nickname = "tester")
+	public static void BootToLobby(string nickname = "tester", Action<JsonObject> prepare = null)
 	{
-		EnterNickname(NewAccount(), nickname);
+		string popup = NewAccount();
+		prepare?.Invoke(ServerState);
+		EnterNickname(popup, nickname);
 		WaitForLobby();
 	}
 

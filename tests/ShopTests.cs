@@ -1,3 +1,5 @@
+using System;
+using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using UnityEngine.UI;
@@ -8,9 +10,9 @@ using Xunit;
 [Collection("EngineHost")]
 public class ShopTests
 {
-	static string Lobby()
+	static string Lobby(Action<JsonObject> prepare = null)
 	{
-		GameSession.BootToLobby("Buyer");
+		GameSession.BootToLobby("Buyer", prepare);
 		return GameSession.Lobby;
 	}
 
@@ -81,7 +83,9 @@ public class ShopTests
 	public void DailyPackageShowsTheOwnedOneAndRefusesAnUnpaidOne()
 	{
 		// The lobby's Daily package button (hidden during the new player's tutorial).
-		GameSession.Send(Lobby(), "OnBtnMenuType 111");
+		// This player owns daily package 1 (product 15168), paid for.
+		GameSession.Send(Lobby(state => state["active_ds_prdcts"] = JsonNode.Parse(
+			"[ { \"daily_supply_idx\": 1, \"supply_begin_date\": \"$NOW\", \"supply_end_date\": \"$NOW\", \"remain_day\": 29 } ]")), "OnBtnMenuType 111");
 		string daily = GameSession.PathOf(GameSession.Wait<ShopDailyViewController>());
 		Assert.Contains("purchaseText1 \"29 days left\"", GameSession.Show());
 		Assert.Contains("purchaseBtn1 [button, not interactable]", GameSession.Show());
