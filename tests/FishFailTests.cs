@@ -40,7 +40,7 @@ public class FishFailTests
 		GameSession.WaitFor(eInGameStatus.Fail, 400f);
 		Assert.True(GameSession.RunUntil(() => Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 		Assert.Contains("/fishing/fail", GameSession.Server.Routes);
-		GameSession.Sees("fish_name_fail \"tb_Fish_name_1\"");
+		GameSession.Sees("fish_name_fail \"Bluegill\"");
 		GameSession.Sees("Text_retry_cost_count \"10\"");
 	}
 
@@ -64,7 +64,7 @@ public class FishFailTests
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retry", GameSession.Server.Routes);
 		GameSession.Sees("_pearlLabel \"90\"");
-		GameSession.Sees("comment \"InGame_PartnerNotice_Retry_Check_70001\"");
+		GameSession.Sees("comment \"We are trying again. Do not let it get away this time!\"");
 		CastAndLoseTheFish();
 		Game.popupResult.SendMessage("OnBtnGiveUp");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);

@@ -57,11 +57,11 @@ public class FishTankTests
 		string screen = Open();
 		Assert.Contains("textFishCount \"2/10\"", screen);
 		Assert.Contains("textBuyCost \"100\"", screen);
-		Assert.Contains("textName \"tb_Fish_name_1\"", screen);
-		Assert.Contains("textName \"tb_Fish_name_2\"", screen);
+		Assert.Contains("textName \"Bluegill\"", screen);
+		Assert.Contains("textName \"Rainbow Trout\"", screen);
 		screen = Tap(Ui + "/FishTankList/Content/slotFishTank1/_enterButton");
 		Assert.Contains("_fishTankNameLabel \"Coral Tank\"", screen);
-		Assert.DoesNotContain("tb_Fish_name_1", screen);
+		Assert.DoesNotContain("Bluegill", screen);
 		Assert.Contains("There are no fish to sell.", Tap(Ui + "/FishTankList/_sellAllFishButton"));
 	}
 
@@ -70,7 +70,7 @@ public class FishTankTests
 	{
 		Open();
 		string screen = Tap(Ui + "/FishList/Content/slot1/_selectButton");
-		Assert.Contains("_fishNameLabel \"tb_Fish_name_2\"", screen);
+		Assert.Contains("_fishNameLabel \"Rainbow Trout\"", screen);
 		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
 	}
 
@@ -93,7 +93,7 @@ public class FishTankTests
 	{
 		Open();
 		Tap(Ui + "/FishList/Content/slot0/_selectButton");
-		Assert.Contains("_nameLabel \"tb_Fish_name_1\"", Tap(Ui + "/FishDetail/_sellButton"));
+		Assert.Contains("_nameLabel \"Bluegill\"", Tap(Ui + "/FishDetail/_sellButton"));
 		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101) == null);
 		Assert.Contains("The fish were sold.", screen);

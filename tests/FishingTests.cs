@@ -38,7 +38,7 @@ public class FishingTests
 		var map = GameSession.OpenMap();
 		GameSession.SeesNow("slotMap_2");
 		GameSession.SeesNow("Text_MapName \"Quiet Lake\"");
-		GameSession.SeesNow("textFishName \"tb_Fish_name_2\"");
+		GameSession.SeesNow("textFishName \"Rainbow Trout\"");
 		Assert.Contains("/stage/select", GameSession.Server.Routes);
 		StartStage(map);
 		GameSession.SeesNow("place_text \"Quiet Lake\"");
@@ -54,7 +54,7 @@ public class FishingTests
 		GameSession.Tap(GameSession.Wait<InGame_PopupPause>(), "Button_Continue");
 		CastAndLand();
 		Assert.Contains("/fishing/bite", GameSession.Server.Routes);
-		GameSession.SeesNow("fish_name_landing \"tb_Fish_name_1\"");
+		GameSession.SeesNow("fish_name_landing \"Bluegill\"");
 	}
 
 	[Fact]

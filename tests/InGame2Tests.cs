@@ -37,7 +37,7 @@ public class InGame2Tests
 		GameSession.Wait<Popup_CommonItemInfo>();
 		GameSession.Sees("Text_ItemName \"Starter Rod\"");
 		Game.OnBtnRepairAll();
-		GameSession.Sees("TextInfo \"InGame_Popup_RepairAll_Impossible\"");
+		GameSession.Sees("TextInfo \"Your gear needs no repair.\"");
 	}
 
 	[Fact]

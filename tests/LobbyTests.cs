@@ -56,7 +56,8 @@ public class LobbyTests
 		Tap(Lobby + "/_fishBookButton");
 		string book = Path(Wait<CollectionViewController>());
 		Assert.Contains("Item (Fish_1)", GameSession.Show());
-		Wait<Popup_ContentsTutorial>().OnBtnNext();
+		Wait<Popup_ContentsTutorial>();
+		Assert.True(GameSession.RunUntil(() => Next(GameSession.Find<Popup_ContentsTutorial>()), 10f), GameSession.Show());
 		Assert.True(GameSession.RunUntil(() => TutorialManager.Instance.contentsTutorialList[3].contents_state, 5f), GameSession.Show());
 		Tap(book + "/TabReward");
 		Assert.Contains("[toggle off]", GameSession.Show());

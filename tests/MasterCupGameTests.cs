@@ -47,6 +47,6 @@ public class MasterCupGameTests
 		}, 240f), "no landing\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 2f);
 		GameSession.SeesNow("Text_ResultValue1 \"2\"");
-		GameSession.SeesNow("Text_ResultName2 \"MasterCup_Result_Dmg\"");
+		GameSession.SeesNow("Text_ResultName2 \"Damage\"");
 	}
 }

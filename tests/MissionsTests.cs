@@ -24,11 +24,11 @@ public class MissionsTests
 	public void MissionPopupListsStageDailyAndAchievementMissions()
 	{
 		var popup = Open<Popup_Mission>("_missionButton");
-		Assert.Contains("MissionTitle_10101", GameSession.Show());
+		Assert.Contains("Lake Catch", GameSession.Show());
 		popup.OnBtnMissionType(1);
-		Assert.Contains("MissionTitle_30002", GameSession.Show());
+		Assert.Contains("Catch 2 fish", GameSession.Show());
 		popup.OnBtnMissionType(2);
-		Assert.Contains("MissionTitle_20001", GameSession.Show());
+		Assert.Contains("Angler", GameSession.Show());
 	}
 
 	[Fact]
@@ -77,7 +77,7 @@ public class MissionsTests
 		GameSession.Find<Popup_MissionStageInfo>().OnBtnOk(1);
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Equal(eMissionStatus.Progress, stage[0].missionStatus);
-		Assert.Contains("Text_stageMissionTitle \"MissionTitle_10201\"", GameSession.Show());
+		Assert.Contains("Text_stageMissionTitle \"Deep Sea Catch\"", GameSession.Show());
 		GameSession.Find<FF_InGame_Ui>().OnBtnStageMissionInfo();
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() != null, 10f), GameSession.Show());
 		GameSession.Find<Popup_MissionStageInfo>().OnBtnGiveUp();

@@ -59,9 +59,9 @@ public class PartnerMoreTests
 	}
 
 	[Theory]
-	[InlineData("", "_giftOrUseBtn", "PartnerPopupMsg_Gift")]
+	[InlineData("", "_giftOrUseBtn", "You gave the ")]
 	[InlineData("", "_sellBtn", "Sold.")]
-	[InlineData("_etcBtn", "_giftOrUseBtn", "PartnerPopupMsg_Use")]
+	[InlineData("_etcBtn", "_giftOrUseBtn", "You used the ")]
 	public void InventoryItemIsGivenSoldOrUsed(string tab, string button, string text)
 	{
 		OpenRoom();

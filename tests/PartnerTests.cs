@@ -52,7 +52,7 @@ public class PartnerTests
 	{
 		OpenRoom();
 		string screen = GameSession.Show();
-		Assert.Contains("_partnerNameText \"PartnerName_70001\"", screen);
+		Assert.Contains("_partnerNameText \"Hana\"", screen);
 		Assert.Contains("_partnerLevelText \"Lv 1\"", screen);
 	}
 
@@ -67,7 +67,7 @@ public class PartnerTests
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex == 70002, 10f), GameSession.Show());
 		GameSession.Tap(popup + "/_closeBtn");
 		GameSession.RunUntil(() => false, 0.5f);
-		Assert.Contains("_partnerNameText \"PartnerName_70002\"", GameSession.Show());
+		Assert.Contains("_partnerNameText \"Mira\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -84,9 +84,9 @@ public class PartnerTests
 	}
 
 	[Theory]
-	[InlineData("Put", "InGame_PopupAddFishTankInfo")]
-	[InlineData("Sell", "InGame_PopupSellInfo")]
-	[InlineData("Gift", "PartnerDescription_ItemGift")]
+	[InlineData("Put", "The fish went into your fish tank.")]
+	[InlineData("Sell", "You sold the fish.")]
+	[InlineData("Gift", "was happy to get the Bluegill!")]
 	public void PartnerFishingCastShowsTheResultThenKeepsSellsOrGivesTheFish(string button, string text)
 	{
 		var item = OpenFishing();
@@ -94,7 +94,7 @@ public class PartnerTests
 		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), GameSession.Show());
 		Press(item, "Result/ResultButton");
 		var result = GameSession.Wait<PartnerFishingResultViewController>();
-		Assert.Contains("FishName \"tb_Fish_name_1\"", GameSession.Show());
+		Assert.Contains("FishName \"Bluegill\"", GameSession.Show());
 		Press(result, button);
 		GameSession.Wait<Popup_LandingFishHandleResult>();
 		Assert.Contains(text, GameSession.Show());
@@ -121,7 +121,7 @@ public class PartnerTests
 		OpenRoom();
 		GameSession.Tap(Room + "/_partnerMainmenuVc/_statusBtn");
 		GameSession.Wait<Partner_PopupStatus>();
-		Assert.Contains("_statusName \"AbilityName_1\"", GameSession.Show());
+		Assert.Contains("_statusName \"Attack\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -141,7 +141,7 @@ public class PartnerTests
 		OpenRoom();
 		GameSession.Tap(Room + "/_partnerMainmenuVc/_inventoryBtn");
 		GameSession.Command("tap " + GameSession.PathOf(GameSession.Wait<Partner_PopupInventory>()) + "/_giftBtn");
-		Assert.Contains("_itemNameText \"tb_PartnerItem_name_79001\"", GameSession.Show());
+		Assert.Contains("_itemNameText \"Gift Box\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -163,7 +163,7 @@ public class PartnerTests
 		var skills = GameSession.Wait<PartnerSkillViewController>();
 		GameSession.Tap(GameSession.PathOf(skills) + "/_activeBtn");
 		GameSession.Wait<PartnerSkillDetailViewController>();
-		Assert.Contains("Name \"PartnerSkillName_80001\"", GameSession.Show());
+		Assert.Contains("Name \"Harpoon Shot\"", GameSession.Show());
 		Press(skills.GetComponentInChildren<PartnerSkillPassiveItemViewController>(), "_skillInfoBtn");
 		GameSession.Wait<PartnerPassiveInfoViewController>();
 	}
@@ -178,7 +178,7 @@ public class PartnerTests
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetPartnerCheerData().Single(x => x.Selected).CheerId == 85004, 10f), GameSession.Show());
 		GameSession.Tap(GameSession.PathOf(GameSession.Find<PartnerCheerViewController>()) + "/_InfoBtn");
 		GameSession.Wait<PartnerCheerInfoViewController>();
-		Assert.Contains("_cheerNameText \"PartnerCheerName_85004\"", GameSession.Show());
+		Assert.Contains("_cheerNameText \"Cheer: Luck\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -189,7 +189,7 @@ public class PartnerTests
 		var bowls = GameSession.Wait<Partner_PopupFishBowl>().GetComponentsInChildren<PartnerFishBowlListUnit>();
 		Press(bowls[0], "RewardGetButton");
 		GameSession.Wait<PartnerRewardViewContoller>();
-		Assert.Contains("tb_PartnerItem_name_79001 x1", GameSession.Show());
+		Assert.Contains("Gift Box x1", GameSession.Show());
 		Press(bowls[1], "SelectButton");
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetFishBowlByPartnerIndex().FishBowlId == 2, 10f), GameSession.Show());
 	}

@@ -99,7 +99,7 @@ public class ShopTests
 			GameSession.RunUntil(() => false, 1f);
 		}
 		Wait<ShopViewController>();
-		Assert.Contains("[toggle on]\n            _text \"Tab_Category_3\"", Answered("/shop/v2/info"));
+		Assert.Contains("[toggle on]\n            _text \"Coins\"", Answered("/shop/v2/info"));
 	}
 
 	[Fact]
