@@ -38,11 +38,11 @@ public class FishTankTests
 		string screen = Open();
 		Assert.Contains("textFishCount \"2/10\"", screen);
 		Assert.Contains("textBuyCost \"100\"", screen);
-		Assert.Contains("textName \"tb_Fish_name_1\"", screen);
-		Assert.Contains("textName \"tb_Fish_name_2\"", screen);
+		Assert.Contains("textName \"Bluegill\"", screen);
+		Assert.Contains("textName \"Rainbow Trout\"", screen);
 		screen = GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank1/_enterButton");
 		Assert.Contains("_fishTankNameLabel \"Coral Tank\"", screen);
-		Assert.DoesNotContain("tb_Fish_name_1", screen);
+		Assert.DoesNotContain("Bluegill", screen);
 		Assert.Contains("There are no fish to sell.", GameSession.Tap(Ui + "/FishTankList/_sellAllFishButton"));
 	}
 
@@ -51,7 +51,7 @@ public class FishTankTests
 	{
 		Open();
 		string screen = GameSession.Tap(Ui + "/FishList/Content/slot1/_selectButton");
-		Assert.Contains("_fishNameLabel \"tb_Fish_name_2\"", screen);
+		Assert.Contains("_fishNameLabel \"Rainbow Trout\"", screen);
 		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
 	}
 
@@ -74,7 +74,7 @@ public class FishTankTests
 	{
 		Open();
 		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
-		Assert.Contains("_nameLabel \"tb_Fish_name_1\"", GameSession.Tap(Ui + "/FishDetail/_sellButton"));
+		Assert.Contains("_nameLabel \"Bluegill\"", GameSession.Tap(Ui + "/FishDetail/_sellButton"));
 		GameSession.Tap(GameSession.Wait<Popup_FishTankSellFish>(), "_okButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101) == null);
 		Assert.Contains("The fish were sold.", screen);

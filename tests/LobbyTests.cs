@@ -27,7 +27,8 @@ public class LobbyTests
 		GameSession.Tap(Lobby + "/_fishBookButton");
 		string book = GameSession.PathOf(GameSession.Wait<CollectionViewController>());
 		Assert.Contains("Item (Fish_1)", GameSession.Show());
-		GameSession.Wait<Popup_ContentsTutorial>().OnBtnNext();
+		GameSession.Wait<Popup_ContentsTutorial>();
+		Assert.True(GameSession.RunUntil(() => GameSession.Next(GameSession.Find<Popup_ContentsTutorial>()), 10f), GameSession.Show());
 		Assert.True(GameSession.RunUntil(() => TutorialManager.Instance.contentsTutorialList[3].contents_state, 5f), GameSession.Show());
 		GameSession.Tap(book + "/TabReward");
 		Assert.Contains("[toggle off]", GameSession.Show());
@@ -53,7 +54,7 @@ public class LobbyTests
 		// The season has ended unrewarded: the claim goes to the server and its success is told.
 		GameSession.Tap(ranking + "/RewardedBtn");
 		GameSession.Answered("/ranking/season/reward");
-		GameSession.SeesNow("TextInfoCenter \"Ranking_PopupMsg_Reward\"");
+		GameSession.SeesNow("TextInfoCenter \"Your season reward was sent to your mailbox.\"");
 	}
 
 	[Fact]

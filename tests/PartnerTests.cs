@@ -18,7 +18,8 @@ public class PartnerTests
 
 	static PartnerFishingFishingListItem OpenFishing()
 	{
-		GameSession.BootToLobby("Partner");
+		// A tier-2 player: stage 2 (Deep Sea) is a tier-2 stage.
+		GameSession.BootToLobby("Partner", state => state["player"]["tier"] = 2);
 		GameSession.Tap(GameSession.Lobby + "/_partnerFishingButton");
 		GameSession.Wait<PartnerFishingViewController>();
 		return FishingItem(PartnerFishingFightingState.Null);
@@ -29,7 +30,7 @@ public class PartnerTests
 	{
 		GameSession.OpenPartnerRoom();
 		string screen = GameSession.Show();
-		Assert.Contains("_partnerNameText \"PartnerName_70001\"", screen);
+		Assert.Contains("_partnerNameText \"Hana\"", screen);
 		Assert.Contains("_partnerLevelText \"Lv 1\"", screen);
 	}
 
@@ -44,7 +45,7 @@ public class PartnerTests
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex == 70002, 10f), GameSession.Show());
 		GameSession.Tap(popup + "/_closeBtn");
 		GameSession.RunUntil(() => false, 0.5f);
-		Assert.Contains("_partnerNameText \"PartnerName_70002\"", GameSession.Show());
+		Assert.Contains("_partnerNameText \"Mira\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -60,9 +61,9 @@ public class PartnerTests
 	}
 
 	[Theory]
-	[InlineData("Put", "InGame_PopupAddFishTankInfo")]
-	[InlineData("Sell", "InGame_PopupSellInfo")]
-	[InlineData("Gift", "PartnerDescription_ItemGift")]
+	[InlineData("Put", "The fish went into your fish tank.")]
+	[InlineData("Sell", "You sold the fish.")]
+	[InlineData("Gift", "was happy to get the Bluegill!")]
 	public void PartnerFishingCastShowsTheResultThenKeepsSellsOrGivesTheFish(string button, string text)
 	{
 		var item = OpenFishing();
@@ -70,7 +71,7 @@ public class PartnerTests
 		Assert.True(GameSession.RunUntil(() => item.GetState() == PartnerFishingFightingState.Result, 10f), GameSession.Show());
 		GameSession.Press(item, "Result/ResultButton");
 		var result = GameSession.Wait<PartnerFishingResultViewController>();
-		Assert.Contains("FishName \"tb_Fish_name_1\"", GameSession.Show());
+		Assert.Contains("FishName \"Bluegill\"", GameSession.Show());
 		GameSession.Press(result, button);
 		GameSession.Wait<Popup_LandingFishHandleResult>();
 		Assert.Contains(text, GameSession.Show());
@@ -97,7 +98,7 @@ public class PartnerTests
 		string room = GameSession.OpenPartnerRoom();
 		GameSession.Tap(room + "/_partnerMainmenuVc/_statusBtn");
 		GameSession.Wait<Partner_PopupStatus>();
-		Assert.Contains("_statusName \"AbilityName_1\"", GameSession.Show());
+		Assert.Contains("_statusName \"Attack\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -115,7 +116,7 @@ public class PartnerTests
 	{
 		string room = GameSession.OpenPartnerRoom();
 		GameSession.Tap(room + "/_partnerMainmenuVc/_inventoryBtn");
-		Assert.Contains("_itemNameText \"tb_PartnerItem_name_79001\"", GameSession.Tap(GameSession.Wait<Partner_PopupInventory>(), "_giftBtn"));
+		Assert.Contains("_itemNameText \"Gift Box\"", GameSession.Tap(GameSession.Wait<Partner_PopupInventory>(), "_giftBtn"));
 	}
 
 	[Fact]
@@ -136,13 +137,13 @@ public class PartnerTests
 		var skills = GameSession.PartnerOption<PartnerSkillViewController>(room, "_partnerSkillBtn");
 		GameSession.Tap(skills, "_activeBtn");
 		GameSession.Wait<PartnerSkillDetailViewController>();
-		Assert.Contains("Name \"PartnerSkillName_80001\"", GameSession.Show());
+		Assert.Contains("Name \"Harpoon Shot\"", GameSession.Show());
 		GameSession.Press(skills.GetComponentInChildren<PartnerSkillPassiveItemViewController>(), "_skillInfoBtn");
 		GameSession.Wait<PartnerPassiveInfoViewController>();
 		// The first passive, not learned yet: its name and text, the locked level, no level-up.
-		GameSession.SeesNow("_nameText \"PartnerSkillName_81001\"");
-		GameSession.SeesNow("_explainText \"PartnerSkilldesc_81001\"");
-		GameSession.SeesNow("_levelText \"Partner_Skill_Lv_Locked\"");
+		GameSession.SeesNow("_nameText \"Sea Sense\"");
+		GameSession.SeesNow("_explainText \"Makes you stronger while this partner is aboard.\"");
+		GameSession.SeesNow("_levelText \"Locked\"");
 		GameSession.SeesNow("_levelUpBtn [button, not interactable]");
 	}
 
@@ -155,7 +156,7 @@ public class PartnerTests
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetPartnerCheerData().Single(x => x.Selected).CheerId == 85004, 10f), GameSession.Show());
 		GameSession.Tap(GameSession.Find<PartnerCheerViewController>(), "_InfoBtn");
 		GameSession.Wait<PartnerCheerInfoViewController>();
-		Assert.Contains("_cheerNameText \"PartnerCheerName_85004\"", GameSession.Show());
+		Assert.Contains("_cheerNameText \"Cheer: Luck\"", GameSession.Show());
 	}
 
 	[Fact]
@@ -166,7 +167,7 @@ public class PartnerTests
 		var bowls = GameSession.Wait<Partner_PopupFishBowl>().GetComponentsInChildren<PartnerFishBowlListUnit>();
 		GameSession.Press(bowls[0], "RewardGetButton");
 		GameSession.Wait<PartnerRewardViewContoller>();
-		Assert.Contains("tb_PartnerItem_name_79001 x1", GameSession.Show());
+		Assert.Contains("Gift Box x1", GameSession.Show());
 		GameSession.Press(bowls[1], "SelectButton");
 		Assert.True(GameSession.RunUntil(() => GameIoc.PartnerViewModel.GetFishBowlByPartnerIndex().FishBowlId == 2, 10f), GameSession.Show());
 	}

@@ -76,7 +76,7 @@ public class ShopTests
 			GameSession.RunUntil(() => false, 1f);
 		}
 		GameSession.Wait<ShopViewController>();
-		Assert.Contains("[toggle on]\n            _text \"Tab_Category_3\"", GameSession.Answered("/shop/v2/info"));
+		Assert.Contains("[toggle on]\n            _text \"Coins\"", GameSession.Answered("/shop/v2/info"));
 	}
 
 	[Fact]
