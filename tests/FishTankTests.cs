@@ -15,8 +15,8 @@ public class FishTankTests
 
 	static string Open()
 	{
-		GameSession.BootToLobby("Angler");
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_fishTankButton");
+		GameSession.BootPastTheStory();
+		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/MenuObj/_fishTankButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), GameSession.Show());
 		Ui = GameSession.PathOf(GameSession.Find<FishTank_Ui>());
 		return GameSession.Show();
@@ -69,7 +69,7 @@ public class FishTankTests
 	public void SelectingAFishShowsItsDetail()
 	{
 		Open();
-		string screen = Tap(Ui + "/FishList/Content/slot1/_selectButton");
+		string screen = Tap(Ui + "/FishList/Content/slot1/Fish/_selectButton");
 		Assert.Contains("_fishNameLabel \"tb_Fish_name_2\"", screen);
 		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
 	}
@@ -78,7 +78,7 @@ public class FishTankTests
 	public void LockingAFishBlocksSellingIt()
 	{
 		Open();
-		Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
 		Tap(Ui + "/FishDetail/_lockButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101).isLock);
 		Assert.Contains("_sellButton [button, not interactable]", screen);
@@ -92,7 +92,7 @@ public class FishTankTests
 	public void SellingOneFishTakesItOut()
 	{
 		Open();
-		Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
 		Assert.Contains("_nameLabel \"tb_Fish_name_1\"", Tap(Ui + "/FishDetail/_sellButton"));
 		Tap(At<Popup_FishTankSellFish>() + "/_okButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101) == null);
@@ -103,7 +103,7 @@ public class FishTankTests
 	public void MovingAFishPutsItInTheOtherTank()
 	{
 		Open();
-		Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
 		Tap(Ui + "/FishDetail/_changeFishTankButton");
 		Tap(At<Popup_FishTankChange>() + "/List/FishTankChangeListUnit002/BtnChange");
 		string screen = Until(() => FishIn(2) == 1);

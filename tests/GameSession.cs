@@ -32,6 +32,7 @@ public static class GameSession
 		// The screens of earlier starts never drop their broker subscriptions.
 		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
 		BF_App.isMoregame = false;
+		BF_DataManager.Instance.unlockContentsType = 0;
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "gamesession_" + Guid.NewGuid().ToString("N"));
 		Directory.SetCurrentDirectory(RepoRoot());
 		Server = PlayerApp::Player.PlayerBoot.Start(DataFolder, 0);

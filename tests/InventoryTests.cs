@@ -13,8 +13,8 @@ public class InventoryTests
 	{
 		// A new process would start with no screen registered for the game's messages.
 		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
-		GameSession.BootToLobby("Keeper");
-		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + button);
+		GameSession.BootPastTheStory();
+		Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/MenuObj/" + button);
 		return button == "_tackleButton" ? Wait<Inventory_Ui>() : null;
 	}
 
@@ -53,13 +53,14 @@ public class InventoryTests
 		return GameSession.Show();
 	}
 
-	// The new player's tutorial popups cover the screens; the player closes them.
+	// The tutorial popups and the day's attendance cover the screens; the player closes them.
 	static void CloseTutorials()
 	{
 		GameSession.RunUntil(() =>
 		{
 			GameSession.Find<Popup_TutorialIntro>()?.OnBtnClose();
 			GameSession.Find<Popup_ContentsTutorial>()?.OnBtnClose();
+			GameSession.Find<AttendanceViewController>()?.ButtonClose();
 			return false;
 		}, 0.5f);
 	}

@@ -12,9 +12,13 @@ public class LobbyTests
 {
 	static string Lobby;
 
-	static void Boot()
+	// A new player, or one past the story, whose lobby shows its menus.
+	static void Boot(bool pastTheStory = false)
 	{
-		GameSession.BootToLobby("Skipper");
+		if (pastTheStory)
+			GameSession.BootPastTheStory();
+		else
+			GameSession.BootToLobby("Skipper");
 		Lobby = GameSession.PathOf(GameSession.Find<LobbyViewController>());
 	}
 
@@ -52,8 +56,9 @@ public class LobbyTests
 	[Fact]
 	public void FishBookShowsTheCatchAndSendsACollectionReward()
 	{
-		Boot();
-		Tap(Lobby + "/_fishBookButton");
+		Boot(true);
+		Tap(Lobby + "/MenuObj/_menuButton");
+		Tap(Lobby + "/MenuObj/SubMenuObj/_fishBookButton");
 		string book = Path(Wait<CollectionViewController>());
 		Assert.Contains("Item (Fish_1)", GameSession.Show());
 		Wait<Popup_ContentsTutorial>().OnBtnNext();
@@ -71,9 +76,9 @@ public class LobbyTests
 	[Fact]
 	public void RankingShowsTheSeasonItsRewardsAndPaysTheReward()
 	{
-		Boot();
+		Boot(true);
 		Assert.Contains("RankingText \"2nd\"", GameSession.Show());
-		Tap(Lobby + "/RankUiShowBtn");
+		Tap(Lobby + "/RankingObj/RankUiShowBtn");
 		string ranking = Path(Wait<RankingViewController>());
 		Assert.Contains("NickNameText \"Ace\"", GameSession.Show());
 		Tap(ranking + "/RewardInfoBtn");
@@ -86,8 +91,8 @@ public class LobbyTests
 	[Fact]
 	public void MasterCupIsJoinedIntoTheCupGame()
 	{
-		Boot();
-		Tap(Lobby + "/_masterButton");
+		Boot(true);
+		Tap(Lobby + "/MasterCupMenuObj/_masterButton");
 		string cup = Path(Wait<MasterCupViewController>());
 		Assert.Contains("_joinLevel \"Lv 10 ~ Lv 99\"", GameSession.Show());
 		Tap(cup + "/RewardBtn");
@@ -117,8 +122,9 @@ public class LobbyTests
 	[Fact]
 	public void OptionsKeepMusicUnitAndLanguage()
 	{
-		Boot();
-		Tap(Lobby + "/_optionButton");
+		Boot(true);
+		Tap(Lobby + "/MenuObj/_menuButton");
+		Tap(Lobby + "/MenuObj/SubMenuObj/_optionButton");
 		string option = Path(Wait<OptionViewController>());
 		Assert.DoesNotContain("Button_Gdpr", GameSession.Show());
 		Tap(option + "/SetMusic/Off");
@@ -145,8 +151,8 @@ public class LobbyTests
 	[Fact]
 	public void MissionRewardLevelUpNoticeOpensTheUnlockedContents()
 	{
-		Boot();
-		Tap(Lobby + "/_missionButton");
+		Boot(true);
+		Tap(Lobby + "/MenuObj/_missionButton");
 		Wait<Popup_Mission>().OnBtnMissionType(1);
 		GameSession.Command("send " + Path(GameSession.Find<Popup_Mission>().missionDailyObj) + "/Content/mission_0 OnBtnReward");
 		Assert.Contains("textNowLevel \"3\"", Path(Wait<Popup_LevelUp>()) + GameSession.Show());
@@ -159,10 +165,14 @@ public class LobbyTests
 	[Fact]
 	public void HelpOpensAndTheBackKeyAsksToQuit()
 	{
-		Boot();
-		FinishIntro();
-		Tap(Lobby + "/_helpButton");
+		Boot(true);
+		Tap(Path(Wait<AttendanceViewController>()) + "/_pageCloseBtn");
+		Tap(Lobby + "/MenuObj/_menuButton");
+		Tap(Lobby + "/MenuObj/SubMenuObj/_helpButton");
 		Tap(Path(Wait<PopupViewController>()) + "/BtnClose");
+		// The first back key closes the sub menu.
+		GameSession.Command("key Escape");
+		GameSession.RunUntil(() => false, 0.5f);
 		GameSession.Command("key Escape");
 		Assert.Contains("textInfo \"Quit the game?\"", Path(Wait<Popup_Lobby>()) + GameSession.Show());
 		GameSession.Find<Popup_Lobby>().OnBtnOk();
@@ -172,8 +182,8 @@ public class LobbyTests
 	[Fact]
 	public void PartnerRoomShareSavesTheScreenshot()
 	{
-		Boot();
-		Tap(Lobby + "/_partnerButton");
+		Boot(true);
+		Tap(Lobby + "/PartnerMenuObj/_partnerButton");
 		string room = Path(Wait<PartnerViewController>());
 		Tap(room + "/_partnerFullViewBtn");
 		Tap(room + "/_partnerShareBtn");

@@ -23,10 +23,10 @@ public class MasterCupGameTests
 	public void CupGameShowsTheCupRankingSendsTheCupOnTheBiteAndLandsWithTheCupResult()
 	{
 		GameSession.BootPastTheStory();
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_masterButton");
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/MasterCupMenuObj/_masterButton");
 		string cup = GameSession.PathOf(Wait<MasterCupViewController>());
 		GameSession.Tap(cup + "/RankingViewBtn");
-		Wait<Popup_MasterCupResult>().OnBtnOk();
+		Wait<MasterCup_PopupRankingInfo>().ButtonClose();
 		GameSession.Tap(cup + "/EnterBtn");
 		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), GameSession.Show());
 		Wait<FF_InGame_Ui>(game => game.IsGameStatus(eInGameStatus.Cast_ready));

@@ -10,8 +10,12 @@ public class MissionsTests
 	static T Open<T>(string lobbyButton, bool boot = true) where T : Component
 	{
 		if (boot)
-			GameSession.BootToLobby("Missions");
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/" + lobbyButton);
+			GameSession.BootPastTheStory();
+		string lobby = GameSession.PathOf(GameSession.Find<LobbyViewController>());
+		// The sub menu's buttons show once the lobby's menu button opens it.
+		if (lobbyButton.StartsWith("MenuObj/SubMenuObj/"))
+			GameSession.Tap(lobby + "/MenuObj/_menuButton");
+		GameSession.Tap(lobby + "/" + lobbyButton);
 		return GameSession.Wait<T>();
 	}
 
@@ -23,7 +27,7 @@ public class MissionsTests
 	[Fact]
 	public void MissionPopupListsStageDailyAndAchievementMissions()
 	{
-		var popup = Open<Popup_Mission>("_missionButton");
+		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		Assert.Contains("MissionTitle_10101", GameSession.Show());
 		popup.OnBtnMissionType(1);
 		Assert.Contains("MissionTitle_30002", GameSession.Show());
@@ -34,7 +38,7 @@ public class MissionsTests
 	[Fact]
 	public void ReceivingADailyRewardCompletesIt()
 	{
-		var popup = Open<Popup_Mission>("_missionButton");
+		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		popup.OnBtnMissionType(1);
 		Assert.Contains("Text_Progress \"1 / 2\"", GameSession.Show());
 		GameSession.Command("send " + GameSession.PathOf(popup.missionDailyObj) + "/Content/mission_0 OnBtnReward");
@@ -48,7 +52,7 @@ public class MissionsTests
 	[Fact]
 	public void DailyCompleteRewardShowsItsRewardsUntilAllAreDone()
 	{
-		var popup = Open<Popup_Mission>("_missionButton");
+		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		popup.OnBtnMissionType(1);
 		popup.missionDailyObj.OnBtnAllCompleteReward();
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_DailyCompleteReward>() != null, 5f), GameSession.Show());
@@ -88,7 +92,7 @@ public class MissionsTests
 	[Fact]
 	public void AttendanceShowsTheDaysAfterTheCheck()
 	{
-		Open<AttendanceViewController>("_attendanceButton");
+		Open<AttendanceViewController>("MenuObj/SubMenuObj/_attendanceButton");
 		Assert.NotNull(GameIoc.AttendanceViewModel.CurrentTime);
 		string screen = GameSession.Show();
 		Assert.Contains("_title \"Attendance\"", screen);
@@ -98,7 +102,7 @@ public class MissionsTests
 	[Fact]
 	public void MailListsGiftsAndReceivesOneThenAll()
 	{
-		string mail = GameSession.PathOf(Open<MailViewController>("_mailButton"));
+		string mail = GameSession.PathOf(Open<MailViewController>("MenuObj/_mailButton"));
 		var mails = BF_DataManager.Instance.mailData;
 		Assert.Equal(3, mails.GetMailDataInfoListCount());
 		Assert.Contains("500 Coins", GameSession.Show());

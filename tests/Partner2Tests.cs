@@ -12,8 +12,8 @@ public class PartnerMoreTests
 
 	static void OpenRoom()
 	{
-		GameSession.BootToLobby("Partner");
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
+		GameSession.BootPastTheStory();
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/PartnerMenuObj/_partnerButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
 		Room = GameSession.PathOf(GameSession.Find<PartnerViewController>());
 	}

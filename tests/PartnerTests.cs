@@ -14,13 +14,13 @@ public class PartnerTests
 
 	static void Boot()
 	{
-		GameSession.BootToLobby("Partner");
+		GameSession.BootPastTheStory();
 	}
 
 	static void OpenRoom()
 	{
 		Boot();
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerButton");
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/PartnerMenuObj/_partnerButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
 		Room = GameSession.PathOf(GameSession.Find<PartnerViewController>());
 	}
@@ -42,7 +42,7 @@ public class PartnerTests
 	static PartnerFishingFishingListItem OpenFishing()
 	{
 		Boot();
-		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/_partnerFishingButton");
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<LobbyViewController>()) + "/PartnerMenuObj/_partnerFishingButton");
 		GameSession.Wait<PartnerFishingViewController>();
 		return FishingItem(PartnerFishingFightingState.Null);
 	}

@@ -13,14 +13,14 @@ public class ShopTests
 	{
 		// A new process would start with no screen registered for the game's messages.
 		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
-		GameSession.BootToLobby("Buyer");
+		GameSession.BootPastTheStory();
 		return GameSession.PathOf(GameSession.Find<LobbyViewController>());
 	}
 
 	// The lobby's Shop button; the item list of the first category.
 	static string OpenShop()
 	{
-		Do("tap " + Lobby() + "/_shopButton");
+		Do("tap " + Lobby() + "/MenuObj/_shopButton");
 		string shop = Wait<ShopViewController>();
 		Answered("/shop/v2/info");
 		return shop + "/ItemScroll/Content";
@@ -119,7 +119,7 @@ public class ShopTests
 	[Fact]
 	public void GradeShopSellsARodAndRefreshesItsList()
 	{
-		Do("tap " + Lobby() + "/_gradeShopButton");
+		Do("tap " + Lobby() + "/MenuObj/_gradeShopButton");
 		string shop = Wait<GradeShopViewController>();
 		Assert.Contains("_refreshCountLabel \"(3/3)\"", Answered("/shop/readGradeItem"));
 		Buy(shop + "/Scroll/Content/ItemShopListUnit001");

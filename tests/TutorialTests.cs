@@ -71,7 +71,7 @@ public class TutorialTests
 	public void LevelUpUnlockToursTheLobbyIntoPartnerFishingAndItsContentsTutorial()
 	{
 		Boot(2);
-		GameSession.Command("tap " + Lobby + "/_missionButton");
+		GameSession.Command("tap " + Lobby + "/MenuObj/_missionButton");
 		Wait<Popup_Mission>().OnBtnMissionType(1);
 		GameSession.Command("send " + GameSession.PathOf(GameSession.Find<Popup_Mission>().missionDailyObj) + "/Content/mission_0 OnBtnReward");
 		Wait<Popup_LevelUp>().BtnOk();
