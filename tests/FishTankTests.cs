@@ -15,8 +15,8 @@ public class FishTankTests
 
 	static string Open()
 	{
-		GameSession.BootToLobby("Angler");
-		GameSession.Tap(GameSession.Lobby + "/_fishTankButton");
+		GameSession.BootPastTheStory();
+		GameSession.Tap(GameSession.Lobby + "/MenuObj/_fishTankButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<FishTank_Ui>()?.IsVisible == true, 10f), GameSession.Show());
 		Ui = GameSession.PathOf(GameSession.Find<FishTank_Ui>());
 		return GameSession.Show();
@@ -50,7 +50,7 @@ public class FishTankTests
 	public void SelectingAFishShowsItsDetail()
 	{
 		Open();
-		string screen = GameSession.Tap(Ui + "/FishList/Content/slot1/_selectButton");
+		string screen = GameSession.Tap(Ui + "/FishList/Content/slot1/Fish/_selectButton");
 		Assert.Contains("_fishNameLabel \"Rainbow Trout\"", screen);
 		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
 	}
@@ -59,7 +59,7 @@ public class FishTankTests
 	public void LockingAFishBlocksSellingIt()
 	{
 		Open();
-		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		GameSession.Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
 		GameSession.Tap(Ui + "/FishDetail/_lockButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101).isLock);
 		Assert.Contains("_sellButton [button, not interactable]", screen);
@@ -73,7 +73,7 @@ public class FishTankTests
 	public void SellingOneFishTakesItOut()
 	{
 		Open();
-		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		GameSession.Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
 		Assert.Contains("_nameLabel \"Bluegill\"", GameSession.Tap(Ui + "/FishDetail/_sellButton"));
 		GameSession.Tap(GameSession.Wait<Popup_FishTankSellFish>(), "_okButton");
 		string screen = Until(() => Model.GetHaveFishInfo(101) == null);
@@ -84,7 +84,7 @@ public class FishTankTests
 	public void MovingAFishPutsItInTheOtherTank()
 	{
 		Open();
-		GameSession.Tap(Ui + "/FishList/Content/slot0/_selectButton");
+		GameSession.Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
 		GameSession.Tap(Ui + "/FishDetail/_changeFishTankButton");
 		GameSession.Tap(GameSession.Wait<Popup_FishTankChange>(), "List/FishTankChangeListUnit002/BtnChange");
 		string screen = Until(() => FishIn(2) == 1);

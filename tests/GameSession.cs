@@ -32,6 +32,7 @@ public static class GameSession
 		((IDictionary)typeof(UniRx.MessageBroker).GetField("_subjects", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UniRx.MessageBroker.Default)).Clear();
 		GameMessenger.Instance = new GalaSoft.MvvmLight.Messaging.Messenger();
 		BF_App.isMoregame = false;
+		BF_DataManager.Instance.unlockContentsType = 0;
 		DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "gamesession_" + Guid.NewGuid().ToString("N"));
 		Directory.SetCurrentDirectory(RepoRoot());
 		Server = PlayerApp::Player.PlayerBoot.Start(DataFolder, 0);
@@ -131,8 +132,8 @@ public static class GameSession
 	/// <summary>A new player in the partner room, from the lobby's partner button; the room's path.</summary>
 	public static string OpenPartnerRoom()
 	{
-		BootToLobby("Partner");
-		Tap(Lobby + "/_partnerButton");
+		BootPastTheStory();
+		Tap(Lobby + "/PartnerMenuObj/_partnerButton");
 		Assert.True(RunUntil(() => Find<PartnerViewController>()?.IsVisible == true, 10f), Show());
 		return PathOf(Find<PartnerViewController>());
 	}

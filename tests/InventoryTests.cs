@@ -11,8 +11,8 @@ public class InventoryTests
 	// A new player taps the lobby's button; the inventory by default.
 	static string Open(string button = "_tackleButton")
 	{
-		GameSession.BootToLobby("Keeper");
-		GameSession.Tap(GameSession.Lobby + "/" + button);
+		GameSession.BootPastTheStory();
+		GameSession.Tap(GameSession.Lobby + "/MenuObj/" + button);
 		return button == "_tackleButton" ? GameSession.PathOf(GameSession.Wait<Inventory_Ui>()) : null;
 	}
 
@@ -25,13 +25,14 @@ public class InventoryTests
 		return GameSession.PathOf(GameSession.Find<CommonItemInfo_Buttons_Inventory>());
 	}
 
-	// The new player's tutorial popups cover the screens; the player closes them.
+	// The tutorial popups and the day's attendance cover the screens; the player closes them.
 	static void CloseTutorials()
 	{
 		GameSession.RunUntil(() =>
 		{
 			GameSession.Find<Popup_TutorialIntro>()?.OnBtnClose();
 			GameSession.Find<Popup_ContentsTutorial>()?.OnBtnClose();
+			GameSession.Find<AttendanceViewController>()?.ButtonClose();
 			return false;
 		}, 0.5f);
 	}

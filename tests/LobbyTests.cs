@@ -14,17 +14,22 @@ public class LobbyTests
 {
 	static string Lobby;
 
-	static void Boot()
+	// A new player, or one past the story, whose lobby shows its menus.
+	static void Boot(bool pastTheStory = false)
 	{
-		GameSession.BootToLobby("Skipper");
+		if (pastTheStory)
+			GameSession.BootPastTheStory();
+		else
+			GameSession.BootToLobby("Skipper");
 		Lobby = GameSession.Lobby;
 	}
 
 	[Fact]
 	public void FishBookShowsTheCatchAndSendsACollectionReward()
 	{
-		Boot();
-		GameSession.Tap(Lobby + "/_fishBookButton");
+		Boot(true);
+		GameSession.Tap(Lobby + "/MenuObj/_menuButton");
+		GameSession.Tap(Lobby + "/MenuObj/SubMenuObj/_fishBookButton");
 		string book = GameSession.PathOf(GameSession.Wait<CollectionViewController>());
 		Assert.Contains("Item (Fish_1)", GameSession.Show());
 		GameSession.Wait<Popup_ContentsTutorial>();
@@ -43,9 +48,9 @@ public class LobbyTests
 	[Fact]
 	public void RankingShowsTheSeasonItsRewardsAndPaysTheReward()
 	{
-		Boot();
+		Boot(true);
 		Assert.Contains("RankingText \"2nd\"", GameSession.Show());
-		GameSession.Tap(Lobby + "/RankUiShowBtn");
+		GameSession.Tap(Lobby + "/RankingObj/RankUiShowBtn");
 		string ranking = GameSession.PathOf(GameSession.Wait<RankingViewController>());
 		Assert.Contains("NickNameText \"Ace\"", GameSession.Show());
 		GameSession.Tap(ranking + "/RewardInfoBtn");
@@ -75,8 +80,9 @@ public class LobbyTests
 	[Fact]
 	public void OptionsKeepMusicUnitAndLanguage()
 	{
-		Boot();
-		GameSession.Tap(Lobby + "/_optionButton");
+		Boot(true);
+		GameSession.Tap(Lobby + "/MenuObj/_menuButton");
+		GameSession.Tap(Lobby + "/MenuObj/SubMenuObj/_optionButton");
 		string option = GameSession.PathOf(GameSession.Wait<OptionViewController>());
 		Assert.DoesNotContain("Button_Gdpr", GameSession.Show());
 		GameSession.Tap(option + "/SetMusic/Off");
@@ -103,9 +109,10 @@ public class LobbyTests
 	[Fact]
 	public void HelpOpensAndTheBackKeyAsksToQuit()
 	{
-		Boot();
-		GameSession.FinishIntro();
-		GameSession.Tap(Lobby + "/_helpButton");
+		Boot(true);
+		GameSession.Tap(GameSession.Wait<AttendanceViewController>(), "_pageCloseBtn");
+		GameSession.Tap(Lobby + "/MenuObj/_menuButton");
+		GameSession.Tap(Lobby + "/MenuObj/SubMenuObj/_helpButton");
 		var help = FlowNavigationHelper.GetPopupViewController<Popup_Help>(ePopupUi.Popup_Help);
 		Assert.True(help != null && help.IsVisible, GameSession.Show());
 		var helpRows = TableData.Instance.GetHelpList();
@@ -115,6 +122,9 @@ public class LobbyTests
 		Assert.Equal(BF_Localization.Instance.GetText(helpRows[1].Name + "_1", eTextCategory.Help), help.transform.Find("TextDetail").GetComponent<Text>().text);
 		GameSession.Tap(help, "BtnClose");
 		Assert.False(FlowNavigationHelper.HasPopup(ePopupUi.Popup_Help));
+		// The first back key closes the sub menu.
+		GameSession.Command("key Escape");
+		GameSession.RunUntil(() => false, 0.5f);
 		GameSession.Command("key Escape");
 		Assert.Contains("textInfo \"Quit the game?\"", GameSession.PathOf(GameSession.Wait<Popup_Lobby>()) + GameSession.Show());
 		GameSession.Find<Popup_Lobby>().OnBtnOk();
@@ -124,8 +134,8 @@ public class LobbyTests
 	[Fact]
 	public void PartnerRoomShareSavesTheScreenshot()
 	{
-		Boot();
-		GameSession.Tap(Lobby + "/_partnerButton");
+		Boot(true);
+		GameSession.Tap(Lobby + "/PartnerMenuObj/_partnerButton");
 		string room = GameSession.PathOf(GameSession.Wait<PartnerViewController>());
 		GameSession.Tap(room + "/_partnerFullViewBtn");
 		GameSession.Tap(room + "/_partnerShareBtn");

@@ -13,7 +13,7 @@ public class MasterCupGameTests
 	public void CupGameShowsTheCupRankingSendsTheCupOnTheBiteAndLandsWithTheCupResult()
 	{
 		GameSession.BootPastTheStory();
-		GameSession.Tap(GameSession.Lobby + "/_masterButton");
+		GameSession.Tap(GameSession.Lobby + "/MasterCupMenuObj/_masterButton");
 		string cup = GameSession.PathOf(GameSession.Wait<MasterCupViewController>());
 		GameSession.SeesNow("_joinLevel \"Lv 10 ~ Lv 99\"");
 		GameSession.Tap(cup + "/RewardBtn");
@@ -21,7 +21,7 @@ public class MasterCupGameTests
 		GameSession.SeesNow("Count \"x3000\"");
 		rewards.ButtonClose();
 		GameSession.Tap(cup + "/RankingViewBtn");
-		GameSession.Wait<Popup_MasterCupResult>().OnBtnOk();
+		GameSession.Wait<MasterCup_PopupRankingInfo>().ButtonClose();
 		GameSession.Tap(cup + "/EnterBtn");
 		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), GameSession.Show());
 		Assert.Equal(BF_Enum.eInGameType.MasterCup, BF_DataManager.Instance.inGameType);

@@ -13,7 +13,10 @@ public class MissionsTests
 	static T Open<T>(string lobbyButton, bool boot = true) where T : Component
 	{
 		if (boot)
-			GameSession.BootToLobby("Missions");
+			GameSession.BootPastTheStory();
+		// The sub menu's buttons show once the lobby's menu button opens it.
+		if (lobbyButton.StartsWith("MenuObj/SubMenuObj/"))
+			GameSession.Tap(GameSession.Lobby + "/MenuObj/_menuButton");
 		GameSession.Tap(GameSession.Lobby + "/" + lobbyButton);
 		return GameSession.Wait<T>();
 	}
@@ -21,7 +24,7 @@ public class MissionsTests
 	[Fact]
 	public void MissionPopupListsStageDailyAndAchievementMissions()
 	{
-		var popup = Open<Popup_Mission>("_missionButton");
+		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		Assert.Contains("Lake Catch", GameSession.Show());
 		popup.OnBtnMissionType(1);
 		Assert.Contains("Catch 2 fish", GameSession.Show());
@@ -32,7 +35,7 @@ public class MissionsTests
 	[Fact]
 	public void DailyCompleteRewardShowsItsRewardsUntilAllAreDone()
 	{
-		var popup = Open<Popup_Mission>("_missionButton");
+		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		popup.OnBtnMissionType(1);
 		popup.missionDailyObj.OnBtnAllCompleteReward();
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_DailyCompleteReward>() != null, 5f), GameSession.Show());
@@ -67,7 +70,7 @@ public class MissionsTests
 	[Fact]
 	public void AttendanceMarksTheCheckedDaysAndShowsEachDaysReward()
 	{
-		var days = Open<AttendanceViewController>("_attendanceButton").transform.Find("Content").GetComponentsInChildren<AttendanceBaseItemViewController>();
+		var days = Open<AttendanceViewController>("MenuObj/SubMenuObj/_attendanceButton").transform.Find("Content").GetComponentsInChildren<AttendanceBaseItemViewController>();
 		Assert.Equal(new[] { true, false, false, false, false, false, false }, days.Select(d => d.transform.Find("_rewardedCheckObj").gameObject.activeSelf));
 		Assert.True(days[0].Animator.enabled);
 		Assert.False(days[1].Animator.enabled);
@@ -79,7 +82,7 @@ public class MissionsTests
 	[Fact]
 	public void MailListsGiftsAndReceivesOneThenAll()
 	{
-		string mail = GameSession.PathOf(Open<MailViewController>("_mailButton"));
+		string mail = GameSession.PathOf(Open<MailViewController>("MenuObj/_mailButton"));
 		var mails = BF_DataManager.Instance.mailData;
 		Assert.Equal(3, mails.GetMailDataInfoListCount());
 		Assert.Contains("500 Coins", GameSession.Show());

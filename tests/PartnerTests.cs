@@ -19,8 +19,8 @@ public class PartnerTests
 	static PartnerFishingFishingListItem OpenFishing()
 	{
 		// A tier-2 player: stage 2 (Deep Sea) is a tier-2 stage.
-		GameSession.BootToLobby("Partner", state => state["player"]["tier"] = 2);
-		GameSession.Tap(GameSession.Lobby + "/_partnerFishingButton");
+		GameSession.BootPastTheStory(state => state["player"]["tier"] = 2);
+		GameSession.Tap(GameSession.Lobby + "/PartnerMenuObj/_partnerFishingButton");
 		GameSession.Wait<PartnerFishingViewController>();
 		return FishingItem(PartnerFishingFightingState.Null);
 	}

@@ -12,14 +12,14 @@ public class ShopTests
 {
 	static string Lobby(Action<JsonObject> prepare = null)
 	{
-		GameSession.BootToLobby("Buyer", prepare);
+		GameSession.BootPastTheStory(prepare);
 		return GameSession.Lobby;
 	}
 
 	// The lobby's Shop button; the item list of the first category.
 	static string OpenShop()
 	{
-		GameSession.Tap(Lobby() + "/_shopButton");
+		GameSession.Tap(Lobby() + "/MenuObj/_shopButton");
 		string shop = GameSession.PathOf(GameSession.Wait<ShopViewController>());
 		GameSession.Answered("/shop/v2/info");
 		return shop + "/ItemScroll/Content";
@@ -98,7 +98,7 @@ public class ShopTests
 	[Fact]
 	public void GradeShopSellsARodAndRefreshesItsList()
 	{
-		GameSession.Tap(Lobby() + "/_gradeShopButton");
+		GameSession.Tap(Lobby() + "/MenuObj/_gradeShopButton");
 		string shop = GameSession.PathOf(GameSession.Wait<GradeShopViewController>());
 		Assert.Contains("_refreshCountLabel \"(3/3)\"", GameSession.Answered("/shop/readGradeItem"));
 		Buy(shop + "/Scroll/Content/ItemShopListUnit001");

@@ -62,7 +62,7 @@ public class TutorialTests
 	public void MissionRewardLevelsUpAndTheUnlockToursTheLobbyIntoPartnerFishing()
 	{
 		Boot(2);
-		GameSession.Tap(GameSession.Lobby + "/_missionButton");
+		GameSession.Tap(GameSession.Lobby + "/MenuObj/_missionButton");
 		var missions = GameSession.Wait<Popup_Mission>(30f);
 		missions.OnBtnMissionType(1);
 		GameSession.SeesNow("Text_Progress \"1 / 2\"");
