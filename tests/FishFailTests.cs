@@ -28,7 +28,7 @@ public class FishFailTests
 	{
 		GameSession.Tap(GameSession.Game, "Button_Start");
 		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
-		GameSession.Game.OnReelPress();
+		GameSession.PressReel();
 		GameSession.WaitFor(eInGameStatus.Fighting);
 		GameSession.WaitFor(eInGameStatus.Fail, 400f);
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
@@ -42,7 +42,7 @@ public class FishFailTests
 	{
 		ToCastReady();
 		CastAndLoseTheFish();
-		GameSession.Game.popupResult.SendMessage("OnBtnRestart");
+		GameSession.Tap(GameSession.Game, "PopupResult/Fail/Button_Restart");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.False(GameSession.Game.popupResult.gameObject.activeSelf);
 	}
@@ -52,14 +52,14 @@ public class FishFailTests
 	{
 		ToCastReady();
 		CastAndLoseTheFish();
-		GameSession.Game.popupResult.SendMessage("OnBtnRetry");
+		GameSession.Tap(GameSession.Game, "PopupResult/Fail/Button_Retry");
 		GameSession.Tap(GameSession.Find<BasePopup>(), "BtnOk");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retry", GameSession.Server.Routes);
 		GameSession.Sees("_pearlLabel \"90\"");
 		GameSession.Sees("comment \"We are trying again. Do not let it get away this time!\"");
 		CastAndLoseTheFish();
-		GameSession.Game.popupResult.SendMessage("OnBtnGiveUp");
+		GameSession.Tap(GameSession.Game, "PopupResult/Fail/Button_GiveUp");
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		Assert.Contains("/fishing/retryEnd", GameSession.Server.Routes);
 	}

@@ -115,7 +115,7 @@ public class FishTankTests
 	{
 		Open();
 		Assert.Contains("Text_FishTankName \"Reef Tank\"", GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank2/_buyButton"));
-		GameSession.Send(GameSession.Wait<Popup_FishTankBuy>(), "OnBtnOk");
+		GameSession.Tap(GameSession.Wait<Popup_FishTankBuy>(), "Button_Ok");
 		string screen = Until(() => Model.GetFishTankInfo(3).isOpen);
 		Assert.Contains("You bought a new tank.", screen);
 	}
@@ -125,7 +125,7 @@ public class FishTankTests
 	{
 		Open();
 		Assert.Contains("Text_Cost \"10\"", GameSession.Tap(Ui + "/FishTankList/Content/slotFishTank0/_addSlotButton"));
-		GameSession.Send(GameSession.Wait<Popup_FishTankSlotBuy>(), "OnBtnOk");
+		GameSession.Tap(GameSession.Wait<Popup_FishTankSlotBuy>(), "Button_Ok");
 		string screen = Until(() => Model.GetFishTankInfo(1).slotExtendCount == 1);
 		Assert.Contains("textFishCount \"2/12\"", screen);
 		Assert.Contains("A slot was added.", screen);

@@ -20,11 +20,11 @@ public class FishingTests
 	{
 		GameSession.Tap(GameSession.Game, "Button_Start");
 		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
-		GameSession.Game.OnReelPress();
+		GameSession.PressReel();
 		GameSession.WaitFor(eInGameStatus.Fighting);
 		Assert.True(GameSession.RunUntil(() =>
 		{
-			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.Game.OnReelPress(); GameSession.RunUntil(() => false, 1f); GameSession.Game.OnReelRelease(); }
+			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.PressReel(); GameSession.RunUntil(() => false, 1f); GameSession.ReleaseReel(); }
 			return GameSession.Game.IsGameStatus(eInGameStatus.Landing);
 		}, 60f), "no landing\n" + GameSession.Show());
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
@@ -46,7 +46,7 @@ public class FishingTests
 	public void CastBiteFightAndLandWithTheMenuAndPause()
 	{
 		StartStage(GameSession.OpenMap());
-		GameSession.Game.OnBtnMenu();
+		GameSession.Tap(GameSession.Game, "uiButtons_Ready/Button_Menu");
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Close");
 		GameSession.Tap(GameSession.Game, "Button_Pause");
 		GameSession.Tap(GameSession.Wait<InGame_PopupPause>(), "Button_Continue");
@@ -65,13 +65,15 @@ public class FishingTests
 			// Each catch's answer has the player at level 2, the other answers at level 1.
 			var levelUp = GameSession.Wait<Popup_LevelUp>();
 			GameSession.SeesNow("textNowLevel \"2\"");
-			levelUp.BtnOk();
-			GameSession.Wait<Popup_LandingReward_Effect>().OnBtnOk();
+			// Its button takes the tap once the level-up animation has played.
+			Assert.True(GameSession.RunUntil(() => levelUp.GetComponentInChildren<UnityEngine.UI.Button>().interactable, 5f), GameSession.Show());
+			GameSession.Tap(levelUp, "btnTrans");
+			GameSession.Tap(GameSession.Wait<Popup_LandingReward_Effect>(), "Button_Ok");
 			var reward = GameSession.Wait<Popup_LandingReward>();
 			GameSession.SeesNow("textItemName \"Coins\"");
-			reward.OnBtnOk();
-			GameSession.Game.popupResult.SendMessage(route == "/fishing/sell" ? "OnBtnSellFish" : route == "/fishing/put" ? "OnBtnContainFishTank" : "OnBtnPartnerGift");
-			GameSession.Wait<Popup_LandingFishHandleResult>().SendMessage("BtnOk");
+			GameSession.Tap(reward, "Button_Ok");
+			GameSession.Tap(GameSession.Game, "PopupResult/Success/Buttons/" + (route == "/fishing/sell" ? "Button_SellFish" : route == "/fishing/put" ? "Button_ContainFishTank" : "Button_PartnerGift"));
+			GameSession.Tap(GameSession.Wait<Popup_LandingFishHandleResult>(), "Button_Bg");
 			Assert.Contains(route, GameSession.Server.Routes);
 			GameSession.WaitFor(eInGameStatus.Cast_ready);
 		}

@@ -112,10 +112,11 @@ public static class GameSession
 		Assert.True(RunUntil(() => Next(Find<Popup_TutorialChapter>()), 20f), Show());
 	}
 
-	/// <summary>The story popup's next line (none once it has closed); whether it has closed.</summary>
-	public static bool Next(Component popup)
+	/// <summary>A tap on the story popup's next button once it shows (none once it has closed); whether it has closed.</summary>
+	public static bool Next(ViewController popup)
 	{
-		popup?.SendMessage("OnBtnNext");
+		if (popup != null && popup.IsVisible)
+			Tap(popup, "btnNext");
 		return popup == null;
 	}
 
@@ -172,6 +173,22 @@ public static class GameSession
 	}
 
 	public static string Tap(Component c, string button) { return Tap(PathOf(c) + "/" + button); }
+
+	/// <summary>A finger put down on the fishing screen's reel area (the console's press).</summary>
+	public static void PressReel() { Reel("press", "pressed"); }
+
+	/// <summary>The finger lifted from the reel area; once the area has gone (the fish caught) it lifts from nothing.</summary>
+	public static void ReleaseReel()
+	{
+		if (Game.transform.Find("uiButton_Reel").gameObject.activeInHierarchy)
+			Reel("release", "released");
+	}
+
+	static void Reel(string line, string done)
+	{
+		string result = Command(line + " " + PathOf(Game) + "/uiButton_Reel");
+		Assert.True(result.StartsWith(done) && !result.Contains("threw"), result + "\n" + Show());
+	}
 
 	/// <summary>Presses the button under that object, for list cells whose paths are alike.</summary>
 	public static void Press(Component on, string button)

@@ -19,11 +19,11 @@ public class InGame2Tests
 	public void RadarChosenInThePopupIsShownOn()
 	{
 		ToCastReady();
-		GameSession.Game.OnBtnRadarSetting();
+		GameSession.Tap(GameSession.Game, "Button_radarSetting");
 		var radar = GameSession.Wait<InGame_PopupRadar>();
 		GameSession.Sees("txtDefaultCost \"x10\"");
 		GameSession.Tap(radar, "Content/slot1/Button_Use");
-		radar.OnBtnCancel();
+		GameSession.Tap(radar, "Button_Cancel");
 		GameSession.Sees("Text_RadarOnOff \"On\"");
 	}
 
@@ -31,10 +31,10 @@ public class InGame2Tests
 	public void EquippedRodInfoAndRepairAllNotice()
 	{
 		ToCastReady();
-		GameSession.Game.OnBtnEquipItem(1);
+		GameSession.Tap(GameSession.Game, "IconBg_1");
 		GameSession.Wait<Popup_CommonItemInfo>();
 		GameSession.Sees("Text_ItemName \"Starter Rod\"");
-		GameSession.Game.OnBtnRepairAll();
+		GameSession.Tap(GameSession.Game, "Button_RepairAll");
 		GameSession.Sees("TextInfo \"Your gear needs no repair.\"");
 	}
 
@@ -42,11 +42,11 @@ public class InGame2Tests
 	public void MissionButtonsListTheMissionsAndTheStageMission()
 	{
 		ToCastReady();
-		GameSession.Game.OnBtnMission();
+		GameSession.Tap(GameSession.Game, "Button_mission");
 		GameSession.Wait<Popup_Mission>();
 		GameSession.Sees("txtName \"Catch 2 fish\"");
 		Assert.Contains("/mission", GameSession.Server.Routes);
-		GameSession.Game.OnBtnStageMissionInfo();
+		GameSession.Tap(GameSession.Game, "Button_stageMissionInfo");
 		GameSession.Wait<Popup_MissionStageInfo>();
 		GameSession.Sees("Text_Progress \"(1 / 3)\"");
 	}
@@ -61,7 +61,7 @@ public class InGame2Tests
 		GameSession.Wait<ShopViewController>();
 		GameSession.Game.GoPartner();
 		GameSession.Wait<PartnerViewController>();
-		GameSession.Game.OnBtnFishTank();
+		GameSession.Tap(GameSession.Game, "uiButtons_Ready/Button_FishTank");
 		var tank = GameSession.Wait<FishTank_Ui>();
 		GameSession.Sees("textFishTankName \"Starter Tank\"");
 		GameSession.Send(tank, "OnBtnClose");
@@ -75,12 +75,12 @@ public class InGame2Tests
 		GameSession.Tap(GameSession.Game, "Button_Pause");
 		var pause = GameSession.Wait<InGame_PopupPause>();
 		GameSession.Tap(pause, "Button_Option");
-		GameSession.Wait<Popup_InGameSettingUi>().OnBtnClose();
+		GameSession.Tap(GameSession.Wait<Popup_InGameSettingUi>(), "Button_Close");
 		GameSession.Tap(pause, "Button_Giveup");
 		GameSession.Tap(GameSession.Wait<BasePopup>(), "BtnOk");
 		Assert.True(GameSession.RunUntil(() => GameSession.Server.Routes.Contains("/fishing/retryEnd"), 10f), GameSession.Show());
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
-		GameSession.Game.OnBtnMenu();
+		GameSession.Tap(GameSession.Game, "uiButtons_Ready/Button_Menu");
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Lobby");
 		GameSession.WaitForLobby();
 	}

@@ -45,14 +45,14 @@ public class InventoryTests
 		string buttons = OpenRod();
 		Assert.Contains("Text_TotalItemCount \"7/50\"", GameSession.Show());
 		Assert.Contains("textAbility \"20 (+10)\"", GameSession.Show());
-		GameSession.Send(buttons, "OnBtnEquip");
+		GameSession.Tap(buttons + "/btnEquip");
 		Assert.Contains("btnUnEquip [button]", GameSession.Answered("/item/change"));
 		// The starter rod comes off; the reel of another type stays on.
 		Assert.Equal(10002, EquippedRod());
 		Assert.False(GameIoc.InventoryViewModel.GetHaveItemList(10001).Single().isEquipment);
 		Assert.Equal(20001, GameIoc.InventoryViewModel.GetEquipItemByType(2).itemIndex);
 		Assert.Contains("Text_Durability_1 \"<color=#FFFFFF>100</color>/120\"", GameSession.Show());
-		GameSession.Send(buttons, "OnBtnUnEquip");
+		GameSession.Tap(buttons + "/btnUnEquip");
 		GameSession.Answered("/item/clear");
 		Assert.Equal(0, EquippedRod());
 	}
@@ -60,9 +60,9 @@ public class InventoryTests
 	[Fact]
 	public void RepairRestoresTheRodsDurability()
 	{
-		GameSession.Send(OpenRod(), "OnBtnRepair");
+		GameSession.Tap(OpenRod() + "/btnRepair");
 		Assert.Contains("Text_Price \"20\"", GameSession.Show());
-		GameSession.Send(GameSession.Wait<Popup_ItemRepair>(), "OnBtnOk");
+		GameSession.Tap(GameSession.Wait<Popup_ItemRepair>(), "Button_Ok");
 		string screen = GameSession.Answered("/item/repair");
 		Assert.Contains("textDurability \"120/120\"", screen);
 		Assert.Contains("\"Repaired.\"", screen);
@@ -71,8 +71,8 @@ public class InventoryTests
 	[Fact]
 	public void ReinforceSpendsAStoneAndRaisesTheRod()
 	{
-		GameSession.Send(OpenRod(), "OnBtnReinforce");
-		GameSession.Send(GameSession.Wait<Popup_ItemReinforce>(), "OnBtnOk");
+		GameSession.Tap(OpenRod() + "/btnReinforce");
+		GameSession.Tap(GameSession.Wait<Popup_ItemReinforce>(), "btnReinforce");
 		string screen = GameSession.Answered("/item/reinforce");
 		Assert.Contains("Text_NewItemReinforce \"+1\"", screen);
 		Assert.Contains("\"Reinforced!\"", screen);
@@ -82,9 +82,9 @@ public class InventoryTests
 	[Fact]
 	public void SellTakesTheRodOutOfTheBag()
 	{
-		GameSession.Send(OpenRod(), "OnBtnSell");
+		GameSession.Tap(OpenRod() + "/btnSell");
 		Assert.Contains("Text_Price \"30\"", GameSession.Show());
-		GameSession.Send(GameSession.Wait<BaseFrame.Popup_ItemSell>(), "OnBtnOk");
+		GameSession.Tap(GameSession.Wait<BaseFrame.Popup_ItemSell>(), "Button_Ok");
 		string screen = GameSession.Answered("/item/sell");
 		Assert.Contains("\"Sold.\"", screen);
 		Assert.Contains("Text_TotalItemCount \"6/50\"", screen);
@@ -96,7 +96,7 @@ public class InventoryTests
 	{
 		GameSession.Tap(Open() + "/Button_AddSlot");
 		Assert.Contains("Text_Info \"Add 10 bag slots?\"", GameSession.Show());
-		GameSession.Send(GameSession.Wait<Popup_InventorySlotBuy>(), "OnBtnOk");
+		GameSession.Tap(GameSession.Wait<Popup_InventorySlotBuy>(), "Button_Ok");
 		string screen = GameSession.Answered("/bag/extend");
 		Assert.Contains("Text_TotalItemCount \"7/60\"", screen);
 		Assert.Contains("\"A slot was added.\"", screen);
@@ -108,7 +108,7 @@ public class InventoryTests
 		Open("_itemTradeButton");
 		var trade = GameSession.Wait<Popup_ItemTrade>();
 		Assert.Contains("txtCount \"<color=#F0C129>5</color>/5\"", GameSession.Show());
-		GameSession.Send(trade, "OnBtnTrade");
+		GameSession.Tap(trade, "TradeBtnInfo/Button_Trade");
 		string screen = GameSession.Answered("/item/exchange");
 		Assert.Contains("textItemName \"Carbon Rod\"", screen);
 		Assert.Contains("txtItemHaveCount \"2\"", screen);
@@ -121,19 +121,19 @@ public class InventoryTests
 		string inventory = Open();
 		CloseTutorials();
 		// On the reel tab the traded rod keeps its new mark.
-		GameSession.Send(inventory, "OnBtnSetListType 1");
-		GameSession.Send(inventory, "OnBtnTradeItem");
+		GameSession.Tap(inventory + "/Button_Tab_off_1");
+		GameSession.Tap(inventory + "/Button_Trade");
 		CloseTutorials();
-		GameSession.Send(GameSession.Wait<Popup_ItemTrade>(), "OnBtnTrade");
-		GameSession.Send(GameSession.Wait<Popup_ItemTradeResult>(), "OnBtnOk");
-		GameSession.Send(GameSession.Wait<Popup_ItemTrade>(), "OnBtnClose");
-		GameSession.Send(inventory, "OnBtnShop");
+		GameSession.Tap(GameSession.Wait<Popup_ItemTrade>(), "TradeBtnInfo/Button_Trade");
+		GameSession.Tap(GameSession.Wait<Popup_ItemTradeResult>(), "Button_Ok");
+		GameSession.Tap(GameSession.Wait<Popup_ItemTrade>(), "Button_Close");
+		GameSession.Tap(inventory + "/Button_Shop");
 		var shop = GameSession.Wait<ShopViewController>();
 		CloseTutorials();
-		GameSession.Send(shop, "OnBtnInventory");
+		GameSession.Tap(shop, "Button_Inventory");
 		var quick = GameSession.Wait<Popup_QuickEquipment>();
 		Assert.Contains("\"Carbon Rod\"", GameSession.Show());
-		GameSession.Send(quick, "OnBtnQuickEquipment");
+		GameSession.Tap(quick, "QuickEquip/Button_QuickEquipment");
 		Assert.Contains("textAbilityAfter \"20\"", GameSession.Answered("/item/change"));
 		Assert.Equal(10002, EquippedRod());
 	}

@@ -39,7 +39,7 @@ public class LobbyTests
 		Assert.Contains("[toggle off]", GameSession.Show());
 		Assert.Contains("_rewardedButton", GameSession.Tap(book + "/Reward/content/Cell0/_receiveButton"));
 		Assert.True(GameIoc.ViewModel.GetInstance<CollectionViewModel>().IsReceiveCompleteAchievementReward(3));
-		GameSession.Find<BasePopup>().BtnOk();
+		GameSession.Tap(GameSession.Find<BasePopup>(), "BtnBlindOk");
 		GameSession.Tap(book + "/Reward/content/Cell0/_fishContent/Item (Fish_1)");
 		GameSession.Wait<FishInfomationViewController>();
 		Assert.Contains("_worldRankerNickNameText \"Ace\"", GameSession.Show());
@@ -90,7 +90,7 @@ public class LobbyTests
 		Assert.False(BF_Sound.Instance.LoadBGMOnOff());
 		Assert.Equal(BF_Enum.eUnitType.ft, BF_DataManager.Instance.distanceUnitType);
 		GameSession.Tap(option + "/Button_Language");
-		GameSession.Wait<Popup_LanguageViewController>().transform.Find("objectListGrid").GetChild(3).GetComponent<Button>().onClick.Invoke();
+		GameSession.Tap(GameSession.Wait<Popup_LanguageViewController>(), "objectListGrid/Item(Clone)#4");
 		Assert.Equal((int)BF_Enum.eLanguage.Japanese, BF_App.Instance.LoadLanguage());
 		GameSession.Tap(option + "/Button_Cs");
 		GameSession.Wait<CsViewController>();
@@ -127,7 +127,7 @@ public class LobbyTests
 		GameSession.RunUntil(() => false, 0.5f);
 		GameSession.Command("key Escape");
 		Assert.Contains("textInfo \"Quit the game?\"", GameSession.PathOf(GameSession.Wait<Popup_Lobby>()) + GameSession.Show());
-		GameSession.Find<Popup_Lobby>().OnBtnOk();
+		GameSession.Tap(GameSession.Find<Popup_Lobby>(), "btnOk");
 		Assert.True(EngineHost.QuitRequested);
 	}
 

@@ -21,7 +21,7 @@ public class MasterCupGameTests
 		GameSession.SeesNow("Count \"x3000\"");
 		rewards.ButtonClose();
 		GameSession.Tap(cup + "/RankingViewBtn");
-		GameSession.Wait<MasterCup_PopupRankingInfo>().ButtonClose();
+		GameSession.Tap(GameSession.Wait<MasterCup_PopupRankingInfo>(), "_closeBtn");
 		GameSession.Tap(cup + "/EnterBtn");
 		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "InGame", 20f), GameSession.Show());
 		Assert.Equal(BF_Enum.eInGameType.MasterCup, BF_DataManager.Instance.inGameType);
@@ -29,7 +29,7 @@ public class MasterCupGameTests
 		GameSession.SeesNow("textNickName \"Ace\"");
 		Assert.Contains("/mastercup/ranking/ig", GameSession.Server.Routes);
 		GameSession.Tap(GameSession.Game, "Button_Start");
-		GameSession.Game.OnReelPress();
+		GameSession.PressReel();
 		GameSession.WaitFor(eInGameStatus.Fighting);
 		// The bite request went with the cup's schedule index (the pooled request keeps its context).
 		var bite = BitingFishService.Spawn();
@@ -38,7 +38,7 @@ public class MasterCupGameTests
 		GameSession.Sees("textUffTime \"0:5");
 		Assert.True(GameSession.RunUntil(() =>
 		{
-			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.Game.OnReelPress(); GameSession.RunUntil(() => false, 1f); GameSession.Game.OnReelRelease(); }
+			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.PressReel(); GameSession.RunUntil(() => false, 1f); GameSession.ReleaseReel(); }
 			return GameSession.Game.popupResult.gameObject.activeInHierarchy;
 		}, 240f), "no landing\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 2f);

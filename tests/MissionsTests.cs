@@ -26,9 +26,9 @@ public class MissionsTests
 	{
 		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		Assert.Contains("Lake Catch", GameSession.Show());
-		popup.OnBtnMissionType(1);
+		GameSession.Tap(popup, "Button_Tab_off_1");
 		Assert.Contains("Catch 2 fish", GameSession.Show());
-		popup.OnBtnMissionType(2);
+		GameSession.Tap(popup, "Button_Tab_off_2");
 		Assert.Contains("Angler", GameSession.Show());
 	}
 
@@ -36,8 +36,8 @@ public class MissionsTests
 	public void DailyCompleteRewardShowsItsRewardsUntilAllAreDone()
 	{
 		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
-		popup.OnBtnMissionType(1);
-		popup.missionDailyObj.OnBtnAllCompleteReward();
+		GameSession.Tap(popup, "Button_Tab_off_1");
+		GameSession.Tap(popup, "MissionDailyObj/Button_AllCompleteReward");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_DailyCompleteReward>() != null, 5f), GameSession.Show());
 		string screen = GameSession.Show();
 		Assert.Contains("\"x1000\"", screen);
@@ -55,13 +55,13 @@ public class MissionsTests
 		GameSession.Tap(map, "FishInfo/Button_Start");
 		Assert.True(GameSession.RunUntil(() => GameSession.Next(GameSession.Find<Popup_MissionStageStory>()) && GameSession.Find<Popup_MissionStageInfo>() != null, 30f), GameSession.Show());
 		var stage = BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2);
-		GameSession.Find<Popup_MissionStageInfo>().OnBtnOk(1);
+		GameSession.Tap(GameSession.Find<Popup_MissionStageInfo>(), "MissionInfo/statusWait/Button_Accept");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Equal(eMissionStatus.Progress, stage[0].missionStatus);
 		Assert.Contains("Text_stageMissionTitle \"Deep Sea Catch\"", GameSession.Show());
-		GameSession.Game.OnBtnStageMissionInfo();
+		GameSession.Tap(GameSession.Game, "Button_stageMissionInfo");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() != null, 10f), GameSession.Show());
-		GameSession.Find<Popup_MissionStageInfo>().OnBtnGiveUp();
+		GameSession.Tap(GameSession.Find<Popup_MissionStageInfo>(), "MissionInfo/statusProgress/Button_GiveUp");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<Popup_MissionStageInfo>() == null, 10f), GameSession.Show());
 		Assert.Empty(BF_DataManager.Instance.missionData.GetMissionDataInfolistForStage(2));
 	}

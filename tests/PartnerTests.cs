@@ -126,7 +126,7 @@ public class PartnerTests
 		GameSession.Tap(room + "/_partnerInfoVc/_partnerRenameBtn");
 		string popup = GameSession.PathOf(GameSession.Wait<BaseFrame.Popup_InputPartnerName>());
 		GameSession.Command("type " + popup + "/input Buddy");
-		GameSession.Send(popup, "OnBtnOk");
+		GameSession.Tap(popup + "/BtnOk");
 		Assert.True(GameSession.RunUntil(() => GameSession.Show().Contains("_partnerNameText \"Buddy\""), 10f), GameSession.Show());
 	}
 

@@ -2,7 +2,6 @@ using System;
 using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
-using UnityEngine.UI;
 using Xunit;
 
 // F7 shop, F8 daily packages, F9 grade shop and F10 supply boxes, from a new guest player's lobby.
@@ -29,7 +28,7 @@ public class ShopTests
 	static void Buy(string row)
 	{
 		GameSession.Tap(row + "/_infoButton");
-		GameSession.Send(GameSession.Wait<CommonItemInfo_Buttons_Shop>(), "OnBtnBuy");
+		GameSession.Tap(GameSession.Wait<CommonItemInfo_Buttons_Shop>(), "Button_Buy");
 	}
 
 	[Fact]
@@ -44,7 +43,7 @@ public class ShopTests
 		Assert.Equal(rods + 1, GameIoc.InventoryViewModel.GetHaveItemList(10002).Count);
 
 		// Pearls (the second category) cost cash: the guest notice, OK, the buy, then the store.
-		GameSession.Find<ShopViewController>().transform.Find("ShopCate/Content").GetChild(1).GetComponent<Toggle>().isOn = true;
+		GameSession.Tap(GameSession.Find<ShopViewController>(), "ShopCate/Content/Unit(Clone)#2");
 		Buy(list + "/ItemShopListUnit001");
 		GameSession.Tap(GameSession.Wait<BasePopup>(), "BtnOk");
 		Assert.Contains("_pearlLabel \"100\"", GameSession.Answered("/shop/v2/buy", 2));
@@ -84,8 +83,8 @@ public class ShopTests
 	{
 		// The lobby's Daily package button (hidden during the new player's tutorial).
 		// This player owns daily package 1 (product 15168), paid for.
-		GameSession.Send(Lobby(state => state["active_ds_prdcts"] = JsonNode.Parse(
-			"[ { \"daily_supply_idx\": 1, \"supply_begin_date\": \"$NOW\", \"supply_end_date\": \"$NOW\", \"remain_day\": 29 } ]")), "OnBtnMenuType 111");
+		GameSession.Tap(Lobby(state => state["active_ds_prdcts"] = JsonNode.Parse(
+			"[ { \"daily_supply_idx\": 1, \"supply_begin_date\": \"$NOW\", \"supply_end_date\": \"$NOW\", \"remain_day\": 29 } ]")) + "/_dailyPackageButton");
 		string daily = GameSession.PathOf(GameSession.Wait<ShopDailyViewController>());
 		Assert.Contains("purchaseText1 \"29 days left\"", GameSession.Show());
 		Assert.Contains("purchaseBtn1 [button, not interactable]", GameSession.Show());
@@ -115,7 +114,7 @@ public class ShopTests
 	public void SupplyBoxOpensAndRevealsItsRewards()
 	{
 		// The lobby's Supply box button (hidden during the new player's tutorial).
-		GameSession.Send(Lobby(), "OnBtnMenuType 110");
+		GameSession.Tap(Lobby() + "/_supplyBoxButton");
 		string boxes = GameSession.PathOf(GameSession.Wait<SupplyBoxViewController>());
 		Assert.Contains("_cntText \"2\"", GameSession.Answered("/shop/buyRead"));
 		GameSession.Tap(boxes + "/_openBtn");

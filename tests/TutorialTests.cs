@@ -20,12 +20,12 @@ public class TutorialTests
 	}
 
 	// The popup's lines, read and tapped through until it closes; the screen as it was shown.
-	static string Read<T>() where T : Component
+	static string Read<T>() where T : ViewController
 	{
 		GameSession.Wait<T>(30f);
 		GameSession.RunUntil(() => false, 1.5f);	// the line types out
 		string screen = GameSession.Show();
-		Assert.True(GameSession.RunUntil(() => { GameSession.Next(GameSession.Find<T>()); GameSession.RunUntil(() => false, 0.5f); return GameSession.Find<T>() == null; }, 30f), GameSession.Show());
+		Assert.True(GameSession.RunUntil(() => GameSession.Next(GameSession.Find<T>()), 30f), GameSession.Show());
 		return screen;
 	}
 
@@ -38,19 +38,19 @@ public class TutorialTests
 		Assert.Contains("Pick the first chapter", Read<Popup_TutorialChapter>());
 		var map = GameSession.Find<SelectMap_Ui>();
 		Assert.Contains("textTitle \"First Cast\"", GameSession.Show());
-		GameSession.Send(GameSession.PathOf(map) + "/TutorialInfo/btnListUnit0", "OnBtnSelect");
+		GameSession.Tap(map, "TutorialInfo/btnListUnit0/btnSelect");
 		Assert.Contains("place_text \"Training Bay\"", Read<Popup_TutorialChapter>());
 		GameSession.Tap(GameSession.Game, "Button_Start");
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.IsGameStatus(eInGameStatus.Cast_pinMove), 5f), GameSession.Show());
-		GameSession.Game.OnReelPress();
-		GameSession.Game.OnReelRelease();
+		GameSession.PressReel();
+		GameSession.ReleaseReel();
 		Assert.Contains("Wait for a bite", Read<Popup_TutorialChapter>());
 		Assert.Contains("first bite", Read<Popup_TutorialChapter>());
 		Assert.DoesNotContain("/fishing/bite", GameSession.Server.Routes);
 		Assert.Contains("/tutorialstepup", GameSession.Server.Routes);
 		var reward = GameSession.Wait<Popup_TutorialReward>(30f);
 		Assert.Contains("Chapter 1</color> cleared!", GameSession.Show());
-		reward.OnBtnOk();
+		GameSession.Tap(reward, "btnOk");
 		Assert.Contains("Welcome back, <color", Read<Popup_TutorialChapter>());
 		Assert.Equal(2, TutorialManager.Instance.lastChapterIndex);
 		Assert.True(GameSession.Find<LobbyViewController>().IsVisible);
@@ -64,25 +64,27 @@ public class TutorialTests
 		Boot(2);
 		GameSession.Tap(GameSession.Lobby + "/MenuObj/_missionButton");
 		var missions = GameSession.Wait<Popup_Mission>(30f);
-		missions.OnBtnMissionType(1);
+		GameSession.Tap(missions, "Button_Tab_off_1");
 		GameSession.SeesNow("Text_Progress \"1 / 2\"");
-		GameSession.Send(GameSession.PathOf(missions.missionDailyObj) + "/Content/mission_0", "OnBtnReward");
+		GameSession.Tap(missions.missionDailyObj, "Content/mission_0/statusReward");
 		var levelUp = GameSession.Wait<Popup_LevelUp>(30f);
 		GameSession.SeesNow("textNowLevel \"3\"");
 		GameSession.SeesNow("Text_Progress \"2 / 2\"");
 		GameSession.SeesNow("50 Coins");
 		Assert.Equal(eMissionStatus.Complete, BF_DataManager.Instance.missionData.GetMissionDataInfolist(eMissionType.Daily).Find(x => x.missionIndex == 30001).missionStatus);
-		levelUp.BtnOk();
+		Assert.True(GameSession.RunUntil(() => levelUp.GetComponentInChildren<UnityEngine.UI.Button>().interactable, 5f), GameSession.Show());
+		GameSession.Tap(levelUp, "btnTrans");
 		var unlock = GameSession.Wait<Popup_MissionRewardReceiveNotify>(30f);
 		GameSession.SeesNow("Partner fishing is open!");
 		Assert.Equal(1, BF_DataManager.Instance.unlockContentsType);
-		unlock.OnBtnOk();
+		GameSession.Tap(unlock, "Button_Ok");
 		GameSession.Wait<Popup_ContentsOpenGuide>(30f);
 		Assert.Contains("Partner fishing opened at level 3. Go to the lobby?", GameSession.Show());
 		GameSession.Tap(GameSession.Find<Popup_ContentsOpenGuide>(), "btnOk");
 		var tour = GameSession.Wait<Popup_LobbyContentsOpen>(30f);
 		Assert.Contains("Partner fishing is open. Let us take a look!", GameSession.Show());
-		tour.OnBtnNext();
+		GameSession.Tap(tour, "storyObj");
+		// The highlighted partner fishing button it then shows has no object in the scene data.
 		tour.OnBtnNext();
 		Assert.Contains("Your partner can fish", Read<Popup_ContentsTutorial>());
 		Assert.NotNull(GameSession.Find<PartnerFishingViewController>());
