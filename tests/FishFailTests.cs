@@ -26,10 +26,7 @@ public class FishFailTests
 	// Cast, stop the pin, and after the bite never touch the reel: the fish runs out the 150 m line.
 	static void CastAndLoseTheFish()
 	{
-		GameSession.Tap(GameSession.Game, "Button_Start");
-		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
-		GameSession.PressReel();
-		GameSession.WaitFor(eInGameStatus.Fighting);
+		GameSession.CastToBite();
 		GameSession.WaitFor(eInGameStatus.Fail, 400f);
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 		Assert.Contains("/fishing/fail", GameSession.Server.Routes);

@@ -18,15 +18,8 @@ public class FishingTests
 	// Cast, stop the pin, wait for the bite, then pump the reel until the fish is landed.
 	static void CastAndLand()
 	{
-		GameSession.Tap(GameSession.Game, "Button_Start");
-		GameSession.WaitFor(eInGameStatus.Cast_pinMove, 2f);
-		GameSession.PressReel();
-		GameSession.WaitFor(eInGameStatus.Fighting);
-		Assert.True(GameSession.RunUntil(() =>
-		{
-			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.PressReel(); GameSession.RunUntil(() => false, 1f); GameSession.ReleaseReel(); }
-			return GameSession.Game.IsGameStatus(eInGameStatus.Landing);
-		}, 60f), "no landing\n" + GameSession.Show());
+		GameSession.CastToBite();
+		Assert.True(GameSession.PumpReelUntil(() => GameSession.Game.IsGameStatus(eInGameStatus.Landing), 60f), "no landing\n" + GameSession.Show());
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 	}
 

@@ -184,6 +184,25 @@ public static class GameSession
 			Reel("release", "released");
 	}
 
+	/// <summary>From the cast-ready spot: Start, the press that stops the casting pin, then the bite.</summary>
+	public static void CastToBite()
+	{
+		Tap(Game, "Button_Start");
+		WaitFor(eInGameStatus.Cast_pinMove, 2f);
+		PressReel();
+		WaitFor(eInGameStatus.Fighting);
+	}
+
+	/// <summary>Holds the reel a second at a time while the fight goes on, until DONE.</summary>
+	public static bool PumpReelUntil(Func<bool> done, float seconds)
+	{
+		return RunUntil(() =>
+		{
+			if (Game.IsGameStatus(eInGameStatus.Fighting)) { PressReel(); RunUntil(() => false, 1f); ReleaseReel(); }
+			return done();
+		}, seconds);
+	}
+
 	static void Reel(string line, string done)
 	{
 		string result = Command(line + " " + PathOf(Game) + "/uiButton_Reel");

@@ -28,19 +28,13 @@ public class MasterCupGameTests
 		GameSession.WaitFor(eInGameStatus.Cast_ready);
 		GameSession.SeesNow("textNickName \"Ace\"");
 		Assert.Contains("/mastercup/ranking/ig", GameSession.Server.Routes);
-		GameSession.Tap(GameSession.Game, "Button_Start");
-		GameSession.PressReel();
-		GameSession.WaitFor(eInGameStatus.Fighting);
+		GameSession.CastToBite();
 		// The bite request went with the cup's schedule index (the pooled request keeps its context).
 		var bite = BitingFishService.Spawn();
 		Assert.Equal(1, bite.Context.mts_idx);
 		ProtocolServicePool.Despawn(bite);
 		GameSession.Sees("textUffTime \"0:5");
-		Assert.True(GameSession.RunUntil(() =>
-		{
-			if (GameSession.Game.IsGameStatus(eInGameStatus.Fighting)) { GameSession.PressReel(); GameSession.RunUntil(() => false, 1f); GameSession.ReleaseReel(); }
-			return GameSession.Game.popupResult.gameObject.activeInHierarchy;
-		}, 240f), "no landing\n" + GameSession.Show());
+		Assert.True(GameSession.PumpReelUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 240f), "no landing\n" + GameSession.Show());
 		GameSession.RunUntil(() => false, 2f);
 		GameSession.SeesNow("Text_ResultValue1 \"2\"");
 		GameSession.SeesNow("Text_ResultName2 \"Damage\"");
