@@ -36,6 +36,12 @@ public class ShopTests
 	{
 		string list = OpenShop();
 		int rods = GameIoc.InventoryViewModel.GetHaveItemList(10002).Count;
+		// The row's description button: the item's info, with no Buy.
+		GameSession.Tap(list + "/ItemShopListUnit001/descriptionObj");
+		var info = GameSession.Wait<Popup_CommonItemInfo>();
+		Assert.Contains("Text_ItemName \"Carbon Rod\"", GameSession.Show());
+		Assert.Null(GameSession.Find<CommonItemInfo_Buttons_Shop>());
+		GameSession.Tap(info, "Buttons/CommonItemInfo_Buttons_Normal/btnOk");
 		Buy(list + "/ItemShopListUnit001");
 		string screen = GameSession.Answered("/shop/v2/buy");
 		Assert.Contains("_coinLabel \"9500\"", screen);
