@@ -25,9 +25,18 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void FishBookShowsTheCatchAndSendsACollectionReward()
+	public void ContentsTutorialsShowOnceAndTheFishBookSendsACollectionReward()
 	{
 		Boot(true);
+		// The bag's tutorial, read through, shows no more; the fish book's still shows.
+		GameSession.Tap(Lobby + "/MenuObj/_tackleButton");
+		string bag = GameSession.PathOf(GameSession.Wait<Inventory_Ui>());
+		GameSession.Wait<Popup_ContentsTutorial>();
+		Assert.True(GameSession.RunUntil(() => GameSession.Next(GameSession.Find<Popup_ContentsTutorial>()), 10f), GameSession.Show());
+		GameSession.Tap(bag + "/Button_Close");
+		GameSession.Tap(Lobby + "/MenuObj/_tackleButton");
+		Assert.Null(GameSession.Find<Popup_ContentsTutorial>());
+		GameSession.Tap(bag + "/Button_Close");
 		GameSession.Tap(Lobby + "/MenuObj/_menuButton");
 		GameSession.Tap(Lobby + "/MenuObj/SubMenuObj/_fishBookButton");
 		string book = GameSession.PathOf(GameSession.Wait<CollectionViewController>());

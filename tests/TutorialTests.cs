@@ -14,7 +14,6 @@ public class TutorialTests
 		string nickname = GameSession.NewAccount();
 		var state = GameSession.ServerState;
 		state["tutorial"]["current_step"] = step;
-		state["routes"]["/contentstutoriastate"]["contentstutorial"]["contents_type"] = 8;
 		GameSession.EnterNickname(nickname, "Skipper");
 		GameSession.WaitForLobby();
 	}

@@ -18,12 +18,14 @@ namespace GameServer
 	/// Answers every POST route with code 1000 (the game's success code, WaitForResponse.IsSuccess)
 	/// and the top-level fields of PlayerState.json, overridden by its "routes" section for that
 	/// route; the string values "$NICKNAME", "$NOW" and "$MIDNIGHT" become the account's nickname, the
-	/// server time and the next midnight. Accounts (id -> nickname) and their tutorial steps (id ->
-	/// current_step, the step after the last step_idx sent to /tutorialstepup) are kept in the data
-	/// folder; /shop/v2/buy sends to the store (payment_flag 1) only a product whose ProductList row
-	/// has an InappId. GET /cdn/new_table/NAME serves the table files, GET /cdn/new_table/list.txt
-	/// lists them, "name TAB bytes" a line; GET /new_morelist/.../morelist.json the "more games" list
-	/// and any other path under it an image.
+	/// server time and the next midnight. Accounts (id -> nickname), their tutorial steps (id ->
+	/// current_step, the step after the last step_idx sent to /tutorialstepup), their tiers (id -> the
+	/// player's tier, one up on each /tierup) and the contents tutorials they have seen (id -> the
+	/// contents_types sent to /contentstutoriastate, which answers that type seen; /lobby's list marks
+	/// them seen) are kept in the data folder; /shop/v2/buy sends to the store (payment_flag 1) only a
+	/// product whose ProductList row has an InappId. GET /cdn/new_table/NAME serves the table files,
+	/// GET /cdn/new_table/list.txt lists them, "name TAB bytes" a line; GET
+	/// /new_morelist/.../morelist.json the "more games" list and any other path under it an image.
 	/// </summary>
 	public sealed class Server : IDisposable
 	{
@@ -40,9 +42,13 @@ namespace GameServer
 		readonly string _tablesFolder;
 		readonly string _accountsFile;
 		readonly string _tutorialFile;
+		readonly string _tierFile;
+		readonly string _contentsFile;
 		readonly JsonObject _state;
 		readonly Dictionary<string, string> _accounts;
 		readonly Dictionary<string, int> _tutorial;
+		readonly Dictionary<string, int> _tier;
+		readonly Dictionary<string, HashSet<int>> _contents;
 		readonly Dictionary<string, string> _tokens = new Dictionary<string, string>();
 
 		/// <summary>The routes posted to, in order.</summary>
@@ -70,9 +76,11 @@ namespace GameServer
 				? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(_accountsFile))
 				: new Dictionary<string, string>();
 			_tutorialFile = Path.Combine(dataFolder, "server_tutorial.json");
-			_tutorial = File.Exists(_tutorialFile)
-				? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(_tutorialFile))
-				: new Dictionary<string, int>();
+			_tutorial = Load<Dictionary<string, int>>(_tutorialFile);
+			_tierFile = Path.Combine(dataFolder, "server_tier.json");
+			_tier = Load<Dictionary<string, int>>(_tierFile);
+			_contentsFile = Path.Combine(dataFolder, "server_contents_tutorial.json");
+			_contents = Load<Dictionary<string, HashSet<int>>>(_contentsFile);
 			using (var s = Assembly.GetExecutingAssembly().GetManifestResourceStream("PlayerState.json"))
 				_state = (JsonObject)JsonNode.Parse(s);
 
@@ -175,7 +183,21 @@ namespace GameServer
 						_tutorial[id] = (int)request["step_idx"] + 1;
 						File.WriteAllText(_tutorialFile, JsonSerializer.Serialize(_tutorial));
 					}
+					if (route == "/tierup")
+					{
+						_tier[id] = Tier(id) + 1;
+						File.WriteAllText(_tierFile, JsonSerializer.Serialize(_tier));
+					}
+					if (route == "/contentstutoriastate")
+					{
+						if (!_contents.ContainsKey(id))
+							_contents[id] = new HashSet<int>();
+						_contents[id].Add((int)request["contents_type"]);
+						File.WriteAllText(_contentsFile, JsonSerializer.Serialize(_contents));
+					}
 					var reply = Reply(route, id);
+					if (route == "/contentstutoriastate")
+						reply["contentstutorial"] = new JsonObject { ["contents_type"] = (int)request["contents_type"], ["contents_state"] = true };
 					if (route == "/shop/v2/buy")
 						reply["payment_flag"] = IsStoreProduct((int)request["shop_product_idx"]) ? 1 : 0;
 					return Fill(reply, _accounts[id]);
@@ -230,7 +252,24 @@ namespace GameServer
 					reply[field.Key] = field.Value?.DeepClone();
 			if (id != null && _tutorial.TryGetValue(id, out int step) && reply["tutorial"] is JsonObject tutorial)
 				tutorial["current_step"] = step;
+			if (id != null && reply["player"] is JsonObject player)
+				player["tier"] = Tier(id);
+			if (id != null && _contents.TryGetValue(id, out var seen) && reply["contentstutorial"] is JsonArray contents)
+				foreach (var content in contents)
+					if (seen.Contains((int)content["contents_type"]))
+						content["contents_state"] = true;
 			return reply;
+		}
+
+		// The account's tier: the kept one, else the record's.
+		int Tier(string id)
+		{
+			return _tier.TryGetValue(id, out int tier) ? tier : (int)_state["player"]["tier"];
+		}
+
+		static T Load<T>(string file) where T : new()
+		{
+			return File.Exists(file) ? JsonSerializer.Deserialize<T>(File.ReadAllText(file)) : new T();
 		}
 
 		static string Fill(JsonObject reply, string nickname)
