@@ -24,13 +24,26 @@ public class FishingTests
 	}
 
 	[Fact]
-	public void MapListsTheStagesAndTheStageFishAndStartsTheStage()
+	public void MapListsTheStagesUnlocksTheTierClaimsTheClearRewardAndStartsTheStage()
 	{
 		var map = GameSession.OpenMap();
 		GameSession.SeesNow("slotMap_2");
 		GameSession.SeesNow("Text_MapName \"Quiet Lake\"");
 		GameSession.SeesNow("textFishName \"Rainbow Trout\"");
 		Assert.Contains("/stage/select", GameSession.Server.Routes);
+		// Deep Sea is a tier-2 stage: its unlock raises the tier, and the redrawn map opens it.
+		GameSession.Tap(map, "Scroll/Content/slotMap_2/_tierLocked/_unlockButton");
+		GameSession.Tap(GameSession.Wait<Popup_ConfirmConsumption>(), "Ok");
+		Assert.Contains("Tier 2 unlocked!", GameSession.Answered("/tierup"));
+		GameSession.Tap(GameSession.Find<Popup_MissionRewardReceiveNotify>(), "Button_Ok");
+		GameSession.Tap(map, "Scroll/Content/slotMap_2/BtnSelect");
+		// Its three stars earn the clear reward, claimed once.
+		GameSession.SeesNow("star2 [image Icon_star]");
+		GameSession.Tap(map, "RewardInfo/btnReward");
+		Assert.Contains("100 Coins", GameSession.Answered("/stage/clear/reward"));
+		GameSession.SeesNow("btnReward [button, not interactable]");
+		GameSession.Tap(GameSession.Find<Popup_MissionRewardReceiveNotify>(), "Button_Ok");
+		GameSession.Tap(map, "Scroll/Content/slotMap_1/BtnSelect");
 		StartStage(map);
 		GameSession.SeesNow("place_text \"Quiet Lake\"");
 	}
