@@ -21,11 +21,17 @@ public class MissionsTests
 		return GameSession.Wait<T>();
 	}
 
+	// The stage mission in progress is given up from the list: the info popup closes and the list drops it.
 	[Fact]
 	public void MissionPopupListsStageDailyAndAchievementMissions()
 	{
 		var popup = Open<Popup_Mission>("MenuObj/_missionButton");
 		Assert.Contains("Lake Catch", GameSession.Show());
+		GameSession.Tap(popup, "MissionStageObj/Content/StageMissionListUnit001");
+		GameSession.Tap(GameSession.Wait<Popup_MissionStageInfo>(), "MissionInfo/statusProgress/Button_GiveUp");
+		GameSession.Answered("/mission/giveup");
+		Assert.Null(GameSession.Find<Popup_MissionStageInfo>());
+		Assert.DoesNotContain("Lake Catch", GameSession.Show());
 		GameSession.Tap(popup, "Button_Tab_off_1");
 		Assert.Contains("Catch 2 fish", GameSession.Show());
 		GameSession.Tap(popup, "Button_Tab_off_2");

@@ -360,6 +360,12 @@ namespace BaseFrame
             else
             {
                 var inGameUi = FlowNavigationHelper.GetPageViewController<FF_InGame_Ui>(ePageUi.InGame_Ui);
+                // Outside a stage there is no stage story to check.
+                if (inGameUi == null)
+                {
+                    RefreshLobbyMissionList();
+                    return;
+                }
                 // isAllClearStageMission is set from the current in-game stage before the story
                 // check runs.
                 BF_Singleton<BF_DataManager>.Instance.missionData.isAllClearStageMission = BF_Singleton<BF_DataManager>.Instance.missionData.IsAllClearStageMission(inGameUi.tbStage.Index);
@@ -382,8 +388,22 @@ namespace BaseFrame
             BF_Singleton<BF_DataManager>.Instance.missionData.RemoveMissionDataInfo(nowMissionDataInfo.missionIndex);
 
             var inGameUi = FlowNavigationHelper.GetPageViewController<FF_InGame_Ui>(ePageUi.InGame_Ui);
-            inGameUi.SetBtnStageMissionInfo();
+            if (inGameUi != null)
+                inGameUi.SetBtnStageMissionInfo();
+            else
+                RefreshLobbyMissionList();
             FlowNavigationHelper.Pop(this);
+        }
+
+        /// <summary>
+        /// Outside a stage the popup is opened from the lobby's mission list, whose stage panel is
+        /// built again to show the change.
+        /// </summary>
+        private static void RefreshLobbyMissionList()
+        {
+            var missionUi = FlowNavigationHelper.GetPopupViewController<Popup_Mission>(ePopupUi.Popup_Mission);
+            if (missionUi != null)
+                missionUi.GetComponentInChildren<MissionStageObj>().ShowMission();
         }
 
         public void OnBtnClose()
