@@ -1,9 +1,11 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using BaseFrame;
 using DorteTor;
 using DorteTor.Data;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -77,14 +79,21 @@ public class LobbyTests
 		Assert.Equal("Mariner", BF_DataManager.Instance.playerData.nickName);
 	}
 
+	// On an EU device (a German locale) the options end with the GDPR button, whose Gdpr scene goes on to the title.
 	[Fact]
 	public void OptionsKeepMusicUnitAndLanguage()
+	{
+		var locale = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("de-DE");
+		try { Options(); } finally { CultureInfo.CurrentUICulture = locale; }
+	}
+
+	static void Options()
 	{
 		Boot(true);
 		GameSession.Tap(Lobby + "/MenuObj/_menuButton");
 		GameSession.Tap(Lobby + "/MenuObj/SubMenuObj/_optionButton");
 		string option = GameSession.PathOf(GameSession.Wait<OptionViewController>());
-		Assert.DoesNotContain("Button_Gdpr", GameSession.Show());
 		GameSession.Tap(option + "/SetMusic/Off");
 		Assert.Contains("Cm [toggle off]", GameSession.Tap(option + "/Ft"));
 		Assert.False(BF_Sound.Instance.LoadBGMOnOff());
@@ -94,6 +103,10 @@ public class LobbyTests
 		Assert.Equal((int)BF_Enum.eLanguage.Japanese, BF_App.Instance.LoadLanguage());
 		GameSession.Tap(option + "/Button_Cs");
 		GameSession.Wait<CsViewController>();
+		GameSession.Command("key Escape");
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<CsViewController>() == null, 5f), GameSession.Show());
+		GameSession.Tap(option + "/Button_Gdpr");
+		Assert.True(GameSession.RunUntil(() => SceneManager.GetActiveScene().name == "Title", 10f), GameSession.Show());
 	}
 
 	[Fact]

@@ -89,6 +89,8 @@ namespace BaseFrame
 		IEnumerator CoChangeScene(FlowNavigationConfiguration configuration)
 		{
 			_isChangingScene = true;
+			// As in Unity, the scene changes after the frame's input: the click that asked for it ends first.
+			yield return null;
 			if (LoadingStepper != null)
 				LoadingStepper.StartLoading();
 
