@@ -19,6 +19,11 @@ public class FishingTests
 	static void CastAndLand()
 	{
 		GameSession.CastToBite();
+		Land();
+	}
+
+	static void Land()
+	{
 		Assert.True(GameSession.PumpReelUntil(() => GameSession.Game.IsGameStatus(eInGameStatus.Landing), 60f), "no landing\n" + GameSession.Show());
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 	}
@@ -43,7 +48,12 @@ public class FishingTests
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Close");
 		GameSession.Tap(GameSession.Game, "Button_Pause");
 		GameSession.Tap(GameSession.Wait<InGame_PopupPause>(), "Button_Continue");
-		CastAndLand();
+		GameSession.CastToBite();
+		// The reel held past the line's top tension: the fish runs, and the partner brakes it with the weapon in its right hand.
+		GameSession.PressReel();
+		Assert.True(GameSession.RunUntil(() => GameObject.Find("Weapon_Right")?.transform.childCount > 0, 30f), "no brake\n" + GameSession.Show());
+		GameSession.ReleaseReel();
+		Land();
 		Assert.Contains("/fishing/bite", GameSession.Server.Routes);
 		GameSession.SeesNow("fish_name_landing \"Bluegill\"");
 	}
