@@ -59,7 +59,7 @@ public class ShopTests
 		GameSession.Tap(list + "/ItemShopListUnit003/_infoButton");
 		string info = GameSession.PathOf(GameSession.Wait<Popup_SupplyBoxInfo>());
 		Assert.Contains("_countLabel \"(1 ~ 3)\"", GameSession.Show());
-		GameSession.Tap(info + "/_purchaseButton");
+		GameSession.Tap(info + "/_shopCommandObject/_purchaseButton");
 		Assert.Contains("\"The box is with your supply boxes.\"", GameSession.Answered("/shop/v2/buy", 2));
 		Assert.Equal(1, GameIoc.SupplyBoxViewModel.GetSupplyBoxCount());
 	}
@@ -117,10 +117,17 @@ public class ShopTests
 		GameSession.Tap(Lobby() + "/_supplyBoxButton");
 		string boxes = GameSession.PathOf(GameSession.Wait<SupplyBoxViewController>());
 		Assert.Contains("_cntText \"2\"", GameSession.Answered("/shop/buyRead"));
+		// An owned box's info lists what it holds, without the shop's price and purchase buttons.
+		GameSession.Tap("SupplyListUnit001/_infoIconBtn");
+		var info = GameSession.Wait<Popup_SupplyBoxInfo>();
+		string screen = GameSession.Show();
+		Assert.Contains("_countLabel", screen);
+		Assert.DoesNotContain("_purchaseButton", screen);
+		GameSession.Tap(info, "_closeButton");
 		GameSession.Tap(boxes + "/_openBtn");
 		GameSession.Answered("/shop/buyRealease");
 		GameSession.Tap(boxes + "/Reward/AllView");
-		string screen = GameSession.Show();
+		screen = GameSession.Show();
 		Assert.Contains("_img [image Item_60001]", screen);
 		Assert.Contains("_cnt \"2\"", screen);
 		Assert.Single(GameIoc.InventoryViewModel.GetHaveItemList(50001));
