@@ -70,6 +70,9 @@ public class LobbyTests
 		GameSession.Tap("_vipButton");
 		string profile = GameSession.PathOf(GameSession.Wait<MyProfileViewController>());
 		Assert.Contains("textUserGradePoint \"0/2000\"", GameSession.Show());
+		Assert.Contains("imageUserGradeThumbnail [image UserGrade_1]", GameSession.Show());
+		// An open grade's picture, chosen from the grid, shows at the top.
+		Assert.Contains("imageUserGradeThumbnail [image UserGrade_2]", GameSession.Tap(profile + "/Grade/grid/Item(Clone)#2/buttonGrade"));
 		GameSession.Tap(profile + "/buttonNickNameChange");
 		string input = GameSession.PathOf(GameSession.Wait<Popup_InputNickName>());
 		GameSession.Command("type " + input + "/Input Mariner");
