@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using BaseFrame;
 using DorteTor;
@@ -20,6 +21,26 @@ public class BootTests
 		Assert.Contains("Lobby_Ui", screen);
 		Assert.Contains("Popup_TutorialIntro", screen);
 		Assert.Contains("Skipper", screen);
+	}
+
+	[Fact]
+	public void AKoreanDeviceAgreesToThePrivacyPolicyAndTheTermsFirst()
+	{
+		var language = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("ko-KR");
+		try
+		{
+			GameSession.Start(until: () => GameSession.Show().Contains("_explainLabel \"Privacy policy\""));
+			// The notice that both are agreed to shows only after the second.
+			Assert.DoesNotContain("CompleteAgreeInfo", GameSession.Show());
+			GameSession.Tap("AgreeInfo/_confirmButton");
+			GameSession.Sees("_explainLabel \"Terms of use\"");
+			GameSession.Tap("AgreeInfo/_confirmButton");
+			GameSession.Sees("CompleteAgreeInfo");
+			Assert.True(GameSession.RunUntil(() => GameSession.Find<CertificationViewController>()?.transform.Find("GuestButton").gameObject.activeInHierarchy == true, 60f), GameSession.Show());
+			Assert.DoesNotContain("CompleteAgreeInfo", GameSession.Show());
+		}
+		finally { CultureInfo.CurrentUICulture = language; }
 	}
 
 	[Fact]
