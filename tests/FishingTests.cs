@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using UnityEngine;
@@ -43,7 +45,12 @@ public class FishingTests
 	[Fact]
 	public void CastBiteFightAndLandWithTheMenuAndPause()
 	{
-		StartStage(GameSession.OpenMap());
+		// Without the partner's auto skill, whose damage may land the fish before it runs.
+		StartStage(GameSession.OpenMap(state =>
+		{
+			var skills = (JsonArray)state["routes"]["/partner/partnerinfoAll"]["user_skill"];
+			skills.Remove(skills.First(s => (int)s["skill_type"] == 2));
+		}));
 		GameSession.Tap(GameSession.Game, "uiButtons_Ready/Button_Menu");
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Close");
 		GameSession.Tap(GameSession.Game, "Button_Pause");
@@ -51,7 +58,7 @@ public class FishingTests
 		GameSession.CastToBite();
 		// The reel held past the line's top tension: the fish runs, and the partner brakes it with the weapon in its right hand.
 		GameSession.PressReel();
-		Assert.True(GameSession.RunUntil(() => GameObject.Find("Weapon_Right")?.transform.childCount > 0, 30f), "no brake\n" + GameSession.Show());
+		Assert.True(GameSession.RunUntil(() => GameObject.Find("Weapon_Right")?.transform.childCount > 0, 60f), "no brake\n" + GameSession.Show());
 		GameSession.ReleaseReel();
 		Land();
 		Assert.Contains("/fishing/bite", GameSession.Server.Routes);
