@@ -3,6 +3,7 @@ using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // F2 stage selection, F3 fishing (cast, bite, fight, land) and F4 the landing result: a player past
@@ -30,14 +31,31 @@ public class FishingTests
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
 	}
 
+	// The star marks shown under that object of the map.
+	static string Stars(SelectMap_Ui map, string under)
+	{
+		return string.Join(" ", map.transform.Find(under).GetComponentsInChildren<Image>().Select(i => i.name).Where(n => n.StartsWith("Star")));
+	}
+
 	[Fact]
 	public void MapListsTheStagesAndTheStageFishAndStartsTheStage()
 	{
-		var map = GameSession.OpenMap();
+		// Both fish of Quiet Lake caught, neither a boss: the stars for a catch and for all of its fish.
+		var map = GameSession.OpenMap(state => ((JsonArray)state["routes"]["/stage/select"]["stage_extras"]).First(s => (int)s["stage_idx"] == 1)["fish_wrps"]
+			= JsonNode.Parse("[ { \"fish_idx\": 1, \"player_max_length\": 30 }, { \"fish_idx\": 2, \"player_max_length\": 50 } ]"));
 		GameSession.SeesNow("slotMap_2");
 		GameSession.SeesNow("Text_MapName \"Quiet Lake\"");
 		GameSession.SeesNow("textFishName \"Rainbow Trout\"");
 		Assert.Contains("/stage/select", GameSession.Server.Routes);
+		// Its cell shows the three star backgrounds with the two stars earned, as does the map's achievement.
+		Assert.Equal("StarBg0 Star0 StarBg1 Star1 StarBg2", Stars(map, "Scroll/Content/slotMap_1"));
+		Assert.Equal("Star0 Star1", Stars(map, "AchieveStar"));
+		// The help shows each star in its own place: a catch, the boss, all the fish.
+		Assert.DoesNotContain("AchieveHelp [image", GameSession.Show());
+		Assert.Contains("AchieveHelp [image", GameSession.Tap(map, "Button_AchieveHelp"));
+		Assert.Equal("Star0 Star2", Stars(map, "AchieveHelp"));
+		GameSession.Tap(map, "Button_AchieveHelp");
+		Assert.DoesNotContain("AchieveHelp [image", GameSession.Show());
 		StartStage(map);
 		GameSession.SeesNow("place_text \"Quiet Lake\"");
 	}
