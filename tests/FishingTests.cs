@@ -1,6 +1,9 @@
+using System.Linq;
+using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // F2 stage selection, F3 fishing (cast, bite, fight, land) and F4 the landing result: a player past
@@ -19,18 +22,40 @@ public class FishingTests
 	static void CastAndLand()
 	{
 		GameSession.CastToBite();
+		Land();
+	}
+
+	static void Land()
+	{
 		Assert.True(GameSession.PumpReelUntil(() => GameSession.Game.IsGameStatus(eInGameStatus.Landing), 60f), "no landing\n" + GameSession.Show());
 		Assert.True(GameSession.RunUntil(() => GameSession.Game.popupResult.gameObject.activeInHierarchy, 10f), "no result\n" + GameSession.Show());
+	}
+
+	// The star marks shown under that object of the map.
+	static string Stars(SelectMap_Ui map, string under)
+	{
+		return string.Join(" ", map.transform.Find(under).GetComponentsInChildren<Image>().Select(i => i.name).Where(n => n.StartsWith("Star")));
 	}
 
 	[Fact]
 	public void MapListsTheStagesUnlocksTheTierClaimsTheClearRewardAndStartsTheStage()
 	{
-		var map = GameSession.OpenMap();
+		// Both fish of Quiet Lake caught, neither a boss: the stars for a catch and for all of its fish.
+		var map = GameSession.OpenMap(state => ((JsonArray)state["routes"]["/stage/select"]["stage_extras"]).First(s => (int)s["stage_idx"] == 1)["fish_wrps"]
+			= JsonNode.Parse("[ { \"fish_idx\": 1, \"player_max_length\": 30 }, { \"fish_idx\": 2, \"player_max_length\": 50 } ]"));
 		GameSession.SeesNow("slotMap_2");
 		GameSession.SeesNow("Text_MapName \"Quiet Lake\"");
 		GameSession.SeesNow("textFishName \"Rainbow Trout\"");
 		Assert.Contains("/stage/select", GameSession.Server.Routes);
+		// Its cell shows the three star backgrounds with the two stars earned, as does the map's achievement.
+		Assert.Equal("StarBg0 Star0 StarBg1 Star1 StarBg2", Stars(map, "Scroll/Content/slotMap_1"));
+		Assert.Equal("Star0 Star1", Stars(map, "AchieveStar"));
+		// The help shows each star in its own place: a catch, the boss, all the fish.
+		Assert.DoesNotContain("AchieveHelp [image", GameSession.Show());
+		Assert.Contains("AchieveHelp [image", GameSession.Tap(map, "Button_AchieveHelp"));
+		Assert.Equal("Star0 Star2", Stars(map, "AchieveHelp"));
+		GameSession.Tap(map, "Button_AchieveHelp");
+		Assert.DoesNotContain("AchieveHelp [image", GameSession.Show());
 		// Deep Sea is a tier-2 stage: its unlock raises the tier, and the redrawn map opens it.
 		GameSession.Tap(map, "Scroll/Content/slotMap_2/_tierLocked/_unlockButton");
 		GameSession.Tap(GameSession.Wait<Popup_ConfirmConsumption>(), "Ok");
@@ -51,12 +76,22 @@ public class FishingTests
 	[Fact]
 	public void CastBiteFightAndLandWithTheMenuAndPause()
 	{
-		StartStage(GameSession.OpenMap());
+		// Without the partner's auto skill, whose damage may land the fish before it runs.
+		StartStage(GameSession.OpenMap(state =>
+		{
+			var skills = (JsonArray)state["routes"]["/partner/partnerinfoAll"]["user_skill"];
+			skills.Remove(skills.First(s => (int)s["skill_type"] == 2));
+		}));
 		GameSession.Tap(GameSession.Game, "uiButtons_Ready/Button_Menu");
 		GameSession.Tap(GameSession.Wait<InGame_PopupMenu>(), "Button_Close");
 		GameSession.Tap(GameSession.Game, "Button_Pause");
 		GameSession.Tap(GameSession.Wait<InGame_PopupPause>(), "Button_Continue");
-		CastAndLand();
+		GameSession.CastToBite();
+		// The reel held past the line's top tension: the fish runs, and the partner brakes it with the weapon in its right hand.
+		GameSession.PressReel();
+		Assert.True(GameSession.RunUntil(() => GameObject.Find("Weapon_Right")?.transform.childCount > 0, 60f), "no brake\n" + GameSession.Show());
+		GameSession.ReleaseReel();
+		Land();
 		Assert.Contains("/fishing/bite", GameSession.Server.Routes);
 		GameSession.SeesNow("fish_name_landing \"Bluegill\"");
 	}
