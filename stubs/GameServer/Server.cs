@@ -188,16 +188,16 @@ namespace GameServer
 						_tier[id] = Tier(id) + 1;
 						File.WriteAllText(_tierFile, JsonSerializer.Serialize(_tier));
 					}
-					if (route == "/contentstutoriastate")
-					{
-						if (!_contents.ContainsKey(id))
-							_contents[id] = new HashSet<int>();
-						_contents[id].Add((int)request["contents_type"]);
-						File.WriteAllText(_contentsFile, JsonSerializer.Serialize(_contents));
-					}
 					var reply = Reply(route, id);
 					if (route == "/contentstutoriastate")
-						reply["contentstutorial"] = new JsonObject { ["contents_type"] = (int)request["contents_type"], ["contents_state"] = true };
+					{
+						int type = (int)request["contents_type"];
+						if (!_contents.ContainsKey(id))
+							_contents[id] = new HashSet<int>();
+						_contents[id].Add(type);
+						File.WriteAllText(_contentsFile, JsonSerializer.Serialize(_contents));
+						reply["contentstutorial"] = new JsonObject { ["contents_type"] = type, ["contents_state"] = true };
+					}
 					if (route == "/shop/v2/buy")
 						reply["payment_flag"] = IsStoreProduct((int)request["shop_product_idx"]) ? 1 : 0;
 					return Fill(reply, _accounts[id]);
