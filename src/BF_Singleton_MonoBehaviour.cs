@@ -28,7 +28,7 @@ public abstract class BF_Singleton_MonoBehaviour<T> : MonoBehaviour where T : Mo
     {
         if (isPersistant)
         {
-            if (_instance == null)
+            if (_instance == null || _instance == this as T)
             {
                 _instance = this as T;
                 DontDestroyOnLoad(transform.root.gameObject);
