@@ -150,6 +150,8 @@ namespace BaseFrame
             {
                 UpdateFightingFov();
             }
+
+            UpdateTargetShake(Time.deltaTime);
         }
 
         public void InitFightingFov()
