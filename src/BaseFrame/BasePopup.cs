@@ -61,7 +61,7 @@ namespace BaseFrame
 
         /// <summary>
         /// Only this overload sets a cancel callback; the others keep the previous one until BtnOk
-        /// clears it.
+        /// or BtnCancel clears it.
         /// </summary>
         public void Open2did(ePopupType _type, string info, string title = "", System.Action didCancel = null, System.Action didOk = null, bool _isLockBackKey = false)
         {
@@ -133,7 +133,9 @@ namespace BaseFrame
         {
             WaitForRun.SetReturnValue(1);
 
-            _didCancel.CallSafe();
+            var didCancel = _didCancel;
+            _didCancel = null;
+            didCancel.CallSafe();
             strTextOk = string.Empty;
 
             DorteTor.FlowNavigationHelper.Pop(this);
