@@ -742,6 +742,7 @@ namespace BaseFrame
             if ((bool)partnerNotice)
             {
                 BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Ui, partnerNotice);
+                partnerNotice = null;
             }
         }
 
@@ -1126,7 +1127,11 @@ namespace BaseFrame
         {
             for (int i = 0; i < markTrans.Length; ++i)
             {
-                BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Ui, markTrans[i]);
+                if (markTrans[i] != null)
+                {
+                    BF_PoolManager.Instance.DeSpawn(BF_PoolManager.ePoolMgrCategory.Ui, markTrans[i]);
+                    markTrans[i] = null;
+                }
             }
         }
 
