@@ -139,7 +139,8 @@ namespace BaseFrame
 				if (BF_Singleton<BF_DataManager>.Instance.inGameType == BF_Enum.eInGameType.MasterCup)
 				{
 					DateTime resumeTime = BF_Time.GetNowDateTime();
-					TimeSpan timeSuspended = resumeTime - suspendTime;
+					TimeSpan timeSuspended = suspendTime == default(DateTime) ? TimeSpan.Zero : resumeTime - suspendTime;
+					suspendTime = default(DateTime);
 
 					switch (BF_Singleton<BF_DataManager>.Instance.masterCupType)
 					{

@@ -3709,7 +3709,7 @@ namespace BaseFrame
                 // landing handling popup is not open. isAppRestart keeps the prompt from opening
                 // twice.
                 DateTime limitTime = BF_Time.GetNowDateTime().AddMinutes(-limitMinuteForReStart);
-                if (suspendTime < limitTime)
+                if (suspendTime != default(DateTime) && suspendTime < limitTime)
                 {
                     var isRestart = false;
                     var restartMessage = string.Empty;
