@@ -85,7 +85,7 @@ namespace BaseFrame
 
         /// <summary>
         /// Does nothing once the fish is dead. The slot is marked before the roll and cleared again
-        /// if the roll fails.
+        /// if the roll fails, unless an effect of that type was already running, which is kept.
         /// </summary>
         public void SetReserveFishStatus(int _statusIndex, eFishStatusBuffType _buffType = eFishStatusBuffType.None)
         {
@@ -94,8 +94,15 @@ namespace BaseFrame
 
             var item = TableData.Instance.GetStatusEffectDef(_statusIndex);
 
+            int prevStatus = this.statusList[item.StatusEffectType];
+            int prevDamage = this.statusDamage[item.StatusEffectType];
             this.statusList[item.StatusEffectType] = _statusIndex;
             SetFishStatus(_statusIndex, _buffType);
+            if (0 < prevStatus && this.statusList[item.StatusEffectType] == 0)
+            {
+                this.statusList[item.StatusEffectType] = prevStatus;
+                this.statusDamage[item.StatusEffectType] = prevDamage;
+            }
         }
 
         /// <summary>
