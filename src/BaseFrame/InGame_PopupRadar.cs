@@ -145,7 +145,7 @@ namespace BaseFrame
             var tbPredationInfo = TableData.Instance.GetPredationInfo(tempPredatorRadarData.stageIndex, (int)tempPredatorRadarData.radarType);
 
             // Ticket-paid radars skip the item count check here.
-            if(tempPredatorRadarData.radarCostType[(int)tempPredatorRadarData.radarType] == BF_Enum.eRadarCostType.Default)
+            if(tempPredatorRadarData.active && tempPredatorRadarData.radarCostType[(int)tempPredatorRadarData.radarType] == BF_Enum.eRadarCostType.Default)
             {
                 // 필요소모량
                 if (!DorteTor.GameIoc.PlayerViewModel.CompareConsumeItemCount(tbPredationInfo.CostIndex, tbPredationInfo.CostCount))
