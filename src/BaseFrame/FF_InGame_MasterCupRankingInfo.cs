@@ -78,8 +78,8 @@ namespace BaseFrame
 
 			if (timeDifference.TotalSeconds > 0)
 			{
-				// Only Hours is printed, so days are dropped; 1 day 2 hours left shows as "2:…".
-				textRemainTime.text = string.Format("{0}:{1:D2}:{2:D2}", timeDifference.Hours, timeDifference.Minutes, timeDifference.Seconds);
+				// Whole days are counted into the hours; 1 day 2 hours left shows as "26:…".
+				textRemainTime.text = string.Format("{0}:{1:D2}:{2:D2}", (int)timeDifference.TotalHours, timeDifference.Minutes, timeDifference.Seconds);
 			}
 			else 
 			{
@@ -100,7 +100,7 @@ namespace BaseFrame
 			{			
 				yield return new WaitForSeconds (1.0f);
 				timeDifference = endTime - BF_Util.GetNowDateTime(true);
-				textRemainTime.text = string.Format ("{0}:{1:D2}:{2:D2}", timeDifference.Hours, timeDifference.Minutes, timeDifference.Seconds);
+				textRemainTime.text = string.Format ("{0}:{1:D2}:{2:D2}", (int)timeDifference.TotalHours, timeDifference.Minutes, timeDifference.Seconds);
 			}
 			textRemainTime.text = BF_Singleton<BF_Localization>.Instance.GetText("MasterCup_End", eTextCategory.MasterCup);
 

@@ -156,9 +156,8 @@ namespace BaseFrame
                 }
                 else
                 {
-                    // With no cup running, settling or ended, the second cup is selected. With
-                    // fewer than two cups nothing is selected and the detail panel stays unfilled.
-                    if (i == 1)
+                    // With no cup running, settling or ended, the first cup is selected.
+                    if (i == 0)
                     {
                         cupUnit.ButtonSelectObj();
                     }
@@ -249,15 +248,15 @@ namespace BaseFrame
                     DateTime currentTime = BF_Util.GetNowDateTime(true);
                     TimeSpan Timedifference = endTime - currentTime;
 
-                    // Counts down once per second. Days are not shown: 26h10m remaining displays
-                    // as Hours=2, Minutes=10.
+                    // Counts down once per second. Whole days are counted into the hours: 26h10m
+                    // remaining displays as 26 hours, 10 minutes.
                     while (Timedifference.TotalSeconds > 0)
                     {
                         // The time is re-read inside the loop, so the last pass can show a
                         // negative span before the loop ends and the zero text replaces it.
                         currentTime = BF_Util.GetNowDateTime(true);
                         Timedifference = endTime - currentTime;
-                        _info.RemainTime.text = string.Format(BF_Localization.Instance.GetText("MasterCup_LimitTime", eTextCategory.MasterCup), Timedifference.Hours, Timedifference.Minutes);
+                        _info.RemainTime.text = string.Format(BF_Localization.Instance.GetText("MasterCup_LimitTime", eTextCategory.MasterCup), (int)Timedifference.TotalHours, Timedifference.Minutes);
                         yield return new UnityEngine.WaitForSeconds(1f);
                     }
                     
