@@ -134,6 +134,9 @@ namespace BaseFrame
             // The row for the next level is the one at index reinforceCount. This needs
             // reinforceCount to be below the list length, meaning the item is not yet at max
             // level.
+            if (IsMaxReinforce()) {
+                return;
+            }
             tbItemReinforce = tbItemReinforceList[itemInfo.reinforceCount];
             switch (nowCostType) {
                 case (int)eItemReinforceCostType.Item:
