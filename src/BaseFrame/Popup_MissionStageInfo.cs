@@ -356,6 +356,7 @@ namespace BaseFrame
             {
                 // A sudden mission skips the stage story check and only calls m_didOk.
                 m_didOk.CallSafe();
+                m_didOk = null;
             }
             else
             {
