@@ -152,8 +152,8 @@ public class Popup_ContentsTutorial : DorteTor.PopupViewController
 	private void SetTextStory()
 	{
 		string text = string.Empty;
-		// If storyId is not positive, the line text is empty. OnBtnNext ignores presses while the
-		// label is empty, so such a line can block progress.
+		// If storyId is not positive, the line text is empty, and OnBtnNext passes such a line at
+		// once.
 		if(storyId > 0)
 		{
 			textNpcName.gameObject.SetActive(!string.Equals(npcAni, "0"));
@@ -243,7 +243,7 @@ public class Popup_ContentsTutorial : DorteTor.PopupViewController
 
 	public void OnBtnNext()
 	{
-		if (textStory != null && string.Equals(textStory.text, string.Empty) == true)
+		if (textStory != null && string.Equals(textStory.text, string.Empty) == true && !string.Equals(wholeText, string.Empty))
 		{
 			return;
 		}

@@ -268,8 +268,8 @@ namespace BaseFrame
         {
             if (null != textStory)
             {
-                // Taps are ignored until the first character has appeared.
-                if (string.Equals(textStory.text, string.Empty))
+                // Taps are ignored until the first character of non-empty text has appeared.
+                if (string.Equals(textStory.text, string.Empty) && !string.IsNullOrEmpty(wholeText))
                 {
                     return;
                 }

@@ -395,7 +395,7 @@ namespace BaseFrame {
         public void OnBtnNext() {
             if (textStory != null) {
                 // Clicks are ignored until the first character appears.
-                if (string.Equals(textStory.text, string.Empty)) {
+                if (string.Equals(textStory.text, string.Empty) && !string.Equals(wholeText, string.Empty)) {
                     return;
                 }
             }

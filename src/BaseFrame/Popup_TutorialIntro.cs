@@ -235,7 +235,7 @@ namespace BaseFrame {
 
         public void OnBtnNext() {
             if (textStory != null) {
-                if (string.Equals(textStory.text, string.Empty)) {
+                if (string.Equals(textStory.text, string.Empty) && !string.Equals(wholeText, string.Empty)) {
                     return;
                 }
             }
