@@ -289,6 +289,7 @@ namespace BaseFrame {
             else {
                 // A box without text can be advanced at once, so the next mark shows right away.
                 SetActiveNextMark(true);
+                storyProgressIndex += 1;
             }
         }
 
