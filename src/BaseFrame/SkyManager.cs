@@ -69,7 +69,7 @@ namespace BaseFrame
 			// SetLoops(-1) loops the rotation forever at a linear rate. One loop takes SkyMoveTime
 			// seconds.
 			skyRotObj.transform.DORotate(SkyRotDirection, SkyMoveTime, RotateMode.Fast)
-			.SetAs(new TweenParams().SetLoops(-1).SetEase(Ease.Linear));
+			.SetAs(new TweenParams().SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear));
 		}
 
 		public void SetSkyForLobby()

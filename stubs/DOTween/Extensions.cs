@@ -110,14 +110,14 @@ namespace DG.Tweening
             });
         }
 
-        /// <summary>Fast mode: the shortest way to the end rotation.</summary>
+        /// <summary>Fast mode: the shortest way to the end rotation; incremental loops turn on the same way.</summary>
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
             var end = Quaternion.Euler(endValue);
             return new Tweener(target, duration, () =>
             {
                 var start = target.rotation;
-                return f => target.rotation = Quaternion.Slerp(start, end, f);
+                return f => target.rotation = Quaternion.SlerpUnclamped(start, end, f);
             });
         }
 
@@ -255,6 +255,7 @@ namespace DG.Tweening
         public static T SetAs<T>(this T t, TweenParams tweenParams) where T : Tween
         {
             t.loops = tweenParams.loops;
+            t.loopType = tweenParams.loopType;
             t.ease = tweenParams.ease;
             return t;
         }

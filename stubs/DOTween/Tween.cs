@@ -18,6 +18,13 @@ namespace DG.Tweening
         OutElastic
     }
 
+    /// <summary>Restart jumps back to the start each loop; Incremental goes on from where the last loop ended.</summary>
+    public enum LoopType
+    {
+        Restart,
+        Incremental
+    }
+
     public enum RotateMode
     {
         Fast
@@ -28,6 +35,8 @@ namespace DG.Tweening
         internal object target;
         internal float delay;
         internal int loops = 1;
+        internal LoopType loopType;
+        internal int loopIndex;
         internal Ease ease = Ease.OutQuad;
         internal bool isIndependentUpdate;
         internal TweenCallback onComplete;
@@ -71,6 +80,7 @@ namespace DG.Tweening
             }
             var duration = Duration;
             var done = loops >= 0 && elapsed >= duration * loops;
+            loopIndex = done || duration <= 0f ? Math.Max(loops - 1, 0) : (int)(elapsed / duration);
             Apply(done || duration <= 0f ? duration : elapsed % duration);
             if (onUpdate != null) onUpdate();
             if (!done) return;
@@ -110,7 +120,8 @@ namespace DG.Tweening
 
         protected override void Apply(float loopTime)
         {
-            _setter(_duration > 0f ? DOTween.Evaluate(ease, loopTime / _duration) : 1f);
+            var f = _duration > 0f ? DOTween.Evaluate(ease, loopTime / _duration) : 1f;
+            _setter(loopType == LoopType.Incremental ? f + loopIndex : f);
         }
     }
 
@@ -162,11 +173,13 @@ namespace DG.Tweening
     public class TweenParams
     {
         internal int loops = 1;
+        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
 
-        public TweenParams SetLoops(int loops)
+        public TweenParams SetLoops(int loops, LoopType loopType = LoopType.Restart)
         {
             this.loops = loops;
+            this.loopType = loopType;
             return this;
         }
 
