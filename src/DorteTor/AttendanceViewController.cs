@@ -162,6 +162,7 @@ namespace DorteTor
         {
           case AttendanceType.Basic:
             SetBasicPageWhetherToActivateButtons();
+            basicAttendanceDeSpawnPool();
             SetBasicAttendanceObjList();
             SetAttendanceTitleText(type);
             break;
