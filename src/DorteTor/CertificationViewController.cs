@@ -242,14 +242,16 @@ namespace DorteTor
             request.OnError((response) =>
             {
                 // Only 1101, 1105 and 1091 lead to further steps; 1103 and 1104 read the pause or
-                // block time and do nothing else with it.
+                // block time and show the default error message.
                 if (response.code == 1103)
                 {
                     string pause_time = response.pause_time;
+                    NetworkService.DefaultErrorHandler(response);
                 }
                 else if (response.code == 1104)
                 {
                     string block_time = response.block_time;
+                    NetworkService.DefaultErrorHandler(response);
                 }
                 else if (response.code == 1101)
                 {
