@@ -171,7 +171,7 @@ namespace DorteTor
 				if(BF_Singleton<BF_DataManager>.Instance.CheckAutoPlay())
 				{
 					// Same folding as GetAreaResult, applied to the raw values.
-					float diff = Mathf.Abs(insidePinValue - outsidePinValue);
+					float diff = Mathf.Repeat(Mathf.Abs(insidePinValue - outsidePinValue), 360f);
 					
 					if(180 < diff)
 					{
