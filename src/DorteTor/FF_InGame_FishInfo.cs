@@ -338,8 +338,8 @@ namespace DorteTor
                 strUnit = BF_Enum.eUnitType.m.ToString();
             else if (BF_DataManager.Instance.distanceUnitType == BF_Enum.eUnitType.ft)
             {
-                // After conversion the value is in display units, yet the thresholds below
-                // multiply the raw max; in meter mode both use the same units.
+                // After conversion the value is in display units; the thresholds below compare
+                // the raw distance with the raw max.
                 setFishDistanceValue = (int)BF_Util.ConvertUnit(setFishDistanceValue * 100, BF_Enum.eUnitType.yd);
                 strUnit = BF_Enum.eUnitType.yd.ToString();
             }
@@ -349,8 +349,8 @@ namespace DorteTor
 
             // Rates are percentages; for example, max 100 with warning 90 enlarges the panel from
             // 90 on.
-            var isFishEscapeWarningRelease = (maxDistanceValue * (warningDistanceRate / 100)) <= setFishDistanceValue;
-            var isFishEscapeCaution = (maxDistanceValue * (cautionDistanceRate / 100)) <= setFishDistanceValue;
+            var isFishEscapeWarningRelease = (maxDistanceValue * (warningDistanceRate / 100)) <= inGame.fish.nowDistance;
+            var isFishEscapeCaution = (maxDistanceValue * (cautionDistanceRate / 100)) <= inGame.fish.nowDistance;
 
             // Warning wins over caution, so warningDistanceRate should be the larger rate.
             if (isFishEscapeWarningRelease)
