@@ -97,7 +97,7 @@ namespace DorteTor
 					// Time Attack scores are milliseconds; 83456 shows as "1:23:456". Whole hours
 					// are dropped because only Minutes is read.
 					TimeSpan flowTime = TimeSpan.FromMilliseconds(recordValue);
-					rankScoreText = string.Format("{0}:{1:D2}:{2:D2}", flowTime.Minutes, flowTime.Seconds, flowTime.Milliseconds);
+					rankScoreText = string.Format("{0}:{1:D2}:{2:D3}", flowTime.Minutes, flowTime.Seconds, flowTime.Milliseconds);
 					break;
 				}
 			}
