@@ -320,12 +320,14 @@ namespace DorteTor
 
                     // Slots with no event index or no duration take part in the roll but produce
                     // no event when hit.
-                    if (randomProbability < probRange
-                        && 0 < fishEventTable.FishEventIndex[i]
-                        && 0.0f < fishEventTable.MaxTime[i])
+                    if (randomProbability < probRange)
                     {
-                        maxEventTime = BF_Util.RandomRange(fishEventTable.MinTime[i], fishEventTable.MaxTime[i]);
-                        SetFishEvent(fishEventTable.FishEventIndex[i], false);
+                        if (0 < fishEventTable.FishEventIndex[i]
+                            && 0.0f < fishEventTable.MaxTime[i])
+                        {
+                            maxEventTime = BF_Util.RandomRange(fishEventTable.MinTime[i], fishEventTable.MaxTime[i]);
+                            SetFishEvent(fishEventTable.FishEventIndex[i], false);
+                        }
                         break;
                     }
                 }
