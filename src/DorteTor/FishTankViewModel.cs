@@ -166,8 +166,8 @@ namespace DorteTor
 			var haveFish = GetHaveFishInfo(fish.idx);
 			haveFish.fishTankIndex = fish.aquarium_idx;
 
-			// Restarts growth from fish.created, unlike AddHaveFish, which uses start_time.
-			haveFish.startGrowthTime = BF_Util.GetDateTimeCheck(fish.created);
+			// Takes growth start from start_time, as AddHaveFish does.
+			haveFish.startGrowthTime = BF_Util.GetDateTimeCheck(fish.start_time);
 			haveFish.maxGrowthTime = BF_Util.GetDateTimeCheck(fish.max_time);
 		}
 
