@@ -235,10 +235,10 @@ namespace DorteTor
 			}
 			else
 			{
-				// Hours does not include days, so a time left of a day or more shows only the part
-				// beyond whole days.
+				// Whole days are folded into the hour count, so a time left of a day or more shows
+				// 24 hours or more.
 				var remainTime = fishInfo.maxGrowthTime - BF_Util.GetNowDateTime(true);
-				_remainTimeLabel.text = $"{remainTime.Hours}:{remainTime.Minutes:00}:{remainTime.Seconds:00}";
+				_remainTimeLabel.text = $"{(int)remainTime.TotalHours}:{remainTime.Minutes:00}:{remainTime.Seconds:00}";
 				_fishCoinInfoObject.SetActive(true);
 			}
 		}
