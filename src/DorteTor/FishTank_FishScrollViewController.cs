@@ -146,6 +146,8 @@ namespace DorteTor
         {
             // Clears the busy state in case an exit tween is cut off before its OnComplete runs.
             MessageBroker.Default.Publish(new BusyMessage(false));
+            _first.Move.DOKill();
+            _second.Move.DOKill();
             
             foreach (var fishTrans in _spawnedFishList)
             {

@@ -229,6 +229,12 @@ namespace DG.Tweening
         {
             return DOTween.Pause(target);
         }
+
+        /// <summary>Kills the tweens of this target; returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
     }
 
     public static class TweenSettingsExtensions

@@ -211,6 +211,20 @@ namespace DG.Tweening
             _tweens.Add(t);
         }
 
+        internal static int Kill(object target, bool complete)
+        {
+            var count = 0;
+            foreach (var t in _tweens.ToArray())
+            {
+                if (t.active && !t.nested && Equals(t.target, target))
+                {
+                    t.Kill(complete);
+                    count++;
+                }
+            }
+            return count;
+        }
+
         internal static int Pause(object target)
         {
             var count = 0;
