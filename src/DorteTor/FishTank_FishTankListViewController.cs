@@ -74,17 +74,17 @@ namespace DorteTor
             MessageBroker.Default.Receive<FishTankListUnit.BuyMessage>().Subscribe(msg =>
             {
                 BuyFishTank(msg.Index);
-            });
+            }).AddTo(this);
             MessageBroker.Default.Receive<FishTankListUnit.RepresentMessage>().Subscribe(msg =>
             {
                 SetRepresentFishTank(msg.Info);
-            });
+            }).AddTo(this);
             
             MessageBroker.Default.Receive<Popup_FishTankChange.ChangedMessage>().Subscribe(msg =>
             {
                 // Reloads the list after a tank change popup reports a change.
                 SetupFishTankListView();
-            });
+            }).AddTo(this);
         }
 
         public void Show()
