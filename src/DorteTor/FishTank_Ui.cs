@@ -39,44 +39,44 @@ namespace DorteTor
             _shareButton.onClick.AddListener(OnBtnShare);
             _buffDescOpenButton.onClick.AddListener(OnBtnBuffDesc);
             
-            // These subscriptions are never disposed, so they live as long as this object and fire
-            // even while the screen is hidden.
-            MessageBroker.Default.Receive<FishTankListUnit.EnterMessage>().Subscribe(msg =>
+            // These subscriptions are disposed with this object and ignored while the screen is
+            // hidden.
+            MessageBroker.Default.Receive<FishTankListUnit.EnterMessage>().Where(_ => IsVisible).Subscribe(msg =>
             {
                 EnterFishTank(msg.Index);
-            });
-            MessageBroker.Default.Receive<FishTankSlotListUnit.AddSlotMessage>().Subscribe(_ =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<FishTankSlotListUnit.AddSlotMessage>().Where(_ => IsVisible).Subscribe(_ =>
             {
                 AddFishSlot();
-            });
-            MessageBroker.Default.Receive<FishTankSlotListUnit.SelectMessage>().Subscribe(msg =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<FishTankSlotListUnit.SelectMessage>().Where(_ => IsVisible).Subscribe(msg =>
             {
                 OnBtnSelectFromUnit(msg.SlotIndex);
-            });
-            MessageBroker.Default.Receive<FishTankListUnit.AddSlotMessage>().Subscribe(msg =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<FishTankListUnit.AddSlotMessage>().Where(_ => IsVisible).Subscribe(msg =>
             {
                 AddSlotFromFishTankList(msg.Info);
-            });
-            MessageBroker.Default.Receive<FishTank_FishDetailViewController.SellFishMessage>().Subscribe(msg =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<FishTank_FishDetailViewController.SellFishMessage>().Where(_ => IsVisible).Subscribe(msg =>
             {
                 PopupSellFish(msg.SellType, msg.SaleProceedsList, msg.Amount);
-            });
-            MessageBroker.Default.Receive<RefreshFishListMessage>().Subscribe(_ =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<RefreshFishListMessage>().Where(_ => IsVisible).Subscribe(_ =>
             {
                 ChangeFishList();
-            });
-            MessageBroker.Default.Receive<SuccessSellMessage>().Subscribe(_ => 
+            }).AddTo(this);
+            MessageBroker.Default.Receive<SuccessSellMessage>().Where(_ => IsVisible).Subscribe(_ => 
             {
                 SuccessSellAllFish();
-            });
-            MessageBroker.Default.Receive<SuccessMoveMessage>().Subscribe(_ =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<SuccessMoveMessage>().Where(_ => IsVisible).Subscribe(_ =>
             {
                 SuccessMoveFish();
-            });
-            MessageBroker.Default.Receive<FishTank_FishListViewController.CloseMessage>().Subscribe(_ =>
+            }).AddTo(this);
+            MessageBroker.Default.Receive<FishTank_FishListViewController.CloseMessage>().Where(_ => IsVisible).Subscribe(_ =>
             {
                 ClosedFishList();
-            });
+            }).AddTo(this);
         }
 
         
