@@ -355,9 +355,8 @@ namespace DorteTor
 
 		public bool IsUseableGradeGroup(int gradeGroupId, int userGradeLevel)
 		{
-			// This matches groups with an Id at or above the given one; SingleOrDefault throws
-			// when more than one does.
-			var groupDesc = _gradeGroups.SingleOrDefault(x => gradeGroupId <= x.Id);
+			// This matches the group with the given Id.
+			var groupDesc = _gradeGroups.SingleOrDefault(x => gradeGroupId == x.Id);
 			return groupDesc.LimitGradeLevel <= userGradeLevel;
 		}
 
