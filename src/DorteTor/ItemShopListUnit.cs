@@ -261,6 +261,10 @@ namespace DorteTor
             iconFrame.gameObject.SetActive(false);
 
             teck.gameObject.SetActive(false);
+            soldOutObj.SetActive(false);
+            partnerLockedObj.SetActive(false);
+            textLimitCnt.text = string.Empty;
+            bgLimit.SetActive(false);
 
             _userGradeItem = gradeItem;
 
