@@ -134,13 +134,13 @@ namespace DorteTor
 
                 // Once the lower tier's level is reached, the cost shrinks linearly as the player
                 // nears the target level. For example, target Lv 20, lower Lv 10, player Lv 15 and
-                // cost 100 give 5/10*100 = 50. At Lv 20 and above it reaches 0 or goes negative.
+                // cost 100 give 5/10*100 = 50. At Lv 20 and above it stays at 0.
                 if (lastUnlockTierRecord.UnlockLv <= playerLevel)
                 {
                     float amount = (float) (_nextTierRecord.UnlockLv - playerLevel) /
                                    (_nextTierRecord.UnlockLv - lastUnlockTierRecord.UnlockLv) *
                                    _nextTierRecord.UnlockCostCount;
-                    _currencyAmountValue = Mathf.FloorToInt(amount);
+                    _currencyAmountValue = Mathf.Max(0, Mathf.FloorToInt(amount));
                 }
 
                 // Only the tier directly after the player's current tier can be bought; further
