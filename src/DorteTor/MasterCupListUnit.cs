@@ -127,6 +127,7 @@ namespace DorteTor
                     // The stale texture is cleared so the placeholder row shows a blank profile
                     // image.
                     playerTexture = null;
+                    _imageRequestId++;
                     SetPlayerImage();
                     ConturyImg.gameObject.SetActive(false);
 
@@ -268,6 +269,7 @@ namespace DorteTor
             // The old texture is cleared before loading, so a reused cell never shows the previous
             // user's picture. A null or empty URL just shows it blank.
             playerTexture = null;
+            _imageRequestId++;
             if (string.IsNullOrEmpty(_imageUrl))
             {
                 SetPlayerImage();
@@ -275,16 +277,24 @@ namespace DorteTor
             else
             {
                 // The download runs on this cell. If the cell is reused before it finishes, the
-                // finished texture is applied to whatever row the cell shows by then.
+                // finished texture is discarded.
                 StartCoroutine(GetTexture(_imageUrl));
             }
         }
 
         Texture2D playerTexture;
+        int _imageRequestId;
         IEnumerator GetTexture(string _url)
         {
+            int requestId = _imageRequestId;
             UnityWebRequest www = UnityWebRequestTexture.GetTexture(_url);
             yield return www.SendWebRequest();
+
+            if (requestId != _imageRequestId)
+            {
+                www.DisposeSafe();
+                yield break;
+            }
 
             // On a failed request, playerTexture stays null and the image is shown transparent.
             if (www.isNetworkError || www.isHttpError)
