@@ -107,11 +107,19 @@ namespace DorteTor
                 }
                 else//응답이 있을때
                 {
-                    var responseMsg = GetResponseMsg(response.DataAsText);
+                    ResponseContextBase responseInfo = null;
+                    try
+                    {
+                        var responseMsg = GetResponseMsg(response.DataAsText);
 
-                    ResponseContextBase responseInfo = (ResponseContextBase)JsonConvert.DeserializeObject(responseMsg, typeof(TR));
+                        responseInfo = (ResponseContextBase)JsonConvert.DeserializeObject(responseMsg, typeof(TR));
+                    }
+                    catch (Exception e)
+                    {
+                        BF_Log.Error(e.Message);
+                    }
 
-                    if (BF_PoolManager.Instance.bLoaded)
+                    if (responseInfo != null && BF_PoolManager.Instance.bLoaded)
                     {
                         if (responseInfo.code == (int)ProtocolResult.ForceLogoutRequired ||
                             responseInfo.code == (int)ProtocolResult.MaintenanceTimeError ||
@@ -123,7 +131,7 @@ namespace DorteTor
                         }
                     }
 
-                    if (IsInvalidResponse(request))
+                    if (responseInfo == null || IsInvalidResponse(request))
                     {
                         var wait = SetServerResult((int)ProtocolResult.ClientNetworkRequestFail);
                         yield return wait;
