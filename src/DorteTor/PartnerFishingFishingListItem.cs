@@ -296,16 +296,15 @@ namespace DorteTor
             // 아이템 소모
             InventoryViewModel inventoryViewModel	= GameIoc.InventoryViewModel;
             int instantCompleteAmount				= inventoryViewModel.GetItemCount(BF_Define.PARTNER_FISHING_INSTANT_COMPLETION_ITEM_INDEX);
-            // The ticket is deducted locally before the request is sent, and the error path
-            // returns without adding it back. Cost type 1 is the ticket and 0 is coral, matching
-            // what the Fighting UI shows.
+            // The ticket is deducted locally only after the request succeeds. Cost type 1 is the
+            // ticket and 0 is coral, matching what the Fighting UI shows.
             int costType							= (instantCompleteAmount > 0) ? 1 : 0;    // 1 : 랜텐, 0: 코랄
-            if( costType == 1 )
-                inventoryViewModel.DecreaseItem(BF_Define.PARTNER_FISHING_INSTANT_COMPLETION_ITEM_INDEX);
 
             // 요청 대기
             WaitForResponse wait = GameIoc.ViewModel.GetInstance<PartnerFishingViewModel>().RequestFishingImmediateComplete(_fightingDesc, costType);
             yield return wait;
+            if( costType == 1 && wait.IsError() == false )
+                inventoryViewModel.DecreaseItem(BF_Define.PARTNER_FISHING_INSTANT_COMPLETION_ITEM_INDEX);
 
             // 에러가 발생했다면 
             if (wait.IsError())
