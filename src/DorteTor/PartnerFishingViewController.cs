@@ -86,21 +86,20 @@ namespace DorteTor
       });
       _uiBind.AllCasting.onClick.AddListener(OnClickAllCasting);
 
-      // These subscriptions have no disposal here, so they last as long as the message broker
-      // does.
-      MessageBroker.Default.Receive<ChangeStageMessage>().Subscribe(ChangeStage);
-      MessageBroker.Default.Receive<FinishFishingMessage>().Subscribe(DeleteFishing);
+      // These subscriptions are tied to this component, so they end when the popup is destroyed.
+      MessageBroker.Default.Receive<ChangeStageMessage>().Subscribe(ChangeStage).AddTo(this);
+      MessageBroker.Default.Receive<FinishFishingMessage>().Subscribe(DeleteFishing).AddTo(this);
 
       // Each casting adds a new empty Casting row, so there is always one free slot for the next
       // cast.
       MessageBroker.Default.Receive<CastingMessage>().Subscribe(_ =>
       {
         MakeTempFishingListItem();
-      });
+      }).AddTo(this);
       MessageBroker.Default.Receive<RefreshMessage>().Subscribe(_ =>
       {
         UpdateInformation();
-      });
+      }).AddTo(this);
       
       _partnerFishingVm = GameIoc.ViewModel.GetInstance<PartnerFishingViewModel>();      
     }
