@@ -94,9 +94,11 @@ namespace DorteTor
 
             DisposableManager.Add(this, MessageBroker.Default.Receive<Partner3DObjectViewController.ChangePartnerMessage>().Subscribe(_ =>
             {
-                // Unlike the first fill, this uses the nickname as is with no fallback to the
-                // default name.
-                _partnerNameText.text = _partnerVm.GetPartnerName();
+                // Like the first fill, an empty nickname falls back to the localized default name.
+                var changedName = _partnerVm.GetPartnerName();
+                _partnerNameText.text = string.IsNullOrEmpty(changedName)
+                    ? BF_Localization.Instance.GetText(string.Format("PartnerName_{0}", _partnerVm.GetSelectedPartner().PartnerIndex), eTextCategory.Partner)
+                    : changedName;
             }));
         }
 
