@@ -68,12 +68,12 @@ namespace DorteTor
             _partnerInvenDispose = _partnerVm.InventoryNewIcon.Subscribe(value =>
             {
                 _invenNewMark.SetActive(value);
-            });
+            }).AddTo(this);
 
             _partnerChangeDispose = _partnerVm.PartnerChangeNewIcon.Subscribe(value =>
             {
                 _changeNewMark.SetActive(value);
-            });
+            }).AddTo(this);
 
             // The checks run after subscribing so that their results reach the marks on this Show.
             _partnerVm.CheckNewItemInBag();
