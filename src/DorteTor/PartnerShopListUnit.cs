@@ -50,6 +50,7 @@ namespace DorteTor
 			iconFrame.texture = BF_App.Instance.GetTextureIcon(BF_Enum.eIconType.ItemRarity_Frame, _partnerItemRecord.Rarity);
 			icon.spriteName = ResourceHelper.ItemSpriteName((int)_partnerItemRecord.ItemType, _partnerItemRecord.Index);
 
+			textName.text = _partnerItemRecord.GetName();
 			textAddExp.text = string.Format("{0}", _partnerItemRecord.GetExp);
 
 			_shopProductPrice.SetPrice(_shopRecord);
