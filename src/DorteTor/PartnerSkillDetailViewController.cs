@@ -312,9 +312,8 @@ namespace DorteTor
 				// 강화가 끝날 때 최대로 레벨 텍스트, 소비아이템 컴포넌트 끄기
 				_explainBind.MaxLevelTextObj.SetActive(hasNextLevel == false);				
 				
-				// The cost is read from Item, while the amount shown uses NextItem, so both must
-				// carry the same cost for the button to match the label.
-				var isEnoughConsume = GameIoc.PlayerViewModel.CompareConsumeItemCount(_selectedSkillDesc.Item.CostType, _selectedSkillDesc.Item.CostAmount);
+				// The cost is read from NextItem, the same cost the label shows.
+				var isEnoughConsume = hasNextLevel && GameIoc.PlayerViewModel.CompareConsumeItemCount(_selectedSkillDesc.NextItem.CostType, _selectedSkillDesc.NextItem.CostAmount);
 
 				
 				_explainBind.ConsumeObject.SetActive(hasNextLevel);

@@ -1507,8 +1507,8 @@ namespace DorteTor
 
             bool isMaterialsEnough = _skillDescs[_selectedPartner.PartnerIndex].Active.Materials
                                     .All(x => GetCurrentNumnberOfMaterials(x.ItemIndex, x.ItemType) >= x.NeedAmount && x.NeedAmount != 0);
-            bool isCurrencyEnough = GameIoc.PlayerViewModel.CompareConsumeItemCount(_skillDescs[_selectedPartner.PartnerIndex].Active.Item.CostType,
-                _skillDescs[_selectedPartner.PartnerIndex].Active.Item.CostAmount);
+            bool isCurrencyEnough = GameIoc.PlayerViewModel.CompareConsumeItemCount(_skillDescs[_selectedPartner.PartnerIndex].Active.NextItem.CostType,
+                _skillDescs[_selectedPartner.PartnerIndex].Active.NextItem.CostAmount);
 
             if (isMaterialsEnough && isCurrencyEnough) return true;
             return false;
@@ -1535,8 +1535,8 @@ namespace DorteTor
             {
                 bool isMaterialsEnough = _skillDescs[_selectedPartner.PartnerIndex].Auto.Materials
                                         .All(x => GetCurrentNumnberOfMaterials(x.ItemIndex, x.ItemType) >= x.NeedAmount && x.NeedAmount != 0);
-                bool isCurrencyEnough = GameIoc.PlayerViewModel.CompareConsumeItemCount(_skillDescs[_selectedPartner.PartnerIndex].Auto.Item.CostType,
-                    _skillDescs[_selectedPartner.PartnerIndex].Auto.Item.CostAmount);
+                bool isCurrencyEnough = GameIoc.PlayerViewModel.CompareConsumeItemCount(_skillDescs[_selectedPartner.PartnerIndex].Auto.NextItem.CostType,
+                    _skillDescs[_selectedPartner.PartnerIndex].Auto.NextItem.CostAmount);
 
                 if (isMaterialsEnough && isCurrencyEnough) return true;
             }
