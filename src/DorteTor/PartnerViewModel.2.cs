@@ -168,10 +168,10 @@ namespace DorteTor
             var restexp = _selectedPartner.Exp - statusInfo.TotalExp;
             if (maxlevel == _selectedPartner.Level)
             {
-                // At max level, progress that has filled the span sets 1.0f instead of a floor
-                // percentage.
+                // At max level, progress that has filled the span sets a full 100 instead of a
+                // floor percentage.
                 if (restexp >= statusInfo.Exp)
-                    _selectedPartnerExp.Value = 1.0f;
+                    _selectedPartnerExp.Value = 100F;
                 else
                     _selectedPartnerExp.Value = Mathf.Floor((float)restexp / statusInfo.Exp * 100F);
             }
@@ -978,7 +978,7 @@ namespace DorteTor
             // Puts the selected partner first and the rest in ascending PartnerIndex order.
             Array.Sort(result, (a, b) =>
             {
-                if (a.Selected) return -1;
+                if (a.Selected != b.Selected) return a.Selected ? -1 : 1;
                 else if (a.PartnerIndex > b.PartnerIndex) return 1;
                 else if (a.PartnerIndex < b.PartnerIndex) return -1;
                 else return 0;
