@@ -45,6 +45,7 @@ namespace DorteTor
         private PartnerItemSlotDesc[] _partnerDescArray;
         private List<IDisposable> _giftAmountDisposables = new List<IDisposable>();
         private bool _isCorutineActive;
+        private bool _isGiftRequesting;
         private IEnumerator coTotalstats;
         private int _currentTotalStats;
 
@@ -92,6 +93,7 @@ namespace DorteTor
             PartnerAniResist();
 
             _currentTotalStats = 0;
+            _isGiftRequesting = false;
             _giveGiftBtn.interactable = false;
             _partnerVm = GameIoc.ViewModel.GetInstance<PartnerViewModel>();
             _scrollContent.anchoredPosition = _defaultContent;
@@ -228,8 +230,10 @@ namespace DorteTor
         public void ButtonGiveGift()
         {
             // This guard matches the button's interactable rule, so a zero total sends no request.
-            if (_currentTotalStats > 0)
+            if (_currentTotalStats > 0 && !_isGiftRequesting)
             {
+                _isGiftRequesting = true;
+                _giveGiftBtn.interactable = false;
                 StartCoroutine(ResultGiftPartner());
             }
         }
@@ -241,6 +245,7 @@ namespace DorteTor
             int preLevel = _partnerVm.SelectedPartnerLevel.Value;
             WaitForResponse waitFor = _partnerVm.RequestGiveToGift(_partnerDescArray);
             yield return waitFor;
+            _isGiftRequesting = false;
             if (waitFor.IsSuccess())
             {
                 // After success Init rebuilds the list from the updated inventory and resets the
@@ -260,6 +265,10 @@ namespace DorteTor
                 BF_Sound.Instance.PlayEffect(effectSound);
                 int curLevel = _partnerVm.SelectedPartnerLevel.Value;
                 CheckPartnerLevelUp(curLevel, preLevel);
+            }
+            else
+            {
+                _giveGiftBtn.interactable = _currentTotalStats > 0;
             }
         }
 
