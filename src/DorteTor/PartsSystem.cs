@@ -15,6 +15,7 @@ namespace DorteTor
         {
             public tb_Parts Record;
             public GameObject Instance;
+            public List<GameObject> Copies = new List<GameObject>();
         }
         public PartsSystem() {}
 
@@ -44,13 +45,15 @@ namespace DorteTor
             }
             var obj = BF_PoolManager.Instance.SpawnParts(category, record.Name, true);
             GameObject newObj = null;
+            var copies = new List<GameObject>();
 
             var renderers = obj.GetComponentsInChildren<SkinnedMeshRenderer>();
             // Each renderer is copied under the parent and remapped by bone name, so the parent
-            // must contain every bone name the part uses. With several renderers, only the last
-            // copy is tracked.
+            // must contain every bone name the part uses. With several renderers, every copy is
+            // tracked and the last one is returned.
             foreach (var renderer in renderers) {
                 newObj = BaseFrame.Shortcuts.Instantiate(renderer.gameObject, parent);
+                copies.Add(newObj);
                 var newRenderer = newObj.GetComponent<SkinnedMeshRenderer>();
                 var newBones = new Transform[renderer.bones.Length];
                 for (int x = 0; x < renderer.bones.Length; ++x) {
@@ -68,7 +71,7 @@ namespace DorteTor
 
             DeleteParts((BF_Enum.ePartsType)record.Type);
 
-            _partsDict.SetOrAdd(type, new PartsDesc(){ Record = record, Instance = newObj});
+            _partsDict.SetOrAdd(type, new PartsDesc(){ Record = record, Instance = newObj, Copies = copies});
 
             return newObj;
         }
@@ -79,6 +82,7 @@ namespace DorteTor
                 var partsDesc = _partsDict[partsType];
                 // Copies made with Instantiate are destroyed rather than despawned.
                 GameObject.Destroy(partsDesc.Instance);
+                partsDesc.Copies.ForEach(x => GameObject.Destroy(x));
                 partsDesc.Record = null;
                 partsDesc.Instance = null;
                 _partsDict.Remove(partsType);
@@ -88,6 +92,7 @@ namespace DorteTor
         public void DeleteAllParts()
         {
             _partsDict.Values.ForEach(x => GameObject.Destroy(x.Instance));
+            _partsDict.Values.ForEach(x => x.Copies.ForEach(c => GameObject.Destroy(c)));
             _partsDict.Clear();
         }
 
