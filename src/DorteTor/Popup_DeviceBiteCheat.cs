@@ -39,6 +39,7 @@ namespace DorteTor
         
         private tb_FishEx[] _fishes;
         private tb_FishEx _selectedFishRecord;
+        private tb_FishEx _pendingFishRecord;
         private int _selectedFishSize;
         private int _selectedStageIndex;
         
@@ -84,6 +85,8 @@ namespace DorteTor
 
         private tb_ItemEx _selectedItem;
         private tb_PartnerItemEx _selectedPartnerItem;
+        private tb_ItemEx _pendingItem;
+        private tb_PartnerItemEx _pendingPartnerItem;
 
         [Header("아이템 강화")] 
         [SerializeField] private Text _itemEnhanceIdLabel;
@@ -101,6 +104,7 @@ namespace DorteTor
         private ItemInfo[] _enhanceItems;
 
         private ItemInfo _selectedEnhanceItem;
+        private ItemInfo _pendingEnhanceItem;
 
         public struct BiteCheatMessage
         {
@@ -148,8 +152,10 @@ namespace DorteTor
 
         private void OnClickFishIdListSelect()
         {
-            // _selectedFishRecord is set only by the SelectedMessage subscription in
-            // SetupBiteCategory; it stays null until a list row has published a selection.
+            // _pendingFishRecord is set only by the SelectedMessage subscription in
+            // SetupBiteCategory; _selectedFishRecord takes it here, so it stays null until a list
+            // row has published a selection.
+            _selectedFishRecord = _pendingFishRecord;
             if (_selectedFishRecord == null)
             {
                 _biteFishIdLabel.text = "선택한 물고기가 없다.";
@@ -227,7 +233,7 @@ namespace DorteTor
                 .TakeUntilDisable(this)
                 .Subscribe(msg =>
                 {
-                    _selectedFishRecord = msg.FishRecord;
+                    _pendingFishRecord = msg.FishRecord;
                 });
             
             _biteCategoryObject.SetActive(true);
@@ -274,15 +280,15 @@ namespace DorteTor
                 .TakeUntilDisable(this)
                 .Subscribe(msg =>
                 {
-                    _selectedItem = msg.ItemRecord;
-                    _selectedPartnerItem = msg.PartnerItemExRecord;
+                    _pendingItem = msg.ItemRecord;
+                    _pendingPartnerItem = msg.PartnerItemExRecord;
                 });
             
             MessageBroker.Default.Receive<CheatEnhanceItemListUnit.SelectedMessage>()
                 .TakeUntilDisable(this)
                 .Subscribe(msg =>
                 {
-                    _selectedEnhanceItem = msg.Item;
+                    _pendingEnhanceItem = msg.Item;
                 });
             
             _playerCategoryObject.SetActive(true);
@@ -308,6 +314,7 @@ namespace DorteTor
             _playerToggle.isOn = true;
 
             _selectedEnhanceItem = null;
+            _pendingEnhanceItem = null;
             // Level 1 is the lowest choosable upgrade level. The maximum is set per item when an
             // item is picked.
             _itemEnhanceLvSlider.minValue = 1.0f;
@@ -386,6 +393,8 @@ namespace DorteTor
         
         private void OnClickItemIdListSelect()
         {
+            _selectedItem = _pendingItem;
+            _selectedPartnerItem = _pendingPartnerItem;
             if (_selectedItem == null && _selectedPartnerItem == null)
             {
                 _itemIdLabel.text = "선택한 아이템이 없다.";
@@ -466,6 +475,7 @@ namespace DorteTor
         
         private void OnClickItemEnhanceListSelect()
         {
+            _selectedEnhanceItem = _pendingEnhanceItem;
             if (_selectedEnhanceItem == null)
             {
                 _itemEnhanceIdLabel.text = "선택한 아이템이 없다.";
@@ -504,7 +514,7 @@ namespace DorteTor
         {
             // The level is read back from the label that the slider handler writes, so the label
             // text must stay a plain number.
-            if (!int.TryParse(_itemEnhanceLvLabel.text, out var itemEnhanceLv))
+            if (_selectedEnhanceItem == null || !int.TryParse(_itemEnhanceLvLabel.text, out var itemEnhanceLv))
             {
                 return;
             }
