@@ -68,7 +68,7 @@ namespace DorteTor
       Labels["Text_ItemDurability1"].text = string.Format("{0}/{0}", itemInfo.maxDurability);
       // Price is the lost durability times the per-point price from the item table. For example,
       // durability 40 of 100 at 5 per point costs (100-40)*5 = 300. A full item costs 0.
-      price = (item.Durability - itemInfo.durability) * item.DurabilityRepair;
+      price = (itemInfo.maxDurability - itemInfo.durability) * item.DurabilityRepair;
       Labels["Text_Price"].text = price.ToString();
     }
 
