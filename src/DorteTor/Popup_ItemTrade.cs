@@ -285,7 +285,7 @@ namespace DorteTor {
 
                                 // Stackable partner items report their count from the first pair;
                                 // non-stackable ones count one per owned pair. With none owned,
-                                // item_Count keeps its earlier value.
+                                // item_Count is 0.
                                 if(0 < havePartnersitem.Length)
                                 {
                                     if(1 < tempPartnerItem.ItemStack)
@@ -293,6 +293,8 @@ namespace DorteTor {
                                     else
                                         item_Count = havePartnersitem.Length;
                                 }
+                                else
+                                    item_Count = 0;
                             }
                             break;
 
