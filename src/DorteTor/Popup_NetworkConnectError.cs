@@ -93,6 +93,7 @@ namespace DorteTor
         
         public void BtnCancel()
         {
+            SetActive(false);
             strTextOk = string.Empty;
         }
 
