@@ -24,8 +24,8 @@ namespace DorteTor
         }
 
         /// <summary>
-        /// In auto play the popup closes itself after a global delay. The stored callback is never
-        /// invoked by Pop here.
+        /// In auto play the popup closes itself after a global delay. The stored callback is
+        /// invoked once when the popup closes.
         /// </summary>
         public void Open(Action _didOk = null)
         {
@@ -51,6 +51,9 @@ namespace DorteTor
         {
             BF_Singleton<BF_Sound>.Instance.PlayUiButtonSound();
             FlowNavigationHelper.Pop(this);
+            Action didOk = m_didOk;
+            m_didOk = null;
+            if (didOk != null) didOk();
         }
 
     }
