@@ -44,6 +44,8 @@ public class RankingListItem : MonoBehaviour
 
     private Texture2D playerTexture;
 
+    private int _imageRequestId = 0;
+
     public void ScrollCellIndex(int index)
     {
       // Cells are reused, so the badges and both backgrounds are turned off first and only this
@@ -111,6 +113,7 @@ public class RankingListItem : MonoBehaviour
 					// Clears the texture before hiding the image, so a reused cell does not show
 					// the previous player's avatar.
 					playerTexture = null;
+					_imageRequestId++;
 					SetPlayerImage();
           ConturyImg.gameObject.SetActive(false);
           LevelText.text = string.Empty;
@@ -226,6 +229,7 @@ public class RankingListItem : MonoBehaviour
     private void SetPlayerImage(string _imageUrl)
     {
 			playerTexture = null;
+			_imageRequestId++;
 			if (string.IsNullOrEmpty(_imageUrl))
 			{
 				SetPlayerImage();
@@ -238,9 +242,16 @@ public class RankingListItem : MonoBehaviour
 
 		private IEnumerator GetTexture(string _url)
 		{
+			int requestId = _imageRequestId;
 			UnityEngine.Networking.UnityWebRequest www = UnityEngine.Networking.UnityWebRequestTexture.GetTexture(_url);
 
 			yield return www.SendWebRequest();
+
+			if (requestId != _imageRequestId)
+			{
+				www.DisposeSafe();
+				yield break;
+			}
 
 			if (www.isNetworkError || www.isHttpError)
 			{
