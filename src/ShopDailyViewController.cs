@@ -91,9 +91,8 @@ public class ShopDailyViewController : ViewController
 				purchaseBtn1.interactable = true;
 				string inappId = tb_ProductList.Manager.GetItemByIndex(15168).InappId;
 				// SingleOrDefault returns null when the store has no product with this id, which
-				// makes the LocalizedPrice read throw; it also throws if two store products share
-				// the id.
-				purchaseText1.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId).LocalizedPrice;
+				// leaves the price empty; it throws if two store products share the id.
+				purchaseText1.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId)?.LocalizedPrice;
 			}
 			if (productInfo.Find((DSProductInfo x) => tb_DailySupplies.Manager.GetItemByIndex(x.daily_supply_idx).ProductId == 15169) != null)
 			{
@@ -104,7 +103,7 @@ public class ShopDailyViewController : ViewController
 			{
 				purchaseBtn2.interactable = true;
 				string inappId = tb_ProductList.Manager.GetItemByIndex(15169).InappId;
-				purchaseText2.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId).LocalizedPrice;
+				purchaseText2.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId)?.LocalizedPrice;
 			}
 			// The code after this point runs only for an empty list, where both packages are
 			// unowned.
@@ -112,10 +111,10 @@ public class ShopDailyViewController : ViewController
 		}
 		purchaseBtn1.interactable = true;
 		string inappId2 = tb_ProductList.Manager.GetItemByIndex(15168).InappId;
-		purchaseText1.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId2).LocalizedPrice;
+		purchaseText1.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId2)?.LocalizedPrice;
 		purchaseBtn2.interactable = true;
 		string inappId3 = tb_ProductList.Manager.GetItemByIndex(15169).InappId;
-		purchaseText2.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId3).LocalizedPrice;
+		purchaseText2.text = MonoBehaviourSingleton<PlatformService>.Instance.Iap.Products.SingleOrDefault((ProductDesc x) => x.Id == inappId3)?.LocalizedPrice;
 	}
 
 	private void SetLocalTextAndCation()
