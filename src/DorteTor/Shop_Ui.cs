@@ -82,7 +82,7 @@ namespace DorteTor
 			base.Show(parameters);
 			SetUiTitle();
 
-			nowShopType = parameters.GetValueOrDefault<ShopType>("shop_type", ShopType.None);
+			nowShopType = parameters.GetValueOrDefault<ShopType>("shop_type", ShopType.Item);
 			nowListType = parameters.GetValueOrDefault<int>("tab_type", 0);
 			m_didOk = parameters.GetValueOrDefault<Action>("did_ok");
 
