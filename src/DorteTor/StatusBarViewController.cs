@@ -5,6 +5,7 @@ using DG.Tweening;
 using BaseFrame;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using DorteTor.Service;
 
 using UniRx;
@@ -62,6 +63,13 @@ namespace DorteTor
 		int _previousCoral;
 		int _previousCoin;
 		int _previousPearl;
+
+		readonly Dictionary<Text, Coroutine> _numberCoroutines = new Dictionary<Text, Coroutine>();
+
+		private void OnDestroy()
+		{
+			_disposableHookCharge.DisposeSafe();
+		}
 
 		private void Start()
 		{
@@ -176,7 +184,10 @@ namespace DorteTor
 				return;
             }
 
-			StartCoroutine(CoAnimatingNumber(target, previousAmount, amount - previousAmount));
+			Coroutine running;
+			if (_numberCoroutines.TryGetValue(target, out running) && running != null)
+				StopCoroutine(running);
+			_numberCoroutines[target] = StartCoroutine(CoAnimatingNumber(target, previousAmount, amount - previousAmount));
 
 			// The previous value updates at once, so a later change animates from the new target
 			// even if an earlier animation is still running.
