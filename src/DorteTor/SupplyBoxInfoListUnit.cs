@@ -40,13 +40,14 @@ namespace DorteTor
 
 		public void Awake()
 		{
-			// The subscription is never disposed, so it lives as long as the message broker keeps
-			// the delegate, including while the unit sits in a pool.
+			// The subscription is tied to this unit's lifetime, so it stays active while the unit
+			// sits in a pool and ends when the unit is destroyed.
 			MessageBroker.Default.Receive<RateToggleMessage>()
 				.Subscribe(msg =>
 				{
 					SetRateToggleActive(msg);
-				});
+				})
+				.AddTo(this);
 		}
 
 		public void OnSpawned()
