@@ -208,6 +208,9 @@ namespace DorteTor
 				}
 				else
 				{
+					string title = BF_Localization.Instance.GetTextCommon("Common_Notify");
+					string message = BF_Localization.Instance.GetProtocolResult(res.code);
+					BF_UiManager.Instance.popupNetworkConnectError.Open(ePopupType.ButtonType1, message, title, CheckClientInitService);
 				}
 			});
 		}
