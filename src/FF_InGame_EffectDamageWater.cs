@@ -40,8 +40,8 @@ public class FF_InGame_EffectDamageWater : MonoBehaviour
             effect = normal;
         }
 
-        // The effect is placed at the raw fish position, not at effectPos.
-        effect.transform.position = _fishPos;
+        // The effect is placed at the converted canvas position, effectPos.
+        effect.transform.position = effectPos;
         // The string must match the method name exactly, or Invoke silently does nothing.
         Invoke("RemoveDamage", 1f);
     }
