@@ -20,15 +20,18 @@ public class IUserData
 
     protected readonly IntReactiveProperty _playerLevel = new IntReactiveProperty(1);
     /// <summary>
-    /// Each get creates a new read-only wrapper, so repeated reads do not share one instance.
+    /// The read-only wrapper is created on first get, and repeated reads share that one instance.
     /// </summary>
-    public ReadOnlyReactiveProperty<int> PlayerLevel { get { return _playerLevel.ToReadOnlyReactiveProperty(); } }
+    private ReadOnlyReactiveProperty<int> _playerLevelView;
+    public ReadOnlyReactiveProperty<int> PlayerLevel { get { return _playerLevelView ?? (_playerLevelView = _playerLevel.ToReadOnlyReactiveProperty()); } }
 
     protected readonly IntReactiveProperty _playerExp = new IntReactiveProperty(0);
-    public ReadOnlyReactiveProperty<int> PlayerExp { get { return _playerExp.ToReadOnlyReactiveProperty(); } }
+    private ReadOnlyReactiveProperty<int> _playerExpView;
+    public ReadOnlyReactiveProperty<int> PlayerExp { get { return _playerExpView ?? (_playerExpView = _playerExp.ToReadOnlyReactiveProperty()); } }
 
     protected readonly IntReactiveProperty _playerMaxExp = new IntReactiveProperty(0);
-    public ReadOnlyReactiveProperty<int> PlayerMaxExp { get { return _playerMaxExp.ToReadOnlyReactiveProperty(); } }
+    private ReadOnlyReactiveProperty<int> _playerMaxExpView;
+    public ReadOnlyReactiveProperty<int> PlayerMaxExp { get { return _playerMaxExpView ?? (_playerMaxExpView = _playerMaxExp.ToReadOnlyReactiveProperty()); } }
 
     public string partnerName = "partner";
 
