@@ -60,7 +60,7 @@ public class InGameMasterCupRankingListUnit : MonoBehaviour
                     // Score is milliseconds shown as minutes:seconds:milliseconds; hours are
                     // dropped, e.g. 83456 ms gives 01:23:456.
                     var ts = System.TimeSpan.FromMilliseconds(_record.score);
-                    strRecord = string.Format("{0:D2}:{1:D2}:{2:D2}", ts.Minutes, ts.Seconds, ts.Milliseconds);
+                    strRecord = string.Format("{0:D2}:{1:D2}:{2:D3}", ts.Minutes, ts.Seconds, ts.Milliseconds);
                     break;
             }
 
