@@ -106,6 +106,7 @@ public class MailItemScrollItemViewController : MonoBehaviour
         // Whole seconds left until expiry, worked out once here and then counted down by
         // FixedUpdate; a mail already past expiry gives zero or less.
         remainTime = (int)(expire - nowTime).TotalSeconds;
+        _receiveButton.interactable = true;
         SetExpireTime();
 
         // 아이템 받기 액션 등록
@@ -123,8 +124,8 @@ public class MailItemScrollItemViewController : MonoBehaviour
         string strHourMin = BF_Localization.Instance.GetText("MailBox_Time_HourMin", eTextCategory.MailBox);
         string strDayHour = BF_Localization.Instance.GetText("MailBox_Time_DayHour", eTextCategory.MailBox);
 
-        // From here on the receive button stays disabled, since nothing in this class turns it
-        // back on.
+        // From here on the receive button stays disabled until SetMailDataInfo binds another
+        // mail.
         if (remainTime <= 0)
         {
             _receiveButton.interactable = false;
