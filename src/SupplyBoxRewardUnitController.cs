@@ -30,8 +30,9 @@ public class SupplyBoxRewardUnitController : MonoBehaviour
         // click.
         _imgOpenBtn.onClick.RemoveAllListeners();
         _imgOpenBtn.onClick.AddListener(ButtonShowImg);
-        // The info button's listeners are not cleared here, so each SetInfo call on the same
-        // instance adds another ButtonShowItemInfo handler.
+        // The info button's listeners are cleared the same way, so a reused cell keeps a single
+        // ButtonShowItemInfo handler.
+        _imgItemInfoBtn.onClick.RemoveAllListeners();
         _imgItemInfoBtn.onClick.AddListener (ButtonShowItemInfo);
         
         arrayIndex = rewardArrayIndex;
