@@ -13,6 +13,9 @@ public class WaterSplashOnCamera : MonoBehaviour
 
     GameObject panelGameObject;
     MeshRenderer splashRenderer;
+    RenderTexture splashRenderTexture;
+    Mesh splashMesh;
+    Material splashMaterial;
     float splashTimer = 0;
     float waitTimer = 0;
     bool isActive = false;
@@ -55,6 +58,23 @@ public class WaterSplashOnCamera : MonoBehaviour
 
         if (panelGameObject != null)
             DestroyImmediate(panelGameObject);
+
+        if (splashRenderTexture != null)
+        {
+            splashRenderTexture.Release();
+            Destroy(splashRenderTexture);
+            splashRenderTexture = null;
+        }
+        if (splashMesh != null)
+        {
+            Destroy(splashMesh);
+            splashMesh = null;
+        }
+        if (splashMaterial != null)
+        {
+            Destroy(splashMaterial);
+            splashMaterial = null;
+        }
     }
 
     public void OnCreateSplash()
@@ -88,8 +108,10 @@ public class WaterSplashOnCamera : MonoBehaviour
         originRenderTexture.filterMode = FilterMode.Bilinear;
         originRenderTexture.anisoLevel = 0;
         reallyCamera.targetTexture = originRenderTexture;
+        splashRenderTexture = originRenderTexture;
 
         Mesh newMesh = CreateMesh();
+        splashMesh = newMesh;
 
         panelGameObject = new GameObject(panelGameObjectName, typeof(MeshRenderer), typeof(MeshFilter));
 
@@ -113,6 +135,7 @@ public class WaterSplashOnCamera : MonoBehaviour
             splashRenderer.material.shader = Shader.Find(pathSplashShader);
             splashRenderer.material.SetTexture("_MainTex", originRenderTexture);
             splashRenderer.material.SetTexture("_Water", splashTexture);
+            splashMaterial = splashRenderer.material;
         }
     }
 

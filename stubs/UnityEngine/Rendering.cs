@@ -65,6 +65,8 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; this.depth = depth; }
 		public int depth { get; set; }
 		public bool useMipMap { get; set; }
+		/// <summary>Frees the texture's GPU memory; no GPU here.</summary>
+		public void Release() { }
 	}
 
 	public sealed class Sprite : Object
