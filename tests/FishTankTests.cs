@@ -55,6 +55,16 @@ public class FishTankTests
 		Assert.Contains("_remainTimeLabel \"MAX\"", screen);
 	}
 
+	// Fish 101 is full grown in 2099: its time left counts whole days in the hours.
+	[Fact]
+	public void AGrowingFishShowsAllItsTimeLeft()
+	{
+		Open();
+		string screen = GameSession.Tap(Ui + "/FishList/Content/slot0/Fish/_selectButton");
+		int hours = (int)(Model.GetHaveFishInfo(101).maxGrowthTime - BF_Util.GetNowDateTime(true)).TotalHours;
+		Assert.Contains("_remainTimeLabel \"" + hours + ":", screen);
+	}
+
 	[Fact]
 	public void LockingAFishBlocksSellingIt()
 	{
