@@ -73,6 +73,14 @@ public class FishingTests
 		GameSession.SeesNow("place_text \"Quiet Lake\"");
 	}
 
+	// Past tier 2's unlock level (5) the unlock's cost has shrunk to nothing.
+	[Fact]
+	public void TierUnlockPastItsLevelCostsNothing()
+	{
+		var map = GameSession.OpenMap(state => state["player"]["level"] = 7);
+		Assert.Equal("0", map.transform.Find("Scroll/Content/slotMap_2/_tierLocked").GetComponentsInChildren<Text>().First(t => t.name == "_currencyAmount").text);
+	}
+
 	[Fact]
 	public void CastBiteFightAndLandWithTheMenuAndPause()
 	{
