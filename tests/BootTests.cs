@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Linq;
+using System.Text.Json.Nodes;
 using BaseFrame;
 using DorteTor;
 using Xunit;
@@ -67,5 +68,20 @@ public class BootTests
 		Assert.Contains("/gameRun", GameSession.Server.Routes);
 		Assert.DoesNotContain("/user/at/reg", GameSession.Server.Routes);
 		Assert.Equal("Skipper", BF_DataManager.Instance.playerData.nickName);
+	}
+
+	[Fact]
+	public void AFailedClientInitOffersARetry()
+	{
+		GameSession.BootToLobby("Skipper");
+
+		// The next start asks for the client setup only after the more-games page; the server is busy once.
+		GameSession.Start(GameSession.DataFolder, () => GameSession.Find<MoreButton>() != null);
+		GameSession.ServerState["routes"]["/ci"] = new JsonObject { ["code"] = 1003 };
+		GameSession.Tap(GameSession.PathOf(GameSession.Find<MoreButton>()));
+		GameSession.Sees("The server is busy. Please try again.");
+		GameSession.ServerState["routes"].AsObject().Remove("/ci");
+		GameSession.Tap("popupNetworkConnectError/btnOk");
+		GameSession.WaitForLobby();
 	}
 }
