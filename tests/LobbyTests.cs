@@ -166,4 +166,17 @@ public class LobbyTests
 		GameSession.Tap(room + "/_partnerShareBtn");
 		Assert.True(File.Exists(Path.Combine(Application.temporaryCachePath, "ffSharedImg.png")));
 	}
+
+	[Fact]
+	public void TheCoinLabelEndsOnTheLatestAmount()
+	{
+		Boot(true);
+		GameSession.Tap(GameSession.Wait<AttendanceViewController>(), "_pageCloseBtn");
+		// A large gain counts up over a second; a small change arrives before it ends.
+		GameIoc.PlayerViewModel.SetCoin(11000);
+		GameSession.RunUntil(() => false, 0.3f);
+		GameIoc.PlayerViewModel.SetCoin(10990);
+		GameSession.RunUntil(() => false, 2f);
+		GameSession.SeesNow("_coinLabel \"10990\"");
+	}
 }
