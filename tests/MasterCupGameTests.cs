@@ -39,4 +39,16 @@ public class MasterCupGameTests
 		GameSession.SeesNow("Text_ResultValue1 \"2\"");
 		GameSession.SeesNow("Text_ResultName2 \"Damage\"");
 	}
+
+	[Fact]
+	public void TheRunningCupCountsTheWholeDaysLeftIntoItsHours()
+	{
+		GameSession.BootPastTheStory();
+		GameSession.Tap(GameSession.Lobby + "/MasterCupMenuObj/_masterButton");
+		GameSession.Wait<MasterCupViewController>();
+		// The stand-in's cup runs until 2099, far more than a day's 24 hours from now.
+		var left = new System.Text.RegularExpressions.Regex("RemainTime \"(\\d+)h");
+		Assert.True(GameSession.RunUntil(() => left.IsMatch(GameSession.Show()), 10f), GameSession.Show());
+		Assert.True(int.Parse(left.Match(GameSession.Show()).Groups[1].Value) > 24, GameSession.Show());
+	}
 }
