@@ -51,4 +51,14 @@ public class MasterCupGameTests
 		Assert.True(GameSession.RunUntil(() => left.IsMatch(GameSession.Show()), 10f), GameSession.Show());
 		Assert.True(int.Parse(left.Match(GameSession.Show()).Groups[1].Value) > 24, GameSession.Show());
 	}
+
+	[Fact]
+	public void ASinglePreparingCupIsSelected()
+	{
+		GameSession.BootPastTheStory(state => state["routes"]["/mastercup"]["mastercup_schedules"][0]["status"] = (int)MasterCupStatus.PREPARING);
+		GameSession.Tap(GameSession.Lobby + "/MasterCupMenuObj/_masterButton");
+		GameSession.Wait<MasterCupViewController>();
+		GameSession.Sees("RemainTime \"Coming soon\"");
+		GameSession.SeesNow("MasterCupName \"Damage Cup\"");
+	}
 }
