@@ -93,6 +93,20 @@ public class PartnerTests
 	}
 
 	[Fact]
+	public void APartnerFilledAtTheTopLevelShowsAFullGauge()
+	{
+		// Hana's top level is 3 (300 experience from 300): 600 fills it.
+		GameSession.BootPastTheStory(state =>
+		{
+			state["routes"]["/partner/partnerinfoAll"]["partner_status"][0]["level"] = 3;
+			state["routes"]["/partner/partnerinfoAll"]["partner_status"][0]["exp"] = 600;
+		});
+		GameSession.Tap(GameSession.Lobby + "/PartnerMenuObj/_partnerButton");
+		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
+		GameSession.SeesNow("_partnerExpText \"100.0%\"");
+	}
+
+	[Fact]
 	public void StatusListsThePartnerAbilities()
 	{
 		string room = GameSession.OpenPartnerRoom();
