@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using DorteTor;
 using DorteTor.Data;
 using UnityEngine;
@@ -16,10 +17,10 @@ public class PartnerTests
 		return grid.GetComponentsInChildren<PartnerFishingFishingListItem>().Single(x => x.GetState() == state);
 	}
 
-	static PartnerFishingFishingListItem OpenFishing()
+	static PartnerFishingFishingListItem OpenFishing(System.Action<JsonObject> prepare = null)
 	{
 		// A tier-2 player: stage 2 (Deep Sea) is a tier-2 stage.
-		GameSession.BootPastTheStory(state => state["player"]["tier"] = 2);
+		GameSession.BootPastTheStory(state => { state["player"]["tier"] = 2; prepare?.Invoke(state); });
 		GameSession.Tap(GameSession.Lobby + "/PartnerMenuObj/_partnerFishingButton");
 		GameSession.Wait<PartnerFishingViewController>();
 		return FishingItem(PartnerFishingFightingState.Null);
@@ -104,6 +105,20 @@ public class PartnerTests
 		GameSession.Tap(GameSession.Lobby + "/PartnerMenuObj/_partnerButton");
 		Assert.True(GameSession.RunUntil(() => GameSession.Find<PartnerViewController>()?.IsVisible == true, 10f), GameSession.Show());
 		GameSession.SeesNow("_partnerExpText \"100.0%\"");
+	}
+
+	[Fact]
+	public void ARefusedImmediateCompletionKeepsTheTicket()
+	{
+		OpenFishing(state => ((JsonArray)state["items"]).Add(JsonNode.Parse("{\"idx\": 9, \"item_type\": 10, \"item_idx\": 110001, \"is_equip\": false, \"reinforce\": 0, \"durability\": 0, \"count\": 1, \"tier\": 1}")));
+		GameSession.ServerState["routes"]["/partner/fishingend"] = new JsonObject { ["code"] = (int)ProtocolResultCode.ErrNotPartnerFishingEnd };
+		var stage2 = GameSession.Find<PartnerFishingViewController>().GetComponentsInChildren<PartnerFishingStageListItem>().Single(x => x.StageRecord.Index == 2);
+		GameSession.Press(stage2, "Select");
+		var item = FishingItem(PartnerFishingFightingState.Fighting);
+		GameSession.Press(item, "Fighting/ImmediateComplete");
+		GameSession.Answered("/partner/fishingend");
+		Assert.Equal(PartnerFishingFightingState.Fighting, item.GetState());
+		Assert.Equal(1, GameIoc.InventoryViewModel.GetItemCount(BaseFrame.BF_Define.PARTNER_FISHING_INSTANT_COMPLETION_ITEM_INDEX));
 	}
 
 	[Fact]
