@@ -253,7 +253,7 @@ public class PartnerCheerInfoViewController : BaseFrame.ViewController
 
         // Finds the index of the last positive ability so only that line skips the newline; e.g.
         // abilities [0, 5, 0, 3] give lastOrder 3.
-        var lastOrder = cheerTbl.Ability.Select((v, i) => new ec<int, float>(i, v))
+        var lastOrder = cheerTbl.Ability.Select((v, i) => new IndexedValue<int, float>(i, v))
             .Where(x => x.Value > 0)
             .Select(x => x.Index)
             .LastOrDefault();

@@ -672,7 +672,7 @@ namespace DorteTor
 					// 5, 0, 3] give 3, and the result is "A +5\nB +3". If none is above zero,
 					// LastOrDefault returns 0, which the loop never reaches because it starts at
 					// 1.
-					var first = skillDetail.Abilities.Select((v, i) => new ec<int, float>(i, v)).Where(x => x.Value > 0)
+					var first = skillDetail.Abilities.Select((v, i) => new IndexedValue<int, float>(i, v)).Where(x => x.Value > 0)
 						.Select(x => x.Index).LastOrDefault();
 
 					// The loop starts at 1, so index 0 of Abilities is never shown; indexes are
@@ -751,7 +751,7 @@ namespace DorteTor
 				{
 					StringBuilder builder = new StringBuilder();
 
-					var first = skillDetail.Abilities.Select((v, i) => new ec<int, float>(i, v)).Where(x => x.Value > 0)
+					var first = skillDetail.Abilities.Select((v, i) => new IndexedValue<int, float>(i, v)).Where(x => x.Value > 0)
 						.Select(x => x.Index).LastOrDefault();
 
 					for (int i = 1; i < skillDetail.Abilities.Length; i++)
@@ -835,7 +835,7 @@ namespace DorteTor
 				StringBuilder abilities = new StringBuilder();
 				// Same last-index rule as in SkillAbilitiesToString, so only the final shown line
 				// has no newline.
-				var first = partnerBuffDesc.Abilities.Select((v, i) => new ec<int, float>(i, v)).Where(x => x.Value > 0)
+				var first = partnerBuffDesc.Abilities.Select((v, i) => new IndexedValue<int, float>(i, v)).Where(x => x.Value > 0)
 					.Select(x => x.Index).LastOrDefault();
 
 				for (int i = 1; i < partnerBuffDesc.Abilities.Length; i++)
@@ -885,7 +885,7 @@ namespace DorteTor
 			else
 			{	
 				StringBuilder abilities = new StringBuilder();
-				var first = partnerBuffDesc.Abilities.Select((v, i) => new ec<int, float>(i, v)).Where(x => x.Value > 0)
+				var first = partnerBuffDesc.Abilities.Select((v, i) => new IndexedValue<int, float>(i, v)).Where(x => x.Value > 0)
 					.Select(x => x.Index).LastOrDefault();
 
 				for (int i = 1; i < partnerBuffDesc.Abilities.Length; i++)

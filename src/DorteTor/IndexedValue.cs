@@ -3,12 +3,12 @@ namespace DorteTor
     /// <summary>
     /// 순번(Index)과 값(Value) 한 쌍.
     /// </summary>
-    public struct ec<TKey, TValue>
+    public struct IndexedValue<TKey, TValue>
     {
         public readonly TKey Index;
         public readonly TValue Value;
 
-        public ec(TKey index, TValue value)
+        public IndexedValue(TKey index, TValue value)
         {
             Index = index;
             Value = value;
