@@ -58,16 +58,16 @@ namespace DorteTor
 
 		public void UpdateFishTank(Aquarium _aquarium)
 		{
-			var fughTank = _fishTankList.Find(x => x.index == _aquarium.aquarium_idx);
-			if (fughTank != null)
+			var fishTank = _fishTankList.Find(x => x.index == _aquarium.aquarium_idx);
+			if (fishTank != null)
 			{
-				fughTank.isOpen = true;
-				fughTank.slotExtendCount = _aquarium.extend;
-				fughTank.maxSlotCount = _aquarium.slot_count;
-				fughTank.nowFishCount = _aquarium.cur_count;
+				fishTank.isOpen = true;
+				fishTank.slotExtendCount = _aquarium.extend;
+				fishTank.maxSlotCount = _aquarium.slot_count;
+				fishTank.nowFishCount = _aquarium.cur_count;
 				// The server's selected flag is copied on its own, without clearing other tanks,
 				// so more than one tank can end up featured if the server reports that.
-				fughTank.isRepresent = _aquarium.selected;
+				fishTank.isRepresent = _aquarium.selected;
 			}
 			// Buff totals are recomputed on every update, so they always reflect the tanks open at
 			// that moment.
@@ -193,16 +193,16 @@ namespace DorteTor
 		}
 		public void SetOpenFishTank(int _fishTankIndex)
 		{
-			var fughTank = _fishTankList.Find(x => x.index == _fishTankIndex);
-			if (fughTank != null)
+			var fishTank = _fishTankList.Find(x => x.index == _fishTankIndex);
+			if (fishTank != null)
 			{
-				fughTank.isOpen = true;
+				fishTank.isOpen = true;
 			}
 		}
 		public FishTankInfo GetFishTankInfo(int _fishTankIndex)
 		{
-			var fughTank = _fishTankList.Find(x => x.index == _fishTankIndex);
-			return fughTank;
+			var fishTank = _fishTankList.Find(x => x.index == _fishTankIndex);
+			return fishTank;
 		}
 		public void AddFishTankSlot(FishTankInfo _fishTankInfo)
 		{
@@ -269,8 +269,8 @@ namespace DorteTor
 		public bool CheckExistEmptyFishTank()
 		{
 			bool result = true;
-			FishTankInfo emptyFughTank = GetEmptyFishTank();
-			if (emptyFughTank == null)
+			FishTankInfo emptyFishTank = GetEmptyFishTank();
+			if (emptyFishTank == null)
 			{
 				result = false;
 			}
@@ -281,9 +281,9 @@ namespace DorteTor
 			bool result = false;
 			// Counts fish by tank index, so the result depends on the local fish list being up to
 			// date.
-			int fishCountForFughTank = GetFishCountForFishTank(_fishTankInfo.index);
-			int fughTankSlotCount = GetFishTankSlotCount(_fishTankInfo);
-			result = fishCountForFughTank < fughTankSlotCount;
+			int fishCountForFishTank = GetFishCountForFishTank(_fishTankInfo.index);
+			int fishTankSlotCount = GetFishTankSlotCount(_fishTankInfo);
+			result = fishCountForFishTank < fishTankSlotCount;
 			return result;
 		}
 		public void SetFishTankUnSelectedSlotAllFish(int _fishTankIndex)

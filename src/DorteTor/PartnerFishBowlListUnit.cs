@@ -91,21 +91,21 @@ namespace DorteTor
             {
                 // PointNormalize can exceed 1; the whole part counts the rewards ready to claim
                 // and the remainder fills the gauge. Example: 2.3 gives x2 and 30.0%.
-                int _dick = 0;
+                int rewardCount = 0;
                 // Strictly greater than 1, so exactly 1.0 stays as a full gauge with x0, while
                 // SetBtnCondition still treats it as claimable.
                 while (value > 1)
                 {
-                    _dick++;
+                    rewardCount++;
                     value -= 1;
                 }
                 _fishBowlBind.PercentGauge.fillAmount = value;
                 _fishBowlBind.Percent.text = string.Format("{0:f1}%", value * 100);
-                _fishBowlBind.RewardCnt.text = string.Format("x{0}", _dick);
+                _fishBowlBind.RewardCnt.text = string.Format("x{0}", rewardCount);
 
                 // The gift icon is fully opaque when at least one reward is counted and faded to
                 // alpha 100/255 otherwise.
-                if (_dick >= 1)
+                if (rewardCount >= 1)
                 {
                     _fishBowlBind.BowlGiftIcon.GetComponent<Image>().color = new Color(0, 168/255f, 1f, 1);
                 }

@@ -97,23 +97,23 @@ namespace DorteTor
 		{
 			BF_Sound.Instance.PlayUiButtonSound();
 			// Shop tab index for each currency. Any other item type opens tab 0.
-			int tik = 0;
+			int tabType = 0;
 			switch (_itemType)
 			{
 				case eConsumeItem.Pearl:
-					tik = 4;
+					tabType = (int)eCurrencyShopListType.Pearl;
 					break;
 
 				case eConsumeItem.Hook:
-					tik = 5;
+					tabType = (int)eCurrencyShopListType.Hook;
 					break;
 
 				case eConsumeItem.Coin:
-					tik = 3;
+					tabType = (int)eCurrencyShopListType.Coin;
 					break;
 
 				case eConsumeItem.Coral:
-					tik = 2;
+					tabType = (int)eCurrencyShopListType.Coral;
 					break;
 			}
 
@@ -124,12 +124,12 @@ namespace DorteTor
 			{
 				var param = FlowNavigationHelper.SpawnParam();
 				param["shop_type"] = ShopType.Currency;
-				param["tab_type"] = tik;
+				param["tab_type"] = tabType;
 				StartCoroutine(RequestShopInfo(param));
 			}
 			else
 			{
-				pageViewController.SetShopTypeFromTopInfo(ShopType.Currency, tik);
+				pageViewController.SetShopTypeFromTopInfo(ShopType.Currency, tabType);
 			}
 		}
 
