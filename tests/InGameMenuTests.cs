@@ -7,7 +7,7 @@ using Xunit;
 // The cast-ready screen's side buttons (radar, equipment, missions, fish tank, partner, pause, menu):
 // a player past the story on the second stage, as in FishingTests.
 [Collection("EngineHost")]
-public class InGame2Tests
+public class InGameMenuTests
 {
 	static void ToCastReady()
 	{
