@@ -426,7 +426,7 @@ namespace BaseFrame
 				   null != BF_Singleton_MonoBehaviour<BF_UiManager>.Instance.topInfo)
 				{
 					//백그라운드시간 
-					FlowCompareServerTime += (long)((TimeSpan)(BF_Time.GetNowDateTime() - suspendTime)).TotalSeconds;
+					FlowCompareServerTime += (long)(BF_Time.GetNowDateTime() - suspendTime).TotalSeconds;
 				}
 
 				if (scene.name == eScene.Lobby.ToString() || scene.name == eScene.FishTank.ToString())

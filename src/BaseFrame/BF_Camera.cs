@@ -303,7 +303,7 @@ namespace BaseFrame
             // not, the property writes below fail.
             TransitionMotor Motor = cameraController.GetMotor<TransitionMotor>("SmouthMover");
             Motor.StartMotorIndex = cameraController._ActiveMotorIndex;
-            Motor.EndMotorIndex = (int)_index;
+            Motor.EndMotorIndex = _index;
             Motor.TransitionTime = _transSpeed;
             if (_smouth)
             {

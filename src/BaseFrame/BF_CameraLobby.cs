@@ -266,7 +266,7 @@ namespace BaseFrame
 
             TransitionMotor Motor = cameraController.GetMotor<TransitionMotor>("SmouthMover");
             Motor.StartMotorIndex = cameraController._ActiveMotorIndex;
-            Motor.EndMotorIndex = (int)_index;
+            Motor.EndMotorIndex = _index;
             Motor.TransitionTime = _transSpeed;
             if (_smouth)
             {

@@ -790,7 +790,7 @@ namespace BaseFrame
                 markTrans[index].SetParent(markParent);
                 markTrans[index].localScale = Vector3.one;
                 markTrans[index].GetComponent<InGame_Result_Mark>().Init(info);
-                markTrans[index].localPosition = new Vector3(0f, (float)(index * markGapY), 0f);
+                markTrans[index].localPosition = new Vector3(0f, index * markGapY, 0f);
                 ++index;
                 yield return new WaitForSeconds(markGapTime);
             }
@@ -804,7 +804,7 @@ namespace BaseFrame
                 markTrans[index].SetParent(markParent);
                 markTrans[index].localScale = Vector3.one;
                 markTrans[index].GetComponent<InGame_Result_Mark>().Init(info);
-                markTrans[index].localPosition = new Vector3(0f, (float)(index * markGapY), 0f);
+                markTrans[index].localPosition = new Vector3(0f, index * markGapY, 0f);
                 ++index;
                 yield return new WaitForSeconds(markGapTime);
             }
@@ -818,7 +818,7 @@ namespace BaseFrame
                 markTrans[index].SetParent(markParent);
                 markTrans[index].localScale = Vector3.one;
                 markTrans[index].GetComponent<InGame_Result_Mark>().Init(info);
-                markTrans[index].localPosition = new Vector3(0f, (float)(index * markGapY), 0f);
+                markTrans[index].localPosition = new Vector3(0f, index * markGapY, 0f);
                 ++index;
                 yield return new WaitForSeconds(markGapTime);
             }
@@ -832,7 +832,7 @@ namespace BaseFrame
                 markTrans[index].SetParent(markParent);
                 markTrans[index].localScale = Vector3.one;
                 markTrans[index].GetComponent<InGame_Result_Mark>().Init(info);
-                markTrans[index].localPosition = new Vector3(0f, (float)(index * markGapY), 0f);
+                markTrans[index].localPosition = new Vector3(0f, index * markGapY, 0f);
                 ++index;
                 yield return new WaitForSeconds(markGapTime);
             }
@@ -846,7 +846,7 @@ namespace BaseFrame
                 markTrans[index].SetParent(markParent);
                 markTrans[index].localScale = Vector3.one;
                 markTrans[index].GetComponent<InGame_Result_Mark>().Init(info);
-                markTrans[index].localPosition = new Vector3(0f, (float)(index * markGapY), 0f);
+                markTrans[index].localPosition = new Vector3(0f, index * markGapY, 0f);
             }
         }
 

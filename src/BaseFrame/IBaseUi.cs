@@ -252,7 +252,7 @@ namespace BaseFrame
         }
         public static GameObject CreateChild(GameObject parent, GameObject prefab)
         {
-            GameObject go = Instantiate(prefab) as GameObject;
+            GameObject go = Instantiate(prefab);
             return AddChild(parent, go);
         }
         /// <summary>

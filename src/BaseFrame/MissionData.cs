@@ -220,7 +220,7 @@ namespace BaseFrame
         /// </summary>
         private void SetMissionListSortType(MissionDataInfo _missionDataInfo)
         {
-            switch((eMissionStatus)_missionDataInfo.missionStatus)
+            switch(_missionDataInfo.missionStatus)
             {
                 case eMissionStatus.Wait :
                     _missionDataInfo.missionListSortType = eMissionListSortType.Wait;

@@ -124,14 +124,14 @@ namespace BaseFrame
             }
 
             //이미지 처리 전용
-            _iconItem.spriteName = DorteTor.ResourceHelper.ItemSpriteName((int)itemInfo.itemType, itemInfo.itemIndex);
+            _iconItem.spriteName = DorteTor.ResourceHelper.ItemSpriteName(itemInfo.itemType, itemInfo.itemIndex);
 
             //Tier 표시
             Labels["Text_Tier"].gameObject.SetActive((0 < tbItemEx.TierMatch));
             Labels["Text_Tier"].text = string.Format("T{0}", tbItemEx.TierMatch);
 
             //아이템 이름
-            Labels["Text_ItemName"].text = DorteTor.Data.TableExtension.GetName((DorteTor.Data.tb_Item)tbItemEx);
+            Labels["Text_ItemName"].text = DorteTor.Data.TableExtension.GetName(tbItemEx);
 
             //초기 가격 초기화
             price = 0;
@@ -139,7 +139,7 @@ namespace BaseFrame
             if (true == ItemData.IsCapsuleItem(itemInfo.itemType))
             {
                 //이 경우에는 가격을 새로 갱신
-                price = (int)((float)itemInfo.durability / (float)tbItemEx.Durability * (float)tbItemEx.SalesCost);
+                price = (int)((float)itemInfo.durability / (float)tbItemEx.Durability * tbItemEx.SalesCost);
 
                 //수량 표기하는 오브젝트 숨김 처리
                 _stackCntObj.SetActive(false);
@@ -147,7 +147,7 @@ namespace BaseFrame
                 //판매 가격 표시
                 Labels["Text_SellInfo"].gameObject.SetActive(true);
             }
-            else if (true == BF_Singleton<BF_DataManager>.Instance.itemData.IsStackItem((int)itemInfo.itemType))
+            else if (true == BF_Singleton<BF_DataManager>.Instance.itemData.IsStackItem(itemInfo.itemType))
             {
                 // sellItemCount is always 1 here because Show resets it first, so the opening
                 // price equals one unit's SalesCost.

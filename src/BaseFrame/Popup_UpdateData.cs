@@ -60,7 +60,7 @@ namespace BaseFrame
         public void SetUpdateBarMaxCount(int _max, float _totalUpdateDataByteSize)
         {
             nowUpdateCount = 0;
-            maxUpdateCount = (float)_max;
+            maxUpdateCount = _max;
             // Bytes are divided by 1000, not 1024. For example, 2,500,000 bytes shows as 2500.0KB.
             totalUpdateDataKbyteSize = (_totalUpdateDataByteSize) / 1000.0f;
         }
@@ -69,7 +69,7 @@ namespace BaseFrame
         {
             nowUpdateCount++;
             txtBarProgressInfo.text = string.Format("({0}KB / {1}KB)", string.Format("{0:f1}", totalUpdateDataKbyteSize * bar.fillAmount), string.Format("{0:f1}", totalUpdateDataKbyteSize));
-            bar.fillAmount = (float)nowUpdateCount / (float)maxUpdateCount;
+            bar.fillAmount = nowUpdateCount / maxUpdateCount;
             // After the last expected step the popup hides itself and hands control to the loading
             // stepper, so Open must have set the stepper by then.
             if (maxUpdateCount <= nowUpdateCount)

@@ -37,7 +37,7 @@ namespace BaseFrame
         public void SetUpdateBarMaxCount(int _max, float _totalUpdateDataByteSize)
         {
             nowUpdateCount = 0;
-            maxUpdateCount = (float)_max;
+            maxUpdateCount = _max;
             totalUpdateDataKbyteSize = (_totalUpdateDataByteSize) / 1000.0f;
         }
 
@@ -46,7 +46,7 @@ namespace BaseFrame
             nowUpdateCount++;
             // For example, after 3 of 12 files the slider shows 0.25; a slider clamps this to its
             // own range.
-            sliderBar.value = (float)nowUpdateCount / (float)maxUpdateCount;
+            sliderBar.value = nowUpdateCount / maxUpdateCount;
             // When the count reaches the maximum, the bar hides itself and the stepper begins
             // loading.
             if (maxUpdateCount <= nowUpdateCount)
