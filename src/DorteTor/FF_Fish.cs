@@ -184,14 +184,14 @@ namespace DorteTor
                     transform.SetParent(fishParent);
 
                     // 거리
-                    nowDistance = (float)inGame.rod.lure.castingDistance;
+                    nowDistance = inGame.rod.lure.castingDistance;
 
                     fishMouthObj = GetFishMouthObj();
 
                     tbFish = BF_Singleton<BF_DataManager>.Instance.fishData.GetTbFish();
 
                     // 물고기 체력 (HP)
-                    float totalFishHp = (float)tbFish.Ability[5];
+                    float totalFishHp = tbFish.Ability[5];
                     // A retry keeps the HP the fish had when it escaped, and a fish that reached 0
                     // is revived with the RETRY_FISH_HP_VALUE fraction of max HP.
                     nowHp = inGame.retryCount == 0 ? totalFishHp : BF_Singleton<BF_DataManager>.Instance.fishData.remainFishHp;
@@ -276,7 +276,7 @@ namespace DorteTor
                     maxDistance = inGame.GetTotalPlayerAbility(eAbilityType.LineLength);
 
                     DorteTor.Data.tb_FishEx predatorFishClone = BF_Singleton<BF_DataManager>.Instance.fishData.GetPredatorFish();
-                    nowHp = (float)predatorFishClone.Ability[5];
+                    nowHp = predatorFishClone.Ability[5];
                     maxHp = nowHp;
 
                     isWhale = predatorFishClone.IsWhale();

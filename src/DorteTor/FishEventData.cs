@@ -110,7 +110,7 @@ namespace DorteTor
                     normalEventConditionActiveHistory.Add(_tbFish.ConditionEventGroup[i], false);
 
                     var _tbFishEventCondition   = TableData.Instance.GetFishEventCondition(_tbFish.ConditionEventGroup[i]);
-                    dicTbFishEventCondition.Add(_tbFish.ConditionEventGroup[i], (tb_FishEventCondition)_tbFishEventCondition);
+                    dicTbFishEventCondition.Add(_tbFish.ConditionEventGroup[i], _tbFishEventCondition);
                 }
             }
 
@@ -377,7 +377,7 @@ namespace DorteTor
 
             for (int i = 0; i < tbFishEvent.AbilityType_Normalized.Length; i++)
             {
-                if ((BF_Enum.eFishAbilityType)tbFishEvent.AbilityType_Normalized[i] != BF_Enum.eFishAbilityType.None)
+                if (tbFishEvent.AbilityType_Normalized[i] != BF_Enum.eFishAbilityType.None)
                 {
                     if (!dicFishEventAbility.ContainsKey(tbFishEvent.AbilityType_Normalized[i]))
                         dicFishEventAbility.Add(tbFishEvent.AbilityType_Normalized[i], tbFishEvent.AbilityValue_Normalized[i]);
@@ -394,7 +394,7 @@ namespace DorteTor
                         {
                             for (int i = 0; i < tbFishEvent.AbilityType_Normalized.Length; i++)
                             {
-                                if ((BF_Enum.eFishAbilityType)tbFishEvent.AbilityType_Normalized[i] != BF_Enum.eFishAbilityType.None)
+                                if (tbFishEvent.AbilityType_Normalized[i] != BF_Enum.eFishAbilityType.None)
                                 {
                                     dicFishEventAngryAbility.Add(tbFishEvent.AbilityType_Normalized[i], tbFishEvent.AbilityValue_Normalized[i]);
                                 }

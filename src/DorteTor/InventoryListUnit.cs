@@ -133,7 +133,7 @@ namespace DorteTor
 
                     // Repairable items show current/max. Other items with durability show the
                     // remaining count as "xN", and items without it show nothing.
-                    if (true == ItemData.IsRepairableItem((int)itemInfo.itemType, itemInfo.itemIndex))
+                    if (true == ItemData.IsRepairableItem(itemInfo.itemType, itemInfo.itemIndex))
                     {
                         textDurability.text = string.Format("{0}/{1}", itemInfo.durability, itemInfo.maxDurability);
                     }
@@ -148,7 +148,7 @@ namespace DorteTor
                         textDurability.text = string.Empty;
                     }
 
-                    icon.spriteName = ResourceHelper.ItemSpriteName((int)tbItem.ItemType, tbItem.Index);
+                    icon.spriteName = ResourceHelper.ItemSpriteName(tbItem.ItemType, tbItem.Index);
 
                     //=================================
                     // new 마크 설정
@@ -218,7 +218,7 @@ namespace DorteTor
 
 
                     textStackMaterial.text = string.Format("{0}", itemInfo.haveCount);
-                    iconMaterial.spriteName = ResourceHelper.ItemSpriteName((int)tbItem.ItemType, tbItem.Index);
+                    iconMaterial.spriteName = ResourceHelper.ItemSpriteName(tbItem.ItemType, tbItem.Index);
 
                     //=================================
                     // new 마크 설정

@@ -231,7 +231,7 @@ namespace DorteTor
                 ItemInfo _data = itemList[i];
                 // The slot index is itemType - 1, so equip item types must be in the range 1 to 8
                 // to fit _equipIcons.
-                _equipIcons[(int)_data.itemType - 1].spriteName = ResourceHelper.ItemSpriteName(_data.itemType, _data.itemIndex);
+                _equipIcons[_data.itemType - 1].spriteName = ResourceHelper.ItemSpriteName(_data.itemType, _data.itemIndex);
 
                 string txtColor = string.Empty;
                 // Durability color index: 0 remaining uses [2], 1 to 3 uses [1], more uses [0];

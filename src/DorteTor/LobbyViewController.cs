@@ -489,7 +489,7 @@ namespace DorteTor
 		void CheckMasterCup()
 		{
 			var contentsunlock = TableData.Instance.GetContentsunlockRaw().ToList().Find(x => x.Value.ContentsCode == 4).Value;
-			int myValue = (int)BaseFrame.BF_DataManager.Instance.playerData.PlayerLevel.Value;
+			int myValue = BaseFrame.BF_DataManager.Instance.playerData.PlayerLevel.Value;
 			bool isUnlcok = (myValue < contentsunlock.ContentsUnlockCondCount) ? false : true;
 
 			bool isCupOpen = GameIoc.MasterCupViewModel.GetMasterCupListDesc().Any(x => x.Status == MasterCupStatus.IN_PROGRESS);
@@ -500,7 +500,7 @@ namespace DorteTor
 		IEnumerator RequestMasterCupAllInfo()
 		{
 			var contentsunlock = TableData.Instance.GetContentsunlockRaw().ToList().Find(x => x.Value.ContentsCode == 4).Value;
-			int myValue = (int)BaseFrame.BF_DataManager.Instance.playerData.PlayerLevel.Value;
+			int myValue = BaseFrame.BF_DataManager.Instance.playerData.PlayerLevel.Value;
 			bool isUnlcok = (myValue < contentsunlock.ContentsUnlockCondCount) ? false : true;
 			if (isUnlcok == false) {
 				_masterEffectObj.SetActive(false);
@@ -916,7 +916,7 @@ namespace DorteTor
 					if (MoreManager.Instance.isMoreViewOk())
 					{
 						GameObject obleLixCanvas = GameObject.Find("Canvas (System-Overlay)");
-						GameObject _goMore = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/0_Pool/UI/MoreSceneUI"));
+						GameObject _goMore = GameObject.Instantiate(Resources.Load<GameObject>("Prefabs/0_Pool/UI/MoreSceneUI"));
 						_goMore.transform.SetParentLocalReset(obleLixCanvas.transform);
 						_goMore.transform.GetComponent<RectTransform>().sizeDelta = UnityEngine.Vector2.zero;
                         _goMore.SetActive(true);

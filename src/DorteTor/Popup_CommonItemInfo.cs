@@ -245,7 +245,7 @@ namespace DorteTor
             {
                 // Wearable companion gear gets an ability panel as well. Other companion gear
                 // shows only the info panel.
-                switch ((Data.PartnerItemType)tbPartnerItem.ItemType)
+                switch (tbPartnerItem.ItemType)
                 {
                     case Data.PartnerItemType.Clothes:
                     case Data.PartnerItemType.AccHead:

@@ -161,7 +161,7 @@ namespace DorteTor
 
                     // months holds whole days of the span. For example, 2 days 5 hours 30 minutes
                     // gives 2 and 5, which fill the day/hour format.
-                    int months = (int)time.Days;
+                    int months = time.Days;
                     int hours = time.Hours; // 시간
 
                     // With less than a full day left, minutes replace days. For example, 0 days 3

@@ -359,7 +359,7 @@ namespace DorteTor
                 filteredItemList = shopRecordList.Where(x => x.ItemType == category + 1);
             }
 
-            _itemProductList.AddRange(filteredItemList.Select(x => new Tuple<tb_Shop, tb_Item>(x, (tb_Item)TableData.Instance.GetItem(x.ItemIndex))));
+            _itemProductList.AddRange(filteredItemList.Select(x => new Tuple<tb_Shop, tb_Item>(x, TableData.Instance.GetItem(x.ItemIndex))));
 
             return _itemProductList.Count;
         }
@@ -370,7 +370,7 @@ namespace DorteTor
 
             var shopRecordList = tb_Shop.Objects.Where(x => x.ShopType == Data.ShopType.Package);
             // Package products ignore the category and list every package shop record.
-            _packageItemProductList.AddRange(shopRecordList.Select(x => new Tuple<tb_Shop, tb_Item>(x, (tb_Item)TableData.Instance.GetItem(x.ItemIndex))));
+            _packageItemProductList.AddRange(shopRecordList.Select(x => new Tuple<tb_Shop, tb_Item>(x, TableData.Instance.GetItem(x.ItemIndex))));
 
             return _packageItemProductList.Count;
         }

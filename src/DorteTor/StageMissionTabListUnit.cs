@@ -49,7 +49,7 @@ namespace DorteTor
 		{
 			// The tab is selected when the parent's current stage index equals this stage;
 			// buttons[0] is shown when unselected and buttons[1] when selected.
-			isSelected = (missionStageObj.nowTabStageIndex == (int)tbStage.Index);
+			isSelected = (missionStageObj.nowTabStageIndex == tbStage.Index);
 			buttons[0].gameObject.SetActive(!isSelected);
 			buttons[1].gameObject.SetActive(isSelected);
 
@@ -63,7 +63,7 @@ namespace DorteTor
 		public bool ExistRewardMission()
 		{
 			bool isReward = false;
-			List<MissionDataInfo> listMissionDataInfo = BF_Singleton<BF_DataManager>.Instance.missionData.GetMissionDataInfolistForStage((int)tbStage.Index);
+			List<MissionDataInfo> listMissionDataInfo = BF_Singleton<BF_DataManager>.Instance.missionData.GetMissionDataInfolistForStage(tbStage.Index);
 			for (int i = 0; i < listMissionDataInfo.Count; i++)
 			{
 				if (listMissionDataInfo[i].missionStatus == eMissionStatus.Reward)

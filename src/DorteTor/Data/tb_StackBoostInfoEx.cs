@@ -12,7 +12,7 @@ namespace DorteTor.Data
         public override void PostProcess(string[] rawData)
         {
             //float 퍼센트 계산
-            DamageRatio_Normalized = (float)DamageRatio / 100.0f;
+            DamageRatio_Normalized = DamageRatio / 100.0f;
         }
     }
 }
