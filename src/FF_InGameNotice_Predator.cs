@@ -56,7 +56,7 @@ public class FF_InGameNotice_Predator : MonoBehaviour
 				mark[1].SetActive(true);
 			}
 
-			fishName.text = ((tb_Fish)fish).GetName();
+			fishName.text = fish.GetName();
 
 			// 레어도 표시
 			for(int i = 0; i < rarityIcon.Length; ++i)

@@ -56,7 +56,7 @@ public class FF_InGameNotice_Strike : MonoBehaviour
 			}
 
 			// 재시도 횟수에 따라서 물고기 이름을 다르게 표시
-			fishName.text = 0 < inGame.retryCount ? ((tb_Fish)fish).GetName() : "???";
+			fishName.text = 0 < inGame.retryCount ? fish.GetName() : "???";
 
 			// 레어도 표시
 			for(int i = 0; i < rarityIcon.Length; ++i)

@@ -37,7 +37,7 @@ public class FishData
     {
         // tbFish must be set before GetTotalFishAbility or GetFishGroupEventIndex is called, since
         // both read it.
-        tbFish = TableData.Instance.GetFish((int)_fishIndex);
+        tbFish = TableData.Instance.GetFish(_fishIndex);
     }
 
     public tb_FishEx GetTbFish()
@@ -47,7 +47,7 @@ public class FishData
 
     public void SetPredatorFish(int _fishIndex)
     {
-        tbPredatorFish = TableData.Instance.GetFish((int)_fishIndex);
+        tbPredatorFish = TableData.Instance.GetFish(_fishIndex);
     }
 
     public tb_FishEx GetPredatorFish()

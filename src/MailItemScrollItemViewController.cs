@@ -137,21 +137,21 @@ public class MailItemScrollItemViewController : MonoBehaviour
         }
         else if (remainTime < (int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR))
         {
-            strTimeFormat = string.Format(strMin, (int)(remainTime / (int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE)));
+            strTimeFormat = string.Format(strMin, remainTime / (int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE));
         }
         else if (remainTime < (int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR) * (int)(TIME_UNIT_VALUE.HOUR_IN_A_DAY))
         {
             // For 3 700 seconds this gives 1 hour and (3 700 % 3 600) / 60 = 1 minute.
             strTimeFormat = string.Format(strHourMin,
-                (int)(remainTime / ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR))),
-                (int)((remainTime % ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR))) / (int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE)));
+                remainTime / ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR)),
+                (remainTime % ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR))) / (int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE));
         }
         else
         {
             // For 90 000 seconds this gives 1 day and (90 000 % 86 400) / 3 600 = 1 hour.
             strTimeFormat = string.Format(strDayHour,
-                (int)(remainTime / ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR) * (int)(TIME_UNIT_VALUE.HOUR_IN_A_DAY))),
-                (int)((remainTime % ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR) * (int)(TIME_UNIT_VALUE.HOUR_IN_A_DAY))) / ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR))));
+                remainTime / ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR) * (int)(TIME_UNIT_VALUE.HOUR_IN_A_DAY)),
+                (remainTime % ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR) * (int)(TIME_UNIT_VALUE.HOUR_IN_A_DAY))) / ((int)(TIME_UNIT_VALUE.SECONDS_IN_A_MINUTE) * (int)(TIME_UNIT_VALUE.MINUTE_IN_A_HOUR)));
         }
         _expireDatetimeText.text = strTimeFormat;
     }

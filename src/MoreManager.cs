@@ -48,7 +48,7 @@ public class MoreManager : MonoBehaviour
 				var go = new GameObject();
 				DontDestroyOnLoad(go);
 				go.name = "MoreManager";
-				_instance = go.AddComponent<MoreManager>() as MoreManager;
+				_instance = go.AddComponent<MoreManager>();
 			}
 			return _instance;
 		}
@@ -456,7 +456,7 @@ public class MoreManager : MonoBehaviour
 			else if (true == bHaveAllow)
 			{
 				string[] allow_contryList = allow_contry.Split('|');
-				for (int j = 0; j < (int)allow_contryList.Length; j++)
+				for (int j = 0; j < allow_contryList.Length; j++)
 				{
 					// Only the first two characters are compared, so "KR" matches "KR" and "KRx".
 					if (string.Compare(m_strCountry, 0, allow_contryList[j], 0, 2) == 0)
@@ -470,7 +470,7 @@ public class MoreManager : MonoBehaviour
 			{
 				bInstall = true;
 				string[] deny_contryList = deny_contry.Split('|');
-				for (int j = 0; j < (int)deny_contryList.Length; j++)
+				for (int j = 0; j < deny_contryList.Length; j++)
 				{
 					if (string.Compare(m_strCountry, 0, deny_contryList[j], 0, 2) == 0)
 					{

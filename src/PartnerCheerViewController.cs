@@ -173,7 +173,7 @@ public class PartnerCheerViewController : BaseFrame.ViewController
 
     private void PlayPartnerPartsChangeSound(string partsName)
     {
-        int paratnerIndex = (int)GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex;
+        int paratnerIndex = GameIoc.PartnerViewModel.GetSelectedPartner().PartnerIndex;
 
         // The voice name ends with the selected partner's index, e.g. "VC_Dance_{0}" with index 2
         // gives "VC_Dance_2".

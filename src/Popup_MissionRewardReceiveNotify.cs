@@ -94,14 +94,14 @@ public class Popup_MissionRewardReceiveNotify : PopupViewController
 
         // The level is read before and after UpdatePlayer, so a level-up caused by this reward can
         // be found by comparing the two.
-        int nowLevel = (int)BF_Singleton<BF_DataManager>.Instance.playerData.PlayerLevel.Value;
+        int nowLevel = BF_Singleton<BF_DataManager>.Instance.playerData.PlayerLevel.Value;
 
 
 
         var playerViewModel = GameIoc.ViewModel.GetInstance<PlayerViewModel>();
         playerViewModel.UpdatePlayer(recv_player);
 
-        int afterLevel = (int)BF_Singleton<BF_DataManager>.Instance.playerData.PlayerLevel.Value;
+        int afterLevel = BF_Singleton<BF_DataManager>.Instance.playerData.PlayerLevel.Value;
 
         itemName = string.Empty;
         // sb is a reused field, so it is cleared here to drop the list from an earlier call.

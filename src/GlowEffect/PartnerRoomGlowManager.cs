@@ -35,7 +35,7 @@ namespace GlowEffect
                 glowEffect.glowMode = glowMode;
                 glowEffect.blendMode = blendMode;
                 // downsamplePower is an exponent: the default 8 gives a downsample size of 256.
-                glowEffect.downsampleSize = (int)Mathf.Pow(2.0f, (float)downsamplePower);
+                glowEffect.downsampleSize = (int)Mathf.Pow(2.0f, downsamplePower);
                 glowEffect.blurIterations = blurIterations;
                 glowEffect.blurSpread = blurSpread;
                 glowEffect.glowStrength = glowStrength;
