@@ -209,7 +209,7 @@ namespace PathologicalGames
 
         public void Despawn(Transform instance)
         {
-            Despawn(instance, (Transform)null);
+            Despawn(instance, null);
         }
 
         public void Despawn(Transform instance, float seconds)

@@ -101,7 +101,7 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public Material material
 		{
-			get { if (m_Materials.Length == 0) m_Materials = new[] { new Material((Shader)null) }; return m_Materials[0]; }
+			get { if (m_Materials.Length == 0) m_Materials = new[] { new Material(null) }; return m_Materials[0]; }
 			set { if (m_Materials.Length == 0) m_Materials = new[] { value }; else m_Materials[0] = value; }
 		}
 		public Material[] materials { get { return m_Materials; } set { m_Materials = value ?? new Material[0]; } }

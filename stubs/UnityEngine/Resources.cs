@@ -109,7 +109,7 @@ namespace UnityEngine
 			Object o;
 			if (typeof(ScriptableObject).IsAssignableFrom(t)) o = ScriptableObject.CreateInstance(t);
 			else if (t == typeof(Texture2D)) o = new Texture2D(2, 2);
-			else if (t == typeof(Material)) o = new Material((Shader)null);
+			else if (t == typeof(Material)) o = new Material(null);
 			else o = (Object)Cloner.New(t);
 			if (o == null) return null;
 			o.name = name;

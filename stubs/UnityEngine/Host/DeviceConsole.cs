@@ -241,7 +241,7 @@ namespace UnityEngine
 			var go = Find(path, out var error);
 			if (go == null) return error;
 			if (!go.activeInHierarchy) return "not active: " + PathOf(go);
-			object value = arg == null ? null : int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? (object)i : arg;
+			object value = arg == null ? null : int.TryParse(arg, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : arg;
 			return go.Deliver(method, value) ? "sent " + method + " to " + PathOf(go) : "no receiver for " + method + " on " + PathOf(go);
 		}
 
