@@ -53,7 +53,7 @@ public class TableDataTests
 			Assert.Equal(cells[1], item.ItemName);
 			// tb_ItemEx.Ability: Atk stays a number, CriRate (a percent) becomes a fraction.
 			Assert.Equal((float)item.Atk, item.Ability[(int)BF_Enum.eAbilityType.Atk]);
-			Assert.Equal(item.CriRate / (float)BF_Define.ABILITY_DIVISION_VALUE, item.Ability[(int)BF_Enum.eAbilityType.CriRate], 5);
+			Assert.Equal(item.CriRate / BF_Define.ABILITY_DIVISION_VALUE, item.Ability[(int)BF_Enum.eAbilityType.CriRate], 5);
 		}
 
 		// The CRLF row keeps its width (the '\r' is no extra column) and PostProcess normalised it.
@@ -62,7 +62,7 @@ public class TableDataTests
 		Assert.Equal(990, set.Index);
 		Assert.Equal(new[] { 1, 3, 0, 0, 0 }, set.OptionAbilityType_Normalized);
 		Assert.Equal(300f, set.OptionAbilityValue_Normalized[0]);
-		Assert.Equal(25f / (float)BF_Define.ABILITY_DIVISION_VALUE, set.OptionAbilityValue_Normalized[1], 5);
+		Assert.Equal(25f / BF_Define.ABILITY_DIVISION_VALUE, set.OptionAbilityValue_Normalized[1], 5);
 
 		// The row one column short is rejected by the loader's width check; its neighbours load.
 		Assert.Null(tableData.GetItemSetOption(991));
