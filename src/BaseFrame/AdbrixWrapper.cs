@@ -216,8 +216,7 @@ namespace BaseFrame
 		/// <returns></returns>
 		LocalPushData GetLocalPushData(int _pushId)
 		{
-			LocalPushData res = localPushDataList.Find((LocalPushData x) => x.PushId == _pushId);
-			return res;
+			return localPushDataList.Find((LocalPushData x) => x.PushId == _pushId);
 		}
 
 		/// <summary>

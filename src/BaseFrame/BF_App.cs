@@ -344,8 +344,7 @@ namespace BaseFrame
 		/// </summary>
 		public int LoadLanguage()
 		{
-			int language = BF_PlayerPrefs.GetInt(BF_Define.KEY_SETTING_LANGUAGE, -1);
-			return language;
+			return BF_PlayerPrefs.GetInt(BF_Define.KEY_SETTING_LANGUAGE, -1);
 		}
 
 
@@ -704,8 +703,7 @@ namespace BaseFrame
 					break;
 			}
 
-			Texture2D tex = Resources.Load<Texture2D>(itemPath);
-			return tex;
+			return Resources.Load<Texture2D>(itemPath);
 		}
 		
 		/// <summary>
@@ -715,8 +713,7 @@ namespace BaseFrame
 		public Texture2D GetTextureIconFlag(string _countryCode)
 		{
 			string path = "Icon/flag/" + _countryCode;
-			Texture2D tex = Resources.Load<Texture2D>(path);
-			return tex;
+			return Resources.Load<Texture2D>(path);
 		}
 
 		/// <summary>
@@ -744,8 +741,7 @@ namespace BaseFrame
 					break;
 			}
 
-			Texture2D tex = Resources.Load<Texture2D>(itemPath);
-			return tex;
+			return Resources.Load<Texture2D>(itemPath);
 		}
 		
 		/// <summary>
@@ -757,8 +753,7 @@ namespace BaseFrame
 		{
 			string itemPath = string.Format("Texture/partner/NPC_Skin_{0}", _index);
 
-			Texture2D tex = Resources.Load<Texture2D>(itemPath);
-			return tex;			
+			return Resources.Load<Texture2D>(itemPath);
 		}
 		
 		/// <summary>
@@ -770,8 +765,7 @@ namespace BaseFrame
 		{
 			string itemPath = string.Format("Texture/partner/NPC_Item_{0}", _index);
 
-			Texture2D tex = Resources.Load<Texture2D>(itemPath);
-			return tex;			
+			return Resources.Load<Texture2D>(itemPath);
 		}
 
 		/// <summary>
@@ -784,8 +778,7 @@ namespace BaseFrame
 			string path = string.Empty;
 			path = "Icon/storyMission/storyCharacterFace_" + _characterIndex + "_" + _index;
 			
-			Texture2D tex = Resources.Load<Texture2D>(path);
-			return tex;
+			return Resources.Load<Texture2D>(path);
 		}
 		#endregion
 		

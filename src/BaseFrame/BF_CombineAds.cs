@@ -83,10 +83,7 @@ namespace BaseFrame
         /// </summary>
         private int VideoLoadCheck(BF_Enum.eAdsShowType _type)
         {
-            int returnValue = 0;
-
-
-            return returnValue;
+            return 0;
         }
         
         private void BannerShow(BF_Enum.eAdsShowType _type, bool _enable)

@@ -98,8 +98,7 @@ namespace BaseFrame
         {
             // A missing key reads as false, so no hook change counts until SaveHookChangeTime
             // runs.
-            bool result = BF_PlayerPrefs.GetBool("KEY_CHANGE_HOOK_TIME", false);
-            return result;
+            return BF_PlayerPrefs.GetBool("KEY_CHANGE_HOOK_TIME", false);
         }
 
         private void ClearHookChangeTime()

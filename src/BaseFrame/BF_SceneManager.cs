@@ -118,8 +118,7 @@ namespace BaseFrame
 
 		public BF_Enum.eGameScene LoadBeforeScene()
 		{
-			BF_Enum.eGameScene beforeScene = sceneHistory[sceneHistory.Count - 1];
-			return beforeScene;
+			return sceneHistory[sceneHistory.Count - 1];
 		}
 
 		void RemoveSceneHistory(BF_Enum.eGameScene _showScene)

@@ -268,8 +268,7 @@ namespace BaseFrame
         {
             // Reads only the first source of the group, so a group with several variations reports
             // just that one; throws if the group is unknown or has no sources.
-            bool isPlaying = MasterAudio.GetGroupInfo(_eSound.ToString()).Sources[0].Source.isPlaying;
-            return isPlaying;
+            return MasterAudio.GetGroupInfo(_eSound.ToString()).Sources[0].Source.isPlaying;
         }
 
         /// <summary>

@@ -88,8 +88,7 @@ namespace BaseFrame
 
 		public float GetBaseAbility(BF_Enum.eAbilityType _eAbilityType)
 		{
-			var value = partnerBaseAbility[(int)_eAbilityType];
-			return value;
+			return partnerBaseAbility[(int)_eAbilityType];
 		}
 
 		private void SetBuffAbility()

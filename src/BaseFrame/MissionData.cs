@@ -386,9 +386,8 @@ namespace BaseFrame
 
         public MissionDataInfo GetMissionDataInfoForSudden(int _stageIndex)
         {
-            MissionDataInfo missionDataInfo   = missionDataList.Find(x => x.missionType == (int)eMissionType.Sudden 
+            return missionDataList.Find(x => x.missionType == (int)eMissionType.Sudden 
                                                                                 && x.stageIndex == _stageIndex);
-            return missionDataInfo;
         }
 
 
@@ -397,9 +396,8 @@ namespace BaseFrame
 		/// </summary>
 		public MissionDataInfo GetMissionDataInfoForDailyAllCompleteReward()
 		{
-			MissionDataInfo missionDataInfo	= missionDataList.Find(x => x.missionType == (int)eMissionType.Daily
+			return missionDataList.Find(x => x.missionType == (int)eMissionType.Daily
 																				&& x.daily_all_reward_type == (int)eDaily_All_Complete_type.Complete);
-            return missionDataInfo;
         }
 
 
@@ -435,9 +433,7 @@ namespace BaseFrame
              CheckPlatformAchievement(_mission);
             tb_MissionGroup tbMissionGroup  = TableData.Instance.GetMissionGroup(_mission.group_idx);   
 
-            string missionName  = GetCompleteMissionName(_mission.type, _mission.mission_idx, tbMissionGroup.ActionIndex, tbMissionGroup.Attr1Value, tbMissionGroup.Attr2Value);
-
-            return missionName;
+            return GetCompleteMissionName(_mission.type, _mission.mission_idx, tbMissionGroup.ActionIndex, tbMissionGroup.Attr1Value, tbMissionGroup.Attr2Value);
         }
         /// <summary>
         /// Types are literals here: 3 sudden, 0 stage, 1 daily, 2 achievement. Any other type
@@ -488,8 +484,7 @@ namespace BaseFrame
 
         public string GetMissionName(string _strFormat, MissionDataInfo _missionDataInfo)
         {
-            string missionName = GetMissionName(_strFormat, _missionDataInfo.missionIndex, _missionDataInfo.attr1_value, _missionDataInfo.attr2_value, _missionDataInfo.actionIndex, _missionDataInfo.target_count);
-            return missionName;
+            return GetMissionName(_strFormat, _missionDataInfo.missionIndex, _missionDataInfo.attr1_value, _missionDataInfo.attr2_value, _missionDataInfo.actionIndex, _missionDataInfo.target_count);
         }
 
 

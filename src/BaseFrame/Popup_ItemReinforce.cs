@@ -102,8 +102,7 @@ namespace BaseFrame
         bool IsMaxReinforce() {
             // At the maximum level, reinforceCount equals the list length, so that count cannot be
             // used as an index into the list.
-            var isMaxReinforce = itemInfo.reinforceCount == tbItemReinforceList.Length;
-            return isMaxReinforce;
+            return itemInfo.reinforceCount == tbItemReinforceList.Length;
         }
         
         #endregion
