@@ -179,8 +179,7 @@ namespace DorteTor
         /// </summary>
         private bool HasAccount()
         {
-            bool result = !string.IsNullOrEmpty(PlatformService.Instance.UID);
-            return result;
+            return !string.IsNullOrEmpty(PlatformService.Instance.UID);
         }
 
         private string GetAccount()

@@ -52,8 +52,7 @@ namespace DorteTor
 
         public GameObject ExchangeParts(int partsId)
         {
-            var obj = _partsSystem.Equip(_baseObject.transform, partsId);
-            return obj;
+            return _partsSystem.Equip(_baseObject.transform, partsId);
 
         }
 

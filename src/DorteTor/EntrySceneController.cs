@@ -77,8 +77,7 @@ namespace DorteTor
         {
             IntPtr versionClass = AndroidJNI.FindClass("android.os.Build$VERSION");
             IntPtr sdkFieldId = AndroidJNI.GetStaticFieldID(versionClass, "SDK_INT", "I");
-            int sdkLevel = AndroidJNI.GetStaticIntField(versionClass, sdkFieldId);
-            return sdkLevel;
+            return AndroidJNI.GetStaticIntField(versionClass, sdkFieldId);
         }
 
         private void CheckPermission()

@@ -553,14 +553,12 @@ namespace DorteTor
 
         private GameObject GetFishRootObj()
         {
-            var  returnValue = BF_Util.FindObject(gameObject, "Fish_root");
-            return returnValue;
+            return BF_Util.FindObject(gameObject, "Fish_root");
         }
 
         private GameObject GetFishMouthObj()
         {
-            var returnValue = BF_Util.FindObject(gameObject, "Fish_mouth");
-            return returnValue;
+            return BF_Util.FindObject(gameObject, "Fish_mouth");
         }
 
         public void SetFishMouthObj()
@@ -1022,8 +1020,7 @@ namespace DorteTor
 
         public bool IsDie()
         {
-            bool returnValue = nowHp <= 0 ? true : false;
-            return returnValue;
+            return nowHp <= 0 ? true : false;
         }
 
         private void Update()
@@ -1771,8 +1768,7 @@ namespace DorteTor
             // Attack minus the fish's defence, reduced by the fish table's ability index 2 and by
             // the damage-decrease ability, and increased by damage-increase; for example (100 -
             // 20) * (1 - 0.1) * (1 + 0.2) * (1 - 0) = 86.4.
-            float returnValue = (inGame.GetTotalPlayerAbility(eAbilityType.Atk) - addDpAbility) * (1 - fishAbilityTB.Ability[2]) * (1 + inGame.GetTotalPlayerAbility(eAbilityType.DamageInc)) * (1 - addDamageDec);
-            return returnValue;
+            return (inGame.GetTotalPlayerAbility(eAbilityType.Atk) - addDpAbility) * (1 - fishAbilityTB.Ability[2]) * (1 + inGame.GetTotalPlayerAbility(eAbilityType.DamageInc)) * (1 - addDamageDec);
         }
 
         public void SetFeverDamage()

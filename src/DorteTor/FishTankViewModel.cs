@@ -224,8 +224,7 @@ namespace DorteTor
 		{
 			// Slots are the table's first FishtankSlot entry plus OPEN_SLOT_COUNT_FOR_FISH_TANK
 			// for each extension. A base of 4 with step 2 and 3 extensions gives 10.
-			int slotCount = TableData.Instance.GetFishTank(_fishTank.index).FishtankSlot[0] + (_fishTank.slotExtendCount * BF_Define.OPEN_SLOT_COUNT_FOR_FISH_TANK);
-			return slotCount;
+			return TableData.Instance.GetFishTank(_fishTank.index).FishtankSlot[0] + (_fishTank.slotExtendCount * BF_Define.OPEN_SLOT_COUNT_FOR_FISH_TANK);
 		}
 
 		public FishTankInfo GetEmptyFishTank()
@@ -372,8 +371,7 @@ namespace DorteTor
 		public int GetFishCountForFishTank(int _fishTankIndex)
 		{
 			var fishList = _haveFishList.FindAll(x => x.fishTankIndex == _fishTankIndex);
-			int fishCount = fishList.Count;
-			return fishCount;
+			return fishList.Count;
 		}
 		public bool IsExistMaxGrowthFishForFishTank()
 		{
@@ -507,17 +505,13 @@ namespace DorteTor
 							  group proceeds by proceeds.CurrencyIndex into g
 							  select new FishSaleProceeds(g.Key, g.Sum(y => y.CurrencyAmount));
 
-			FishSaleProceeds[] result = mergeResult.ToArray();
-
-			return result;
+			return mergeResult.ToArray();
 		}
 
 		public bool IsBuffSpecialCurrency()
 		{
-			bool result = (from x in _fishTankList where x.isOpen select tb_FishTank.Manager.GetItemByIndex(x.index))
+			return (from x in _fishTankList where x.isOpen select tb_FishTank.Manager.GetItemByIndex(x.index))
 					.Any(x => x.FishtankBuffType == FishTankBuffType.SpecialCurrency);
-
-			return result;
 		}
 
 		public int GetFishMaxGrowthCurrencyType(int _fishIndex)
@@ -602,9 +596,7 @@ namespace DorteTor
 			var nowMaxTime = _fishInfo.maxGrowthTime - _fishInfo.startGrowthTime;
 
 			// 클라가 무조건 서버 시간보다 느려서 100%를 벗어나는 문제 해소를 위해 최대값을 1(100%)로 고정
-			float result = Mathf.Min((float)startTime.TotalSeconds / (float)nowMaxTime.TotalSeconds, 1f);
-
-			return result;
+			return Mathf.Min((float)startTime.TotalSeconds / (float)nowMaxTime.TotalSeconds, 1f);
 		}
 	}
 }

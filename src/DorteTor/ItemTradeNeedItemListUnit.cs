@@ -245,8 +245,6 @@ namespace DorteTor
 		/// </summary>
 		public bool CheckEnbaleTradeItemCount(int _tradeItemCount)
 		{
-			bool rtn = true;
-			
 			int haveCount = 0;
 			
 			switch((BF_Enum.eItemType)needItemType)
@@ -272,9 +270,7 @@ namespace DorteTor
 			int needCount = needItemCount * _tradeItemCount;
 			
 			// 요구 수량에 만족하는지 체크
-			rtn = needCount <= haveCount;
-			
-			return rtn;
+			return needCount <= haveCount;
 		}
 		
 		/// <summary>

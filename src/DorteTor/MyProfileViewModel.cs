@@ -136,9 +136,7 @@ namespace DorteTor
         {
             // If target exp is 0 the float division gives NaN or infinity rather than an
             // exception.
-            float percent   = (float)GetGradeExp() / (float)GetGradeTargetExp();
-
-            return percent;
+            return (float)GetGradeExp() / (float)GetGradeTargetExp();
         }
 
         public Texture GetUserGradeThumbnail()
@@ -335,9 +333,7 @@ namespace DorteTor
             // UserGrade_{index} texture under Resources; a missing texture makes Load return null.
             var _path   = string.Format("Icon/myProfile/UserGrade_{0}", _index); 
 
-            var texture = Resources.Load<Texture2D>(_path);
-
-            return texture;
+            return Resources.Load<Texture2D>(_path);
         }
 
 
@@ -345,9 +341,7 @@ namespace DorteTor
         {
             var _path   = string.Format("Icon/myProfile/grade_contents_{0}", _index);
 
-            var texture = Resources.Load<Texture2D>(_path);
-
-            return texture;
+            return Resources.Load<Texture2D>(_path);
         }
 
         #endregion

@@ -300,9 +300,7 @@ namespace DorteTor
 
             if(BF_App.Instance.IsEncrypt)
             {
-                var result = AES.Encode(msg, BF_App.Instance.CryptoIV, BF_App.Instance.CryptoKey);
-
-                return result;
+                return AES.Encode(msg, BF_App.Instance.CryptoIV, BF_App.Instance.CryptoKey);
             }
 
             return msg;

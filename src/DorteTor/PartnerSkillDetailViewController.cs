@@ -436,10 +436,8 @@ namespace DorteTor
 
 			// Counts are asked for again here instead of reusing the row values; every material
 			// must meet its NeedAmount.
-			var hasEnoughMaterials = materials.All(x =>
+			return materials.All(x =>
 				GameIoc.PartnerViewModel.GetCurrentNumnberOfMaterials(x.ItemIndex, x.ItemType) >= x.NeedAmount);
-			
-			return hasEnoughMaterials;
 		}
 		
 		/// <summary>
@@ -703,9 +701,7 @@ namespace DorteTor
 					// The template for this skill index gets damage as {0}; the single and double
 					// templates also get status names and descriptions as {1} and up, so the
 					// localized text must use those slots.
-					string text = string.Format(explain, skillDetail.damage);
-
-					return text;
+					return string.Format(explain, skillDetail.damage);
 				}
 				else if (skillDetail.Statuseffect1 != 0 && skillDetail.Statuseffect2 == 0)
 				{
@@ -718,9 +714,7 @@ namespace DorteTor
 					string statusExplain = BF_Localization.Instance.GetText(
 						string.Format("StatusEffectDesc_{0}", skillDetail.Statuseffect1), eTextCategory.StatusEffect);
 					
-					string text = string.Format(explain, skillDetail.damage, statusName, statusExplain);
-
-					return text;
+					return string.Format(explain, skillDetail.damage, statusName, statusExplain);
 				}
 				else if (skillDetail.Statuseffect1 != 0 && skillDetail.Statuseffect2 != 0)
 				{
@@ -738,9 +732,7 @@ namespace DorteTor
 					
 					string statusExplain2 = BF_Localization.Instance.GetText(
 						string.Format("StatusEffectDesc_{0}", skillDetail.Statuseffect2), eTextCategory.StatusEffect);
-					string text = string.Format(explain, skillDetail.damage, statusName1, statusExplain1, statusName2, statusExplain2);
-
-					return text;
+					return string.Format(explain, skillDetail.damage, statusName1, statusExplain1, statusName2, statusExplain2);
 				}
 		
 				return string.Empty;
@@ -779,9 +771,7 @@ namespace DorteTor
 						string.Format("Partner_AutoSkill_NoneStatusEffect_{0}", skillDetail.SkillIndex), eTextCategory.Partner);
 					// Auto skill templates start with the minimum and maximum skill time, so
 					// damage is {2} here, not {0} as in the active templates.
-					string text = string.Format(explain, skillDetail.skillTimeMin, skillDetail.skillTimeMax, skillDetail.damage);
-
-					return text;
+					return string.Format(explain, skillDetail.skillTimeMin, skillDetail.skillTimeMax, skillDetail.damage);
 				}
 				else if (skillDetail.Statuseffect1 != 0 && skillDetail.Statuseffect2 == 0)
 				{
@@ -793,9 +783,7 @@ namespace DorteTor
 					string statusExplain = BF_Localization.Instance.GetText(
 						string.Format("StatusEffectDesc_{0}", skillDetail.Statuseffect1), eTextCategory.StatusEffect);
 					
-					string text = string.Format(explain, skillDetail.skillTimeMin, skillDetail.skillTimeMax, skillDetail.damage, statusName, statusExplain);
-
-					return text;
+					return string.Format(explain, skillDetail.skillTimeMin, skillDetail.skillTimeMax, skillDetail.damage, statusName, statusExplain);
 				}
 				else if (skillDetail.Statuseffect1 != 0 && skillDetail.Statuseffect2 != 0)
 				{
@@ -812,9 +800,7 @@ namespace DorteTor
 					
 					string statusExplain2 = BF_Localization.Instance.GetText(
 						string.Format("StatusEffectDesc_{0}", skillDetail.Statuseffect2), eTextCategory.StatusEffect);
-					string text = string.Format(explain, skillDetail.skillTimeMin, skillDetail.skillTimeMax, skillDetail.damage, statusName1, statusExplain1, statusName2, statusExplain2);
-
-					return text;
+					return string.Format(explain, skillDetail.skillTimeMin, skillDetail.skillTimeMax, skillDetail.damage, statusName1, statusExplain1, statusName2, statusExplain2);
 				}
 		
 				return string.Empty;

@@ -431,8 +431,7 @@ namespace DorteTor
 
         public PartnerItemPair[] GetPartnerItems(int _index)
         {
-            var result = _inventorys.FindAll(x => x.Record.Index == _index).ToArray();
-            return result;
+            return _inventorys.FindAll(x => x.Record.Index == _index).ToArray();
         }
 
         /// <summary>
@@ -1085,13 +1084,11 @@ namespace DorteTor
         {
             partnerIndex = partnerIndex ?? _selectedPartner.PartnerIndex;
 
-            var results = _costumes.Where(x => x.PartnerIndex == partnerIndex && partnerIndex.HasValue)
+            return _costumes.Where(x => x.PartnerIndex == partnerIndex && partnerIndex.HasValue)
                     .Where(x => x.Unlocked && x.IsEquip)
                     .Where(x => excludeTypes.All(y => y != x.ItemType))
                     .Select(x => x.Item.Index)
                     .ToArray();
-
-            return results;
         }
 
         /// <summary>
@@ -1224,14 +1221,12 @@ namespace DorteTor
 
         public PartnerFishBowlDesc[] GetFishBowls()
         {
-            var results = _fishBowls.Where(x => x.PartnerIndex == _selectedPartner.PartnerIndex).ToArray();
-            return results;
+            return _fishBowls.Where(x => x.PartnerIndex == _selectedPartner.PartnerIndex).ToArray();
         }
 
         public PartnerFishBowlDesc GetFishBowlById(int fishBowlId)
         {
-            var results = _fishBowls.Single(x => x.PartnerIndex == _selectedPartner.PartnerIndex && x.FishBowlId == fishBowlId);
-            return results;
+            return _fishBowls.Single(x => x.PartnerIndex == _selectedPartner.PartnerIndex && x.FishBowlId == fishBowlId);
         }
 
         /// <summary>
@@ -1241,9 +1236,7 @@ namespace DorteTor
         public PartnerFishBowlDesc GetFishBowlByPartnerIndex(int? partnerIndex = null)
         {
             partnerIndex = partnerIndex ?? _selectedPartner.PartnerIndex;
-            var results = _fishBowls.Single(x => x.PartnerIndex == partnerIndex && partnerIndex.HasValue && x.Selected.Value);
-
-            return results;
+            return _fishBowls.Single(x => x.PartnerIndex == partnerIndex && partnerIndex.HasValue && x.Selected.Value);
         }
 
         public WaitForResponse RequestChangeFishBowl(int fishBowlId)
@@ -1431,9 +1424,8 @@ namespace DorteTor
 
         public bool IsItCheerUpgradeable()
         {
-            var cheerUpgradeable = _cheers.Where(x => x.PartnerIndex == _selectedPartner.PartnerIndex)
+            return _cheers.Where(x => x.PartnerIndex == _selectedPartner.PartnerIndex)
                                         .Any(x => CheckCheerNotifications(x) == true);
-            return cheerUpgradeable;
         }
 
         /// <summary>

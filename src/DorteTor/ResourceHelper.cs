@@ -224,8 +224,7 @@ namespace DorteTor
                     path = string.Format("Icon/partner/skill/autoBuff/Partner_AutoBuff_{0}", index);
                     break;
             }
-            var texture = Resources.Load<Texture2D>(path);
-            return texture;
+            return Resources.Load<Texture2D>(path);
         }
         #endregion
 

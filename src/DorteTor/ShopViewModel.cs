@@ -225,9 +225,7 @@ namespace DorteTor
 
         public int GetTabIndex(int nowtabIndex)
         {
-            int result = _tapCateList[nowtabIndex].Index;
-            
-            return result;
+            return _tapCateList[nowtabIndex].Index;
         }
 
         private int ListUpShopProduct(int nowShopIndex, int nowtabIndex)

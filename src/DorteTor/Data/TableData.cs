@@ -198,9 +198,7 @@ namespace DorteTor.Data
 		public tb_PredationInfo GetPredationInfo(int _stageIndex, int _radarType)
 		{
 			// First throws InvalidOperationException when no row matches the stage and radar type.
-			var tbPredationInfo = PredationInfo.Values.First(x => x.StageIndex == _stageIndex && x.RadarType == _radarType);
-
-			return tbPredationInfo;
+			return PredationInfo.Values.First(x => x.StageIndex == _stageIndex && x.RadarType == _radarType);
 		}
 
 		public List<tb_Stage> GetStageToList()
@@ -214,22 +212,16 @@ namespace DorteTor.Data
 		/// <param name="_startType">언제 시작되는지 타입</param>
 		public List<tb_MissionStageStory> GetMissionStageStory(int _missionIndex, int _startType)
 		{
-			var tbMissionStageStory = GetMissionStageStoryRaw().Values.ToList().FindAll(x => x.StageMissionIndex == _missionIndex && x.StartType == _startType);
-
-			return tbMissionStageStory;
+			return GetMissionStageStoryRaw().Values.ToList().FindAll(x => x.StageMissionIndex == _missionIndex && x.StartType == _startType);
 		}
 		public List<tb_MissionSuddenStory> GetMissionSuddenStory(int _missionIndex, int _startType)
 		{
-			var tbMissionSuddenStory = GetMissionSuddenStoryRaw().Values.ToList().FindAll(x => x.StageMissionIndex == _missionIndex && x.StartType == _startType);
-
-			return tbMissionSuddenStory;
+			return GetMissionSuddenStoryRaw().Values.ToList().FindAll(x => x.StageMissionIndex == _missionIndex && x.StartType == _startType);
 		}
 
 		public List<tb_Help> GetHelpList()
 		{
-			var tbHelp = GetHelpRaw().Values.ToList();
-
-			return tbHelp;
+			return GetHelpRaw().Values.ToList();
 		}
 
 		/// <summary>
@@ -237,31 +229,23 @@ namespace DorteTor.Data
 		/// </summary>
 		public List<tb_TensionDamage> GetTbTensionDamageList(int perfectCount)
 		{
-			var tbTensionDamageList = GetTensionDamageRaw().Values.ToList().FindAll(x => x.DamagePinGroup == perfectCount);
-
-			return tbTensionDamageList;
+			return GetTensionDamageRaw().Values.ToList().FindAll(x => x.DamagePinGroup == perfectCount);
 		}
 
 		public int GetTbTensionDamageLineCount()
 		{
-			var lineCount = GetTensionDamageRaw().Values.ToList().FindAll(x => x.DamagePinGroup == (int)eTensionDamageTypes.IsLine).Count;
-
-			return lineCount;
+			return GetTensionDamageRaw().Values.ToList().FindAll(x => x.DamagePinGroup == (int)eTensionDamageTypes.IsLine).Count;
 		}
 
 		public tb_FinalPinCombo GetTbFinalPinCombo(int _comboCount)
 		{
 			// Returns null when no row has this combo count.
-			var tbFinalPinCombo = GetFinalPinComboRaw().Values.ToList().Find(x => x.ComboCount == _comboCount);
-
-			return tbFinalPinCombo;
+			return GetFinalPinComboRaw().Values.ToList().Find(x => x.ComboCount == _comboCount);
 		}
 
 		public List<tb_FinalPinInfoEx> GetTbFinalPinInfo(int _group)
 		{
-			var tbFinalPinInfoEx = GetFinalPinInfoRaw().Values.ToList().FindAll(x => x.GroupType == _group);
-
-			return tbFinalPinInfoEx;
+			return GetFinalPinInfoRaw().Values.ToList().FindAll(x => x.GroupType == _group);
 		}
 
 		/// <summary>
@@ -323,16 +307,12 @@ namespace DorteTor.Data
 
         public List<tb_ItemSetOptionEx> GetTbItemSetOptionList(int _itemSetType)
         {
-            var tbItemTradeEx = GetItemSetOptionRaw().Values.Where(x => x.SetType == _itemSetType).ToList();
-            
-            return tbItemTradeEx;
+            return GetItemSetOptionRaw().Values.Where(x => x.SetType == _itemSetType).ToList();
         }
 
         public List<tb_ItemTradeEx> GetTbItemTradeList(int _tabType)
         {
-            var tbItemTradeEx = GetItemTradeRaw().Values.Where(x => x.TabType == _tabType).ToList();
-
-            return tbItemTradeEx;
+            return GetItemTradeRaw().Values.Where(x => x.TabType == _tabType).ToList();
         }
 	}
 

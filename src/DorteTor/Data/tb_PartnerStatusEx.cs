@@ -95,9 +95,8 @@ namespace DorteTor.Data
         {
             // Max throws InvalidOperationException when the partner has no rows, so callers must
             // pass a known partner.
-            var linq = this.Values.Where(x => x.PartnerIdx == partnerIndex
+            return this.Values.Where(x => x.PartnerIdx == partnerIndex
                     ).Max(x=>x.PartnerLevel);
-            return linq;
         }
 
         /// <summary>

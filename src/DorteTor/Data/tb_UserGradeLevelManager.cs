@@ -9,8 +9,7 @@ namespace DorteTor.Data
         public tb_UserGradeLevel GetItemByGradeLevel(int level)
         {
             // Single throws when no row, or more than one row, has this grade level.
-            var target = this.Values.Single(x => x.UsergradeLevel == level);
-            return target;
+            return this.Values.Single(x => x.UsergradeLevel == level);
         }
 
         public tb_UserGradeLevel GetItemByIndex(int index)
