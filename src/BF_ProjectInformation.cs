@@ -180,8 +180,7 @@ public class BF_ProjectInformation : ScriptableObject
                 break;
         }
 
-        string ret = string.Format("Ver {0}.{1}.{2}", BundleVersion, BundleCode, _serverType);
-        return ret;
+        return string.Format("Ver {0}.{1}.{2}", BundleVersion, BundleCode, _serverType);
     }
 
     /// <summary>

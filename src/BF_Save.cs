@@ -93,9 +93,7 @@ public static class BF_Save
             using (FileStream fs = File.Open(_path, FileMode.Open))
             {
                 BinaryFormatter formatter = new BinaryFormatter();
-                System.Object obj = formatter.Deserialize(fs);
-
-                return obj;
+                return formatter.Deserialize(fs);
             }
         }
 

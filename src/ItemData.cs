@@ -42,8 +42,7 @@ public class ItemData
     {
         float equipItemAbility = GetEquipItemMainSubAbility(_abilityMainSubType, _itemType);
         float selectItemAbility = GetItemMainSubAbility(_abilityMainSubType, _itemType, _itemIndex, _reinforceCount);
-        float compareItemAbility = selectItemAbility - equipItemAbility;
-        return compareItemAbility;
+        return selectItemAbility - equipItemAbility;
     }
 
     private float GetEquipItemMainSubAbility(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _equipItemType)
@@ -63,9 +62,7 @@ public class ItemData
     public float GetItemMainSubAbility(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _itemType, int _itemIndex, int _reinforceCount = 0)
     {
         BF_Enum.eAbilityType abilityType = GetAbilityTypeForMainSubAbility(_abilityMainSubType, _itemType);
-        float selectItemAbility = GameIoc.InventoryViewModel.GetItemAbility(_itemType, _itemIndex, _reinforceCount, abilityType);
-
-        return selectItemAbility;
+        return GameIoc.InventoryViewModel.GetItemAbility(_itemType, _itemIndex, _reinforceCount, abilityType);
     }
 
     /// <summary>
@@ -136,8 +133,7 @@ public class ItemData
     public bool CheckPercentMainSubAbility(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _itemType)
     {
         BF_Enum.eAbilityType abilityType = GetAbilityTypeForMainSubAbility(_abilityMainSubType, _itemType);
-        bool isPercent = CheckPercentAbilityType(abilityType);
-        return isPercent;
+        return CheckPercentAbilityType(abilityType);
     }
 
     private BF_Enum.eAbilityType GetAbilityTypeForMainSubAbility(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _itemType)
@@ -204,8 +200,7 @@ public class ItemData
     public string GetItemMainSubAbilityName(BF_Enum.eItemAbilityMainSubType _abilityMainSubType, int _itemType)
     {
         BF_Enum.eAbilityType abilityType = GetAbilityTypeForMainSubAbility(_abilityMainSubType, _itemType);
-        string abilityName = GetAbilityTypeName(abilityType);
-        return abilityName;
+        return GetAbilityTypeName(abilityType);
     }
 
     private string GetAbilityTypeName(BF_Enum.eAbilityType _itemAbilityType)
@@ -215,8 +210,7 @@ public class ItemData
 
     public string GetAbilityTypeName(int _itemAbilityType)
     {
-        string abilityName = BF_Localization.Instance.GetText("AbilityName_" + _itemAbilityType, eTextCategory.AbilityName);
-        return abilityName;
+        return BF_Localization.Instance.GetText("AbilityName_" + _itemAbilityType, eTextCategory.AbilityName);
     }
 
     /// <summary>

@@ -299,9 +299,7 @@ public class PartnerCheerInfoViewController : BaseFrame.ViewController
             obj.Set(material.ItemType, isOnePartMaterial, material.ItemIndex, GameIoc.PartnerViewModel.GetCurrentNumnberOfMaterials(material.ItemIndex, material.ItemType).ToString(), material.NeedAmount.ToString());
         }
 
-        var mets = mateials.All(x => GameIoc.PartnerViewModel.GetCurrentNumnberOfMaterials(x.ItemIndex, x.ItemType) >= x.NeedAmount);
-
-        return mets;
+        return mateials.All(x => GameIoc.PartnerViewModel.GetCurrentNumnberOfMaterials(x.ItemIndex, x.ItemType) >= x.NeedAmount);
     }
 
     /// <summary>
