@@ -203,8 +203,7 @@ namespace BaseFrame
             if((tempPredatorRadarData.radarCostType[(int)radarType] == BF_Enum.eRadarCostType.Default) &&
                 !DorteTor.GameIoc.PlayerViewModel.CompareConsumeItemCount(tbPredationInfo.CostIndex, tbPredationInfo.CostCount))
             {
-                var tempMsg = BF_Singleton<BF_Localization>.Instance.GetText("Common_Lack", eTextCategory.Common);
-                var msg = string.Format(tempMsg, BF_Singleton_MonoBehaviour<BF_App>.Instance.GetConsumeItemName(tbPredationInfo.CostIndex));
+                var msg = string.Format(BF_Singleton<BF_Localization>.Instance.GetText("Common_Lack", eTextCategory.Common), BF_Singleton_MonoBehaviour<BF_App>.Instance.GetConsumeItemName(tbPredationInfo.CostIndex));
 
                 BF_PopupManager.Open(ePopupType.ButtonType1, msg, string.Empty, null, false);
                 islack = true;
