@@ -118,8 +118,7 @@ namespace DorteTor
         case AttendanceType.Event_14:
           {
             var eventDesc = BF_Localization.Instance.GetText("Attendance_Description_3", eTextCategory.Attendance);
-            var tempEventDesc = _eventAtdnDesc.Find(x => x.id == "e2");
-            var endTimeToDate = BF_Util.GetDateTimeCheck(tempEventDesc.end_date);
+            var endTimeToDate = BF_Util.GetDateTimeCheck(_eventAtdnDesc.Find(x => x.id == "e2").end_date);
             var endDateTime_day = endTimeToDate.Day + BF_Localization.Instance.GetText("Common_Day", eTextCategory.Common);
             var endDateTime_hour = endTimeToDate.Hour + BF_Localization.Instance.GetText("Common_Hour", eTextCategory.Common);
             _title.text = BF_Localization.Instance.GetText("Attendance_Title", eTextCategory.Attendance);

@@ -64,8 +64,7 @@ namespace DorteTor
             _itemNameText.text = name;
 
             // 경험치
-            int tmpExp = _giftDesc.Exp;
-            _expText.text = "+" + BF_Util.GetThousandCommaText(tmpExp);
+            _expText.text = "+" + BF_Util.GetThousandCommaText(_giftDesc.Exp);
 
             var resourceName = ResourceHelper.PartnerItemSpriteName(_giftDesc.Item.Index);
             _giftImg.sprite = _partnerAtlas.GetSprite(resourceName);

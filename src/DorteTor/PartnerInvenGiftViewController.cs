@@ -57,11 +57,9 @@ namespace DorteTor
 
             _itemImage.spriteName = ResourceHelper.PartnerItemSpriteName(_itemInfo.Item.Index);
 
-            int tmpHaveAmount = _itemInfo.HaveAmount;
-            _haveAmountText.text = tmpHaveAmount.ToString();
+            _haveAmountText.text = _itemInfo.HaveAmount.ToString();
 
-            int tmpExp = _itemInfo.Exp;
-            _expText.text = "+" + BF_Util.GetThousandCommaText(tmpExp);
+            _expText.text = "+" + BF_Util.GetThousandCommaText(_itemInfo.Exp);
 
             _newMark.SetActive(_itemInfo.IsNew);
         }

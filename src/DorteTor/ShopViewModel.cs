@@ -299,8 +299,7 @@ namespace DorteTor
 
             // This is an inner join on the item index, so items with no partner shop record are
             // left out. An item with several shop records yields one tuple per record.
-            IEnumerable<Tuple<tb_Shop, tb_PartnerItemEx>> tempProductList = filteredItemList.Join(shopRecordList, item => item.Index, product => product.ItemIndex, (item, product) => new Tuple<tb_Shop, tb_PartnerItemEx>(product, item));
-            _partnerItemProductList.AddRange(tempProductList);
+            _partnerItemProductList.AddRange(filteredItemList.Join(shopRecordList, item => item.Index, product => product.ItemIndex, (item, product) => new Tuple<tb_Shop, tb_PartnerItemEx>(product, item)));
 
             return _partnerItemProductList.Count;
         }

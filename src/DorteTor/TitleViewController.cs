@@ -140,8 +140,7 @@ namespace DorteTor
 				BF_App.Instance.isMoreGameClose = false;
 				yield return new WaitUntil(() => 
 				{
-					var ret = true;
-					return MoreManager.Instance.isMoreViewOk() == ret;
+					return MoreManager.Instance.isMoreViewOk() == true;
 				});
 
 				var parentTrans = GameObject.Find("Canvas (System-Overlay)");
@@ -159,8 +158,7 @@ namespace DorteTor
 				// closing it is what resumes the title flow.
 				yield return new WaitUntil(() => 
 				{
-					var ret = true;
-					return BF_App.Instance.isMoreGameClose == ret;
+					return BF_App.Instance.isMoreGameClose == true;
 				});
 			}
 
