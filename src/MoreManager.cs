@@ -491,8 +491,7 @@ public class MoreManager : MonoBehaviour
 				// The substring keeps the leading '/'. For example, ".../icons/fish" with ".png"
 				// is cached as persistentDataPath + "/fish.png". Two URLs with the same file name
 				// share one cache file.
-				string tmpFilename = imageUrl.Substring(imageUrl.LastIndexOf("/"));
-				string localPath = Application.persistentDataPath + tmpFilename;
+				string localPath = Application.persistentDataPath + imageUrl.Substring(imageUrl.LastIndexOf("/"));
 				if (File.Exists(localPath))
 				{
 					iconInfo.nExist = MOBI_EXIST._exist;
@@ -548,8 +547,7 @@ public class MoreManager : MonoBehaviour
 		{
 			byte[] bytes = www.bytes;
 
-			string tmpFilename = url.Substring(url.LastIndexOf('/'));
-			string localPath = Application.persistentDataPath + tmpFilename;
+			string localPath = Application.persistentDataPath + url.Substring(url.LastIndexOf('/'));
 
 			File.WriteAllBytes(Application.persistentDataPath + url.Substring(url.LastIndexOf('/')), bytes);
 
@@ -586,8 +584,7 @@ public class MoreManager : MonoBehaviour
 	{
 		g_etcInfo[p_nIdx].strfile = g_etcInfo[p_nIdx].strfile + m_strImgFormat;
 
-		string tmpFilename = g_etcInfo[p_nIdx].strfile.Substring(g_etcInfo[p_nIdx].strfile.LastIndexOf('/'));
-		string localPath = Application.persistentDataPath + tmpFilename;
+		string localPath = Application.persistentDataPath + g_etcInfo[p_nIdx].strfile.Substring(g_etcInfo[p_nIdx].strfile.LastIndexOf('/'));
 
 		if (File.Exists(localPath))
 		{
