@@ -1602,10 +1602,10 @@ namespace BaseFrame
                 // For no weight fish.
                 if (i == (int)BF_Enum.eAbilityType.Weight)
                 {
-                    // The fish table's Ability[8] reduces the player's Weight ability. With a
+                    // The fish table's AddDamageDec ability reduces the player's Weight ability. With a
                     // weight of 100 and a value of 0.3, 70 is used. It reads fish.tbFish, so this
                     // must only run once the fish exists, which it does from Biting on.
-                    abilityValue = abilityValue * (1f - fish.tbFish.Ability[8]);
+                    abilityValue = abilityValue * (1f - fish.tbFish.Ability[(int)BF_Enum.eFishAbilityType.AddDamageDec]);
                 }
                 totalPlayerAbility[i] = abilityValue;
             }

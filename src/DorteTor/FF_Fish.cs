@@ -191,7 +191,7 @@ namespace DorteTor
                     tbFish = BF_Singleton<BF_DataManager>.Instance.fishData.GetTbFish();
 
                     // 물고기 체력 (HP)
-                    float totalFishHp = tbFish.Ability[5];
+                    float totalFishHp = tbFish.Ability[(int)eFishAbilityType.Hp];
                     // A retry keeps the HP the fish had when it escaped, and a fish that reached 0
                     // is revived with the RETRY_FISH_HP_VALUE fraction of max HP.
                     nowHp = inGame.retryCount == 0 ? totalFishHp : BF_Singleton<BF_DataManager>.Instance.fishData.remainFishHp;
@@ -276,7 +276,7 @@ namespace DorteTor
                     maxDistance = inGame.GetTotalPlayerAbility(eAbilityType.LineLength);
 
                     DorteTor.Data.tb_FishEx predatorFishClone = BF_Singleton<BF_DataManager>.Instance.fishData.GetPredatorFish();
-                    nowHp = predatorFishClone.Ability[5];
+                    nowHp = predatorFishClone.Ability[(int)eFishAbilityType.Hp];
                     maxHp = nowHp;
 
                     isWhale = predatorFishClone.IsWhale();
@@ -1768,7 +1768,7 @@ namespace DorteTor
             // Attack minus the fish's defence, reduced by the fish table's ability index 2 and by
             // the damage-decrease ability, and increased by damage-increase; for example (100 -
             // 20) * (1 - 0.1) * (1 + 0.2) * (1 - 0) = 86.4.
-            return (inGame.GetTotalPlayerAbility(eAbilityType.Atk) - addDpAbility) * (1 - fishAbilityTB.Ability[2]) * (1 + inGame.GetTotalPlayerAbility(eAbilityType.DamageInc)) * (1 - addDamageDec);
+            return (inGame.GetTotalPlayerAbility(eAbilityType.Atk) - addDpAbility) * (1 - fishAbilityTB.Ability[(int)eFishAbilityType.DpPer]) * (1 + inGame.GetTotalPlayerAbility(eAbilityType.DamageInc)) * (1 - addDamageDec);
         }
 
         public void SetFeverDamage()
