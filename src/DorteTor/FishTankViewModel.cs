@@ -201,8 +201,7 @@ namespace DorteTor
 		}
 		public FishTankInfo GetFishTankInfo(int _fishTankIndex)
 		{
-			var fishTank = _fishTankList.Find(x => x.index == _fishTankIndex);
-			return fishTank;
+			return _fishTankList.Find(x => x.index == _fishTankIndex);
 		}
 		public void AddFishTankSlot(FishTankInfo _fishTankInfo)
 		{
