@@ -97,7 +97,7 @@ namespace DorteTor
                 // Like the first fill, an empty nickname falls back to the localized default name.
                 var changedName = _partnerVm.GetPartnerName();
                 _partnerNameText.text = string.IsNullOrEmpty(changedName)
-                    ? BF_Localization.Instance.GetText(string.Format("PartnerName_{0}", _partnerVm.GetSelectedPartner().PartnerIndex), eTextCategory.Partner)
+                    ? _partnerVm.GetPartnerName(_partnerVm.GetSelectedPartner().PartnerIndex)
                     : changedName;
             }));
         }

@@ -53,7 +53,7 @@ namespace DorteTor
             FlowNavigationHelper.Pop(this);
             Action didOk = m_didOk;
             m_didOk = null;
-            if (didOk != null) didOk();
+            didOk.CallSafe();
         }
 
     }

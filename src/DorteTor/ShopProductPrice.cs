@@ -58,9 +58,7 @@ namespace DorteTor
 				string inappId = tb_ProductList.Manager.GetItemByIndex(productIndex).InappId;
 				// The store price is looked up by the product's in-app id; when it is not in the
 				// loaded store catalogue, the raw number is shown.
-				var storeProduct = PlatformService.Instance.Iap.Products.SingleOrDefault(x => x.Id == inappId);
-				if (storeProduct != null)
-					costString = storeProduct.LocalizedPrice;
+				costString = PlatformService.Instance.Iap.Products.SingleOrDefault(x => x.Id == inappId)?.LocalizedPrice ?? costString;
 			}
 			else
 			{

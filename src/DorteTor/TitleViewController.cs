@@ -140,7 +140,7 @@ namespace DorteTor
 				BF_App.Instance.isMoreGameClose = false;
 				yield return new WaitUntil(() => 
 				{
-					return MoreManager.Instance.isMoreViewOk() == true;
+					return MoreManager.Instance.isMoreViewOk();
 				});
 
 				var parentTrans = GameObject.Find("Canvas (System-Overlay)");
@@ -158,7 +158,7 @@ namespace DorteTor
 				// closing it is what resumes the title flow.
 				yield return new WaitUntil(() => 
 				{
-					return BF_App.Instance.isMoreGameClose == true;
+					return BF_App.Instance.isMoreGameClose;
 				});
 			}
 

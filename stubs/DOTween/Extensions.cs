@@ -231,9 +231,9 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills the tweens of this target; returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
+            return DOTween.Kill(target);
         }
     }
 

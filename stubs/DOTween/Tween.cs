@@ -211,14 +211,14 @@ namespace DG.Tweening
             _tweens.Add(t);
         }
 
-        internal static int Kill(object target, bool complete)
+        internal static int Kill(object target)
         {
             var count = 0;
             foreach (var t in _tweens.ToArray())
             {
                 if (t.active && !t.nested && Equals(t.target, target))
                 {
-                    t.Kill(complete);
+                    t.DoKill();
                     count++;
                 }
             }
