@@ -103,9 +103,12 @@ public class ShopTests
 	[Fact]
 	public void GradeShopSellsARodAndRefreshesItsList()
 	{
-		GameSession.Tap(Lobby() + "/MenuObj/_gradeShopButton");
+		// The next reset two days and a half hour ahead.
+		GameSession.Tap(Lobby(state => state["routes"]["/shop/readGradeItem"]["time"] = DateTime.Now.AddDays(2).AddMinutes(30.5).ToString("yyyy-MM-dd HH:mm:ss")) + "/MenuObj/_gradeShopButton");
 		string shop = GameSession.PathOf(GameSession.Wait<GradeShopViewController>());
-		Assert.Contains("_refreshCountLabel \"(3/3)\"", GameSession.Answered("/shop/readGradeItem"));
+		string list = GameSession.Answered("/shop/readGradeItem");
+		Assert.Contains("_refreshCountLabel \"(3/3)\"", list);
+		Assert.Contains("_remainingTimeLabel \"48:30\"", list);
 		Buy(shop + "/Scroll/Content/ItemShopListUnit001");
 		Assert.Contains("\"Purchase complete.\"", GameSession.Answered("/shop/buyGradeItem"));
 		Assert.True(GameIoc.ViewModel.GetInstance<GradeShopViewModel>().GradeItems[0].is_soldout);

@@ -92,11 +92,10 @@ namespace DorteTor
 		{
 			var nowTime = BF_Util.GetNowDateTime(true);
 			var lastReset = _gradeShopVm.GetRemainingTime();
-			// Hours and Minutes are components of the span, so a wait of a day or more loses its
-			// days, and a past target gives negative numbers.
+			// A wait of a day or more shows all its hours, and a past target gives negative numbers.
 			var remaining = lastReset - nowTime;
 
-			_remainingTimeLabel.text = string.Format("{0:00}:{1:00}", remaining.Hours, remaining.Minutes);
+			_remainingTimeLabel.text = string.Format("{0:00}:{1:00}", (int)remaining.TotalHours, remaining.Minutes);
 		}
 
 		void OnClickReset()
